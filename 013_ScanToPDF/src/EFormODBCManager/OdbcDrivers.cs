@@ -1,0 +1,7 @@
+namespace EFormODBCManager
+{
+	public enum OdbcDrivers
+	{
+		SqlServer
+	}
+}

@@ -1,0 +1,8 @@
+namespace ScanToPDF.Plugin.DocumentIndexing
+{
+	public enum DisplayModes
+	{
+		ShowForEachDocument,
+		ShowAtStart
+	}
+}

@@ -1,0 +1,10 @@
+namespace ScanToPDF.Plugin.DocumentIndexing
+{
+	public enum WindowModes
+	{
+		Locked,
+		DesignMode,
+		HorizontalResizing,
+		FullResizing
+	}
+}

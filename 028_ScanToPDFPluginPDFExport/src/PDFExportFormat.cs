@@ -1,0 +1,11 @@
+namespace ScanToPDF.Plugin.PDFExport
+{
+    public enum PDFExportFormat
+    {
+        Tiff,
+        Jpeg,
+        Png,
+        Gif,
+        Bmp
+    }
+}
