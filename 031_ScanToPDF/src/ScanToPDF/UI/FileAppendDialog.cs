@@ -47,16 +47,16 @@ namespace ScanToPDF.UI
             // definition that offers that choice; otherwise it stays disabled as the designer left
             // it.
             sofInsertRadioButton.Enabled = evArgs.Document.OutputFormatSupportsAppend &&
-                saveOptionsDefinition.IsAppendChoiceAvailable(AppendChoice.AppendAtStartOfFile);
+                saveOptionsDefinition.IsAppendChoiceAvailable(AppendChoice.InsertAtStart);
             eofInsertRadioButton.Enabled = evArgs.Document.OutputFormatSupportsAppend &&
-                saveOptionsDefinition.IsAppendChoiceAvailable(AppendChoice.AppendAtEndOfFile);
+                saveOptionsDefinition.IsAppendChoiceAvailable(AppendChoice.InsertAtEnd);
             bool pageInsertPossible = evArgs.Document.OutputFormatSupportsAppend &&
-                saveOptionsDefinition.IsAppendChoiceAvailable(AppendChoice.AppendAtPageN);
+                saveOptionsDefinition.IsAppendChoiceAvailable(AppendChoice.InsertAfterPage);
             pageInsertRadioButton.Enabled = pageInsertPossible;
             insertAfterPageLabel.Enabled = pageInsertPossible;
             insertAfterPageNumber.Enabled = pageInsertPossible;
             // Overwrite does not depend on append support, so it can be the only enabled option.
-            overWriteRadioButton.Enabled = evArgs.ScanToPDFInstance.CoreSettings.CapturePreferences.SaveOptionsDefinition.IsAppendChoiceAvailable(AppendChoice.OverWriteExistingFile);
+            overWriteRadioButton.Enabled = evArgs.ScanToPDFInstance.CoreSettings.CapturePreferences.SaveOptionsDefinition.IsAppendChoiceAvailable(AppendChoice.OverWrite);
             evArgs.ScanToPDFInstance.ScanToPDFUI.InitialiseHelpTopics(this);
             // The setter reads the Enabled flags set above, so it must run after them: a choice
             // whose button is disabled falls back to overwrite.
@@ -103,22 +103,22 @@ namespace ScanToPDF.UI
             {
                 if (sofInsertRadioButton.Checked)
                 {
-                    return AppendChoice.AppendAtStartOfFile;
+                    return AppendChoice.InsertAtStart;
                 }
                 if (eofInsertRadioButton.Checked)
                 {
-                    return AppendChoice.AppendAtEndOfFile;
+                    return AppendChoice.InsertAtEnd;
                 }
                 if (overWriteRadioButton.Checked)
                 {
-                    return AppendChoice.OverWriteExistingFile;
+                    return AppendChoice.OverWrite;
                 }
                 if (pageInsertRadioButton.Checked)
                 {
-                    return AppendChoice.AppendAtPageN;
+                    return AppendChoice.InsertAfterPage;
                 }
                 // If no button is checked, the result is start of file.
-                return AppendChoice.AppendAtStartOfFile;
+                return AppendChoice.InsertAtStart;
             }
             set
             {
@@ -126,28 +126,28 @@ namespace ScanToPDF.UI
                 // pageInsertRadioButton disabled, breaks out of the switch, and checks overwrite.
                 switch (value)
                 {
-                    case AppendChoice.AppendAtEndOfFile:
+                    case AppendChoice.InsertAtEnd:
                         if (eofInsertRadioButton.Enabled)
                         {
                             eofInsertRadioButton.Checked = true;
                             return;
                         }
                         break;
-                    case AppendChoice.OverWriteExistingFile:
+                    case AppendChoice.OverWrite:
                         if (overWriteRadioButton.Enabled)
                         {
                             overWriteRadioButton.Checked = true;
                             return;
                         }
                         break;
-                    case AppendChoice.AppendAtPageN:
+                    case AppendChoice.InsertAfterPage:
                         if (pageInsertRadioButton.Enabled)
                         {
                             pageInsertRadioButton.Checked = true;
                             return;
                         }
                         break;
-                    case AppendChoice.AppendAtStartOfFile:
+                    case AppendChoice.InsertAtStart:
                         if (sofInsertRadioButton.Enabled)
                         {
                             sofInsertRadioButton.Checked = true;

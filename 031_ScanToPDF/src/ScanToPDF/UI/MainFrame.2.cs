@@ -5,11 +5,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Resources;
 
-using Vallator.Win32;
 using Vallator.Gui;
 using Vallator.Gui.ThumbnailListBox;
 using Vallator.Core.Localisation;
-using Vallator.Model.Serialization;
 
 using ScanToPDF.Core;
 using ScanToPDF.Plugin;

@@ -9,16 +9,12 @@ using System.Diagnostics;
 using Vallator.Core.Localisation;
 using Vallator.Gui;
 using Vallator.Gui.PictureViewer;
-using Vallator.Gui.PDFViewer;
 using Vallator.Core.CommandLine;
 using Vallator.Core;
 using Vallator.Utility;
 
 using ScanToPDF.Core;
-using ScanToPDF.Core.IPC;
 using ScanToPDF.Plugin;
-using PictureProcessor;
-using PictureProcessor.Filesystem;
 
 namespace ScanToPDF.UI
 {
@@ -95,7 +91,7 @@ namespace ScanToPDF.UI
 				ExecuteUIAction(delegate()
 				{
 					// Show message box.
-					eResult = MessageBox.Show(
+					eResult = System.Windows.Forms.MessageBox.Show(
 						this,
 						question,
 						caption,

@@ -10,20 +10,14 @@ using Microsoft.Win32;
 using Vallator.Core.Localisation;
 using ScanToPDF.Core;
 using ScanToPDF.Plugin;
-using ScanToPDF.PluginInternal;
 using Vallator.Gui;
 using Vallator.Gui.PictureViewer;
 
 using Vallator.Gui.ThumbnailListBox;
 using ScanToPDFUI.WinForms.Controls;
-using WinformsHelper = Vallator.Gui.Controls.WinformsHelper;
+using WinformsHelper = ScanToPDF.UI.WinformsHelper;
 using ScanToPDFUI.WinForms.Forms;
-using ScanToPDFUI.WinForms.Common;
 using Stratman.Windows.Forms.TitleBarTabs;
-using _TextBox = Vallator.Gui.Controls.TextBox;
-using _CheckBox = Vallator.Gui.Controls.CheckBox;
-using _Label = Vallator.Gui.Controls.Label;
-using ScanToPDF.Core.OptionsPreference;
 using ScanToPDF.Core.Common;
 
 namespace ScanToPDF.UI
@@ -501,11 +495,12 @@ namespace ScanToPDF.UI
 			case UIElement.ToolBar:
 				return toolBar;
 			case UIElement.Form:
+			case UIElement.MainFrame:
 				return this;
 			case UIElement.WindowManagerHandle:
 				return this.IsDisposed ? IntPtr.Zero : this.Handle;
 			case UIElement.OptionsPreferenceFormType:
-				return typeof(ScanToPDFUI.WinForms.Forms.OptionsForm);
+				return typeof(OptionsForm);
 			case UIElement.Icon:
 				return this.Icon;
 			case UIElement.CapturedPagesPanelSize:

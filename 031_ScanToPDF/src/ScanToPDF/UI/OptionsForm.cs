@@ -10,7 +10,7 @@ using System.ComponentModel;
 using System.Resources;
 using System.Collections.Generic;
 using Vallator.Core.Localisation;
-using WinformsHelper = Vallator.Gui.WinformsHelper;
+using WinformsHelper = ScanToPDF.UI.WinformsHelper;
 //
 // This is the options dialog UI
 //

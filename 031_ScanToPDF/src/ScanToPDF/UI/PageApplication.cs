@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Vallator.Win32.WinFormsUI;
 using ScanToPDF.Core;
 using ScanToPDF.Plugin;
 using Vallator.Core.Localisation;

@@ -1,5 +1,4 @@
 using Vallator.Gui;
-using Vallator.Gui.Gdi;
 
 namespace ScanToPDF.UI
 {

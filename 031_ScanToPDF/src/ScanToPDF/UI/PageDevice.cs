@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Vallator.Gui;
-using Vallator.Gui.Gdi;
-using Vallator.Core.Config;
-using Vallator.Win32.WinFormsUI;
-using Scanning = Vallator.Scanning;
 using Vallator.Core.Localisation;
 
 using ScanToPDF.Core;

@@ -117,6 +117,8 @@ namespace ScanToPDF.UI
 			}
 		}
 
+		public bool CanBeDisabled { get { return false; } }
+		public bool IsDisabled { get { return false; } set { } }
 		/// <summary>
 		/// Asccertains if a particular implemnetation can performed with a global application or document profile scope
 		/// </summary>

@@ -7,7 +7,6 @@ using Vallator.Core.Localisation;
 using Vallator.Gui.OptionsDialog;
 
 using ScanToPDF.Plugin;
-using ScanToPDF.UI.Properties;
 
 namespace ScanToPDF.UI
 {

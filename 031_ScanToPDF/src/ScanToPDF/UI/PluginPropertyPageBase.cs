@@ -1,6 +1,5 @@
 using Vallator.Core.Localisation;
 using Vallator.Gui.OptionsDialog;
-using Vallator.Gui.SimpleExtensions;
 using QWhale.Editor;
 using QWhale.Syntax;
 using ScanToPDF.Plugin;
@@ -323,6 +322,7 @@ namespace ScanToPDF.UI
                                     {
                                         imList.Images.Add(icon1);
                                         ImageIndex = imList.Images.Count - 1;
+                                        Icon = imList.Images[ImageIndex];
                                     }
                                     catch
                                     {
@@ -343,6 +343,12 @@ namespace ScanToPDF.UI
 
                 AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve -= CurrentDomain_ReflectionOnlyAssemblyResolve;
             }
+        }
+
+        // The older plug-in page's form: an optional module with its own image list; Enabled is Loaded.
+        internal PluginHolder(string path, System.Drawing.Size iconSize)
+            : this(null, ModuleType.Optional, path, new ImageList { ImageSize = iconSize, ColorDepth = ColorDepth.Depth32Bit }, iconSize)
+        {
         }
 
         private static Assembly CurrentDomain_ReflectionOnlyAssemblyResolve(object sender, ResolveEventArgs args)
@@ -385,6 +391,10 @@ namespace ScanToPDF.UI
         internal bool Removable { get { return ModuleType == ModuleType.Optional; } }
 
         internal bool Loaded { get; set; }
+
+        internal bool Enabled { get { return Loaded; } set { Loaded = value; } }
+
+        internal System.Drawing.Image Icon { get; private set; }
 
         internal bool CanBeDisabled
         {

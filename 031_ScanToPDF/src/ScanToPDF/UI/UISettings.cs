@@ -13,15 +13,12 @@ using Vallator.Core.Serialization;
 using Vallator.Gui.PictureViewer;
 using ScanToPDFUI.WinForms;
 using ScanToPDFUI.WinForms.Controls;
-using Vallator.Extensions;
 using ScanToPDF.Core;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Xml;
 using System;
-using Vallator.Win32;
 using QWhale.Editor;
-using ScanToPDFUI.WinForms.QWhaleSyntaxHighlighting;
 using System.IO;
 
 namespace ScanToPDF.UI

@@ -11,9 +11,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Windows.Forms.Design;
-using System.Windows.Forms.Integration;
 using System.Drawing;
-using Vallator.Win32;
 using ScanToPDFUI.WinForms.Controls;
 using System.ComponentModel;
 namespace ScanToPDF.UI
@@ -32,7 +30,7 @@ namespace ScanToPDF.UI
         /// <param name="ctrl">a winform control of type list that is to be loaded with list items</param>
         /// <param name="dataNames">data to load the list control with</param>
         /// <param name="defaultValue">selects the default value of the control id the value is loaded</param>
-        public static void LoadListControl(ListControl ctrl, object[] dataNames, object defaultValue)
+        public static void LoadListControl(this ListControl ctrl, object[] dataNames, object defaultValue)
         {
             // Existing items are cleared first, so the list holds exactly dataNames, and a null
             // array leaves it empty.
@@ -64,7 +62,7 @@ namespace ScanToPDF.UI
         /// defaultValue also needs a non-null dictionary, because its keys are enumerated to find
         /// the row.
         /// </summary>
-        public static void LoadListControl<TObject>(ListControl ctrl, IDictionary<TObject, string> keyValueDictionary, object defaultValue, bool displayKey = false)
+        public static void LoadListControl<TObject>(this ListControl ctrl, IDictionary<TObject, string> keyValueDictionary, object defaultValue, bool displayKey = false)
         {
             if (ctrl is ComboBox)
             {

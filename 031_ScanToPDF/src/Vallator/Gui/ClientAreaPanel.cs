@@ -48,7 +48,7 @@ namespace Vallator.Gui
         }
         #region IClientAreaPanel Members
 
-        public void AddClientControls(Object[] controls)
+        public void AddClientControls(params Object[] controls)
         {
             if (controls != null)
             {
@@ -73,7 +73,7 @@ namespace Vallator.Gui
             }
         }
 
-        public void RemoveClientControls(Object[] controls)
+        public void RemoveClientControls(params Object[] controls)
         {
             if (controls != null && this.HasChildren)
             {

@@ -20,7 +20,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Vallator.Core;
 using Vallator.Core.Localisation;
-using Vallator.ImageProcess;
 using Vallator.Twain;
 using ScanToPDF.Plugin;
 using ScanToPDF.UI;

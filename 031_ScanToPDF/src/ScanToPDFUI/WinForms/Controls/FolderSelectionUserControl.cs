@@ -118,7 +118,7 @@ namespace ScanToPDFUI.WinForms.Controls
 			try
 			{
 				List<Image> list = resourcer.GetImageList("FolderView", typeof(FolderViewIconsIndexEnum), size);
-				this.folderTreeView.ImageList = list.GetImageListFromListOfImages(size);
+				this.folderTreeView.ImageList = WinformsHelper.GetImageListFromListOfImages(list, size);
  			}
             catch (Exception)
 			{

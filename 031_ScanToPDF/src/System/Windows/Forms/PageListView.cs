@@ -44,10 +44,10 @@ namespace System.Windows.Forms
         private HoverPosition m_DropPos = HoverPosition.Empty;
 
         public EventHandler FocusIndexChanged;
-        public EventHandler<Vallator.Gui.ListClickEventArgs> ItemClick;
+        public EventHandler<Vallator.Gui.ThumbnailListBox.ListClickEventArgs> ItemClick;
         public EventHandler<ItemCheckEventArgs> ItemCheckChanged;
-        public EventHandler<ScanToPDFUI.WinForms.Controls.FileDropEventArgs> FileDrop;
-        public EventHandler<ScanToPDFUI.WinForms.Controls.PageListViewItemToolTipEventArgs> ShowToolTip;
+        public EventHandler<ScanToPDF.Plugin.FileDropEventArgs> FileDrop;
+        public EventHandler<Vallator.Gui.ThumbnailListBox.ThumnailListBoxItemToolTipEventArgs> ShowToolTip;
 
 
         public DelegateItemResfresh delegateThumbnail;
@@ -494,7 +494,7 @@ namespace System.Windows.Forms
                                 var hoverPos = GetListViewHoverPosition(new Point(e.X, e.Y), false);
                                 ScanToPDF.ScanToPDFPage page = (ScanToPDF.ScanToPDFPage)Items[newFocusIndex].Tag;
                                 int numberOfCheckedItems = GetCheckedItemCount();
-                                ItemClick(this, new Vallator.Gui.ListClickEventArgs(newFocusIndex, hoverPos.Before, page, numberOfCheckedItems, e, Rectangle.Empty));
+                                ItemClick(this, new Vallator.Gui.ThumbnailListBox.ListClickEventArgs(newFocusIndex, hoverPos.Before, page, numberOfCheckedItems, e, Rectangle.Empty));
                             }
                         }
                     }
@@ -506,7 +506,7 @@ namespace System.Windows.Forms
                             var hoverPos = GetListViewHoverPosition(new Point(e.X, e.Y), false);
                             ScanToPDF.ScanToPDFPage page = (ScanToPDF.ScanToPDFPage)Items[newFocusIndex].Tag;
                             int numberOfCheckedItems = GetCheckedItemCount();
-                            ItemClick(this, new Vallator.Gui.ListClickEventArgs(newFocusIndex, hoverPos.Before, page, numberOfCheckedItems, e, Rectangle.Empty));
+                            ItemClick(this, new Vallator.Gui.ThumbnailListBox.ListClickEventArgs(newFocusIndex, hoverPos.Before, page, numberOfCheckedItems, e, Rectangle.Empty));
                         }
                     }
 
@@ -610,7 +610,7 @@ namespace System.Windows.Forms
             {
                 if (LastIndex != hoveredOverItemIndex)
                 {
-                    ScanToPDFUI.WinForms.Controls.PageListViewItemToolTipEventArgs pge = new ScanToPDFUI.WinForms.Controls.PageListViewItemToolTipEventArgs(hoveredOverItemIndex, (ScanToPDF.ScanToPDFPage)(under.Tag), e);
+                    Vallator.Gui.ThumbnailListBox.ThumnailListBoxItemToolTipEventArgs pge = new Vallator.Gui.ThumbnailListBox.ThumnailListBoxItemToolTipEventArgs(hoveredOverItemIndex, (ScanToPDF.ScanToPDFPage)(under.Tag), e);
                     ShowToolTip(this, pge);
                     if (pge.SetToolTip && pge.ToolTip is not null) tp.SetToolTip(this, pge.ToolTip);
                     LastIndex = hoveredOverItemIndex;
@@ -991,7 +991,7 @@ namespace System.Windows.Forms
                 {
                     positionOfItemUnderMouseToDrop = GetListViewHoverPosition(new Point(drgevent.X, drgevent.Y), true);
                     int index = positionOfItemUnderMouseToDrop.Valid ? positionOfItemUnderMouseToDrop.DropIndex : -1;
-                    FileDrop(this, new ScanToPDFUI.WinForms.Controls.FileDropEventArgs(index, sfiles));
+                    FileDrop(this, new ScanToPDF.Plugin.FileDropEventArgs(index, sfiles));
                 }
             }
             else

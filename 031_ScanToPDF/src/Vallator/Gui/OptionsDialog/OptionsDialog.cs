@@ -835,7 +835,7 @@ namespace Vallator.Gui.OptionsDialog
             this.freePictureBox.Visible = isFree;
             if(isFree)
             {
-                this.freePictureBox.Image = this.scanToPDFCore.Resourcer.GetResource(ScanToPDF.ResourceTypes.Images, "Free-48x48.png") as Bitmap;
+                this.freePictureBox.Image = this.scanToPDFCore.Resourcer.GetResource(ScanToPDF.Plugin.ResourceTypes.Image, "Free-48x48.png") as Bitmap;
             }
             
             bool isPropertyPageAssigned = pluginHolder.PropertyPage != null;

@@ -1,4 +1,3 @@
-using ScanToPDF.Common;
 using Pabo.MozBar;
 
 namespace Vallator.Gui.OptionsDialog

@@ -31,12 +31,15 @@ namespace Vallator.Gui.ThumbnailListBox
 			set;
 		}
 		
-		public ListClickEventArgs(int index, bool topHalf, ScanToPDFPage page, int selectedItemCount, MouseEventArgs e) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta)
+		public System.Drawing.Rectangle SelectedZone { get; set; }
+
+		public ListClickEventArgs(int index, bool topHalf, ScanToPDFPage page, int selectedItemCount, MouseEventArgs e, System.Drawing.Rectangle selectedZone) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta)
 		{
 			Index = index;
 			TopHalf = topHalf;
 			Page = page;
 			SelectedItemCount = selectedItemCount;
+			SelectedZone = selectedZone;
 		}
 	}
 }

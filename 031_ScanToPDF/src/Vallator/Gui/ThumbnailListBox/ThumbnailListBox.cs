@@ -8,7 +8,6 @@ using ScanToPDF;
 using Vallator.Core;
 using Vallator.Images;
 using Win32Interop;
-using ScanToPDF.ScanSettings;
 using ScanToPDF.Core;
 using ScanToPDF.Plugin;
 using System.Drawing.Drawing2D;
@@ -42,7 +41,7 @@ namespace Vallator.Gui.ThumbnailListBox
 		public System.EventHandler<ListClickEventArgs> ItemClick;
 		public System.EventHandler<FileDropEventArgs> FileDrop;
 
-		public System.EventHandler<ScanToPDF.Plugin.ThumnailListBoxItemToolTipEventArgs> ShowToolTip;
+		public System.EventHandler<ThumnailListBoxItemToolTipEventArgs> ShowToolTip;
 
 		public DelegateItemResfresh delegateThumbnail;
 
@@ -935,7 +934,7 @@ namespace Vallator.Gui.ThumbnailListBox
 				ThumbnailListBoxItem item = (ThumbnailListBoxItem)Items[elementIndex];
 				if (item != null)
 				{
-					ScanToPDF.Plugin.ThumnailListBoxItemToolTipEventArgs args = new ThumnailListBoxItemToolTipEventArgs(this.scanToPDFCore, elementIndex, item.Page, e);
+					ThumnailListBoxItemToolTipEventArgs args = new ThumnailListBoxItemToolTipEventArgs(elementIndex, item.Page, e);
 					ShowToolTip(this, args);
 					if (args.SetToolTip && args.ToolTip != null)
 					{
@@ -1120,7 +1119,7 @@ namespace Vallator.Gui.ThumbnailListBox
 			}
 			if (scroll)
 			{
-				User32.NativeMethods.SendMessage(Handle, WM_VSCROLL, scrollDirection, IntPtr.Zero);
+				Win32Interop.User32.NativeMethods.SendMessage(Handle, WM_VSCROLL, scrollDirection, IntPtr.Zero);
 			}
 		}
 

@@ -1,0 +1,8 @@
+using System;
+
+namespace ScanToPDF.Core.Common
+{
+    public class AutoUpdater
+    {
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using ScanToPDF.Plugin;
+
+namespace ScanToPDF.Core
+{
+    /// <summary>
+    /// Members of the core that the list, viewer and options controls use.
+    /// </summary>
+    public partial class ScanToPDFCore
+    {
+        /// <summary>The page that the thumbnail list is drawing or that is being worked on.</summary>
+        public ScanToPDFPage CurrentlyProcessedPage { get; set; }
+
+        /// <summary>The documents that the batch was last separated into; null until a separation ran.</summary>
+        public List<ScanToPDFDocument> SeparatedOutputDocuments { get; private set; }
+
+        /// <summary>False when the program was started with /locked: the settings can then be viewed but not changed.</summary>
+        public bool SettingsUpdatable
+        {
+            get { return CommandLineArguments == null || CommandLineArguments["locked"] == null; }
+        }
+
+        /// <summary>Splits the batch into its output documents (fills <see cref="SeparatedOutputDocuments"/>).</summary>
+        public void SeparateOutputDocuments(DocumentBatchEventArgs e)
+        {
+            // Batch separation belongs to the save / separation job.
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Index in the batch of the first page of the separated document after (<paramref name="direction"/> &gt; 0)
+        /// or before (&lt; 0) the one holding the page at <paramref name="pageIndex"/>; -1 when there is none.
+        /// </summary>
+        public int GetPageIndexFromSeparatedDocuments(int pageIndex, int direction)
+        {
+            List<ScanToPDFDocument> documents = SeparatedOutputDocuments;
+            if (documents == null || CapturedPageCollection == null
+                || pageIndex < 0 || pageIndex >= CapturedPageCollection.Count)
+                return -1;
+            ScanToPDFPage page = CapturedPageCollection[pageIndex];
+            int current = documents.FindIndex(d => d.Contains(page));
+            if (current < 0)
+                return -1;
+            int target = current + Math.Sign(direction);
+            if (target < 0 || target >= documents.Count || documents[target].Count == 0)
+                return -1;
+            return CapturedPageCollection.IndexOf(documents[target][0]);
+        }
+    }
+}

@@ -1,0 +1,364 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Vallator.Core.CommandLine;
+using Vallator.Core.Localisation;
+using ScanToPDF.Plugin;
+
+namespace ScanToPDF.Core
+{
+    /// <summary>
+    /// The program's core: identity and folders, localiser and resources, settings, plug-in events,
+    /// the batch of captured pages and the commands on it.
+    /// </summary>
+    public partial class ScanToPDFCore : IScanToPDF, Vallator.ITracer, IDisposable
+    {
+        public const string ProductName = "ScanToPDF";
+
+        private static readonly TraceSwitch staticTraceSwitch = new TraceSwitch("ScanToPDF", "ScanToPDF trace level", "Error");
+
+        public ScanToPDFCore(ScanToPDFMode mode, string[] args)
+        {
+            Mode = mode;
+            Arguments = args ?? new string[0];
+            CommandLineArguments = new CommandLineArguments(Arguments);
+            ResourceSuppliers = new List<IResourceSupplier>();
+            Resourcer = new Resourcer(ResourceSuppliers);
+            CapturedPageCollection = new ScanToPDFDocument(this);
+            DocumentSavedCollection = new List<ScanToPDFDocument>();
+            CaptureProperties = new CaptureProperties();
+            Directory.CreateDirectory(ScanToPDFUserApplicationDataFolder);
+            Directory.CreateDirectory(ScanToPDFCommonApplicationDataFolder);
+            LoadCoreSettingsFromFile();
+            Localiser = new Localiser(CoreSettings.UserSettings.language);
+            CurrentApplicationState = ApplicationState.StandbyNoProcessing;
+        }
+
+        #region Identity, folders and tracing
+        public ScanToPDFMode Mode { get; private set; }
+
+        public string[] Arguments { get; private set; }
+
+        public CommandLineArguments CommandLineArguments { get; private set; }
+
+        public static Version ProductVersion { get { return typeof(ScanToPDFCore).Assembly.GetName().Version; } }
+
+        public static string CPUX86OrX64String { get { return Environment.Is64BitProcess ? "x64" : "x86"; } }
+
+        public static TraceSwitch StaticTraceSwitch { get { return staticTraceSwitch; } }
+
+        public static void StaticWriteLine(string message)
+        {
+            Trace.WriteLine(string.Format("{0:HH:mm:ss.fff} {1}", DateTime.Now, message), ProductName);
+        }
+
+        public static string GetPathFromAssembly(Assembly assembly)
+        {
+            return new Uri(assembly.CodeBase).LocalPath;
+        }
+
+        /// <summary>
+        /// The command line the program was started with, without the program's own path.
+        /// </summary>
+        public static bool GetCommandLineArguments(out string commandLine)
+        {
+            string[] args = Environment.GetCommandLineArgs();
+            commandLine = args.Length > 1 ? string.Join(" ", args, 1, args.Length - 1) : string.Empty;
+            return args.Length > 1;
+        }
+
+        public static string ApplicationFolderStatic { get { return Path.GetDirectoryName(GetPathFromAssembly(typeof(ScanToPDFCore).Assembly)); } }
+
+        public static string StaticPluginsFolder { get { return Path.Combine(ApplicationFolderStatic, "PlugIns"); } }
+
+        public string ApplicationFolder { get { return ApplicationFolderStatic; } }
+
+        public string VallatorProductName { get { return ProductName; } }
+
+        public string InternalName { get { return ProductName; } }
+
+        public string ProductIconResourceId { get { return ProductName + ".ico"; } }
+
+        public bool IsScanToEmail { get { return false; } }
+
+        public bool IsAPI { get { return Mode == ScanToPDFMode.API; } }
+
+        public bool IsService { get { return Mode == ScanToPDFMode.Service; } }
+
+        public bool Unattended { get { return IsService; } }
+
+        public bool Silent { get; set; }
+
+        public string ScanToPDFCommonApplicationDataFolder
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ProductName); }
+        }
+
+        public string ScanToPDFUserApplicationDataFolder
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ProductName); }
+        }
+
+        public string TemplatesFolder { get { return Path.Combine(ScanToPDFCommonApplicationDataFolder, "Templates"); } }
+
+        public string PluginsDataFolder { get { return Path.Combine(ScanToPDFCommonApplicationDataFolder, "PlugIns"); } }
+
+        public string SettingsVaultFolder { get { return Path.Combine(ScanToPDFCommonApplicationDataFolder, "SettingsVault"); } }
+
+        public string TmpSettingsFolder { get { return Path.Combine(Path.GetTempPath(), ProductName + "Settings"); } }
+
+        public string AppInfoTextFilePath { get { return Path.Combine(ScanToPDFCommonApplicationDataFolder, "ApplicationInfo.txt"); } }
+
+        public TraceSwitch TraceSwitch { get { return staticTraceSwitch; } }
+
+        public void WriteLine(string message)
+        {
+            StaticWriteLine(message);
+        }
+
+        public void WriteLine(string category, string message)
+        {
+            StaticWriteLine(category + ": " + message);
+        }
+        #endregion
+
+        #region Localisation, resources and user interface
+        public ILocaliser Localiser { get; private set; }
+
+        public List<IResourceSupplier> ResourceSuppliers { get; private set; }
+
+        public IResourcer Resourcer { get; private set; }
+
+        public IScanToPDFUI ScanToPDFUI { get; private set; }
+
+        public Task TelemetryUploadTask { get { return null; } }
+
+        /// <summary>
+        /// Attaches the user interface: it is told the command line and, for the main window, shown.
+        /// </summary>
+        public bool AttachUI(IScanToPDFUI scanToPDFUI, bool start)
+        {
+            ScanToPDFUI = scanToPDFUI;
+            if (start && scanToPDFUI is UI.MainFrame)
+                ((UI.MainFrame)scanToPDFUI).Start();
+            else if (scanToPDFUI != null)
+                scanToPDFUI.ProcessCommandLineArguments(CommandLineArguments);
+            return scanToPDFUI != null;
+        }
+
+        public void LanguageChangeNotification(object sender, LanguageChangeEventArgs e)
+        {
+            CoreSettings.UserSettings.language = e.NewLanguage;
+            Localiser.Language = e.NewLanguage;
+            TriggerSpecificPlugInEvent("plugInLoadLanguageDependentResources", new LanguageEventArgs(this, Localiser), EventTriggerId.Default);
+            if (ScanToPDFUI is ILocalisable)
+                ((ILocalisable)ScanToPDFUI).LoadLanguageDependentResources(Localiser);
+        }
+
+        public bool BroadcastUICommand(UICommand uiCommand)
+        {
+            return ScanToPDFUI != null && ScanToPDFUI.ExecuteCommand(uiCommand);
+        }
+
+        public bool BroadcastUICommand(UICommand uiCommand, object parameter)
+        {
+            return ScanToPDFUI != null && ScanToPDFUI.ExecuteCommand(uiCommand, new object[] { parameter });
+        }
+
+        public bool BroadcastUICommand(UICommand uiCommand, out object result, params object[] parameters)
+        {
+            result = null;
+            return ScanToPDFUI != null && ScanToPDFUI.ExecuteCommand(uiCommand, out result, parameters);
+        }
+
+        /// <summary>
+        /// Ends the program: a restart starts it anew after the message loop has stopped.
+        /// </summary>
+        public void ExitApplication(TerminationMode terminationMode)
+        {
+            if (ScanToPDFUI is UI.MainFrame)
+                ((UI.MainFrame)ScanToPDFUI).IsRestarting = terminationMode == TerminationMode.Restart || terminationMode == TerminationMode.RestartImmediately;
+            try
+            {
+                SaveSettings();
+            }
+            catch (Exception ex)
+            {
+                if (TraceSwitch.TraceError) WriteLine("SaveSettings: " + ex.Message);
+            }
+            if (terminationMode == TerminationMode.Restart && ScanToPDFUI is Form)
+                ((Form)ScanToPDFUI).Close();
+            else
+                Application.Exit();
+        }
+
+        /// <summary>
+        /// A command line handed on by a second start of the program.
+        /// </summary>
+        public void ProcessCommandLine(string[] args)
+        {
+            CommandLineArguments = new CommandLineArguments(args);
+            if (ScanToPDFUI != null)
+                ScanToPDFUI.ProcessCommandLineArguments(CommandLineArguments);
+        }
+        #endregion
+
+        #region Plug-in events
+        public event EventHandler<LanguageEventArgs> plugInLoadLanguageDependentResources;
+        public event EventHandler<EndOfSaveBatchEventArgs> plugInEndOfSaveBatch;
+        public event EventHandler<CaptureDeviceEventArgs> plugInCaptureDevice;
+        public event EventHandler<ButtonClickEventArgs> plugInButtonClick;
+        public event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        public event EventHandler<DocumentBatchEventArgs> plugInDocumentVisualisation;
+        public event EventHandler<DragDropEventArgs> plugInDragDropImages;
+        public event EventHandler<ThumbnailListItemPaintEventArgs> plugInThumbnailListItemPaint;
+        public event EventHandler<Vallator.Gui.ThumbnailListBox.ThumnailListBoxItemToolTipEventArgs> plugInThumbnailListItemToolTip;
+        public event EventHandler<CaptureImportSourceEventArgs> plugInGetImportSource;
+        public event EventHandler<PlugInMessageEventArgs> plugInMessage;
+        public event EventHandler<SyntaxEventArgs> plugInGetSyntax;
+
+        /// <summary>
+        /// Raises the core event of that name with the arguments given, marked with the trigger.
+        /// </summary>
+        public void TriggerSpecificPlugInEvent(string eventName, EventArgs args, EventTriggerId eventTriggerId)
+        {
+            TriggerSpecificPlugInEvent(eventName, this, args, eventTriggerId);
+        }
+
+        /// <summary>
+        /// Raises the core event of that name; true when a plug-in handles it.
+        /// </summary>
+        public bool TriggerSpecificPlugInEvent<T>(string eventName, object sender, T args, EventTriggerId eventTriggerId) where T : EventArgs
+        {
+            if (args is ScanToPDFBaseEventArgs)
+                ((ScanToPDFBaseEventArgs)(object)args).EventTriggerId = eventTriggerId;
+            FieldInfo field = typeof(ScanToPDFCore).GetField(eventName, BindingFlags.Instance | BindingFlags.NonPublic);
+            Delegate handlers = field != null ? field.GetValue(this) as Delegate : null;
+            if (handlers == null)
+                return false;
+            foreach (Delegate handler in handlers.GetInvocationList())
+                handler.DynamicInvoke(sender ?? this, args);
+            return true;
+        }
+
+        /// <summary>
+        /// Sends a named message to the plug-ins (plugInMessage).
+        /// </summary>
+        public void TriggerPlugInMessage(string message, object data = null)
+        {
+            TriggerSpecificPlugInEvent("plugInMessage", new PlugInMessageEventArgs(this, message, data), EventTriggerId.PlugIn);
+        }
+        #endregion
+
+        #region Batch
+        public ScanToPDFDocument CapturedPageCollection { get; private set; }
+
+        public DocumentProfiles DocumentProfiles { get; } = new DocumentProfiles();
+
+        public string DocumentProfile { get; set; } = string.Empty;
+
+        private PlugInCollection plugInCollection;
+
+        public PlugInCollection PlugInCollection { get { return plugInCollection ?? (plugInCollection = new PlugInCollection(this)); } }
+
+        /// <summary>
+        /// The plug-in files in the plug-ins folder that are not optional modules (*.dll).
+        /// </summary>
+        public System.IO.FileInfo[] GetInvisiblePluginsFileInfos()
+        {
+            System.IO.DirectoryInfo folder = new System.IO.DirectoryInfo(StaticPluginsFolder);
+            return folder.Exists ? folder.GetFiles("*.dll") : new System.IO.FileInfo[0];
+        }
+
+        public IDocumentProfileSelector GetDocumentSelectorFrame()
+        {
+            return null;
+        }
+
+        public void RequestParameterActionFromPlugins(EventTriggerId eventTriggerId, string profile)
+        {
+            TriggerSpecificPlugInEvent("plugInParametersManagement", new ParametersManagementEventArgs(this, eventTriggerId, profile), eventTriggerId);
+        }
+
+        public event EventHandler<ParametersManagementEventArgs> plugInParametersManagement;
+
+        public List<ScanToPDFDocument> DocumentSavedCollection { get; private set; }
+
+        public CaptureProperties CaptureProperties { get; private set; }
+
+        public ApplicationState CurrentApplicationState { get; set; }
+
+        public string LastOutputFilePath { get; set; }
+
+        public IDictionary<string, List<string>> DynamicVariablesDictionary { get; } = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+
+        public bool IsIdleOrWaitingForSave
+        {
+            get { return CurrentApplicationState == ApplicationState.StandbyNoProcessing || CurrentApplicationState == ApplicationState.FinishedReady; }
+        }
+
+        public void ResetStateToIdleOrWaitingForSave()
+        {
+            CurrentApplicationState = CapturedPageCollection.Count > 0 ? ApplicationState.FinishedReady : ApplicationState.StandbyNoProcessing;
+        }
+
+        public bool RemoveBlankPages { get { return CoreSettings.CapturePreferences.FixedSavedOptions.RemoveBlankPages; } }
+
+        public bool UseDocumentTemplates { get { return Directory.Exists(TemplatesFolder); } }
+
+        /// <summary>
+        /// Asks whether a batch that holds pages may be abandoned; true when the user cancels.
+        /// </summary>
+        public bool AbandonBatchCommand()
+        {
+            if (CapturedPageCollection.Count == 0)
+                return false;
+            if (ScanToPDFUI != null && ScanToPDFUI.MessageBoxQuestion(MessageBoxType.Question,
+                Localiser.ResourceString("MessageBox.AbandonBatchQuestion.Text"), VallatorProductName) <= 0)
+                return true;
+            ClearCapturedPages();
+            return false;
+        }
+
+        public void QueueCommand(ScanToPDFCommand command)
+        {
+            switch (command)
+            {
+                case ScanToPDFCommand.None:
+                    break;
+                case ScanToPDFCommand.ClearCapturedPages:
+                    AbandonBatchCommand();
+                    break;
+                default:
+                    throw new NotImplementedException();
+            }
+        }
+
+        public void ClearCapturedPages()
+        {
+            if (ScanToPDFUI != null && ScanToPDFUI.MainView != null)
+                ScanToPDFUI.MainView.EmptyThumbnailList(null);
+            CapturedPageCollection.Clear();
+            ResetStateToIdleOrWaitingForSave();
+        }
+
+        public void CancelCapture() { throw new NotImplementedException(); }
+        public void Scan(CaptureMode captureMode) { throw new NotImplementedException(); }
+        public void ImportFileList(int index, string[] files) { throw new NotImplementedException(); }
+        public void SelectPageToDisplay(ScanToPDFPage page) { throw new NotImplementedException(); }
+        public void SelectPageToDisplay(ScanToPDFPage page, int index) { throw new NotImplementedException(); }
+        public void SaveImageAt(int index) { throw new NotImplementedException(); }
+        public void SavePageAsTemplate(ScanToPDFPage page, string folder) { throw new NotImplementedException(); }
+        public ScanToPDFPage ClonePage(ScanToPDFPage page) { throw new NotImplementedException(); }
+        public void ResetCaptureBatchCounter() { throw new NotImplementedException(); }
+        #endregion
+
+        public void Dispose()
+        {
+        }
+    }
+}

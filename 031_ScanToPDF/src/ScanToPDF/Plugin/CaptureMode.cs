@@ -1,0 +1,11 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    public enum CaptureMode
+    {
+        ImportFromFile,
+        ImportFromFolder,
+        Scan,
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    public enum DeviceUIClosureMode
+    {
+        AutomaticallyCloseAfterCapture,
+        DoNotAutomaticallyClose,
+    }
+}

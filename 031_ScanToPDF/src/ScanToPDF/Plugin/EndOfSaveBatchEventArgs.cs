@@ -1,0 +1,13 @@
+namespace ScanToPDF.Plugin
+{
+    /// <summary>
+    /// The end of a save: the documents saved are in the core's DocumentSavedCollection.
+    /// </summary>
+    public class EndOfSaveBatchEventArgs : ScanToPDFBaseEventArgs
+    {
+        public EndOfSaveBatchEventArgs(IScanToPDF scanToPDFInstance)
+            : base(scanToPDFInstance)
+        {
+        }
+    }
+}

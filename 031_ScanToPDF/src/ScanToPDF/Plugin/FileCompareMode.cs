@@ -1,0 +1,14 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    public enum FileCompareMode
+    {
+        CreationDate,
+        LastAccessDate,
+        ModifiedDate,
+        Name,
+        None,
+        Size,
+    }
+}

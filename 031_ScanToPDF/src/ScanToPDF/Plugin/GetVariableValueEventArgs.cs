@@ -1,0 +1,26 @@
+namespace ScanToPDF.Plugin
+{
+    /// <summary>
+    /// Asks the plug-ins for the value of a variable of the expression language.
+    /// </summary>
+    public class GetVariableValueEventArgs : ScanToPDFBaseEventArgs
+    {
+        public GetVariableValueEventArgs(IScanToPDF scanToPDFInstance, string variableName)
+            : base(scanToPDFInstance)
+        {
+            VariableName = variableName;
+        }
+
+        public string VariableName { get; private set; }
+
+        private object value;
+
+        public object Value
+        {
+            get { return value; }
+            set { this.value = value; HasValue = true; }
+        }
+
+        public bool HasValue { get; set; }
+    }
+}

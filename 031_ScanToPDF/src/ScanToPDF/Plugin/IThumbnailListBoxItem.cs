@@ -1,0 +1,8 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    public interface IThumbnailListBoxItem
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    public enum MarginMode
+    {
+        Large,
+        None,
+        Normal,
+    }
+}

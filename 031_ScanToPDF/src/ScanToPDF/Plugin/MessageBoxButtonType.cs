@@ -1,0 +1,17 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    /// <summary>
+    /// The buttons of a question box; the values are those of System.Windows.Forms.MessageBoxButtons.
+    /// </summary>
+    public enum MessageBoxButtonType
+    {
+        OK = 0,
+        OK_Cancel = 1,
+        YesNoCancel = 3,
+        YesNo = 4,
+        RetryCancel = 5,
+        YesCancel = 6,
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    public enum MessageBoxType
+    {
+        Critical,
+        Default,
+        Error,
+        Information,
+        Question,
+        Stop,
+        Warning,
+        YesNoWarning,
+    }
+}

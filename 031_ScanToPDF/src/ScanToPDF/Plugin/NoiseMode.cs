@@ -1,0 +1,11 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    public enum NoiseMode
+    {
+        High,
+        Low,
+        Normal,
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    public enum ScanToPDFCommand
+    {
+        ClearCapturedPages,
+        ImportNextFolderFile,
+        ImportSingleFile,
+        None,
+        Print,
+        ReprocessCapture,
+        Restart,
+        Save,
+        SaveSelected,
+        SaveSelectedRetain,
+        ScanAndSend,
+        ScanFromFileSystemFolder,
+        ScanFromSelectedDevice,
+        SelectCaptureDevice,
+        Send,
+        StatusSummaryReProcessCapture,
+    }
+}

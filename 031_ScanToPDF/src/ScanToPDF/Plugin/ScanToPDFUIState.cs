@@ -1,0 +1,27 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    /// <summary>
+    /// What the user interface allows at the moment; plug-ins change it through plugInUpdateUIState.
+    /// </summary>
+    public class ScanToPDFUIState
+    {
+        public bool AllowCapture { get; set; } = true;
+        public bool AllowCaptureInterruption { get; set; }
+        public bool AllowOptionsEditing { get; set; } = true;
+        public bool AllowDocumentRelease { get; set; } = true;
+        public bool AllowPageDelete { get; set; } = true;
+        public bool AllowActivationKeyEditing { get; set; } = true;
+        public bool IsDisplayingDocumentView { get; set; }
+        public bool OverrideSaveOptions { get; set; }
+        public string OverrideSaveOptionsComment { get; set; }
+        public bool OverrideDeviceOptions { get; set; }
+        public string OverrideDeviceOptionsComment { get; set; }
+
+        public ScanToPDFUIState Clone()
+        {
+            return (ScanToPDFUIState)MemberwiseClone();
+        }
+    }
+}

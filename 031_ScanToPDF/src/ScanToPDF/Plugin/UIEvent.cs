@@ -1,0 +1,10 @@
+using System;
+
+namespace ScanToPDF.Plugin
+{
+    public enum UIEvent
+    {
+        BuildPDF,
+        PlugInWaitUntilIdle,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ScanToPDF
+{
+    public enum ThumbnailSize
+    {
+        Regular,
+        Large,
+        ExtraLarge,
+    }
+}

@@ -1,0 +1,609 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+using Vallator.Core.Localisation;
+using Vallator.Gui.ThumbnailListBox;
+
+using ScanToPDF.Core;
+using ScanToPDF.Plugin;
+
+namespace ScanToPDF.UI
+{
+	/// <summary>
+	/// The main window's menus, commands, tabs, message boxes and batch view.
+	/// </summary>
+	public sealed partial class MainFrame
+	{
+		const bool SHOW_TABBED_UI = true;
+		private const int WM_COPYDATA = 0x004A;
+
+		#region Menus
+		void RegisterMenuEventHandlers()
+		{
+			menuSelectDevice.DropDownItems.AddRange(new ToolStripItem[] { menuSelTwainDevice, menuSelWIADevice });
+			menuImport.DropDownItems.AddRange(new ToolStripItem[] { menuImportSingleFile, menuImportFromFolder });
+			menuFile.DropDownItems.AddRange(new ToolStripItem[] { menuSelectDevice, menuScan, menuImport, new ToolStripSeparator(),
+				menuSave, menuSend, menuAbandonBatch, new ToolStripSeparator(), menuOpenSaveFolder, menuViewLastSavedFile,
+				menuExportSettings, new ToolStripSeparator(), menuExit });
+			menuView.DropDownItems.AddRange(new ToolStripItem[] { menuShowDeviceUI, menuAutomaticSaveUI, menuShowMailUI,
+				menuShowDocumentView, new ToolStripSeparator(), menuOptions });
+			menuHelp.DropDownItems.AddRange(new ToolStripItem[] { menuShowHelp, menuCheckForUpdate, menuAbout });
+			mainFrameMenuStrip.Items.AddRange(new ToolStripItem[] { menuFile, menuEdit, menuView, menuHelp });
+
+			menuSelTwainDevice.Click += ShowSelectCaptureSource;
+			menuSelWIADevice.Click += ShowSelectCaptureSource;
+			menuScan.Click += (sender, e) => scanToPDFCore.QueueCommand(ScanToPDFCommand.ScanFromSelectedDevice);
+			menuImportSingleFile.Click += (sender, e) => scanToPDFCore.QueueCommand(ScanToPDFCommand.ImportSingleFile);
+			menuImportFromFolder.Click += (sender, e) => scanToPDFCore.QueueCommand(ScanToPDFCommand.ImportNextFolderFile);
+			menuSave.Click += (sender, e) => scanToPDFCore.QueueCommand(ScanToPDFCommand.Save);
+			menuSend.Click += (sender, e) => scanToPDFCore.QueueCommand(ScanToPDFCommand.Send);
+			menuAbandonBatch.Click += (sender, e) => scanToPDFCore.AbandonBatchCommand();
+			menuOpenSaveFolder.Click += (sender, e) => OpenWithShell(scanToPDFCore.CoreSettings.CapturePreferences.SaveOptionsDefinition.DefaultFolder);
+			menuViewLastSavedFile.Click += (sender, e) => OpenWithShell(scanToPDFCore.LastOutputFilePath);
+			menuExportSettings.Click += MenuExportSettings_Click;
+			menuExit.Click += (sender, e) => (TabbedMainFrameParent ?? (Form)this).Close();
+			menuShowDeviceUI.Click += ToggleDeviceUIHandler;
+			menuAutomaticSaveUI.Click += ToggleAutomaticSaveUIHandler;
+			menuShowMailUI.Click += ToggleMailUIHandler;
+			menuShowDocumentView.Click += (sender, e) => ShowDocumentViewPage();
+			menuOptions.Click += ShowOptions;
+			menuShowHelp.Click += (sender, e) => ShowHelp();
+			menuCheckForUpdate.Click += (sender, e) => VisitWebLink(scanToPDFCore.Localiser.ResourceString("Product.Url"));
+			menuAbout.Click += (sender, e) => ShowLogoForm(true);
+			menuFile.DropDownOpening += (sender, e) =>
+			{
+				menuSave.Enabled = menuSend.Enabled = menuAbandonBatch.Enabled = scanToPDFCore.CapturedPageCollection.Count > 0;
+				menuViewLastSavedFile.Enabled = File.Exists(scanToPDFCore.LastOutputFilePath);
+			};
+			menuView.DropDownOpening += (sender, e) => RefreshDeviceUIIcon();
+
+			tbCaptureButton.Tag = scanToPDFCore.CoreSettings.UserSettings.captureActionDefault;
+			tbSaveButton.Tag = ScanToPDFCommand.Save;
+			tbSaveButton.DropDownItems.AddRange(new ToolStripItem[] { tbSaveOpButton, tbSendOnlyButton });
+			tbCancelImport.Click += (sender, e) => scanToPDFCore.CancelCapture();
+		}
+
+		void MenuExportSettings_Click(object sender, EventArgs e)
+		{
+			using (SaveFileDialog dialog = new SaveFileDialog())
+			{
+				dialog.Filter = "Zip (*.zip)|*.zip";
+				dialog.FileName = scanToPDFCore.InternalName + "Settings.zip";
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					scanToPDFCore.SaveSettings();
+					new ZippedSettingsHelper(scanToPDFCore, null).ZipSettings(scanToPDFCore.ScanToPDFCommonApplicationDataFolder, dialog.FileName);
+				}
+			}
+		}
+
+		static void OpenWithShell(string path)
+		{
+			if (string.IsNullOrEmpty(path) || !(File.Exists(path) || Directory.Exists(path)))
+				return;
+			try
+			{
+				if (Environment.OSVersion.Platform == PlatformID.Unix)
+					Process.Start("xdg-open", "\"" + path + "\"");
+				else
+					Process.Start(path);
+			}
+			catch (Exception) { }
+		}
+
+		void LoadUIElementText(ILocaliser localiser, UIElement uiElement)
+		{
+			if (localiser == null)
+				return;
+			switch (uiElement)
+			{
+				case UIElement.MainMenuBar:
+					foreach (ToolStripMenuItem item in new ToolStripMenuItem[] { menuFile, menuSelectDevice, menuSelTwainDevice, menuSelWIADevice,
+						menuScan, menuImport, menuImportSingleFile, menuImportFromFolder, menuSave, menuSend, menuAbandonBatch,
+						menuOpenSaveFolder, menuViewLastSavedFile, menuExportSettings, menuExit, menuEdit, menuView, menuShowDeviceUI,
+						menuAutomaticSaveUI, menuShowMailUI, menuShowDocumentView, menuOptions, menuHelp, menuShowHelp, menuCheckForUpdate, menuAbout })
+					{
+						item.Text = localiser.ResourceString("Menu." + item.Name + ".Text");
+					}
+					break;
+				case UIElement.ToolBar:
+					foreach (ToolStripItem item in toolBar.Items)
+						LoadToolStripItemText(localiser, item);
+					foreach (ToolStripItem item in tbCaptureButton.DropDownItems)
+						LoadToolStripItemText(localiser, item);
+					foreach (ToolStripItem item in tbSaveButton.DropDownItems)
+						LoadToolStripItemText(localiser, item);
+					break;
+			}
+		}
+
+		static void LoadToolStripItemText(ILocaliser localiser, ToolStripItem item)
+		{
+			if (string.IsNullOrEmpty(item.Name))
+				return;
+			item.Text = localiser.ResourceString("ToolBar." + item.Name + ".Text");
+			item.ToolTipText = item.Text;
+		}
+
+		void ShowLogoForm(bool aboutForm)
+		{
+			Bitmap splash = scanToPDFCore.Resourcer.GetResource(ResourceTypes.Sprite, "Splash.png") as Bitmap ?? new Bitmap(551, 282);
+			string url = scanToPDFCore.Localiser.ResourceString("Product.Url");
+			splashForm = new LogoForm(this, scanToPDFCore.Localiser, splash, aboutForm, scanToPDFCore.ActivationEventArgs.SerialNo, url,
+				(sender, e) => VisitWebLink(url));
+			if (aboutForm)
+				splashForm.ShowDialog(this);
+			else
+				splashForm.Show();
+		}
+
+		void ShowDocumentViewPage()
+		{
+			if (documentViewPage == null || documentViewPage.IsDisposed)
+				documentViewPage = new ScanToPDFUI.WinForms.Forms.DocumentViewPage(scanToPDFCore, this);
+			UIState.IsDisplayingDocumentView = true;
+			documentViewPage.FormClosed += (sender, e) => UIState.IsDisplayingDocumentView = false;
+			AddTab(STR_DocumentViewPage, documentViewPage, true);
+		}
+		#endregion
+
+		#region Options and help
+		internal void ShowOptions(object sender, EventArgs e)
+		{
+			if (ContainsTab(STR_Options))
+			{
+				SelectTab(STR_Options);
+				return;
+			}
+			bool asTabForm = SHOW_TABBED_UI && SupportsTabbedUI;
+			optionsForm = new OptionsForm(scanToPDFCore, asTabForm);
+			if (e is CaptureImportSourceEventArgs)
+				optionsForm.SelectAutoFileFolder();
+			if (asTabForm)
+			{
+				AddTab(STR_Options, optionsForm, true);
+			}
+			else
+			{
+				using (optionsForm)
+					optionsForm.ShowDialog(this);
+				optionsForm = null;
+			}
+		}
+
+		internal static void ShowHelp()
+		{
+			VisitWebLink(helpContextUrl);
+		}
+
+		public void InitialiseHelpTopics(Control control)
+		{
+			InitialiseHelpTopics(control, null, null);
+		}
+
+		public void InitialiseHelpTopics(Control control, Control helpControl)
+		{
+			InitialiseHelpTopics(control, helpControl, null);
+		}
+
+		/// <summary>
+		/// Remembers the control the help refers to; a help table, where a page gives one, names its address on the first line.
+		/// </summary>
+		public void InitialiseHelpTopics(Control control, Control helpControl, Stream helpTableStream)
+		{
+			helpContextCtrl = helpControl ?? control;
+			helpContextUrl = scanToPDFCore.Localiser.ResourceString("Product.HelpUrl");
+			if (helpTableStream != null)
+			{
+				using (StreamReader reader = new StreamReader(helpTableStream))
+				{
+					string line = reader.ReadLine();
+					if (!string.IsNullOrEmpty(line))
+						helpContextUrl = line.Trim();
+				}
+			}
+		}
+		#endregion
+
+		#region Tabs
+		bool ContainsTab(string name)
+		{
+			return SupportsTabbedUI && TabbedMainFrameParent.Tabs.Exists(t => t.Content != null && t.Content.Name == name);
+		}
+
+		void SelectTab(string name)
+		{
+			int index = TabbedMainFrameParent.Tabs.FindIndex(t => t.Content != null && t.Content.Name == name);
+			if (index >= 0)
+				TabbedMainFrameParent.SelectedTabIndex = index;
+		}
+
+		/// <summary>
+		/// Shows the form in a tab of the tabbed window, or on its own where there is none.
+		/// </summary>
+		public void AddTab(string name, Form form, bool select)
+		{
+			form.Name = name;
+			if (SupportsTabbedUI)
+			{
+				TabbedMainFrameParent.Tabs.Add(new Stratman.Windows.Forms.TitleBarTabs.TitleBarTab(TabbedMainFrameParent) { Content = form });
+				if (select)
+					TabbedMainFrameParent.SelectedTabIndex = TabbedMainFrameParent.Tabs.Count - 1;
+			}
+			else
+			{
+				form.Show(this);
+				if (select)
+					form.Activate();
+			}
+		}
+		#endregion
+
+		#region Commands
+		public bool ExecuteCommand(UICommand uiCommand)
+		{
+			object result;
+			return ExecuteCommand(uiCommand, out result);
+		}
+
+		public bool ExecuteCommand(UICommand uiCommand, params object[] parameters)
+		{
+			object result;
+			return ExecuteCommand(uiCommand, out result, parameters);
+		}
+
+		public bool ExecuteCommand(UICommand uiCommand, out object result, params object[] parameters)
+		{
+			result = null;
+			switch (uiCommand)
+			{
+				case UICommand.ShowAboutBox:
+					ShowLogoForm(false);
+					return true;
+				case UICommand.SetLangString:
+				case UICommand.SetError:
+					return splashForm != null && splashForm.ExecuteCommand(UICommand.SetLangString, out result, parameters);
+				case UICommand.WindowStateShow:
+					FormWindowState state;
+					if (parameters.Length > 0 && Enum.TryParse(Convert.ToString(parameters[0]), true, out state))
+						(TabbedMainFrameParent ?? (Form)this).WindowState = state;
+					return true;
+				case UICommand.Destroy:
+					UISettings.SaveToXMLFile(UIPreferencesFilePath);
+					return true;
+				case UICommand.RefreshCoreSettings:
+				case UICommand.RefreshUI:
+				case UICommand.RefreshUIState:
+				case UICommand.RefreshSubscribers:
+					RefreshClientUI();
+					return true;
+				case UICommand.SetStatusBarText:
+					SetStatusBarMessage(parameters.Length > 0 ? Convert.ToString(parameters[0]) : string.Empty);
+					return true;
+				case UICommand.SetScanSideButtonWarningMessage:
+					SetStatusBarMessage(parameters.Length > 0 ? Convert.ToString(parameters[0]) : string.Empty);
+					return true;
+				case UICommand.NavigateTo:
+				case UICommand.OpenUrl:
+				case UICommand.OpenWebPageBrowser:
+					if (parameters.Length > 0)
+						VisitWebLink(Convert.ToString(parameters[0]));
+					return true;
+				case UICommand.ActivationPageSelected:
+					ShowOptions(this, EventArgs.Empty);
+					return true;
+				default:
+					return false;
+			}
+		}
+
+		/// <summary>
+		/// Called by the core once it has attached this window: restores the user interface settings, localises and shows the window.
+		/// </summary>
+		internal void Start()
+		{
+			UISettings.LoadFromXMLFile(AllUsersUIPreferencesFilePath);
+			UISettings.LoadFromXMLFile(UIPreferencesFilePath);
+			LoadLanguageDependentResources(scanToPDFCore.Localiser);
+			SetUIPreferences();
+			SetUIItemsVisibility();
+			toolBar.Visible = true;
+			RefreshDeviceUIIcon();
+			ProcessCommandLineArguments(scanToPDFCore.CommandLineArguments);
+			Application.Idle += new EventHandler(Application_Idle);
+			started = true;
+		}
+
+		void Application_Idle(object sender, EventArgs e)
+		{
+			if (started && splashForm != null && !splashForm.Visible)
+				splashForm = null;
+		}
+
+		void RefreshClientUI()
+		{
+			SetUIItemsVisibility();
+			RefreshDeviceUIIcon();
+			capturedPagesThumbnailList.Invalidate();
+		}
+
+		void ToggleEcoMode(bool on, bool force)
+		{
+			IsInRefreshEcoMode = on && UseRefreshEcoMode;
+		}
+
+		public bool DeviceUI
+		{
+			get { return scanToPDFCore.CoreSettings.CaptureDeviceSettings.ShowDeviceUI; }
+			set
+			{
+				scanToPDFCore.CoreSettings.CaptureDeviceSettings.ShowDeviceUI = value;
+				RefreshDeviceUIIcon();
+			}
+		}
+
+		bool MailUI
+		{
+			get { return scanToPDFCore.CoreSettings.CapturePreferences.LaunchMailClient; }
+			set
+			{
+				scanToPDFCore.CoreSettings.CapturePreferences.LaunchMailClient = value;
+				RefreshDeviceUIIcon();
+			}
+		}
+
+		bool AutomaticSaveUI
+		{
+			get { return scanToPDFCore.CoreSettings.CapturePreferences.FixedSavedOptions.AutomaticSave; }
+			set
+			{
+				scanToPDFCore.CoreSettings.CapturePreferences.FixedSavedOptions.AutomaticSave = value;
+				RefreshDeviceUIIcon();
+			}
+		}
+
+		void RefreshDeviceUIIcon()
+		{
+			tbShowDeviceUI.Checked = menuShowDeviceUI.Checked = DeviceUI;
+			tbShowMailUI.Checked = menuShowMailUI.Checked = MailUI;
+			tbAutomaticSaveUI.Checked = menuAutomaticSaveUI.Checked = AutomaticSaveUI;
+		}
+
+		internal void SharedWindProc(ref Message m)
+		{
+			if (m.Msg == WM_COPYDATA && m.LParam != IntPtr.Zero)
+			{
+				Win32Interop.User32.COPYDATASTRUCT data = (Win32Interop.User32.COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, typeof(Win32Interop.User32.COPYDATASTRUCT));
+				string commandLine = Marshal.PtrToStringUni(data.lpData, data.cbData / 2);
+				scanToPDFCore.ProcessCommandLine(Vallator.Core.CommandLine.CommandLineArguments.Split(commandLine));
+			}
+			else if (m.Msg == SCANTOPDF_USER_MSG)
+			{
+				scanToPDFCore.QueueCommand((ScanToPDFCommand)m.WParam.ToInt32());
+			}
+		}
+
+		protected override void WndProc(ref Message m)
+		{
+			SharedWindProc(ref m);
+			base.WndProc(ref m);
+		}
+
+		internal bool SendEmailUsingMailto(string to, string subject, string body, string[] attachments)
+		{
+			string mailto = string.Format("mailto:{0}?subject={1}&body={2}", Uri.EscapeDataString(to ?? string.Empty),
+				Uri.EscapeDataString(subject ?? string.Empty), Uri.EscapeDataString(body ?? string.Empty));
+			if (attachments != null)
+				foreach (string attachment in attachments)
+					mailto += "&attach=" + Uri.EscapeDataString(attachment);
+			try
+			{
+				if (Environment.OSVersion.Platform == PlatformID.Unix)
+					Process.Start("xdg-open", mailto);
+				else
+					Process.Start(mailto);
+				return true;
+			}
+			catch (Exception ex)
+			{
+				MessageBox(MessageBoxType.Warning, ex.Message);
+				return false;
+			}
+		}
+
+		internal string GetPDFPassword(PDFProgressEventArgs e)
+		{
+			using (PasswordDialog dialog = new PasswordDialog(e))
+			{
+				return dialog.ShowDialog(this) == DialogResult.OK ? dialog.Password : null;
+			}
+		}
+		#endregion
+
+		#region Message boxes and UI thread
+		public void MessageBox(MessageBoxType messageBoxType, string message)
+		{
+			MessageBox(messageBoxType, message, null);
+		}
+
+		public void MessageBox(MessageBoxType messageBoxType, string message, string caption)
+		{
+			MessageBoxQuestion(this, messageBoxType, message, caption, MessageBoxButtonType.OK, true);
+		}
+
+		public int MessageBoxQuestion(MessageBoxType messageBoxType, string question, string caption)
+		{
+			return MessageBoxQuestion(this, messageBoxType, question, caption, MessageBoxButtonType.YesNo, true);
+		}
+
+		public int MessageBoxQuestion(MessageBoxType messageBoxType, string question, string caption, MessageBoxButtonType messageBoxButtons, bool defaultToYes)
+		{
+			return MessageBoxQuestion(this, messageBoxType, question, caption, messageBoxButtons, defaultToYes);
+		}
+
+		public void ExecuteUIAction(Action action)
+		{
+			if (InvokeRequired)
+				Invoke(action);
+			else
+				action();
+		}
+
+		public T ExecuteUIFunction<T>(Func<T> function)
+		{
+			return InvokeRequired ? (T)Invoke(function) : function();
+		}
+		#endregion
+
+		#region Batch view
+		void SetPictureDisplaySettings()
+		{
+			pictureViewer.LoadResources(scanToPDFCore.Resourcer);
+		}
+
+		void SetCapturedPagesThumbnailListItemHeight()
+		{
+			int height = UISettings.ThumbnailSize == ThumbnailSize.ExtraLarge ? 240 : UISettings.ThumbnailSize == ThumbnailSize.Large ? 180 : 120;
+			capturedPagesThumbnailList.ItemHeight = height;
+		}
+
+		void RespondToImageRotateFromViewer(object sender, Vallator.Gui.PictureViewer.ImageRotateEventArgs e)
+		{
+			ScanToPDFPage page = GetCurrentPage();
+			if (page != null)
+				RotatePage(page, e.RotateFlipType == RotateFlipType.Rotate270FlipNone);
+		}
+
+		void mainSplitContainer_Panel1_Resize(object sender, EventArgs e)
+		{
+			if (prevScannedFilesListBoxWidth != mainSplitContainer.Panel1.Width)
+			{
+				prevScannedFilesListBoxWidth = mainSplitContainer.Panel1.Width;
+				capturedPagesThumbnailList.Invalidate();
+			}
+		}
+
+		int SelectedPagesCount
+		{
+			get { return capturedPagesThumbnailList.CheckedItems.Count; }
+		}
+
+		List<ScanToPDFPage> GetSelectedPages(bool includeFocusedWhenNoneChecked)
+		{
+			List<ScanToPDFPage> pages = new List<ScanToPDFPage>();
+			foreach (int index in capturedPagesThumbnailList.CheckedIndices)
+				pages.Add(GetPageFromThumbnailsListItem(index));
+			if (pages.Count == 0 && includeFocusedWhenNoneChecked && GetCurrentPage() != null)
+				pages.Add(GetCurrentPage());
+			return pages;
+		}
+
+		ScanToPDFPage GetPageFromThumbnailsListItem(int index)
+		{
+			return index >= 0 && index < capturedPagesThumbnailList.Items.Count ? capturedPagesThumbnailList[index].Page : null;
+		}
+
+		public void SetCurrentThumbnail(int index)
+		{
+			capturedPagesThumbnailList.FocusIndex = index;
+		}
+
+		public void SetCurrentThumbnail(ScanToPDFPage page)
+		{
+			SetCurrentThumbnail(capturedPagesThumbnailList.FindThumbnailListBoxItemIndexFromPage(page));
+		}
+
+		public ScanToPDFPage GetCurrentPage()
+		{
+			return GetPageFromThumbnailsListItem(capturedPagesThumbnailList.FocusIndex);
+		}
+
+		/// <summary>
+		/// The page under the last right click, else the page in focus.
+		/// </summary>
+		public ScanToPDFPage GetHitPage()
+		{
+			ListClickEventArgs args = scanToPDFCore.CaptureProperties.ListClickEventArgs;
+			return args != null && args.Page != null ? args.Page : GetCurrentPage();
+		}
+
+		public bool AddNewThumbnail(int position, ScanToPDFPage scanToPDFPage)
+		{
+			ThumbnailListBoxItem item = capturedPagesThumbnailList.CreateItem(scanToPDFPage);
+			if (position < 0 || position >= capturedPagesThumbnailList.Items.Count)
+				capturedPagesThumbnailList.Items.Add(item);
+			else
+				capturedPagesThumbnailList.Items.Insert(position, item);
+			return true;
+		}
+
+		public void RemoveThumbnailsCorrespondingToPage(ScanToPDFPage pageToRemove)
+		{
+			int index = capturedPagesThumbnailList.FindThumbnailListBoxItemIndexFromPage(pageToRemove);
+			if (index >= 0)
+				capturedPagesThumbnailList.Items.RemoveAt(index);
+			if (SecondaryView != null)
+				SecondaryView.RemoveThumbnailsCorrespondingToPage(pageToRemove);
+		}
+
+		public void RemoveThumbnailsCorrespondingToPages(IEnumerable<ScanToPDFPage> pagesToRemove)
+		{
+			foreach (ScanToPDFPage page in new List<ScanToPDFPage>(pagesToRemove))
+				RemoveThumbnailsCorrespondingToPage(page);
+		}
+
+		public bool RefreshThumbnail(int index)
+		{
+			if (index < 0 || index >= capturedPagesThumbnailList.Items.Count)
+				return false;
+			capturedPagesThumbnailList.RefreshItem(index);
+			return true;
+		}
+
+		public bool RefreshThumbnail(ScanToPDFPage page)
+		{
+			return capturedPagesThumbnailList.RefreshItem(page);
+		}
+
+		public void RefreshThumbnailList(int drawBatchVisualisationMargin)
+		{
+			capturedPagesThumbnailList.DrawBatchVisualisationMargin = drawBatchVisualisationMargin;
+			capturedPagesThumbnailList.Invalidate();
+		}
+
+		public List<ScanToPDFPage> EmptyThumbnailList(DocumentJobEventArgs evArgs)
+		{
+			List<ScanToPDFPage> pages = new List<ScanToPDFPage>();
+			for (int i = 0; i < capturedPagesThumbnailList.Items.Count; i++)
+				pages.Add(GetPageFromThumbnailsListItem(i));
+			capturedPagesThumbnailList.DisposeOfItems();
+			pictureViewer.Image = null;
+			return pages;
+		}
+
+		public bool IsPageSelected(ScanToPDFPage page)
+		{
+			int index = capturedPagesThumbnailList.FindThumbnailListBoxItemIndexFromPage(page);
+			return index >= 0 && capturedPagesThumbnailList.GetItemChecked(index);
+		}
+
+		void LoadContextualMenuLanguageDependentResources(ILocaliser localiser, ListClickEventArgs listClickEventArgs)
+		{
+			foreach (ToolStripMenuItem item in new ToolStripMenuItem[] { miReplacePage, miCaptureReplacePageScan, miCaptureReplacePageImportSingleFile,
+				miCaptureReplacePageFromFolder, miCaptureInsertImages, miCaptureInsertImagesScan, miCaptureInsertImagesImportSingleFile,
+				miCaptureInsertImagesImportFromFolder, miMoveSelectedImages, miCopySelectedImages, miDeleteImages, miDeleteUnselectedImages,
+				miSaveImages, miSaveImagesRetain, miSelectAllPages, miSelectCurrentDocument, miClearSelection, miRotateAntiClockwise,
+				miRotateClockwise, miBlankPage })
+			{
+				if (item != null && !string.IsNullOrEmpty(item.Name))
+					item.Text = localiser.ResourceString("Menu." + item.Name + ".Text");
+			}
+		}
+		#endregion
+	}
+}

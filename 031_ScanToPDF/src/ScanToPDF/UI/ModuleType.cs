@@ -1,0 +1,12 @@
+using System;
+
+namespace ScanToPDF.UI
+{
+    public enum ModuleType
+    {
+        Internal,
+        Invisible,
+        Main,
+        Optional,
+    }
+}

@@ -1,0 +1,11 @@
+namespace ScanToPDF.UI
+{
+    /// <summary>
+    /// Images of the plug-in list's view buttons.
+    /// </summary>
+    public enum ViewsEnum
+    {
+        Icon,
+        Row,
+    }
+}

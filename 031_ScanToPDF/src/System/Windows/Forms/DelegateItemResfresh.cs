@@ -1,0 +1,4 @@
+namespace System.Windows.Forms
+{
+    public delegate void DelegateItemResfresh(int index);
+}

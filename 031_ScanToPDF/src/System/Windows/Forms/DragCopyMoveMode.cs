@@ -1,0 +1,12 @@
+using System;
+
+namespace System.Windows.Forms
+{
+    public enum DragCopyMoveMode
+    {
+        Copy,
+        DragCopy,
+        DragMove,
+        Move,
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace System.Windows.Forms
+{
+    public class ListViewExtended: ListView
+    {
+    }
+}

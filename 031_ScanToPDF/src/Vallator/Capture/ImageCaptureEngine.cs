@@ -1,0 +1,10 @@
+using System;
+
+namespace Vallator.Capture
+{
+    public enum ImageCaptureEngine
+    {
+        Twain,
+        Wia,
+    }
+}

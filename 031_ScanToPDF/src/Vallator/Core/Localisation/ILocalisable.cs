@@ -1,0 +1,10 @@
+namespace Vallator.Core.Localisation
+{
+	/// <summary>
+	/// An object whose texts follow the current language.
+	/// </summary>
+	public interface ILocalisable
+	{
+		void LoadLanguageDependentResources(ILocaliser localiser);
+	}
+}
