@@ -218,7 +218,7 @@ namespace ScanToPDF.Core
         public event EventHandler<ThumbnailListItemPaintEventArgs> plugInThumbnailListItemPaint;
         public event EventHandler<Vallator.Gui.ThumbnailListBox.ThumnailListBoxItemToolTipEventArgs> plugInThumbnailListItemToolTip;
         public event EventHandler<CaptureImportSourceEventArgs> plugInGetImportSource;
-        public event EventHandler<PlugInMessageEventArgs> plugInMessage;
+        public event EventHandler<MessageEventArgs> plugInMessage;
         public event EventHandler<SyntaxEventArgs> plugInGetSyntax;
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace ScanToPDF.Core
         /// </summary>
         public void TriggerPlugInMessage(string message, object data = null)
         {
-            TriggerSpecificPlugInEvent("plugInMessage", new PlugInMessageEventArgs(this, message, data), EventTriggerId.PlugIn);
+            TriggerSpecificPlugInEvent("plugInMessage", new MessageEventArgs(this, message, data), EventTriggerId.PlugIn);
         }
         #endregion
 
@@ -310,51 +310,6 @@ namespace ScanToPDF.Core
 
         public bool UseDocumentTemplates { get { return Directory.Exists(TemplatesFolder); } }
 
-        /// <summary>
-        /// Asks whether a batch that holds pages may be abandoned; true when the user cancels.
-        /// </summary>
-        public bool AbandonBatchCommand()
-        {
-            if (CapturedPageCollection.Count == 0)
-                return false;
-            if (ScanToPDFUI != null && ScanToPDFUI.MessageBoxQuestion(MessageBoxType.Question,
-                Localiser.ResourceString("MessageBox.AbandonBatchQuestion.Text"), VallatorProductName) <= 0)
-                return true;
-            ClearCapturedPages();
-            return false;
-        }
-
-        public void QueueCommand(ScanToPDFCommand command)
-        {
-            switch (command)
-            {
-                case ScanToPDFCommand.None:
-                    break;
-                case ScanToPDFCommand.ClearCapturedPages:
-                    AbandonBatchCommand();
-                    break;
-                default:
-                    throw new NotImplementedException();
-            }
-        }
-
-        public void ClearCapturedPages()
-        {
-            if (ScanToPDFUI != null && ScanToPDFUI.MainView != null)
-                ScanToPDFUI.MainView.EmptyThumbnailList(null);
-            CapturedPageCollection.Clear();
-            ResetStateToIdleOrWaitingForSave();
-        }
-
-        public void CancelCapture() { throw new NotImplementedException(); }
-        public void Scan(CaptureMode captureMode) { throw new NotImplementedException(); }
-        public void ImportFileList(int index, string[] files) { throw new NotImplementedException(); }
-        public void SelectPageToDisplay(ScanToPDFPage page) { throw new NotImplementedException(); }
-        public void SelectPageToDisplay(ScanToPDFPage page, int index) { throw new NotImplementedException(); }
-        public void SaveImageAt(int index) { throw new NotImplementedException(); }
-        public void SavePageAsTemplate(ScanToPDFPage page, string folder) { throw new NotImplementedException(); }
-        public ScanToPDFPage ClonePage(ScanToPDFPage page) { throw new NotImplementedException(); }
-        public void ResetCaptureBatchCounter() { throw new NotImplementedException(); }
         #endregion
 
         public void Dispose()

@@ -21,5 +21,9 @@ namespace ScanToPDF.Plugin
         plugInDocumentVisualisation,
         plugInGetImportSource,
         profilePrefsCommit,
+        JobBegun,
+        CaptureComplete,
+        PoolImages,
+        LoadDocument,
     }
 }

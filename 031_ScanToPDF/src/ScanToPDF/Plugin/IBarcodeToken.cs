@@ -3,9 +3,9 @@ namespace ScanToPDF.Plugin
     /// <summary>
     /// A barcode read on a page.
     /// </summary>
-    public interface IBarcodeToken
+    public interface IBarcodeToken : IToken
     {
-        string Text { get; }
-        string Type { get; }
+        BarcodeType Type { get; }
+        BarcodeDirection Direction { get; }
     }
 }

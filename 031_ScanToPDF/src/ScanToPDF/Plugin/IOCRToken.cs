@@ -1,10 +1,9 @@
 namespace ScanToPDF.Plugin
 {
     /// <summary>
-    /// A word recognised on a page.
+    /// A word recognised on a page; a token whose text is "\n" marks the end of a paragraph.
     /// </summary>
-    public interface IOCRToken
+    public interface IOCRToken : IToken
     {
-        string Text { get; }
     }
 }

@@ -17,5 +17,10 @@ namespace ScanToPDF.Plugin
         public EventTriggerId EventTriggerId { get; set; }
 
         public bool Cancel { get; set; }
+
+        /// <summary>
+        /// Set by a plug-in that has done the job itself, so that the core doesn't.
+        /// </summary>
+        public bool JobDoneByPlugIn { get; set; }
     }
 }

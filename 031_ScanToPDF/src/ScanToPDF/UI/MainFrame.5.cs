@@ -276,6 +276,20 @@ namespace ScanToPDF.UI
 				case UICommand.Destroy:
 					UISettings.SaveToXMLFile(UIPreferencesFilePath);
 					return true;
+				case UICommand.Refresh:
+					DisplayPage(parameters.Length > 0 ? parameters[0] as ScanToPDFPage : GetCurrentPage());
+					return true;
+				case UICommand.RefreshAllPages:
+					ScanToPDFPage refreshed = parameters.Length > 0 ? parameters[0] as ScanToPDFPage : null;
+					if (refreshed != null)
+					{
+						RefreshThumbnail(refreshed);
+						if (refreshed == GetCurrentPage())
+							DisplayPage(refreshed);
+					}
+					else
+						capturedPagesThumbnailList.Invalidate();
+					return true;
 				case UICommand.RefreshCoreSettings:
 				case UICommand.RefreshUI:
 				case UICommand.RefreshUIState:
@@ -323,6 +337,16 @@ namespace ScanToPDF.UI
 		{
 			if (started && splashForm != null && !splashForm.Visible)
 				splashForm = null;
+		}
+
+		/// <summary>
+		/// Shows the page in the viewer (none: an empty viewer) and the number of pages in the status bar.
+		/// </summary>
+		void DisplayPage(ScanToPDFPage page)
+		{
+			pictureViewer.Image = page != null ? page.ReadBitmapFromFile() : null;
+			pictureViewer.ToolStrip.Enabled = page != null;
+			SetStatusBarToNumberOfPages();
 		}
 
 		void RefreshClientUI()
@@ -493,13 +517,15 @@ namespace ScanToPDF.UI
 			get { return capturedPagesThumbnailList.CheckedItems.Count; }
 		}
 
-		List<ScanToPDFPage> GetSelectedPages(bool includeFocusedWhenNoneChecked)
+		/// <summary>
+		/// The checked pages, or the pages that aren't checked.
+		/// </summary>
+		List<ScanToPDFPage> GetSelectedPages(bool unselected)
 		{
 			List<ScanToPDFPage> pages = new List<ScanToPDFPage>();
-			foreach (int index in capturedPagesThumbnailList.CheckedIndices)
-				pages.Add(GetPageFromThumbnailsListItem(index));
-			if (pages.Count == 0 && includeFocusedWhenNoneChecked && GetCurrentPage() != null)
-				pages.Add(GetCurrentPage());
+			for (int index = 0; index < capturedPagesThumbnailList.Items.Count; index++)
+				if (capturedPagesThumbnailList.GetItemChecked(index) != unselected)
+					pages.Add(GetPageFromThumbnailsListItem(index));
 			return pages;
 		}
 
@@ -581,7 +607,7 @@ namespace ScanToPDF.UI
 			List<ScanToPDFPage> pages = new List<ScanToPDFPage>();
 			for (int i = 0; i < capturedPagesThumbnailList.Items.Count; i++)
 				pages.Add(GetPageFromThumbnailsListItem(i));
-			capturedPagesThumbnailList.DisposeOfItems();
+			capturedPagesThumbnailList.Items.Clear();
 			pictureViewer.Image = null;
 			return pages;
 		}

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading;
 
 namespace Vallator.Capture
 {
@@ -17,6 +20,9 @@ namespace Vallator.Capture
         public bool IsWIA { get { return Engine == ImageCaptureEngine.Wia; } }
 
         public abstract bool GetCaptureDeviceCapabilities(out ICaptureDeviceCapabilities captureDeviceCapabilities);
+
+        // Scans with the settings and yields one bitmap a page, lazily, at the resolution used; B/W 1 bpp, grey 8 bpp indexed, colour 24 bpp.
+        public abstract IEnumerable<Bitmap> Acquire(CaptureDeviceSettings settings, bool showDeviceUI, CancellationToken cancellationToken);
 
         public int CompareTo(CaptureDevice other)
         {

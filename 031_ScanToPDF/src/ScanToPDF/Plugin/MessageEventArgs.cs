@@ -3,16 +3,16 @@ namespace ScanToPDF.Plugin
     /// <summary>
     /// A named message sent to the plug-ins.
     /// </summary>
-    public class PlugInMessageEventArgs : ScanToPDFBaseEventArgs
+    public class MessageEventArgs : ScanToPDFBaseEventArgs
     {
-        public PlugInMessageEventArgs(IScanToPDF scanToPDFInstance, string message, object data)
+        public MessageEventArgs(IScanToPDF scanToPDFInstance, string messageName, object data)
             : base(scanToPDFInstance)
         {
-            Message = message;
+            MessageName = messageName;
             Data = data;
         }
 
-        public string Message { get; private set; }
+        public string MessageName { get; private set; }
 
         public object Data { get; private set; }
     }

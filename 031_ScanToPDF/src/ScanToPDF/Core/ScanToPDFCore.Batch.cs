@@ -1,0 +1,463 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Vallator.Capture;
+using Vallator.Win32;
+using ScanToPDF.Plugin;
+
+namespace ScanToPDF.Core
+{
+    /// <summary>
+    /// The commands on the batch: capture from the device, import files and folders, select, clone, clear.
+    /// </summary>
+    public partial class ScanToPDFCore
+    {
+        public event EventHandler<ImageCaptureEventArgs> plugInCaptureStart;
+        public event EventHandler<ImageEventArgs> plugInBitmapCapture;
+        public event EventHandler<ImageEventArgs> plugInFileCapture;
+        public event EventHandler<ImagesEventArgs> plugInPreprocessBitmap;
+        public event EventHandler<ImportFileEventArgs> plugInFileImport;
+        public event EventHandler<DocumentImportEventArgs> plugInConvertTextBasedPDF;
+        public event EventHandler<StatusDocumentJobEventArgs> plugInCaptureComplete;
+        public event EventHandler<ImageEventArgs> plugInSelectPage;
+        public event EventHandler<GetNextPageToDisplayEventArgs> plugInGetNextPageToDisplay;
+        public event EventHandler<ClonePageEventArgs> plugInClonePage;
+        public event EventHandler<ImageEventArgs> plugInDeleteImage;
+        public event EventHandler<DocumentJobEventArgs> plugInClearBatch;
+
+        private CancellationTokenSource captureCancellation;
+
+        /// <summary>
+        /// The folder of this run's page files.
+        /// </summary>
+        public string BatchFolder
+        {
+            get { return Path.Combine(Path.GetTempPath(), ProductName, "Batch" + System.Diagnostics.Process.GetCurrentProcess().Id); }
+        }
+
+        public void QueueCommand(ScanToPDFCommand command)
+        {
+            switch (command)
+            {
+                case ScanToPDFCommand.None:
+                    break;
+                case ScanToPDFCommand.ScanFromSelectedDevice:
+                    Scan(CaptureMode.Scan);
+                    break;
+                case ScanToPDFCommand.ImportNextFolderFile:
+                case ScanToPDFCommand.ScanFromFileSystemFolder:
+                    Scan(CaptureMode.ImportFromFolder);
+                    break;
+                case ScanToPDFCommand.ImportSingleFile:
+                    Scan(CaptureMode.ImportFromFile);
+                    break;
+                case ScanToPDFCommand.ClearCapturedPages:
+                    AbandonBatchCommand();
+                    break;
+                case ScanToPDFCommand.SelectCaptureDevice:
+                    BroadcastUICommand(UICommand.ActivationPageSelected);
+                    break;
+                default:
+                    throw new NotImplementedException();
+            }
+        }
+
+        /// <summary>
+        /// Captures pages from the selected device, a file the user picks, or the import folder, and puts them
+        /// where CaptureProperties says: appended, inserted at a position, or in place of the clicked page.
+        /// </summary>
+        public void Scan(CaptureMode captureMode)
+        {
+            if (!IsIdleOrWaitingForSave)
+                return;
+            ImageCaptureEventArgs startArgs = new ImageCaptureEventArgs(this, captureMode);
+            TriggerSpecificPlugInEvent("plugInCaptureStart", startArgs, EventTriggerId.JobBegun);
+            if (startArgs.Cancel)
+                return;
+
+            ScanToPDFDocument captured = new ScanToPDFDocument(this);
+            captureCancellation = new CancellationTokenSource();
+            CurrentApplicationState = captureMode == CaptureMode.Scan ? ApplicationState.Capturing : ApplicationState.File;
+            SetCaptureInterruption(true);
+            try
+            {
+                switch (captureMode)
+                {
+                    case CaptureMode.Scan:
+                        CaptureFromDevice(startArgs, captured);
+                        break;
+                    case CaptureMode.ImportFromFile:
+                        string[] files = ScanToPDFUI == null ? null : ScanToPDFUI.OpenFileDialogBrowseForFiles(
+                            Localiser.ResourceString("Dialog.ImportFile.Caption"), Localiser.ResourceString("Dialog.ImportFile.Filter"),
+                            CoreSettings.CapturePreferences.ImportSourceDefinition.Folder);
+                        ImportFiles(files ?? new string[0], captured);
+                        break;
+                    case CaptureMode.ImportFromFolder:
+                        ImportSourceDefinition source = CoreSettings.CapturePreferences.ImportSourceDefinition;
+                        string[] folderFiles = GetImportFolderFiles(source);
+                        if (folderFiles.Length == 0)
+                            Report(MessageBoxType.Information, Localiser.ResourceString("Error.ImportFolderEmpty", source.Folder));
+                        ImportFiles(folderFiles, captured);
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Report(MessageBoxType.Error, ex.Message);
+            }
+            finally
+            {
+                SetCaptureInterruption(false);
+                CaptureProperties.Set(true, false);
+                captureCancellation = null;
+                ResetStateToIdleOrWaitingForSave();
+            }
+            TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
+            DisplayPageAfterCapture(captured);
+        }
+
+        /// <summary>
+        /// Imports dropped files at a position of the batch.
+        /// </summary>
+        public void ImportFileList(int index, string[] files)
+        {
+            ScanToPDFDocument captured = new ScanToPDFDocument(this);
+            CaptureProperties.Set(false, false, index);
+            try
+            {
+                ImportFiles(files, captured);
+            }
+            finally
+            {
+                CaptureProperties.Set(true, false);
+                ResetStateToIdleOrWaitingForSave();
+            }
+            TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
+            DisplayPageAfterCapture(captured);
+        }
+
+        /// <summary>
+        /// Stops the capture under way after the page being captured.
+        /// </summary>
+        public void CancelCapture()
+        {
+            if (captureCancellation != null)
+            {
+                captureCancellation.Cancel();
+                CurrentApplicationState = ApplicationState.UserInterruption;
+            }
+        }
+
+        private void SetCaptureInterruption(bool allowed)
+        {
+            if (ScanToPDFUI != null && ScanToPDFUI.UIState != null)
+            {
+                ScanToPDFUI.UIState.AllowCaptureInterruption = allowed;
+                BroadcastUICommand(UICommand.RefreshUIState);
+            }
+        }
+
+        private void Report(MessageBoxType type, string message)
+        {
+            if (ScanToPDFUI != null)
+                ScanToPDFUI.MessageBox(type, message);
+            else if (TraceSwitch.TraceError)
+                WriteLine(message);
+        }
+
+        private void CaptureFromDevice(ImageCaptureEventArgs startArgs, ScanToPDFDocument captured)
+        {
+            CaptureDevice device = SelectedDevice;
+            if (device == null)
+            {
+                Report(MessageBoxType.Warning, Localiser.ResourceString("Error.NoCaptureDevice"));
+                return;
+            }
+            CaptureDeviceSettings settings = startArgs.DoSetParameters && startArgs.DeviceParameters != null
+                ? startArgs.DeviceParameters : CoreSettings.CaptureDeviceSettings;
+            bool showUI = ScanToPDFUI != null ? ScanToPDFUI.DeviceUI : settings.ShowDeviceUI;
+            foreach (Bitmap bitmap in device.Acquire(settings, showUI, captureCancellation.Token))
+            {
+                AddCapturedPage(NewPageFromBitmap(bitmap, null, 0), "plugInBitmapCapture", captured);
+                if (captureCancellation.IsCancellationRequested)
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The files of the import folder that match the filter ("*.tif;*.jpg"), sorted as asked, at most the maximum (0: all).
+        /// </summary>
+        public static string[] GetImportFolderFiles(ImportSourceDefinition source)
+        {
+            if (string.IsNullOrEmpty(source.Folder) || !Directory.Exists(source.Folder))
+                return new string[0];
+            SearchOption option = source.ImportSubFolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+            string filter = string.IsNullOrWhiteSpace(source.FileFilter) ? "*.*" : source.FileFilter;
+            IEnumerable<FileInfo> files = filter.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .SelectMany(pattern => new DirectoryInfo(source.Folder).GetFiles(pattern.Trim(), option))
+                .GroupBy(f => f.FullName).Select(g => g.First());
+            Func<FileInfo, object> key;
+            switch (source.FileSortMode)
+            {
+                case FileCompareMode.Size: key = f => f.Length; break;
+                case FileCompareMode.CreationDate: key = f => f.CreationTimeUtc; break;
+                case FileCompareMode.ModifiedDate: key = f => f.LastWriteTimeUtc; break;
+                case FileCompareMode.LastAccessDate: key = f => f.LastAccessTimeUtc; break;
+                case FileCompareMode.Name: key = f => f.FullName; break;
+                default: key = null; break;
+            }
+            if (key != null)
+                files = source.AscendingSort ? files.OrderBy(key).ThenBy(f => f.FullName, StringComparer.OrdinalIgnoreCase)
+                    : files.OrderByDescending(key).ThenByDescending(f => f.FullName, StringComparer.OrdinalIgnoreCase);
+            if (source.MaxNumberOfFilesToImport > 0)
+                files = files.Take(source.MaxNumberOfFilesToImport);
+            return files.Select(f => f.FullName).ToArray();
+        }
+
+        private void ImportFiles(string[] files, ScanToPDFDocument captured)
+        {
+            foreach (string file in files)
+            {
+                if (captureCancellation != null && captureCancellation.IsCancellationRequested)
+                    break;
+                ImportFile(file, captured);
+            }
+        }
+
+        /// <summary>
+        /// Imports one file: each image of it (each frame of a multi-page TIFF) gives a page; a PDF goes to the plug-ins.
+        /// </summary>
+        private void ImportFile(string file, ScanToPDFDocument captured)
+        {
+            ImportFileEventArgs importArgs = new ImportFileEventArgs(this, file);
+            TriggerSpecificPlugInEvent("plugInFileImport", importArgs, EventTriggerId.LoadDocument);
+            if (importArgs.Cancel)
+                return;
+            if (importArgs.IsImportingPDF)
+            {
+                DocumentImportEventArgs pdfArgs = new DocumentImportEventArgs(this, file);
+                TriggerSpecificPlugInEvent("plugInConvertTextBasedPDF", pdfArgs, EventTriggerId.LoadDocument);
+                if (!pdfArgs.JobDoneByPlugIn)
+                    Report(MessageBoxType.Warning, Localiser.ResourceString("Error.CannotImportPDF", file));
+                return;
+            }
+            Image image;
+            try
+            {
+                using (FileStream stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    image = Image.FromStream(new MemoryStream(ReadAll(stream)));
+            }
+            catch (Exception ex)
+            {
+                Report(MessageBoxType.Error, Localiser.ResourceString("Error.CannotImportFile", file, ex.Message));
+                return;
+            }
+            using (image)
+            {
+                int frames = image.FrameDimensionsList.Contains(FrameDimension.Page.Guid) ? image.GetFrameCount(FrameDimension.Page) : 1;
+                for (int frame = 0; frame < frames; frame++)
+                {
+                    if (frames > 1)
+                        image.SelectActiveFrame(FrameDimension.Page, frame);
+                    Bitmap bitmap = new Bitmap(image);
+                    bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+                    AddCapturedPage(NewPageFromBitmap(bitmap, file, frame + 1), "plugInFileCapture", captured);
+                }
+            }
+        }
+
+        private static byte[] ReadAll(Stream stream)
+        {
+            using (MemoryStream memory = new MemoryStream())
+            {
+                stream.CopyTo(memory);
+                return memory.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Writes the bitmap to a new page file of the batch and makes the page of it.
+        /// </summary>
+        private ScanToPDFPage NewPageFromBitmap(Bitmap bitmap, string importFilePath, int importFilePageNo)
+        {
+            ScanToPDFPage.BatchFolder = BatchFolder;
+            ScanToPDFPage page;
+            using (bitmap)
+                page = new ScanToPDFPage(bitmap, true);
+            page.ImportFilePath = importFilePath;
+            page.ImportFilePageNo = importFilePageNo;
+            return page;
+        }
+
+        /// <summary>
+        /// Lets the plug-ins work on a captured page (they may split or drop it), then puts the pages into the batch.
+        /// </summary>
+        private void AddCapturedPage(ScanToPDFPage page, string captureEventName, ScanToPDFDocument captured)
+        {
+            ImagesEventArgs preprocess = new ImagesEventArgs(this, page);
+            TriggerSpecificPlugInEvent("plugInPreprocessBitmap", preprocess, EventTriggerId.PoolImages);
+            List<ScanToPDFPage> pages = new List<ScanToPDFPage>();
+            if (!preprocess.PageDisposed)
+                pages.Add(preprocess.Page);
+            if (preprocess.OutputPages != null)
+                pages.AddRange(preprocess.OutputPages);
+            foreach (ScanToPDFPage newPage in pages)
+            {
+                TriggerSpecificPlugInEvent(captureEventName, new ImageEventArgs(this, newPage), EventTriggerId.PoolImages);
+                InsertCapturedPage(newPage);
+                captured.Add(newPage);
+            }
+        }
+
+        private void InsertCapturedPage(ScanToPDFPage page)
+        {
+            int index = CapturedPageCollection.Count;
+            if (CaptureProperties.Replace && CaptureProperties.ListClickEventArgs != null && CaptureProperties.ListClickEventArgs.Page != null)
+            {
+                ScanToPDFPage replaced = CaptureProperties.ListClickEventArgs.Page;
+                index = CapturedPageCollection.IndexOf(replaced);
+                if (index >= 0)
+                {
+                    RemovePage(replaced);
+                    CaptureProperties.ListClickEventArgs.Page = page;
+                }
+                else
+                    index = CapturedPageCollection.Count;
+            }
+            else if (!CaptureProperties.Append && CaptureProperties.InsertionIndex >= 0)
+            {
+                index = Math.Min(CaptureProperties.InsertionIndex, CapturedPageCollection.Count);
+                CaptureProperties.Set(false, false, index + 1);
+            }
+            CapturedPageCollection.Insert(index, page);
+            CaptureBatchCounter++;
+            if (ScanToPDFUI != null && ScanToPDFUI.MainView != null)
+                ScanToPDFUI.ExecuteUIAction(() => ScanToPDFUI.MainView.AddNewThumbnail(index, page));
+        }
+
+        /// <summary>
+        /// Takes a page out of the batch and its views.
+        /// </summary>
+        public void RemovePage(ScanToPDFPage page)
+        {
+            TriggerSpecificPlugInEvent("plugInDeleteImage", new ImageEventArgs(this, page), EventTriggerId.Default);
+            if (ScanToPDFUI != null && ScanToPDFUI.MainView != null)
+                ScanToPDFUI.ExecuteUIAction(() => ScanToPDFUI.MainView.RemoveThumbnailsCorrespondingToPage(page));
+            CapturedPageCollection.Remove(page);
+        }
+
+        private void DisplayPageAfterCapture(ScanToPDFDocument captured)
+        {
+            GetNextPageToDisplayEventArgs args = new GetNextPageToDisplayEventArgs(this, captured, false);
+            TriggerSpecificPlugInEvent("plugInGetNextPageToDisplay", args, EventTriggerId.CaptureComplete);
+            ScanToPDFPage page = args.PageToSelect;
+            if (page == null && captured.Count > 0)
+                page = CoreSettings.CapturePreferences.SelectFirstPage ? captured[0] : captured[captured.Count - 1];
+            if (page != null)
+                SelectPageToDisplay(page);
+        }
+
+        /// <summary>
+        /// Shows the page in the viewer and puts the list's focus on it.
+        /// </summary>
+        public void SelectPageToDisplay(ScanToPDFPage page)
+        {
+            TriggerSpecificPlugInEvent("plugInSelectPage", new ImageEventArgs(this, page), EventTriggerId.Thumbnails);
+            if (ScanToPDFUI != null)
+                ScanToPDFUI.ExecuteUIAction(() =>
+                {
+                    if (page != null && ScanToPDFUI.MainView != null)
+                        ScanToPDFUI.MainView.SetCurrentThumbnail(page);
+                    ScanToPDFUI.ExecuteCommand(UICommand.Refresh, page);
+                });
+        }
+
+        public void SelectPageToDisplay(ScanToPDFPage page, int index)
+        {
+            SelectPageToDisplay(page ?? (index >= 0 && index < CapturedPageCollection.Count ? CapturedPageCollection[index] : null));
+        }
+
+        /// <summary>
+        /// A copy of the page with a file of its own; plug-ins copy their data to it.
+        /// </summary>
+        public ScanToPDFPage ClonePage(ScanToPDFPage page)
+        {
+            ScanToPDFPage.BatchFolder = BatchFolder;
+            ScanToPDFPage clone = page.Clone();
+            TriggerSpecificPlugInEvent("plugInClonePage", new ClonePageEventArgs(this, page, clone), EventTriggerId.Default);
+            return clone;
+        }
+
+        /// <summary>
+        /// Asks whether a batch that holds pages may be abandoned; true when the user cancels.
+        /// </summary>
+        public bool AbandonBatchCommand()
+        {
+            if (CapturedPageCollection.Count == 0)
+                return false;
+            if (ScanToPDFUI != null && ScanToPDFUI.MessageBoxQuestion(MessageBoxType.Question,
+                Localiser.ResourceString("MessageBox.AbandonBatchQuestion.Text"), VallatorProductName) <= 0)
+                return true;
+            ClearCapturedPages();
+            return false;
+        }
+
+        public void ClearCapturedPages()
+        {
+            TriggerSpecificPlugInEvent("plugInClearBatch", new DocumentJobEventArgs(this, CapturedPageCollection), EventTriggerId.Default);
+            if (ScanToPDFUI != null && ScanToPDFUI.MainView != null)
+                ScanToPDFUI.MainView.EmptyThumbnailList(null);
+            CapturedPageCollection.Clear();
+            ResetCaptureBatchCounter();
+            ResetStateToIdleOrWaitingForSave();
+            if (ScanToPDFUI != null)
+                ScanToPDFUI.ExecuteCommand(UICommand.Refresh, (ScanToPDFPage)null);
+        }
+
+        /// <summary>
+        /// Writes the page at the index to a file the user names.
+        /// </summary>
+        public void SaveImageAt(int index)
+        {
+            if (index < 0 || index >= CapturedPageCollection.Count || ScanToPDFUI == null)
+                return;
+            using (System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog())
+            {
+                dialog.Filter = "PNG (*.png)|*.png|TIFF (*.tif)|*.tif|JPEG (*.jpg)|*.jpg|BMP (*.bmp)|*.bmp";
+                if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                    return;
+                ImageFormat[] formats = { ImageFormat.Png, ImageFormat.Tiff, ImageFormat.Jpeg, ImageFormat.Bmp };
+                using (Bitmap bitmap = CapturedPageCollection[index].ReadBitmapFromFile())
+                    bitmap.Save(dialog.FileName, formats[Math.Max(0, dialog.FilterIndex - 1)]);
+            }
+        }
+
+        /// <summary>
+        /// Keeps a copy of the page's image in the templates folder, for the plug-ins that recognise documents.
+        /// </summary>
+        public void SavePageAsTemplate(ScanToPDFPage page, string folder)
+        {
+            Directory.CreateDirectory(folder);
+            string path = Path.Combine(folder, string.Format("Template{0:yyyyMMddHHmmss}.png", DateTime.Now));
+            using (Bitmap bitmap = page.ReadBitmapFromFile())
+                bitmap.Save(path, ImageFormat.Png);
+        }
+
+        /// <summary>
+        /// How many pages the batch has received since it was last counted anew.
+        /// </summary>
+        public int CaptureBatchCounter { get; private set; }
+
+        /// <summary>
+        /// Counts the batch anew from the pages it holds, after pages were taken out of it.
+        /// </summary>
+        public void ResetCaptureBatchCounter()
+        {
+            CaptureBatchCounter = CapturedPageCollection.Count;
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using ScanToPDF.Plugin;
+using Xunit;
+
+namespace ScanToPDF.Tests.Pages
+{
+    /// <summary>
+    /// J6: work on the pages of the batch: rotate, crop, move, delete, blank detection.
+    /// </summary>
+    public class PageWorkTests
+    {
+        private static ScanToPDFDocument ImportThree(TestProgram program)
+        {
+            program.Core.ImportFileList(0, new[]
+            {
+                program.WriteImage("a.png", 100, 140, ImageFormat.Png),
+                program.WriteImage("b.png", 110, 140, ImageFormat.Png),
+                program.WriteImage("c.png", 120, 140, ImageFormat.Png, 0),
+            });
+            return program.Core.CapturedPageCollection;
+        }
+
+        [Fact]
+        public void RotateCropMoveAndDeleteChangeTheBatchAsAsked()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                ScanToPDFDocument batch = ImportThree(program);
+                ScanToPDFPage first = batch[0], second = batch[1], third = batch[2];
+
+                first.Rotate(RotateFlipType.Rotate90FlipNone);
+                Assert.Equal(new Size(140, 100), first.ReadBitmapFromFile().Size);
+
+                second.Crop(new Rectangle(10, 20, 50, 60));
+                Assert.Equal(new Size(50, 60), second.ReadBitmapFromFile().Size);
+
+                batch.MoveItems(new[] { 2 }, 0);
+                Assert.Equal(new[] { third, first, second }, batch.ToArray());
+
+                program.Core.RemovePage(first);
+                Assert.Equal(new[] { third, second }, batch.ToArray());
+                Assert.Equal(2, program.MainFrame.capturedPagesThumbnailList.Items.Count);
+            }
+        }
+
+        [Fact]
+        public void BlankDetectionTellsAWhitePageFromAPageWithContent()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                ScanToPDFDocument batch = ImportThree(program);
+                Assert.False(batch[0].IsBlank);
+                Assert.True(batch[2].IsBlank);
+
+                using (Bitmap speck = TestProgram.MakeBitmap(400, 400, 0))
+                {
+                    speck.SetPixel(200, 200, Color.Black);
+                    Assert.True(ScanToPDFPage.IsBitmapBlank(speck, NoiseMode.Normal, MarginMode.Normal));
+                    using (Graphics g = Graphics.FromImage(speck))
+                        g.FillRectangle(Brushes.Black, 5, 5, 390, 12);
+                    Assert.True(ScanToPDFPage.IsBitmapBlank(speck, NoiseMode.Normal, MarginMode.Large));
+                    Assert.False(ScanToPDFPage.IsBitmapBlank(speck, NoiseMode.Normal, MarginMode.None));
+                }
+            }
+        }
+
+        [Fact]
+        public void ClearEmptiesTheBatchAndItsViews()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                ImportThree(program);
+                program.Core.ClearCapturedPages();
+                Assert.Empty(program.Core.CapturedPageCollection);
+                Assert.Empty(program.MainFrame.capturedPagesThumbnailList.Items);
+                Assert.True(program.Core.IsIdleOrWaitingForSave);
+            }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using ScanToPDF.Core;
+using ScanToPDF.UI;
+
+namespace ScanToPDF.Tests
+{
+    /// <summary>
+    /// The core and the main window joined as Program.Main joins them, without the message loop;
+    /// message boxes are silenced. Files go to a folder of the test's own.
+    /// </summary>
+    public sealed class TestProgram : IDisposable
+    {
+        public TestProgram(params string[] args)
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "ScanToPDFTests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            Core = new ScanToPDFCore(ScanToPDFMode.ProgramFirstInstance, args);
+            Core.Silent = true;
+            MainFrame = new MainFrame(Core, null);
+            Core.ResourceSuppliers.Add(MainFrame);
+            Core.AttachUI(MainFrame, true);
+        }
+
+        public ScanToPDFCore Core { get; private set; }
+
+        public MainFrame MainFrame { get; private set; }
+
+        public string Folder { get; private set; }
+
+        /// <summary>
+        /// Writes an image file of the size given, white with a black bar whose width tells the images apart.
+        /// </summary>
+        public string WriteImage(string name, int width, int height, ImageFormat format, int bar = 10)
+        {
+            string path = Path.Combine(Folder, name);
+            using (Bitmap bitmap = MakeBitmap(width, height, bar))
+                bitmap.Save(path, format);
+            return path;
+        }
+
+        public static Bitmap MakeBitmap(int width, int height, int bar)
+        {
+            Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format24bppRgb);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.White);
+                if (bar > 0)
+                    g.FillRectangle(Brushes.Black, width / 4, height / 4, bar, height / 2);
+            }
+            return bitmap;
+        }
+
+        public void Dispose()
+        {
+            MainFrame.Dispose();
+            Core.Dispose();
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+    }
+}
