@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Reflection;
 using ScanToPDF.Plugin.AutoRotate;
-using ScanToPDF.ScanToPDFModule;
+using static ScanToPDF.ScanToPDFModule;
 using ScanToPDF.UI;
 
 // ReSharper disable once CheckNamespace

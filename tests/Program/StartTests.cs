@@ -18,6 +18,7 @@ namespace ScanToPDF.Tests.Program
         {
             using (ScanToPDFCore core = new ScanToPDFCore(ScanToPDFMode.ProgramFirstInstance, new string[0]))
             {
+                core.Silent = true;
                 MainFrame mainFrame = new MainFrame(core, null);
                 core.ResourceSuppliers.Add(mainFrame);
                 Assert.True(core.AttachUI(mainFrame, true));

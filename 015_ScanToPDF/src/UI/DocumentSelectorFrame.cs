@@ -17,7 +17,6 @@ using QWhale.Editor;
 using QWhale.Common;
 using ScanToPDF.Plugin;
 using ScanToPDFUI;
-using Vallator.Core.Util;
 
 
 namespace ScanToPDF.UI

@@ -116,6 +116,18 @@ namespace ScanToPDF
             modules.Remove(module);
         }
 
+        /// <summary>The modules the registered plug-ins request, together.</summary>
+        public ScanToPDFModule.ScanToPDFModuleID RequestedModules
+        {
+            get
+            {
+                ScanToPDFModule.ScanToPDFModuleID ids = ScanToPDFModule.ScanToPDFModuleID.None;
+                foreach (ModuleEventArgs m in modules)
+                    ids |= m.LicenseRequirementModuleIDs;
+                return ids;
+            }
+        }
+
         public List<ModuleEventArgs> GetModules()
         {
             return modules.Where(m => m.HasComment).ToList();

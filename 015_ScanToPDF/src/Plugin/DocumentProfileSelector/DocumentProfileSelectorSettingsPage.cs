@@ -413,7 +413,7 @@ namespace ScanToPDF.Plugin.DocumentProfileSelector
             {
                 // display dialog box asking for confirmation
                 string message = this.plugInMain.ScanToPDFInstance.Localiser.ResourceString("DocumentProfileSelector.DeleteProfile.Question", currentDocumentProfile.Name);
-                DialogResult response = this.plugInMain.ScanToPDFInstance.ScanToPDFUI.MessageBoxQuestion(MessageBoxType.Warning, message,
+                int response = this.plugInMain.ScanToPDFInstance.ScanToPDFUI.MessageBoxQuestion(MessageBoxType.Warning, message,
                     null, MessageBoxButtonType.YesNo, true);
                 if (response > 0)
                 {

@@ -8,10 +8,7 @@ using Vallator.Win32;
 using Vallator.Core;
 using Vallator.Core.Localisation;
 using Vallator.Parsers;
-using Vallator.Plugin;
-using Vallator.Win32.Forms;
 using ScanToPDF.UI;
-using DevConsole = ScanToPDF.UI.Console;
 
 namespace ScanToPDF.Plugin.DocumentProfileSelector
 {

@@ -13,6 +13,7 @@ namespace ScanToPDF.Core
     public class AppSettings
     {
         internal const string STR_Root = "AppSettings";
+        internal const string STR_DefaultLicenceServerAddress = "127.0.0.1:8000";
 
         private readonly ScanToPDFCore scanToPDFCore;
 
@@ -20,6 +21,8 @@ namespace ScanToPDF.Core
         public List<string> PlugInPaths { get; set; }
         public string CommandLine { get; set; }
         public bool CoreSettingsContextIsGlobal { get; set; }
+        /// <summary>The licence server (host:port) asked about universal keys; this machine unless set.</summary>
+        public string LicenceServerAddress { get; set; }
 
         public AppSettings(ScanToPDFCore scanToPDFCore)
         {
@@ -27,6 +30,7 @@ namespace ScanToPDF.Core
             PlugInPaths = new List<string>();
             CommandLine = string.Empty;
             CoreSettingsContextIsGlobal = true;
+            LicenceServerAddress = STR_DefaultLicenceServerAddress;
         }
 
         public void LoadFromXMLFile(string path)
@@ -36,6 +40,7 @@ namespace ScanToPDF.Core
             XmlElement root = doc.DocumentElement;
             CommandLine = SettingsXml.Get(root, "commandLine", string.Empty);
             CoreSettingsContextIsGlobal = SettingsXml.Get(root, "coreSettingsContextIsGlobal", true);
+            LicenceServerAddress = SettingsXml.Get(root, "licenceServerAddress", STR_DefaultLicenceServerAddress);
             PlugInPaths = new List<string>();
             XmlElement plugIns = SettingsXml.Child(root, "PlugIns");
             if (plugIns != null)
@@ -56,6 +61,7 @@ namespace ScanToPDF.Core
             doc.AppendChild(root);
             SettingsXml.Set(root, "commandLine", CommandLine);
             SettingsXml.Set(root, "coreSettingsContextIsGlobal", CoreSettingsContextIsGlobal);
+            SettingsXml.Set(root, "licenceServerAddress", LicenceServerAddress);
             XmlElement plugIns = doc.CreateElement("PlugIns");
             root.AppendChild(plugIns);
             foreach (string p in PlugInPaths)
@@ -81,6 +87,8 @@ namespace ScanToPDF.Core
             if (CoreSettingsContextIsGlobal != other.CoreSettingsContextIsGlobal)
                 return false;
             if (!string.Equals(CommandLine ?? string.Empty, other.CommandLine ?? string.Empty, StringComparison.Ordinal))
+                return false;
+            if (!string.Equals(LicenceServerAddress, other.LicenceServerAddress, StringComparison.OrdinalIgnoreCase))
                 return false;
             if (PlugInPaths.Count != other.PlugInPaths.Count)
                 return false;

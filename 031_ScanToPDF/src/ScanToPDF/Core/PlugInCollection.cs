@@ -26,7 +26,10 @@ namespace ScanToPDF.Core
         {
             ScanToPDFPlugIn plugIn;
             if (TryGetValue(id, out plugIn) && plugIn.ActivatedInstance != null)
+            {
                 plugIn.ActivatedInstance.Unload(scanToPDFCore, new PlugInUnloadEventArgs(scanToPDFCore));
+                scanToPDFCore.ScanToPDFLicence.UnregisterModule(plugIn.Module);
+            }
             return base.Remove(id);
         }
 

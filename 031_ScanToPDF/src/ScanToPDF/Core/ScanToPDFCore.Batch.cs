@@ -61,6 +61,16 @@ namespace ScanToPDF.Core
                 case ScanToPDFCommand.SelectCaptureDevice:
                     BroadcastUICommand(UICommand.ActivationPageSelected);
                     break;
+                case ScanToPDFCommand.Save:
+                case ScanToPDFCommand.Send:
+                case ScanToPDFCommand.SaveSelected:
+                case ScanToPDFCommand.SaveSelectedRetain:
+                    Save(command);
+                    break;
+                case ScanToPDFCommand.ScanAndSend:
+                    Scan(CaptureMode.Scan);
+                    Save(command);
+                    break;
                 default:
                     throw new NotImplementedException();
             }
@@ -285,6 +295,8 @@ namespace ScanToPDF.Core
         private ScanToPDFPage NewPageFromBitmap(Bitmap bitmap, string importFilePath, int importFilePageNo)
         {
             ScanToPDFPage.BatchFolder = BatchFolder;
+            ScanToPDFPage.BlankPageNoiseMode = CoreSettings.CapturePreferences.FixedSavedOptions.BlankPagesNoiseMode;
+            ScanToPDFPage.BlankPageMarginMode = CoreSettings.CapturePreferences.FixedSavedOptions.BlankPagesMarginMode;
             ScanToPDFPage page;
             using (bitmap)
                 page = new ScanToPDFPage(bitmap, true);

@@ -15,6 +15,8 @@ namespace ScanToPDF.Core
         /// <summary>The documents that the batch was last separated into; null until a separation ran.</summary>
         public List<ScanToPDFDocument> SeparatedOutputDocuments { get; private set; }
 
+        public event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
+
         /// <summary>False when the program was started with /locked: the settings can then be viewed but not changed.</summary>
         public bool SettingsUpdatable
         {
@@ -24,8 +26,18 @@ namespace ScanToPDF.Core
         /// <summary>Splits the batch into its output documents (fills <see cref="SeparatedOutputDocuments"/>).</summary>
         public void SeparateOutputDocuments(DocumentBatchEventArgs e)
         {
-            // Batch separation belongs to the save / separation job.
-            throw new NotImplementedException();
+            e.OutputDocuments = null;
+            TriggerSpecificPlugInEvent("plugInBatchSeparation", e, e.EventTriggerId);
+            if (e.OutputDocuments == null || e.OutputDocuments.Count == 0)
+            {
+                ScanToPDFDocument document = new ScanToPDFDocument(this);
+                document.AddRange(e.Document);
+                e.OutputDocuments = new List<ScanToPDFDocument> { document };
+            }
+            for (int d = 0; d < e.OutputDocuments.Count; d++)
+                foreach (ScanToPDFPage page in e.OutputDocuments[d])
+                    page.DocumentNumberId = d + 1;
+            SeparatedOutputDocuments = e.OutputDocuments;
         }
 
         /// <summary>

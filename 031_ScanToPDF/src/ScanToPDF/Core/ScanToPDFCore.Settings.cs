@@ -11,17 +11,14 @@ using ScanToPDF.Plugin;
 namespace ScanToPDF.Core
 {
     /// <summary>
-    /// The core's settings files (application settings, core settings, current profile) and its licence.
+    /// The core's settings files (application settings, core settings, current profile).
     /// </summary>
     public partial class ScanToPDFCore
     {
         private const string STR_AppDataFileName = "ScanToPDFAppData.xml";
         private const string STR_CoreSettingsFileName = "CoreSettings.xml";
-        private const string STR_LicenceFileName = ProductName + ".lic";
 
         private AppSettings appSettings;
-        private ScanToPDFLicence scanToPDFLicence;
-        private ActivationEventArgs activationEventArgs;
         private readonly Dictionary<string, object> internalValues = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 
         #region Settings
@@ -181,134 +178,6 @@ namespace ScanToPDF.Core
                 ScanToPDFUI.MessageBox(messageBoxType, message, caption);
             else if (TraceSwitch.TraceInfo)
                 WriteLine(message);
-        }
-        #endregion
-
-        #region Licence
-        public string GlobalLicenceFilePath { get { return Path.Combine(ScanToPDFCommonApplicationDataFolder, STR_LicenceFileName); } }
-
-        public string LocalLicenceFilePath { get { return Path.Combine(ScanToPDFUserApplicationDataFolder, STR_LicenceFileName); } }
-
-        /// <summary>The language key of the purchase page's address.</summary>
-        public string PurchaseUrlKey { get { return "Url.Purchase"; } }
-
-        public string TodaysDateSymb { get { return DateTime.Today.ToString("yyyyMMdd", CultureInfo.InvariantCulture); } }
-
-        public DateTime InstallDate { get { return ScanToPDFLicence.InstallDate; } }
-
-        public ScanToPDFEdition Edition { get { return ScanToPDFLicence.Edition; } }
-
-        public bool IsModuleLicensed(ScanToPDFModule.ScanToPDFModuleID moduleIds)
-        {
-            return ScanToPDFLicence.IsModuleLicensed(moduleIds);
-        }
-
-        /// <summary>
-        /// The licence: read from the global licence file, else the user's one. On the first run a serial
-        /// number is drawn and saved with the date; with /randomserial a new one is drawn for this run only.
-        /// </summary>
-        public ScanToPDFLicence ScanToPDFLicence
-        {
-            get
-            {
-                if (scanToPDFLicence == null)
-                    LoadLicenceData();
-                return scanToPDFLicence;
-            }
-        }
-
-        public ActivationEventArgs ActivationEventArgs
-        {
-            get
-            {
-                if (activationEventArgs == null)
-                    LoadLicenceData();
-                return activationEventArgs;
-            }
-        }
-
-        private void LoadLicenceData()
-        {
-            bool randomSerial = Environment.GetCommandLineArgs().Any(a => string.Equals(a.TrimStart('/', '-'), "randomserial", StringComparison.OrdinalIgnoreCase));
-            string serialNo;
-            DateTime installDate;
-            List<KeyValuePair<string, string>> keys;
-            bool found = ScanToPDFLicence.TryLoad(GlobalLicenceFilePath, out serialNo, out installDate, out keys)
-                || ScanToPDFLicence.TryLoad(LocalLicenceFilePath, out serialNo, out installDate, out keys);
-            if (!found || randomSerial)
-            {
-                serialNo = NewSerialNumber();
-                if (!found)
-                    installDate = DateTime.Today;
-            }
-            scanToPDFLicence = new ScanToPDFLicence(serialNo, installDate);
-            scanToPDFLicence.IsAPIEnabled = IsAPI;
-            foreach (KeyValuePair<string, string> k in keys)
-                scanToPDFLicence.Add(k.Value, new ScanToPDFModule(scanToPDFLicence, serialNo, k.Key, k.Value, TodaysDateSymb));
-            activationEventArgs = new ActivationEventArgs(this as IScanToPDF, serialNo, !randomSerial);
-            if (!found && !randomSerial)
-            {
-                string trace;
-                if (!SaveLicenceData(GlobalLicenceFilePath, out trace))
-                    SaveLicenceData(LocalLicenceFilePath, out trace);
-            }
-        }
-
-        private static string NewSerialNumber()
-        {
-            byte[] b = Guid.NewGuid().ToByteArray();
-            uint a = BitConverter.ToUInt32(b, 0) % 100000000u;
-            uint c = BitConverter.ToUInt32(b, 4) % 100000000u;
-            return string.Format(CultureInfo.InvariantCulture, "{0:D4}-{1:D4}-{2:D4}-{3:D4}", a / 10000, a % 10000, c / 10000, c % 10000);
-        }
-
-        /// <summary>Writes the licence (serial number, first-run date, keys) to the file; false with the reason in <paramref name="trace"/>.</summary>
-        public bool SaveLicenceData(string path, out string trace)
-        {
-            trace = path;
-            try
-            {
-                string folder = Path.GetDirectoryName(path);
-                if (!string.IsNullOrEmpty(folder))
-                    Directory.CreateDirectory(folder);
-                File.WriteAllText(path, ScanToPDFLicence.GetXMLRepresentation(), Encoding.Unicode);
-                return true;
-            }
-            catch (Exception ex)
-            {
-                trace = path + ": " + ex.Message;
-                return false;
-            }
-        }
-
-        /// <summary>
-        /// Asks the licence server about a universal key. There is no licence server here: the answer is
-        /// always -99, "cannot verify with the server".
-        /// </summary>
-        public Task<int> ValidateUKeyAsync(string activationKey)
-        {
-            return Task.FromResult(-99);
-        }
-
-        /// <summary>The names of the modules a key licenses, for the Activation page.</summary>
-        public string GetModuleNames(ScanToPDFModule module)
-        {
-            if (module == null)
-                return string.Empty;
-            if (module.IsProduct)
-                return VallatorProductName + " " + Localiser.ResourceString("Licence.Edition." + module.Edition);
-            if (!string.IsNullOrEmpty(module.Name))
-                return module.Name;
-            return Localiser.ResourceString("Licence.UnknownModule");
-        }
-
-        /// <summary>
-        /// Rows "name\tlicensee\tkey\tstatus\tvalid" of licences held outside this program's licence file;
-        /// there are none.
-        /// </summary>
-        public List<string> GetExternalModuleNames()
-        {
-            return new List<string>();
         }
         #endregion
     }

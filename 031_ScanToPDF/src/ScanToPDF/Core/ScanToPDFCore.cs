@@ -36,6 +36,8 @@ namespace ScanToPDF.Core
             LoadCoreSettingsFromFile();
             Localiser = new Localiser(CoreSettings.UserSettings.language);
             CurrentApplicationState = ApplicationState.StandbyNoProcessing;
+            plugInGetSyntax += SupplyExpressionSyntax;
+            LoadPlugIns();
         }
 
         #region Identity, folders and tracing
@@ -147,6 +149,8 @@ namespace ScanToPDF.Core
                 ((UI.MainFrame)scanToPDFUI).Start();
             else if (scanToPDFUI != null)
                 scanToPDFUI.ProcessCommandLineArguments(CommandLineArguments);
+            if (start && scanToPDFUI != null)
+                RaiseApplicationStartup();
             return scanToPDFUI != null;
         }
 
@@ -257,10 +261,6 @@ namespace ScanToPDF.Core
         #region Batch
         public ScanToPDFDocument CapturedPageCollection { get; private set; }
 
-        public DocumentProfiles DocumentProfiles { get; } = new DocumentProfiles();
-
-        public string DocumentProfile { get; set; } = string.Empty;
-
         private PlugInCollection plugInCollection;
 
         public PlugInCollection PlugInCollection { get { return plugInCollection ?? (plugInCollection = new PlugInCollection(this)); } }
@@ -272,11 +272,6 @@ namespace ScanToPDF.Core
         {
             System.IO.DirectoryInfo folder = new System.IO.DirectoryInfo(StaticPluginsFolder);
             return folder.Exists ? folder.GetFiles("*.dll") : new System.IO.FileInfo[0];
-        }
-
-        public IDocumentProfileSelector GetDocumentSelectorFrame()
-        {
-            return null;
         }
 
         public void RequestParameterActionFromPlugins(EventTriggerId eventTriggerId, string profile)

@@ -6,7 +6,8 @@ using ScanToPDF.Plugin;
 namespace ScanToPDF.Core
 {
     /// <summary>
-    /// A plug-in assembly loaded from its path: the first public class in it that implements IScanToPDFPlugIn is created and loaded.
+    /// A plug-in assembly loaded from its path: the first public class in it that implements IScanToPDFPlugIn
+    /// is created and loaded, and the licence modules it asks for are registered with the licence.
     /// </summary>
     public class ScanToPDFPlugIn
     {
@@ -27,6 +28,19 @@ namespace ScanToPDF.Core
                         break;
                     }
                 }
+                if (!Loaded)
+                    throw new InvalidOperationException("No class implements IScanToPDFPlugIn.");
+                Module = new ModuleEventArgs(scanToPDFCore)
+                {
+                    Name = ActivatedInstance.Name,
+                    Id = Id,
+                    AssemblyFilePath = path,
+                    Comment = ActivatedInstance.Comment,
+                    LicenseRequirementModuleIDs = ActivatedInstance is ScanToPDFPlugInBase
+                        ? ((ScanToPDFPlugInBase)ActivatedInstance).DetermineRequestedModules()
+                        : ScanToPDFModule.ScanToPDFModuleID.None,
+                };
+                scanToPDFCore.ScanToPDFLicence.RegisterModule(Module);
             }
             catch (Exception ex)
             {
@@ -46,5 +60,8 @@ namespace ScanToPDF.Core
         public Exception LoadError { get; private set; }
 
         public IScanToPDFPlugIn ActivatedInstance { get; private set; }
+
+        /// <summary>The module registered with the licence for this plug-in.</summary>
+        public ModuleEventArgs Module { get; private set; }
     }
 }

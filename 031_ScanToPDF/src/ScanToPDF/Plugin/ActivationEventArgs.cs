@@ -21,7 +21,6 @@ namespace ScanToPDF.Plugin
         public string SerialNo { get; set; }
         /// <summary>True when the serial number is the installation's own (not a random one for this run), so licence data is saved.</summary>
         public bool FixedSerialNo { get; set; }
-        public bool JobDoneByPlugIn { get; set; }
         public Action FloatingLicenseAction { get; set; }
         public string FloatingLicenseServer { get; set; }
         public ScanToPDFModule.ScanToPDFModuleID ModulesToLicense { get; set; }

@@ -12,5 +12,7 @@ namespace ScanToPDF.Plugin
         Saving,
         UserInterruption,
         movingPages,
+        Idle = StandbyNoProcessing,
+        TaskWaiting = FinishedReady,
     }
 }

@@ -22,5 +22,15 @@ namespace ScanToPDF.Plugin
         }
 
         public bool HasValue { get; set; }
+
+        /// <summary>
+        /// The document the expression is evaluated for, if any.
+        /// </summary>
+        public ScanToPDFDocument Document { get; set; }
+
+        /// <summary>
+        /// The page the expression is evaluated for, if any.
+        /// </summary>
+        public ScanToPDFPage Page { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace ScanToPDF.Plugin
 {
@@ -8,5 +9,7 @@ namespace ScanToPDF.Plugin
     public interface IDocumentProfileSelector
     {
         bool Enabled { get; set; }
+        void LoadValues(List<DocumentProfile> documentProfileList, string displayMember, IComparer<DocumentProfile> documentProfileComparer);
+        void SetSelectedValue(DocumentProfile profile);
     }
 }

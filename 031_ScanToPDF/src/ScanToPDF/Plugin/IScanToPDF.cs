@@ -45,5 +45,36 @@ namespace ScanToPDF.Plugin
         void TriggerPlugInMessage(string message, object data = null);
         bool BroadcastUICommand(UICommand uiCommand);
         bool BroadcastUICommand(UICommand uiCommand, out object result, params object[] parameters);
+        string PluginsDataFolder { get; }
+        DocumentProfiles DocumentProfiles { get; }
+        string DocumentProfile { get; set; }
+        bool ParameterManagement(object sender, ParametersManagementEventArgs e, bool checkNames);
+        bool SaveCurrentProfileValueToFile(string currentProfileValue);
+        bool LoadCurrentProfileValueFromFile(out string currentProfileValue);
+        bool GetApplicationData<T>(DataType dataType, string path, out T value);
+        bool SaveApplicationData<T>(DataType dataType, string path, T value);
+        event EventHandler<DocumentProfileEventArgs> plugInDocumentProfileChanged;
+        event EventHandler<ParametersManagementEventArgs> plugInParametersManagement;
+        event EventHandler<LanguageEventArgs> plugInLoadLanguageDependentResources;
+        event EventHandler<ImageEventArgs> plugInBitmapCapture;
+        event EventHandler<ImageEventArgs> plugInFileCapture;
+        event EventHandler<MessageEventArgs> plugInMessage;
+        event EventHandler<UIEventArgs> plugInBuildUI;
+        event EventHandler<UIEventArgs> plugInUpdateUIState;
+        event EventHandler<ScanToPDFCancelBaseEventArgs> plugInApplicationStartup;
+        event EventHandler<GetTasksToWaitForEventArgs> plugInGetTasksToWaitFor;
+        ScanToPDFVariableCollection GlobalVars { get; }
+        Dictionary<string, VariableDefinition> VariableDefinitions { get; }
+        Dictionary<string, Vallator.Parsers.FunctionDefinition> FunctionDefinitions { get; }
+        void AddFunction(string name, int minArgs, int maxArgs);
+        void AddFunction(string name, int minArgs, int maxArgs, Vallator.Parsers.FunctionEvaluatorDelegate evaluator);
+        Vallator.Parsers.ExpressionParser GetExpressionParser(string expression);
+        Vallator.Parsers.ExpressionParser GetExpressionParser(string expression, IScanToPDFValueCollection localVariables);
+        Vallator.Parsers.ExpressionParser GetExpressionParser(string expression, List<IScanToPDFValueCollection> localVariables);
+        bool ExpandVariableExpression(string expression, out string result);
+        event EventHandler<GetVariableValueEventArgs> plugInGetVariableValue;
+        event EventHandler<EvaluateFunctionEventArgs> plugInEvaluateFunction;
+        event EventHandler<ActivationEventArgs> plugInGetActivationKey;
+        event EventHandler<ButtonClickEventArgs> plugInButtonClick;
     }
 }

@@ -12,6 +12,7 @@ namespace ScanToPDF.Plugin
         public bool AllowOptionsEditing { get; set; } = true;
         public bool AllowDocumentRelease { get; set; } = true;
         public bool AllowPageDelete { get; set; } = true;
+        public bool AllowDocumentProfileChange { get; set; } = true;
         public bool AllowActivationKeyEditing { get; set; } = true;
         public bool IsDisplayingDocumentView { get; set; }
         public bool OverrideSaveOptions { get; set; }

@@ -37,5 +37,6 @@ namespace ScanToPDF.Plugin
         cmdIncreaseProcessingPriority,
         cmdRefreshActivations,
         cmdRunning,
+        GetSelectedPages,
     }
 }

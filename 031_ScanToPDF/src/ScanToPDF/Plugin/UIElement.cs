@@ -8,6 +8,7 @@ namespace ScanToPDF.Plugin
         CapturedPagesPanelSize,
         CodeParser,
         DocumentViewPage,
+        DocumentProfileFrameSize,
         FileMenu,
         Form,
         ICON,
@@ -22,5 +23,9 @@ namespace ScanToPDF.Plugin
         ToolBarImages,
         ViewMenu,
         WindowManagerHandle,
+        /// <summary>The main window as the owner of a plug-in's dialog: <see cref="Form"/> under another name.</summary>
+        ParentScanToPDFForm = Form,
+        /// <summary>The program's icon: <see cref="Icon"/> under another name.</summary>
+        ApplicationIcon = Icon,
     }
 }

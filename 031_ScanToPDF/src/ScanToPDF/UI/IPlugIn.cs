@@ -11,7 +11,8 @@ namespace ScanToPDF.UI
         T PlugInSettings { get; }
         bool CanBeDisabled { get; }
         bool CanBeDocumentDependent { get; }
-        bool IsDocumentProfileDependent { get; }
+        bool IsDocumentProfileDependent { get; set; }
+        string PlugInDataFolder { get; }
         void ChangeGlobalFlag(bool isGlobal);
         IScanToPDF ScanToPDFInstance { get; }
         string Name { get; }

@@ -161,7 +161,7 @@ namespace ScanToPDF.UI
 					break;
 
 				case PDFProgressEventArgs.ActionType.GetPassword:
-					GetPDFPassword(e);
+					e.Password = GetPDFPassword(e);
 					break;
 
 				case PDFProgressEventArgs.ActionType.WriteError:

@@ -148,6 +148,7 @@ namespace ScanToPDF.UI
 				documentViewPage = new ScanToPDFUI.WinForms.Forms.DocumentViewPage(scanToPDFCore, this);
 			UIState.IsDisplayingDocumentView = true;
 			documentViewPage.FormClosed += (sender, e) => UIState.IsDisplayingDocumentView = false;
+			documentViewPage.BuildDocumentList(UICommand.Refresh);
 			AddTab(STR_DocumentViewPage, documentViewPage, true);
 		}
 		#endregion
@@ -309,7 +310,13 @@ namespace ScanToPDF.UI
 						VisitWebLink(Convert.ToString(parameters[0]));
 					return true;
 				case UICommand.ActivationPageSelected:
-					ShowOptions(this, EventArgs.Empty);
+					if (optionsForm != null)
+						optionsForm.ReloadActivations();
+					else
+						ShowOptions(this, EventArgs.Empty);
+					return true;
+				case UICommand.GetSelectedPages:
+					result = GetSelectedPages(false);
 					return true;
 				default:
 					return false;
@@ -330,6 +337,12 @@ namespace ScanToPDF.UI
 			RefreshDeviceUIIcon();
 			ProcessCommandLineArguments(scanToPDFCore.CommandLineArguments);
 			Application.Idle += new EventHandler(Application_Idle);
+			Shown += (sender, e) =>
+			{
+				scanToPDFCore.GetActivationKeyFromPlugIns(EventTriggerId.LoadDocument);
+				if (!scanToPDFCore.Silent)
+					DisplayActivationWarningUsingMessageBox();
+			};
 			started = true;
 		}
 
@@ -351,6 +364,8 @@ namespace ScanToPDF.UI
 
 		void RefreshClientUI()
 		{
+			if (SecondaryView != null)
+				documentViewPage.BuildDocumentList(UICommand.RefreshSubscribers);
 			SetUIItemsVisibility();
 			RefreshDeviceUIIcon();
 			capturedPagesThumbnailList.Invalidate();
@@ -442,6 +457,8 @@ namespace ScanToPDF.UI
 
 		internal string GetPDFPassword(PDFProgressEventArgs e)
 		{
+			if (scanToPDFCore.Silent)
+				return null;
 			using (PasswordDialog dialog = new PasswordDialog(e))
 			{
 				return dialog.ShowDialog(this) == DialogResult.OK ? dialog.Password : null;
@@ -618,16 +635,26 @@ namespace ScanToPDF.UI
 			return index >= 0 && capturedPagesThumbnailList.GetItemChecked(index);
 		}
 
+		/// <summary>
+		/// The texts of the page context menu: "Menu." and the item's name without its "mi" prefix.
+		/// </summary>
 		void LoadContextualMenuLanguageDependentResources(ILocaliser localiser, ListClickEventArgs listClickEventArgs)
 		{
-			foreach (ToolStripMenuItem item in new ToolStripMenuItem[] { miReplacePage, miCaptureReplacePageScan, miCaptureReplacePageImportSingleFile,
-				miCaptureReplacePageFromFolder, miCaptureInsertImages, miCaptureInsertImagesScan, miCaptureInsertImagesImportSingleFile,
-				miCaptureInsertImagesImportFromFolder, miMoveSelectedImages, miCopySelectedImages, miDeleteImages, miDeleteUnselectedImages,
-				miSaveImages, miSaveImagesRetain, miSelectAllPages, miSelectCurrentDocument, miClearSelection, miRotateAntiClockwise,
-				miRotateClockwise, miBlankPage })
+			var items = new Dictionary<string, ToolStripMenuItem>
 			{
-				if (item != null && !string.IsNullOrEmpty(item.Name))
-					item.Text = localiser.ResourceString("Menu." + item.Name + ".Text");
+				{ "ReplacePage", miReplacePage }, { "CaptureReplacePageScan", miCaptureReplacePageScan },
+				{ "CaptureReplacePageImportSingleFile", miCaptureReplacePageImportSingleFile }, { "CaptureReplacePageFromFolder", miCaptureReplacePageFromFolder },
+				{ "CaptureInsertImages", miCaptureInsertImages }, { "CaptureInsertImagesScan", miCaptureInsertImagesScan },
+				{ "CaptureInsertImagesImportSingleFile", miCaptureInsertImagesImportSingleFile }, { "CaptureInsertImagesImportFromFolder", miCaptureInsertImagesImportFromFolder },
+				{ "MoveSelectedImages", miMoveSelectedImages }, { "CopySelectedImages", miCopySelectedImages }, { "DeleteImages", miDeleteImages },
+				{ "DeleteUnselectedImages", miDeleteUnselectedImages }, { "SaveImages", miSaveImages }, { "SaveImagesRetain", miSaveImagesRetain },
+				{ "SelectAllPages", miSelectAllPages }, { "SelectCurrentDocument", miSelectCurrentDocument }, { "ClearSelection", miClearSelection },
+				{ "RotateAntiClockwise", miRotateAntiClockwise }, { "RotateClockwise", miRotateClockwise }, { "BlankPage", miBlankPage },
+			};
+			foreach (KeyValuePair<string, ToolStripMenuItem> item in items)
+			{
+				if (item.Value != null)
+					item.Value.Text = localiser.ResourceString("Menu." + item.Key);
 			}
 		}
 		#endregion

@@ -1,4 +1,4 @@
-using ScanToPDF.ScanToPDFModule;
+using static ScanToPDF.ScanToPDFModule;
 using System.Xml;
 
 namespace ScanToPDF.Plugin.FloatingLicence
@@ -22,6 +22,11 @@ namespace ScanToPDF.Plugin.FloatingLicence
         {
             this.serverName = string.Empty;
             this.Enabled = true;
+        }
+
+        public override IPlugInSettings Create()
+        {
+            return new FloatingLicenceSettings(this.MasterInstance);
         }
 
         public override void ImportFromXmlElement(XmlDocument doc, XmlElement element)

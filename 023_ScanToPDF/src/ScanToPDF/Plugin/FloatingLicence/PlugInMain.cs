@@ -1,5 +1,6 @@
 using LicenseServer;
-using ScanToPDF.ScanToPDFModule;
+using ServiceReference1;
+using static ScanToPDF.ScanToPDFModule;
 using System;
 using System.Diagnostics;
 using System.IO;

@@ -772,8 +772,9 @@ namespace ScanToPDFUI.WinForms.Controls
 		{
 			base.Initialise(scanToPDFInstance);
 
-			scanToPDFSyntaxParser = (ScanToPDFSyntaxParser)ScanToPDFInstance.ScanToPDFUI.GetUIElement(UIElement.CodeParser);
+			scanToPDFSyntaxParser = (ScanToPDFSyntaxParser)ScanToPDFInstance.ScanToPDFUI.GetUIElement(UIElement.SyntaxHighlighterParser);
 
+			scanToPDFSyntaxParser.ActualiseStaticDeclarations();
 			scanToPDFSyntaxParser.ActualiseDynamicDeclarations();
 			Lexer = scanToPDFSyntaxParser;
 		}

@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using ScanToPDF.Plugin;
+using ScanToPDF.UI;
+using Vallator.ToolKit.PDF;
+
+namespace ScanToPDF.Core
+{
+    /// <summary>
+    /// The save of the batch: the batch split into output documents, each named, built into a PDF (or by a plug-in's
+    /// producer), saved and perhaps sent, with the plug-in events at each step.
+    /// </summary>
+    public partial class ScanToPDFCore
+    {
+        public event EventHandler<StartOfSaveBatchEventArgs> plugInStartOfSaveBatch;
+        public event EventHandler<DocumentDialogEventArgs> plugInShowMetaDataDialog;
+        public event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
+        public event EventHandler<DocumentJobEventArgs> plugInGetPossibleOutputFileFormats;
+        public event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
+        public event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
+        public event EventHandler<DocumentProductionEventArgs> plugInResolveAppendSituation;
+        public event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
+        public event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
+        public event EventHandler<DocumentDialogEventArgs> plugInDocumentSend;
+        public event EventHandler<GetTasksToWaitForEventArgs> plugInGetTasksToWaitFor;
+        public event EventHandler<SaveCancelledEventArgs> plugInSaveCancelled;
+
+        /// <summary>
+        /// Save, Send, Save selected (the saved pages leave the batch), Save selected and retain (the batch stays whole).
+        /// </summary>
+        public bool Save(ScanToPDFCommand command)
+        {
+            bool selected = command == ScanToPDFCommand.SaveSelected || command == ScanToPDFCommand.SaveSelectedRetain;
+            List<ScanToPDFPage> pages;
+            if (selected)
+            {
+                object result;
+                BroadcastUICommand(UICommand.GetSelectedPages, out result);
+                pages = result as List<ScanToPDFPage> ?? new List<ScanToPDFPage>();
+            }
+            else
+                pages = CapturedPageCollection.ToList();
+            return SavePages(pages, command == ScanToPDFCommand.Send || command == ScanToPDFCommand.ScanAndSend,
+                selected, command == ScanToPDFCommand.SaveSelectedRetain);
+        }
+
+        /// <summary>
+        /// Saves the pages given (all of the batch, or a selection); true when every document was saved. After the save the
+        /// batch is cleared, or only the saved pages leave it (selected), or it stays whole (retain).
+        /// </summary>
+        public bool SavePages(IList<ScanToPDFPage> pages, bool send, bool selected, bool retain)
+        {
+            if (!IsIdleOrWaitingForSave || pages.Count == 0)
+                return false;
+            ScanToPDFDocument batch = new ScanToPDFDocument(this);
+            batch.AddRange(RemoveBlankPages ? pages.Where(p => !p.IsBlank) : pages);
+            DocumentSavedCollection.Clear();
+            CurrentApplicationState = ApplicationState.Saving;
+            bool complete = true;
+            try
+            {
+                StartOfSaveBatchEventArgs start = new StartOfSaveBatchEventArgs(this, batch);
+                TriggerSpecificPlugInEvent("plugInStartOfSaveBatch", start, EventTriggerId.StartOfSave);
+                if (start.Cancel)
+                {
+                    SaveCancelled(batch, SaveCancellationReason.PlugInCancelled);
+                    return false;
+                }
+                WaitForPlugInTasks(EventTriggerId.FileLoad);
+                DocumentBatchEventArgs separation = new DocumentBatchEventArgs(this, batch);
+                separation.EventTriggerId = EventTriggerId.BatchSeparation;
+                SeparateOutputDocuments(separation);
+                foreach (ScanToPDFDocument document in separation.OutputDocuments)
+                {
+                    if (document.IncludedPageCount == 0)
+                        continue;
+                    SaveCancellationReason reason = SaveDocument(document, send);
+                    if (reason != SaveCancellationReason.None)
+                    {
+                        SaveCancelled(document, reason);
+                        complete = false;
+                        break;
+                    }
+                }
+                WaitForPlugInTasks(EventTriggerId.EndOfSaveBatch);
+            }
+            finally
+            {
+                ResetStateToIdleOrWaitingForSave();
+            }
+            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this), EventTriggerId.EndOfSaveBatch);
+            if (DocumentSavedCollection.Count > 0)
+                LastOutputFilePath = DocumentSavedCollection[DocumentSavedCollection.Count - 1].OutputFilePath;
+            if (complete && !retain)
+            {
+                if (selected)
+                {
+                    foreach (ScanToPDFPage page in pages)
+                        RemovePage(page);
+                    ResetCaptureBatchCounter();
+                    ResetStateToIdleOrWaitingForSave();
+                }
+                else
+                    ClearCapturedPages();
+            }
+            return complete;
+        }
+
+        /// <summary>
+        /// Names, builds and saves one output document; None when it was saved.
+        /// </summary>
+        private SaveCancellationReason SaveDocument(ScanToPDFDocument document, bool send)
+        {
+            DocumentDialogEventArgs metaData = new DocumentDialogEventArgs(this, document);
+            TriggerSpecificPlugInEvent("plugInShowMetaDataDialog", metaData, EventTriggerId.ShowMetaDataDialog);
+            if (!metaData.DialogResult || metaData.Cancel)
+                return SaveCancellationReason.UserCancelled;
+            TriggerSpecificPlugInEvent("plugInSetMetaData", new DocumentJobEventArgs(this, document), EventTriggerId.SetMetaData);
+
+            document.OutputFormat = OutputFormat.Pdf;
+            document.AllowedOutputFormats = OutputFormat.Pdf;
+            TriggerSpecificPlugInEvent("plugInGetPossibleOutputFileFormats", new DocumentJobEventArgs(this, document), EventTriggerId.GetOutputPath);
+
+            SaveOptionsDefinition saveOptions = CoreSettings.CapturePreferences.SaveOptionsDefinition;
+            OutputPathEventArgs pathArgs = new OutputPathEventArgs(this, document, saveOptions.DefaultFolder);
+            TriggerSpecificPlugInEvent("plugInGetOutputPath", pathArgs, EventTriggerId.GetOutputPath);
+            if (pathArgs.Cancel)
+                return SaveCancellationReason.PlugInCancelled;
+            if (!pathArgs.JobDoneByPlugIn || string.IsNullOrEmpty(document.OutputFilePath))
+            {
+                document.OutputFilePath = AskOutputPath(saveOptions.DefaultFolder);
+                if (string.IsNullOrEmpty(document.OutputFilePath))
+                    return SaveCancellationReason.UserCancelled;
+            }
+            TriggerSpecificPlugInEvent("plugInFormatOutputPath", new OutputPathEventArgs(this, document, saveOptions.DefaultFolder), EventTriggerId.GetOutputPath);
+            if (!document.OutputFilePathHasValidChars)
+            {
+                Report(MessageBoxType.Error, Localiser.ResourceString("Error.InvalidFileName", document.OutputFilePath));
+                return SaveCancellationReason.InvalidOutputPath;
+            }
+
+            bool exists = File.Exists(document.OutputFilePath);
+            document.AppendChoice = exists ? saveOptions.AppendChoice : AppendChoice.OverWrite;
+            if (exists && !ResolveAppendSituation(document, saveOptions))
+                return SaveCancellationReason.UserCancelled;
+
+            BuildOutputDocumentEventArgs build = new BuildOutputDocumentEventArgs(this, document);
+            TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.OutputFileSave);
+            if (!build.Cancel && !build.JobDoneByPlugIn)
+                TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.EtBuildOutputDocument_Output);
+            if (build.Cancel)
+                return SaveCancellationReason.PlugInCancelled;
+            if (!build.JobDoneByPlugIn)
+            {
+                SaveCancellationReason reason;
+                using (IDocumentProducer producer = build.DocumentProducer ?? new PDFEngine())
+                {
+                    producer.Initialize(build);
+                    if (exists && document.AppendChoice != AppendChoice.OverWrite
+                        && !producer.CreateAppendDoc(document, CoreSettings.PDFPreferences, out reason))
+                        return reason;
+                    if (!producer.BuildTheDocument(document, CoreSettings.PDFPreferences, out reason))
+                        return reason;
+                }
+            }
+
+            DocumentSavedCollection.Add(document);
+            TriggerSpecificPlugInEvent("plugInDocumentSaved", new DocumentJobEventArgs(this, document), EventTriggerId.DocumentSaved);
+            if (send)
+                SendDocument(document);
+            return SaveCancellationReason.None;
+        }
+
+        /// <summary>
+        /// The Save dialog on the default folder; null when the user cancels or there is no window to ask.
+        /// </summary>
+        private string AskOutputPath(string defaultFolder)
+        {
+            if (ScanToPDFUI == null || !ScanToPDFUI.HasUI || Silent)
+                return null;
+            return ScanToPDFUI.ExecuteUIFunction(() =>
+            {
+                using (SaveFileDialog dialog = new SaveFileDialog())
+                {
+                    dialog.Filter = "PDF (*.pdf)|*.pdf";
+                    dialog.DefaultExt = "pdf";
+                    dialog.InitialDirectory = defaultFolder;
+                    dialog.OverwritePrompt = false;
+                    return dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;
+                }
+            });
+        }
+
+        /// <summary>
+        /// What to do with the existing file: a plug-in decides, else the append dialog with the choices allowed (silent: the
+        /// default choice). False when the user cancels.
+        /// </summary>
+        private bool ResolveAppendSituation(ScanToPDFDocument document, SaveOptionsDefinition saveOptions)
+        {
+            DocumentProductionEventArgs append = new DocumentProductionEventArgs(this, document);
+            TriggerSpecificPlugInEvent("plugInResolveAppendSituation", append, EventTriggerId.ResolveAppendSituation);
+            if (append.Cancel)
+                return false;
+            if (append.JobDoneByPlugIn || ScanToPDFUI == null || !ScanToPDFUI.HasUI || Silent)
+                return true;
+            return ScanToPDFUI.ExecuteUIFunction(() =>
+            {
+                using (FileAppendDialog dialog = new FileAppendDialog(append, saveOptions))
+                {
+                    if (dialog.ShowDialog() != DialogResult.OK)
+                        return false;
+                    document.AppendChoice = dialog.AppendChoice;
+                    document.InsertionPageNumber = dialog.InsertAfterPageNumber;
+                    return true;
+                }
+            });
+        }
+
+        /// <summary>
+        /// A plug-in sends the saved file, else the mail client gets it (mailto) when the preferences ask for it.
+        /// </summary>
+        private void SendDocument(ScanToPDFDocument document)
+        {
+            DocumentDialogEventArgs sendArgs = new DocumentDialogEventArgs(this, document);
+            TriggerSpecificPlugInEvent("plugInDocumentSend", sendArgs, EventTriggerId.DocumentSend);
+            MainFrame frame = ScanToPDFUI as MainFrame;
+            if (!sendArgs.JobDoneByPlugIn && !sendArgs.Cancel && CoreSettings.CapturePreferences.LaunchMailClient && frame != null)
+                frame.SendEmailUsingMailto(string.Empty, document.OutputFileName, string.Empty, new[] { document.OutputFilePath });
+        }
+
+        /// <summary>
+        /// Waits for the tasks that the plug-ins hand over for that point of the save.
+        /// </summary>
+        private void WaitForPlugInTasks(EventTriggerId eventTriggerId)
+        {
+            GetTasksToWaitForEventArgs tasks = new GetTasksToWaitForEventArgs(this);
+            TriggerSpecificPlugInEvent("plugInGetTasksToWaitFor", tasks, eventTriggerId);
+            Task[] pending = tasks.Tasks.Where(t => t != null).ToArray();
+            if (pending.Length > 0)
+                Task.WaitAll(pending);
+        }
+
+        private void SaveCancelled(ScanToPDFDocument document, SaveCancellationReason reason)
+        {
+            TriggerSpecificPlugInEvent("plugInSaveCancelled", new SaveCancelledEventArgs(this, document, reason), EventTriggerId.DocumentCanceled);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Drawing;
+using Vallator.ToolKit.PDF;
+
+namespace ScanToPDF.Plugin
+{
+    /// <summary>
+    /// The building of an output document: a plug-in may hand over its own producer, or set how the PDF producer works.
+    /// </summary>
+    public class BuildOutputDocumentEventArgs : DocumentProductionEventArgs
+    {
+        public BuildOutputDocumentEventArgs(IScanToPDF scanToPDFInstance, ScanToPDFDocument document)
+            : base(scanToPDFInstance, document)
+        {
+        }
+
+        /// <summary>
+        /// The producer that writes the document; null for the core's PDF producer.
+        /// </summary>
+        public IDocumentProducer DocumentProducer { get; set; }
+
+        /// <summary>
+        /// Whether the colours from TransparencyColorStart to TransparencyColorEnd are left transparent in the page images.
+        /// </summary>
+        public bool UseColorTransparency { get; set; }
+
+        public Color TransparencyColorStart { get; set; }
+
+        public Color TransparencyColorEnd { get; set; }
+    }
+}

@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
+using System.Windows.Forms;
+using LicenceServer;
+using ScanToPDF.Core;
+using ScanToPDF.Plugin;
+using ScanToPDF.Tests.PlugIns;
+using ScanToPDF.UI;
+using Xunit;
+
+namespace ScanToPDF.Tests.Licence
+{
+    /// <summary>
+    /// The unregistered trial (days from the first run, expiry), the Activation page refusing keys, the modules
+    /// plug-ins request, and the floating licence plug-in asking the licence server stand-in.
+    /// </summary>
+    public class LicenceTests
+    {
+        private static readonly string CommonFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ScanToPDFCore.ProductName);
+        private static readonly string UserFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ScanToPDFCore.ProductName);
+        private static readonly string GlobalLicence = Path.Combine(CommonFolder, ScanToPDFCore.ProductName + ".lic");
+        private static readonly string LocalLicence = Path.Combine(UserFolder, ScanToPDFCore.ProductName + ".lic");
+
+        /// <summary>Keeps the settings folders; the global licence file gets the text given (none: no file), the user's none.</summary>
+        private static SettingsSnapshot WithLicenceFile(string text)
+        {
+            SettingsSnapshot snapshot = new SettingsSnapshot(CommonFolder, UserFolder);
+            File.Delete(LocalLicence);
+            File.Delete(GlobalLicence);
+            if (text != null)
+            {
+                Directory.CreateDirectory(CommonFolder);
+                File.WriteAllText(GlobalLicence, text);
+            }
+            return snapshot;
+        }
+
+        private static string LicenceFileInstalledDaysAgo(int days)
+        {
+            return "<Licence serialNo=\"1234-5678-9012-3456\" installDate=\""
+                + DateTime.Today.AddDays(-days).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "\" />";
+        }
+
+        private static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        /// <summary>Runs the action while a timer answers the modal windows it opens; returns the texts of the message boxes.</summary>
+        private static List<string> AnswerDialogs(Action action, Func<Form, bool> answer)
+        {
+            List<string> texts = new List<string>();
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (answer(form))
+                            continue;
+                        if (form.GetType().FullName.Contains("MessageBox"))
+                        {
+                            texts.AddRange(form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                                .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form)).Where(t => t != null));
+                            form.Close();
+                        }
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
+        }
+
+        [Fact]
+        public void FreshInstallIsATrialWithTheDaysSetAndWarnsOfThem()
+        {
+            using (WithLicenceFile(null))
+            using (TestProgram program = new TestProgram())
+            {
+                ScanToPDFCore core = program.Core;
+                Assert.Equal(ScanToPDFEdition.ScanToPDFUnregisteredTrial, core.Edition);
+                Assert.Equal(DateTime.Today, core.InstallDate);
+                Assert.Equal(ScanToPDFLicence.TrialPeriodDays, core.ScanToPDFLicence.DaysRemaining);
+                Assert.False(core.ScanToPDFLicence.IsInvalid);
+                Assert.True(core.IsModuleLicensed(ScanToPDFModule.ScanToPDFModuleID.OCR));
+                Assert.Equal(core.Localiser.ResourceString("Licence.Temp.Warning.Text", ScanToPDFLicence.TrialPeriodDays), program.MainFrame.GetActivationWarning());
+                Assert.Contains("serialNo=\"" + core.ActivationEventArgs.SerialNo + "\"", File.ReadAllText(core.GlobalLicenceFilePath));
+            }
+        }
+
+        [Fact]
+        public void InstallDatePastTheTrialHasExpired()
+        {
+            using (WithLicenceFile(LicenceFileInstalledDaysAgo(ScanToPDFLicence.TrialPeriodDays + 1)))
+            using (TestProgram program = new TestProgram())
+            {
+                ScanToPDFCore core = program.Core;
+                Assert.Equal("1234-5678-9012-3456", core.ActivationEventArgs.SerialNo);
+                Assert.Equal(0, core.ScanToPDFLicence.DaysRemaining);
+                Assert.True(core.ScanToPDFLicence.IsInvalid);
+                Assert.False(core.IsModuleLicensed(ScanToPDFModule.ScanToPDFModuleID.OCR));
+                Assert.Equal(core.Localiser.ResourceString("Licence.Invalid.Warning.Text"), program.MainFrame.GetActivationWarning());
+            }
+        }
+
+        [Theory]
+        [InlineData(0, ScanToPDFLicence.TrialPeriodDays)]
+        [InlineData(ScanToPDFLicence.TrialPeriodDays - 1, 1)]
+        [InlineData(ScanToPDFLicence.TrialPeriodDays, 0)]
+        [InlineData(1000, 0)]
+        public void TrialDaysCountFromTheFirstRun(int daysAgo, int remaining)
+        {
+            ScanToPDFLicence licence = new ScanToPDFLicence("1234-5678-9012-3456", DateTime.Today.AddDays(-daysAgo));
+            Assert.Equal(remaining, licence.DaysRemaining);
+            Assert.Equal(remaining == 0, licence.DoesNotContainAPermanentValidLicenceNorAValidTemporaryOne);
+        }
+
+        [Fact]
+        public void LicenceFileThatCannotBeReadGivesAnExpiredTrialAndIsKept()
+        {
+            using (WithLicenceFile("not a licence"))
+            using (TestProgram program = new TestProgram())
+            {
+                Assert.Equal(0, program.Core.ScanToPDFLicence.DaysRemaining);
+                Assert.True(program.Core.ScanToPDFLicence.IsInvalid);
+                Assert.False(program.Core.ActivationEventArgs.FixedSerialNo);
+                Assert.Equal("not a licence", File.ReadAllText(GlobalLicence));
+            }
+        }
+
+        [Theory]
+        [InlineData("ABCD-EFGH-1234-5678")]
+        [InlineData("")]
+        public void KeyGivenOnTheActivationPageIsRefused(string key)
+        {
+            using (WithLicenceFile(null))
+            using (TestProgram program = new TestProgram())
+            {
+                ScanToPDFCore core = program.Core;
+                string serial = core.ActivationEventArgs.SerialNo;
+                List<string> messages;
+                core.Silent = false;
+                using (OptionsForm options = new OptionsForm(core, false))
+                {
+                    PageActivation page = (PageActivation)Field(options, "pageActivation");
+                    ToolStripMenuItem addManually = (ToolStripMenuItem)Field(page, "menuAddManually");
+                    messages = AnswerDialogs(() => addManually.PerformClick(), form =>
+                    {
+                        if (!(form is ActivationDialog))
+                            return false;
+                        ((TextBox)Field(form, "activationNoTextBox")).Text = key;
+                        ((Button)Field(form, "cmdOK")).PerformClick();
+                        return true;
+                    });
+                    page.OnApply();
+                }
+                core.Silent = true;
+                Assert.Contains(core.Localiser.ResourceString("Activation.NoLicence.Error", serial), messages);
+                Assert.Empty(core.ScanToPDFLicence.DisplayActivationModules);
+                Assert.Equal(ScanToPDFEdition.ScanToPDFUnregisteredTrial, core.Edition);
+                Assert.DoesNotContain("<Activation", File.ReadAllText(core.GlobalLicenceFilePath));
+            }
+        }
+
+        [Fact]
+        public void ModuleRequestedByAPlugInIsLicensedByTheTrialOnlyWhileItLasts()
+        {
+            foreach (int daysAgo in new[] { 0, ScanToPDFLicence.TrialPeriodDays })
+            {
+                using (WithLicenceFile(LicenceFileInstalledDaysAgo(daysAgo)))
+                using (TestProgram program = new TestProgram())
+                {
+                    ScanToPDFCore core = program.Core;
+                    ModuleEventArgs module = new ModuleEventArgs(core) { Name = "Barcode recognition", Id = "BarcodeRecognition", AssemblyFilePath = "BarcodeRecognition.xtm", LicenseRequirementModuleIDs = ScanToPDFModule.ScanToPDFModuleID.BarcodeRecognition };
+                    core.ScanToPDFLicence.RegisterModule(module);
+                    Assert.True(core.ActivationEventArgs.ModulesToLicense.HasFlag(ScanToPDFModule.ScanToPDFModuleID.BarcodeRecognition));
+                    bool inTrial = daysAgo < ScanToPDFLicence.TrialPeriodDays;
+                    Assert.Equal(inTrial, core.IsModuleLicensed(ScanToPDFModule.ScanToPDFModuleID.BarcodeRecognition));
+                    Assert.Equal(inTrial ? new string[0] : new[] { "Barcode recognition" }, core.ScanToPDFLicence.GetUnlicensedModuleNames());
+                }
+            }
+        }
+
+        [Fact]
+        public void FloatingLicencePlugInGetsARefusalFromTheLicenceServer()
+        {
+            using (WithLicenceFile(null))
+            using (TestProgram program = new TestProgram())
+            {
+                ScanToPDFCore core = program.Core;
+                LicenceServerStandIn server = new LicenceServerStandIn();
+                ServiceHost host = LicenceServerStandIn.Open(server, "127.0.0.1:8000");
+                try
+                {
+                    string folder = Path.Combine(program.Folder, "PlugIns");
+                    Directory.CreateDirectory(folder);
+                    string path = Path.Combine(folder, "FloatingLicence.xtm");
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FloatingLicence.dll"), path);
+                    File.WriteAllText(Path.Combine(folder, "stpe-lic.xml"), "<Settings><FloatingLicence><ServerName>127.0.0.1</ServerName></FloatingLicence></Settings>");
+                    ScanToPDFPlugIn plugIn = new ScanToPDFPlugIn(core, path);
+                    Assert.True(plugIn.Loaded, Convert.ToString(plugIn.LoadError));
+                    core.PlugInCollection.AddPlugIn(plugIn);
+
+                    string shown = null;
+                    bool goOn = true;
+                    AnswerDialogs(() => goOn = core.GetActivationKeyFromPlugIns(EventTriggerId.LoadDocument), form =>
+                    {
+                        if (form.GetType().Name != "NotificationWindow")
+                            return false;
+                        shown = (string)Field(form, "notificationMsg");
+                        ((Button)Field(form, "cmdOK")).PerformClick();
+                        return true;
+                    });
+
+                    Assert.False(goOn);
+                    Assert.Equal("127.0.0.1", core.ActivationEventArgs.FloatingLicenseServer);
+                    Assert.StartsWith("Connect 1|" + core.ActivationEventArgs.SerialNo + "|", server.Requests.Single());
+                    string refusal = core.Localiser.ResourceString("FloatingLicense.NoLicenseAvailable");
+                    Assert.StartsWith(string.IsNullOrEmpty(refusal) ? "FloatingLicense.NoLicenseAvailable" : refusal, shown);
+                    Assert.Empty(core.ScanToPDFLicence.DisplayActivationModules);
+                }
+                finally
+                {
+                    host.Close();
+                }
+            }
+        }
+    }
+}
