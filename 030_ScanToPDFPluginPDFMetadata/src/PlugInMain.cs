@@ -2,7 +2,7 @@ using System.Reflection;
 
 using Vallator.Parsers;
 
-using ScanToPDF.ScanToPDFModule;
+using static ScanToPDF.ScanToPDFModule;
 using ScanToPDF.UI;
 
 namespace ScanToPDF.Plugin.PDFMetadata

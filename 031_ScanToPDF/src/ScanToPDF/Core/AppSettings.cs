@@ -70,14 +70,7 @@ namespace ScanToPDF.Core
                 e.InnerText = p;
                 plugIns.AppendChild(e);
             }
-            string folder = Path.GetDirectoryName(path);
-            if (!string.IsNullOrEmpty(folder))
-                Directory.CreateDirectory(folder);
-            using (XmlTextWriter writer = new XmlTextWriter(path, Encoding.UTF8))
-            {
-                writer.Formatting = Formatting.Indented;
-                doc.Save(writer);
-            }
+            SettingsXml.Save(doc, path);
         }
 
         public bool EqualsTo(AppSettings other)

@@ -50,14 +50,7 @@ namespace ScanToPDF.Core
             XmlDocument doc = new XmlDocument();
             doc.AppendChild(doc.CreateXmlDeclaration("1.0", "utf-8", null));
             doc.AppendChild(ExportToXmlElement(doc));
-            string folder = Path.GetDirectoryName(path);
-            if (!string.IsNullOrEmpty(folder))
-                Directory.CreateDirectory(folder);
-            using (XmlTextWriter writer = new XmlTextWriter(path, Encoding.UTF8))
-            {
-                writer.Formatting = Formatting.Indented;
-                doc.Save(writer);
-            }
+            SettingsXml.Save(doc, path);
         }
 
         internal void ImportFromXmlElement(XmlElement root)

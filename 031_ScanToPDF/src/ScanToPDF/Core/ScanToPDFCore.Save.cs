@@ -28,6 +28,9 @@ namespace ScanToPDF.Core
         public event EventHandler<DocumentDialogEventArgs> plugInDocumentSend;
         public event EventHandler<GetTasksToWaitForEventArgs> plugInGetTasksToWaitFor;
         public event EventHandler<SaveCancelledEventArgs> plugInSaveCancelled;
+        public event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
+        public event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
+        public event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
 
         /// <summary>
         /// Save, Send, Save selected (the saved pages leave the batch), Save selected and retain (the batch stays whole).

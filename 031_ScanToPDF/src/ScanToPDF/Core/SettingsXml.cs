@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Text;
 using System.Globalization;
 using System.Xml;
 
@@ -42,6 +44,21 @@ namespace ScanToPDF.Core
         {
             T value;
             return (element != null && element.HasAttribute(name) && Enum.TryParse(element.GetAttribute(name), true, out value)) ? value : current;
+        }
+
+        /// <summary>
+        /// Writes the document, indented, creating its folder.
+        /// </summary>
+        internal static void Save(XmlDocument doc, string path)
+        {
+            string folder = Path.GetDirectoryName(path);
+            if (!string.IsNullOrEmpty(folder))
+                Directory.CreateDirectory(folder);
+            using (XmlTextWriter writer = new XmlTextWriter(path, Encoding.UTF8))
+            {
+                writer.Formatting = Formatting.Indented;
+                doc.Save(writer);
+            }
         }
 
         internal static XmlElement Child(XmlElement parent, string name)

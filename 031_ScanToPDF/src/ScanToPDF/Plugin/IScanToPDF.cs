@@ -76,5 +76,10 @@ namespace ScanToPDF.Plugin
         event EventHandler<EvaluateFunctionEventArgs> plugInEvaluateFunction;
         event EventHandler<ActivationEventArgs> plugInGetActivationKey;
         event EventHandler<ButtonClickEventArgs> plugInButtonClick;
+        event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
+        event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
+        event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
+        event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
+        event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
     }
 }

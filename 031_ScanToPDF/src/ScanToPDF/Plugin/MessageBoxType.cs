@@ -12,5 +12,6 @@ namespace ScanToPDF.Plugin
         Stop,
         Warning,
         YesNoWarning,
+        Cancel,
     }
 }

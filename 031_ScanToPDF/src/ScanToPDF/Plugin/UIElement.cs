@@ -8,7 +8,6 @@ namespace ScanToPDF.Plugin
         CapturedPagesPanelSize,
         CodeParser,
         DocumentViewPage,
-        DocumentProfileFrameSize,
         FileMenu,
         Form,
         ICON,
@@ -27,5 +26,7 @@ namespace ScanToPDF.Plugin
         ParentScanToPDFForm = Form,
         /// <summary>The program's icon: <see cref="Icon"/> under another name.</summary>
         ApplicationIcon = Icon,
+        /// <summary>The size of the document profile frame above the captured pages: <see cref="CapturedPagesPanelSize"/> under another name.</summary>
+        DocumentProfileFrameSize = CapturedPagesPanelSize,
     }
 }

@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using Vallator.Core.Localisation;
+using Vallator.Gui;
 using Vallator.Gui.ThumbnailListBox;
 
 using ScanToPDF.Core;
@@ -171,10 +172,25 @@ namespace ScanToPDF.UI
 			}
 			else
 			{
+				FitOnScreen(optionsForm);
 				using (optionsForm)
 					optionsForm.ShowDialog(this);
 				optionsForm = null;
 			}
+		}
+
+		/// <summary>
+		/// Gives a dialog at least three quarters of the screen's working area and keeps it on the screen, centred on the main window.
+		/// </summary>
+		void FitOnScreen(Form form)
+		{
+			Rectangle area = Screen.FromControl(this).WorkingArea;
+			Size size = new Size(Math.Min(area.Width, Math.Max(form.Width, area.Width * 3 / 4)), Math.Min(area.Height, Math.Max(form.Height, area.Height * 3 / 4)));
+			Point location = new Point(Left + (Width - size.Width) / 2, Top + (Height - size.Height) / 2);
+			location.X = Math.Max(area.Left, Math.Min(location.X, area.Right - size.Width));
+			location.Y = Math.Max(area.Top, Math.Min(location.Y, area.Bottom - size.Height));
+			form.StartPosition = FormStartPosition.Manual;
+			form.Bounds = new Rectangle(location, size);
 		}
 
 		internal static void ShowHelp()
@@ -296,6 +312,8 @@ namespace ScanToPDF.UI
 				case UICommand.RefreshUIState:
 				case UICommand.RefreshSubscribers:
 					RefreshClientUI();
+					if (uiCommand == UICommand.RefreshUIState && started)
+						RaiseUIEvent("plugInUpdateUIState", EventTriggerId.UpdateUIState);
 					return true;
 				case UICommand.SetStatusBarText:
 					SetStatusBarMessage(parameters.Length > 0 ? Convert.ToString(parameters[0]) : string.Empty);
@@ -336,6 +354,9 @@ namespace ScanToPDF.UI
 			toolBar.Visible = true;
 			RefreshDeviceUIIcon();
 			ProcessCommandLineArguments(scanToPDFCore.CommandLineArguments);
+			CreateClientAreaPanel();
+			RaiseUIEvent("plugInBuildUI", EventTriggerId.CreateMainWindow);
+			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.UpdateUIState);
 			Application.Idle += new EventHandler(Application_Idle);
 			Shown += (sender, e) =>
 			{
@@ -350,6 +371,44 @@ namespace ScanToPDF.UI
 		{
 			if (started && splashForm != null && !splashForm.Visible)
 				splashForm = null;
+			if (started && scanToPDFCore.CurrentApplicationState != uiStateApplicationState)
+				RaiseUIEvent("plugInUpdateUIState", EventTriggerId.UpdateUIState);
+		}
+
+		/// <summary>
+		/// The application state the plug-ins were last told of with plugInUpdateUIState.
+		/// </summary>
+		ApplicationState uiStateApplicationState;
+
+		/// <summary>
+		/// Raises plugInBuildUI or plugInUpdateUIState with the client area panel and the UI state.
+		/// </summary>
+		void RaiseUIEvent(string eventName, EventTriggerId eventTriggerId)
+		{
+			if (eventTriggerId == EventTriggerId.UpdateUIState)
+				uiStateApplicationState = scanToPDFCore.CurrentApplicationState;
+			scanToPDFCore.TriggerSpecificPlugInEvent(eventName, new UIEventArgs(scanToPDFCore, clientAreaPanel, UIState), eventTriggerId);
+		}
+
+		/// <summary>
+		/// The panel above the thumbnail list that plug-ins put their controls on; the list takes the rest of the column.
+		/// </summary>
+		void CreateClientAreaPanel()
+		{
+			clientAreaPanel = new ClientAreaPanel();
+			clientAreaPanel.Name = "clientAreaPanel";
+			clientAreaPanel.SetBounds(0, 0, mainSplitContainer.Panel1.ClientSize.Width, 0);
+			clientAreaPanel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			mainSplitContainer.Panel1.Controls.Add(clientAreaPanel);
+			clientAreaPanel.Resize += (sender, e) => PositionThumbnailList();
+			mainSplitContainer.Panel1.Resize += (sender, e) => PositionThumbnailList();
+			PositionThumbnailList();
+		}
+
+		void PositionThumbnailList()
+		{
+			Size area = mainSplitContainer.Panel1.ClientSize;
+			capturedPagesThumbnailList.SetBounds(0, clientAreaPanel.Bottom, area.Width, Math.Max(0, area.Height - clientAreaPanel.Bottom));
 		}
 
 		/// <summary>

@@ -112,14 +112,25 @@ namespace Vallator.ToolKit.PDF
             else if (appending && outputDocument.AppendChoice == AppendChoice.InsertAfterPage)
                 index = Math.Max(0, Math.Min(outputDocument.InsertionPageNumber, outputPDFDoc.PageCount));
 
+            scanToPDFInstance.TriggerSpecificPlugInEvent("plugInPDFPageBookmarking", new BookmarkingEventArgs(scanToPDFInstance, outputDocument, this, null, 0), EventTriggerId.StartDocument);
             ScanToPDFPage[] pages = outputDocument.Where(p => p != null && p.IncludeInOutputDocument).ToArray();
             RaiseProgress(PDFProgressEventArgs.ActionType.Start, path, null, 0, pages.Length);
             for (int i = 0; i < pages.Length; i++)
             {
                 AddPage(pages[i], index++, capture.JpegQuality, capture.MaxImageResolution);
+                scanToPDFInstance.TriggerSpecificPlugInEvent("plugInPDFPageStamping", new PDFStampingEventArgs(scanToPDFInstance, outputDocument, this, pages[i], index), EventTriggerId.OnPage);
+                scanToPDFInstance.TriggerSpecificPlugInEvent("plugInPDFPageBookmarking", new BookmarkingEventArgs(scanToPDFInstance, outputDocument, this, pages[i], index), EventTriggerId.PageDone);
                 RaiseProgress(PDFProgressEventArgs.ActionType.Advance, path, null, i + 1, pages.Length);
             }
+            scanToPDFInstance.TriggerSpecificPlugInEvent("plugInPDFPageBookmarking", new BookmarkingEventArgs(scanToPDFInstance, outputDocument, this, null, 0), EventTriggerId.EndDocument);
             ApplyPreferences(outputDocument, appending);
+            PDFDigitalSignatureEventArgs signature = new PDFDigitalSignatureEventArgs(scanToPDFInstance, outputDocument, new O2S.Components.PDF4NET.PDFDocument(outputPDFDoc));
+            scanToPDFInstance.TriggerSpecificPlugInEvent("plugInPDFDigitalSignature", signature, EventTriggerId.EndDocument);
+            if (signature.Cancel)
+            {
+                saveCancellationReason = SaveCancellationReason.PlugInCancelled;
+                return false;
+            }
 
             string temporary = path + ".tmp";
             try
@@ -310,15 +321,28 @@ namespace Vallator.ToolKit.PDF
         }
 
         /// <summary>
+        /// A field of the PDF page with its expressions expanded for the document; the text as written when it doesn't parse.
+        /// </summary>
+        private string Expand(string text, ScanToPDFDocument outputDocument)
+        {
+            if (string.IsNullOrEmpty(text))
+                return text;
+            Vallator.Parsers.ExpressionParser parser = scanToPDFInstance.GetExpressionParser(text);
+            parser.ContextualDocument = outputDocument;
+            string result;
+            return parser.TryParseExpression(out result) && result != null ? result : text;
+        }
+
+        /// <summary>
         /// Document information, security, viewer preferences, version and PDF/A of the preferences.
         /// </summary>
         private void ApplyPreferences(ScanToPDFDocument outputDocument, bool appending)
         {
             PDFPreferences prefs = ActivePDFPreferences;
-            outputPDFDoc.Info.Author = prefs.author;
-            outputPDFDoc.Info.Title = prefs.title;
-            outputPDFDoc.Info.Subject = prefs.subject;
-            outputPDFDoc.Info.Keywords = prefs.keywords;
+            outputPDFDoc.Info.Author = Expand(prefs.author, outputDocument);
+            outputPDFDoc.Info.Title = Expand(prefs.title, outputDocument);
+            outputPDFDoc.Info.Subject = Expand(prefs.subject, outputDocument);
+            outputPDFDoc.Info.Keywords = Expand(prefs.keywords, outputDocument);
             outputPDFDoc.Info.Creator = scanToPDFInstance.VallatorProductName;
             if (outputDocument.HasMetaData)
                 foreach (string name in outputDocument.MetaData.VariableNameList)

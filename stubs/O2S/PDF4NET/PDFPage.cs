@@ -1,0 +1,22 @@
+// Stand-in for O2S.Components.PDF4NET.PDFPage of the commercial O2S PDF4NET library: one page of a document,
+// the PDFsharp page it wraps.
+using PdfSharp.Pdf;
+
+namespace O2S.Components.PDF4NET
+{
+    /// <summary>
+    /// One page of a PDFDocument.
+    /// </summary>
+    public class PDFPage
+    {
+        internal PDFPage(PdfPage page)
+        {
+            Page = page;
+        }
+
+        /// <summary>
+        /// The PDFsharp page.
+        /// </summary>
+        internal PdfPage Page { get; private set; }
+    }
+}

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
+using ScanToPDF.Core;
+using ScanToPDF.Plugin;
+using ScanToPDF.Tests.PlugIns;
+using Xunit;
+
+namespace ScanToPDF.Tests.Save
+{
+    /// <summary>
+    /// What the plug-ins 030 PDFMetadata (J43) and 034 Transparency (J45) and the PDF hooks put into the saved file,
+    /// read back with PDFsharp.
+    /// </summary>
+    public class OutputPlugInTests
+    {
+        private static SettingsSnapshot KeepSettings()
+        {
+            string common = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ScanToPDFCore.ProductName);
+            string user = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ScanToPDFCore.ProductName);
+            return new SettingsSnapshot(common, user);
+        }
+
+        private static void EnablePlugIns(params string[] names)
+        {
+            using (TestProgram setup = new TestProgram())
+            {
+                setup.Core.AppSettings.PlugInPaths = names.Select(n => Path.Combine("PlugIns", n + ".xtm")).ToList();
+                setup.Core.SaveSettings();
+            }
+        }
+
+        /// <summary>
+        /// Imports pages of two by three inches (a white page with a black bar) and saves them to name in the test's folder.
+        /// </summary>
+        private static string ImportAndSave(TestProgram program, string name, int pageCount)
+        {
+            string path = Path.Combine(program.Folder, name);
+            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            program.Core.ImportFileList(0, Enumerable.Range(0, pageCount)
+                .Select(i => program.WriteImage("page" + i + ".png", 192, 288, ImageFormat.Png)).ToArray());
+            Assert.True(program.Core.Save(ScanToPDFCommand.Save));
+            return path;
+        }
+
+        [Fact]
+        public void PDFMetadataFieldsAndExpandedDocumentInformationReachTheFile()
+        {
+            using (KeepSettings())
+            {
+                EnablePlugIns("PDFMetadata");
+                using (TestProgram program = new TestProgram())
+                {
+                    Assert.True(program.Core.PlugInCollection["PDFMetadata"].Loaded);
+                    dynamic settings = ((dynamic)program.Core.PlugInCollection["PDFMetadata"].ActivatedInstance).PlugInSettings;
+                    XmlDocument xml = new XmlDocument();
+                    xml.LoadXml("<PDFMetadata><XMPVariables><Department>Accounts</Department><Client>Client {Client}</Client></XMPVariables></PDFMetadata>");
+                    settings.ImportFromXmlElement(xml, xml.DocumentElement);
+                    program.Core.GlobalVars.Write("Client", "ACME");
+                    program.Core.CoreSettings.PDFPreferences.title = "Scan of {GetFileNameWithoutExtension(OutputFilePath)}";
+
+                    string path = ImportAndSave(program, "meta.pdf", 1);
+
+                    using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))
+                    {
+                        Assert.Equal("Accounts", pdf.Info.Elements.GetString("/Department"));
+                        Assert.Equal("Client ACME", pdf.Info.Elements.GetString("/Client"));
+                        Assert.Equal("Scan of meta", pdf.Info.Title);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void TransparencyColourRangeMasksTheImages()
+        {
+            using (KeepSettings())
+            {
+                EnablePlugIns("Transparency");
+                using (TestProgram program = new TestProgram())
+                {
+                    dynamic settings = ((dynamic)program.Core.PlugInCollection["Transparency"].ActivatedInstance).PlugInSettings;
+                    settings.TransparencyColorStart = Color.FromArgb(240, 230, 220);
+                    settings.TransparencyColorEnd = Color.FromArgb(250, 255, 245);
+
+                    string path = ImportAndSave(program, "transparent.pdf", 2);
+
+                    using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))
+                    {
+                        Assert.Equal(2, pdf.PageCount);
+                        foreach (PdfPage page in pdf.Pages)
+                        {
+                            PdfDictionary xObjects = page.Resources.Elements.GetDictionary("/XObject");
+                            PdfDictionary image = xObjects.Elements.Keys.Select(k => xObjects.Elements.GetDictionary(k))
+                                .Single(d => d.Elements.GetName("/Subtype") == "/Image");
+                            PdfArray mask = image.Elements.GetArray("/Mask");
+                            Assert.Equal(new[] { 240, 250, 230, 255, 220, 245 }, mask.Elements.Select(e => ((PdfInteger)e).Value).ToArray());
+                        }
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void TransparencyDisabledLeavesTheImagesUnmasked()
+        {
+            using (KeepSettings())
+            {
+                EnablePlugIns("Transparency");
+                using (TestProgram program = new TestProgram())
+                {
+                    ((dynamic)program.Core.PlugInCollection["Transparency"].ActivatedInstance).PlugInSettings.Enabled = false;
+
+                    string path = ImportAndSave(program, "opaque.pdf", 1);
+
+                    using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))
+                    {
+                        PdfDictionary xObjects = pdf.Pages[0].Resources.Elements.GetDictionary("/XObject");
+                        Assert.All(xObjects.Elements.Keys, k => Assert.Null(xObjects.Elements.GetDictionary(k).Elements["/Mask"]));
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void BookmarkStampAndSignatureHooksAreRaisedInOrderWhileThePdfIsBuilt()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                List<string> calls = new List<string>();
+                program.Core.plugInPDFPageBookmarking += (s, e) => calls.Add(e.EventTriggerId + ":" + e.PageNumber + (e.Page != null ? "+page" : string.Empty) + (e.DocumentProducer is Vallator.ToolKit.PDF.PDFProducer ? "" : "!"));
+                program.Core.plugInPDFPageStamping += (s, e) => calls.Add("Stamp:" + e.PageNumber + (e.Page != null ? "+page" : string.Empty));
+                program.Core.plugInPDFDigitalSignature += (s, e) => calls.Add("Sign:" + e.PDFDocument.Pages.Count);
+
+                ImportAndSave(program, "hooks.pdf", 2);
+
+                Assert.Equal(new[] { "StartDocument:0", "Stamp:1+page", "PageDone:1+page", "Stamp:2+page", "PageDone:2+page", "EndDocument:0", "Sign:2" }, calls);
+            }
+        }
+
+        [Fact]
+        public void SignatureThatCannotBeMadeCancelsTheSaveAndKeepsTheBatch()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                string path = Path.Combine(program.Folder, "unsigned.pdf");
+                SaveCancellationReason reason = SaveCancellationReason.None;
+                program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+                program.Core.plugInPDFDigitalSignature += (s, e) => e.Cancel = true;
+                program.Core.plugInSaveCancelled += (s, e) => reason = e.Reason;
+                program.Core.ImportFileList(0, new[] { program.WriteImage("page.png", 192, 288, ImageFormat.Png) });
+
+                Assert.False(program.Core.Save(ScanToPDFCommand.Save));
+
+                Assert.False(File.Exists(path));
+                Assert.Equal(SaveCancellationReason.PlugInCancelled, reason);
+                Assert.Single(program.Core.CapturedPageCollection);
+            }
+        }
+    }
+}
