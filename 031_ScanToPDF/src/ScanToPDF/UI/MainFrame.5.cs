@@ -362,7 +362,12 @@ namespace ScanToPDF.UI
 			{
 				scanToPDFCore.GetActivationKeyFromPlugIns(EventTriggerId.LoadDocument);
 				if (!scanToPDFCore.Silent)
+				{
+					// A modal dialog disables the splash, and Mono ignores Close on a disabled form: close it first.
+					if (splashForm != null && !splashForm.IsDisposed)
+						splashForm.CloseIt();
 					DisplayActivationWarningUsingMessageBox();
+				}
 			};
 			started = true;
 		}
