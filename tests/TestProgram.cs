@@ -53,6 +53,28 @@ namespace ScanToPDF.Tests
             return bitmap;
         }
 
+        /// <summary>
+        /// Keeps the program's settings folders as they are until the snapshot is disposed.
+        /// </summary>
+        public static PlugIns.SettingsSnapshot KeepSettings()
+        {
+            string common = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ScanToPDFCore.ProductName);
+            string user = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ScanToPDFCore.ProductName);
+            return new PlugIns.SettingsSnapshot(common, user);
+        }
+
+        /// <summary>
+        /// Enables the optional modules of the plug-ins folder in the application settings.
+        /// </summary>
+        public static void EnablePlugIns(params string[] names)
+        {
+            using (TestProgram setup = new TestProgram())
+            {
+                setup.Core.AppSettings.PlugInPaths = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(names, n => Path.Combine("PlugIns", n + ".xtm")));
+                setup.Core.SaveSettings();
+            }
+        }
+
         public void Dispose()
         {
             MainFrame.Dispose();

@@ -15,22 +15,7 @@ namespace ScanToPDF.Tests.PlugIns
     /// </summary>
     public class PlugInHostTests
     {
-        private static SettingsSnapshot KeepSettings()
-        {
-            string common = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ScanToPDFCore.ProductName);
-            string user = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ScanToPDFCore.ProductName);
-            return new SettingsSnapshot(common, user);
-        }
 
-        /// <summary>Enables the optional modules of the plug-ins folder in the application settings.</summary>
-        private static void EnablePlugIns(params string[] names)
-        {
-            using (TestProgram setup = new TestProgram())
-            {
-                setup.Core.AppSettings.PlugInPaths = names.Select(n => Path.Combine("PlugIns", n + ".xtm")).ToList();
-                setup.Core.SaveSettings();
-            }
-        }
 
         private static dynamic AutoRotate(TestProgram program)
         {
@@ -40,9 +25,9 @@ namespace ScanToPDF.Tests.PlugIns
         [Fact]
         public void PlugInLoadsFromPlugInsFolderAndRotatesImportedPortraitPage()
         {
-            using (KeepSettings())
+            using (TestProgram.KeepSettings())
             {
-                EnablePlugIns("AutoRotate");
+                TestProgram.EnablePlugIns("AutoRotate");
                 using (TestProgram program = new TestProgram())
                 {
                     ScanToPDFPlugIn plugIn = program.Core.PlugInCollection["AutoRotate"];
@@ -67,9 +52,9 @@ namespace ScanToPDF.Tests.PlugIns
         [Fact]
         public void SettingsSurviveSaveAndReloadPerProfile()
         {
-            using (KeepSettings())
+            using (TestProgram.KeepSettings())
             {
-                EnablePlugIns("AutoRotate");
+                TestProgram.EnablePlugIns("AutoRotate");
                 using (TestProgram program = new TestProgram())
                 {
                     string first = program.Core.DocumentProfile;
@@ -95,9 +80,9 @@ namespace ScanToPDF.Tests.PlugIns
         [Fact]
         public void ProfileIsCreatedCopiedRenamedAndDeleted()
         {
-            using (KeepSettings())
+            using (TestProgram.KeepSettings())
             {
-                EnablePlugIns("DocumentProfileSelector");
+                TestProgram.EnablePlugIns("DocumentProfileSelector");
                 using (TestProgram program = new TestProgram())
                 {
                     ScanToPDFCore core = program.Core;
@@ -132,9 +117,9 @@ namespace ScanToPDF.Tests.PlugIns
         [Fact]
         public void ExistingProfileNameAndCurrentProfileDeletionAreRefused()
         {
-            using (KeepSettings())
+            using (TestProgram.KeepSettings())
             {
-                EnablePlugIns("DocumentProfileSelector");
+                TestProgram.EnablePlugIns("DocumentProfileSelector");
                 using (TestProgram program = new TestProgram())
                 {
                     ScanToPDFCore core = program.Core;
@@ -154,7 +139,7 @@ namespace ScanToPDF.Tests.PlugIns
         [Fact]
         public void FileThatIsNoPlugInIsNotLoaded()
         {
-            using (KeepSettings())
+            using (TestProgram.KeepSettings())
             using (TestProgram program = new TestProgram())
             {
                 string path = Path.Combine(program.Folder, "Broken.xtm");

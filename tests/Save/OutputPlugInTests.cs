@@ -20,21 +20,7 @@ namespace ScanToPDF.Tests.Save
     /// </summary>
     public class OutputPlugInTests
     {
-        private static SettingsSnapshot KeepSettings()
-        {
-            string common = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ScanToPDFCore.ProductName);
-            string user = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ScanToPDFCore.ProductName);
-            return new SettingsSnapshot(common, user);
-        }
 
-        private static void EnablePlugIns(params string[] names)
-        {
-            using (TestProgram setup = new TestProgram())
-            {
-                setup.Core.AppSettings.PlugInPaths = names.Select(n => Path.Combine("PlugIns", n + ".xtm")).ToList();
-                setup.Core.SaveSettings();
-            }
-        }
 
         /// <summary>
         /// Imports pages of two by three inches (a white page with a black bar) and saves them to name in the test's folder.
@@ -52,9 +38,9 @@ namespace ScanToPDF.Tests.Save
         [Fact]
         public void PDFMetadataFieldsAndExpandedDocumentInformationReachTheFile()
         {
-            using (KeepSettings())
+            using (TestProgram.KeepSettings())
             {
-                EnablePlugIns("PDFMetadata");
+                TestProgram.EnablePlugIns("PDFMetadata");
                 using (TestProgram program = new TestProgram())
                 {
                     Assert.True(program.Core.PlugInCollection["PDFMetadata"].Loaded);
@@ -80,9 +66,9 @@ namespace ScanToPDF.Tests.Save
         [Fact]
         public void TransparencyColourRangeMasksTheImages()
         {
-            using (KeepSettings())
+            using (TestProgram.KeepSettings())
             {
-                EnablePlugIns("Transparency");
+                TestProgram.EnablePlugIns("Transparency");
                 using (TestProgram program = new TestProgram())
                 {
                     dynamic settings = ((dynamic)program.Core.PlugInCollection["Transparency"].ActivatedInstance).PlugInSettings;
@@ -110,9 +96,9 @@ namespace ScanToPDF.Tests.Save
         [Fact]
         public void TransparencyDisabledLeavesTheImagesUnmasked()
         {
-            using (KeepSettings())
+            using (TestProgram.KeepSettings())
             {
-                EnablePlugIns("Transparency");
+                TestProgram.EnablePlugIns("Transparency");
                 using (TestProgram program = new TestProgram())
                 {
                     ((dynamic)program.Core.PlugInCollection["Transparency"].ActivatedInstance).PlugInSettings.Enabled = false;
