@@ -171,8 +171,10 @@ namespace ScanToPDF.Tests.Licence
         [Fact]
         public void ModuleRequestedByAPlugInIsLicensedByTheTrialOnlyWhileItLasts()
         {
+            using (TestProgram.KeepSettings())
             foreach (int daysAgo in new[] { 0, ScanToPDFLicence.TrialPeriodDays })
             {
+                TestProgram.EnablePlugIns();
                 using (WithLicenceFile(LicenceFileInstalledDaysAgo(daysAgo)))
                 using (TestProgram program = new TestProgram())
                 {

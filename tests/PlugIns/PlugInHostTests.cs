@@ -88,8 +88,13 @@ namespace ScanToPDF.Tests.PlugIns
                     ScanToPDFCore core = program.Core;
                     DocumentProfiles profiles = core.DocumentProfiles;
                     string current = core.DocumentProfile;
+                    // the selector's settings page, as the Options dialog shows it, follows the list
+                    object page = ((dynamic)core.PlugInCollection["DocumentProfileSelector"].ActivatedInstance).PropertyPages[0];
+                    var listView = (System.Windows.Forms.ListView)page.GetType().GetField("documentProfileListView", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(page);
+                    Func<string[]> shown = () => listView.Items.Cast<System.Windows.Forms.ListViewItem>().Select(item => item.Text).ToArray();
                     Assert.True(core.ParameterManagement(null, new ParametersManagementEventArgs(core, EventTriggerId.DocumentProfileCreate, new DocumentProfile(profiles.GetProfilePathFromName("Invoices"))), true));
                     Assert.True(File.Exists(profiles.GetProfilePathFromName("Invoices")));
+                    Assert.Contains("Invoices", shown());
 
                     Assert.True(core.ParameterManagement(null, new ParametersManagementEventArgs(core, EventTriggerId.DocumentProfileCopy, "Invoices", "Letters"), true));
                     Assert.True(core.ParameterManagement(null, new ParametersManagementEventArgs(core, EventTriggerId.DocumentProfileRename, "Letters", "Mail"), true));
@@ -106,6 +111,7 @@ namespace ScanToPDF.Tests.PlugIns
                     core.DocumentProfile = current;
                     Assert.True(core.ParameterManagement(null, new ParametersManagementEventArgs(core, EventTriggerId.DocumentProfileDelete, "Invoices"), true));
                     Assert.DoesNotContain("Invoices", profiles.Names);
+                    Assert.DoesNotContain("Invoices", shown());
                     Assert.False(File.Exists(profiles.GetProfilePathFromName("Invoices")));
                 }
                 // At the next start the last profile used, or the one named on the command line, is current.

@@ -26,7 +26,7 @@ namespace ScanToPDF.Plugin.DocumentProfileSelector
 
         internal bool ProfileSelectorVisibleOnUI { get; set; }
 
-        private DocumentProfileSelectorSettingsPage settingsPage = null;
+        private DocumentProfileSelectorSettingsPage settingsPage { get { return PropertyPage; } }
 
         #endregion
 

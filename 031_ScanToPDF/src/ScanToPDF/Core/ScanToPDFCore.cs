@@ -195,7 +195,18 @@ namespace ScanToPDF.Core
                 if (TraceSwitch.TraceError) WriteLine("SaveSettings: " + ex.Message);
             }
             if (terminationMode == TerminationMode.Restart && ScanToPDFUI is Form)
-                ((Form)ScanToPDFUI).Close();
+            {
+                var form = (Form)ScanToPDFUI;
+                if (form.Enabled)
+                    form.Close();
+                else
+                {
+                    // Mono ignores Close() on a form that a modal dialog disables: close the dialogs first
+                    form.EnabledChanged += (sender, e) => form.BeginInvoke(new Action(form.Close));
+                    foreach (Form dialog in new List<Form>(System.Linq.Enumerable.OfType<Form>(Application.OpenForms)))
+                        if (dialog.Modal) dialog.Close();
+                }
+            }
             else
                 Application.Exit();
         }

@@ -3,7 +3,7 @@ using System;
 namespace ScanToPDF.Plugin
 {
     /// <summary>
-    /// The buttons of a question box; the values are those of System.Windows.Forms.MessageBoxButtons.
+    /// The buttons of a question box; the values are those of System.Windows.Forms.MessageBoxButtons (YesCancel shows OK and Cancel).
     /// </summary>
     public enum MessageBoxButtonType
     {
@@ -12,6 +12,6 @@ namespace ScanToPDF.Plugin
         YesNoCancel = 3,
         YesNo = 4,
         RetryCancel = 5,
-        YesCancel = 6,
+        YesCancel = 1,
     }
 }

@@ -301,7 +301,7 @@ namespace ScanToPDF.UI
             while (stack.Count > 0)
             {
                 var current = stack.Pop();
-                if (string.Compare(Path.GetDirectoryName(current.Item1), "SettingsVault") == 0)
+                if (string.Compare(Path.GetFileName(current.Item1), "SettingsVault") == 0)
                 {
                     //Data Folder is subfolder of SettingsVault => Delete
                     Directory.Delete(current.Item1, true);

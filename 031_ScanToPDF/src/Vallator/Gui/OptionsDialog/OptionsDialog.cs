@@ -111,7 +111,7 @@ namespace Vallator.Gui.OptionsDialog
                     this.docProfileSelectorControl.TabIndex = 1;
                     this.docProfileSelectorControl.Dock = DockStyle.Fill;
 
-                    this.tableLayoutPanel.Controls.Add(this.docProfileSelectorControl, 2, 6);
+                    this.tableLayoutPanel.Controls.Add(this.docProfileSelectorControl, 3, 6);
 
                     this.ResumeLayout(false);
                 }
@@ -412,6 +412,33 @@ namespace Vallator.Gui.OptionsDialog
                 }
                 this.SetCurrentPageGlobalProperties();
             };
+        }
+
+        // Mono scales the controls but not their margins nor the fixed rows and columns of a TableLayoutPanel, as .NET does
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                foreach (var table in new[] { this.tableLayoutPanel, this.pluginDefTableLayoutPanel })
+                {
+                    table.SuspendLayout();
+                    foreach (ColumnStyle style in table.ColumnStyles)
+                    {
+                        if (style.SizeType == SizeType.Absolute) style.Width *= factor.Width;
+                    }
+                    foreach (RowStyle style in table.RowStyles)
+                    {
+                        if (style.SizeType == SizeType.Absolute) style.Height *= factor.Height;
+                    }
+                    foreach (Control control in table.Controls)
+                    {
+                        var margin = control.Margin;
+                        control.Margin = new Padding((int)(margin.Left * factor.Width), (int)(margin.Top * factor.Height), (int)(margin.Right * factor.Width), (int)(margin.Bottom * factor.Height));
+                    }
+                    table.ResumeLayout(false);
+                }
+            }
+            base.ScaleControl(factor, specified);
         }
 
         protected override void Dispose(bool disposing)
