@@ -71,6 +71,9 @@ namespace ScanToPDF.Core
                     Scan(CaptureMode.Scan);
                     Save(command);
                     break;
+                case ScanToPDFCommand.Restart:
+                    WhenNoDialogIsOpen(() => ExitApplication(TerminationMode.Restart), false);
+                    break;
                 default:
                     throw new NotImplementedException();
             }

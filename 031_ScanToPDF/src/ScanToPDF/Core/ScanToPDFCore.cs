@@ -184,31 +184,50 @@ namespace ScanToPDF.Core
         /// </summary>
         public void ExitApplication(TerminationMode terminationMode)
         {
+            bool restart = terminationMode == TerminationMode.Restart || terminationMode == TerminationMode.RestartImmediately;
             if (ScanToPDFUI is UI.MainFrame)
-                ((UI.MainFrame)ScanToPDFUI).IsRestarting = terminationMode == TerminationMode.Restart || terminationMode == TerminationMode.RestartImmediately;
+                ((UI.MainFrame)ScanToPDFUI).IsRestarting = restart;
             try
             {
-                SaveSettings();
+                // settings being applied from a store are not overwritten by the running ones
+                if (!IsApplyingSettings)
+                    SaveSettings();
             }
             catch (Exception ex)
             {
                 if (TraceSwitch.TraceError) WriteLine("SaveSettings: " + ex.Message);
             }
-            if (terminationMode == TerminationMode.Restart && ScanToPDFUI is Form)
-            {
-                var form = (Form)ScanToPDFUI;
-                if (form.Enabled)
-                    form.Close();
-                else
-                {
-                    // Mono ignores Close() on a form that a modal dialog disables: close the dialogs first
-                    form.EnabledChanged += (sender, e) => form.BeginInvoke(new Action(form.Close));
-                    foreach (Form dialog in new List<Form>(System.Linq.Enumerable.OfType<Form>(Application.OpenForms)))
-                        if (dialog.Modal) dialog.Close();
-                }
-            }
+            if (restart && ScanToPDFUI is Form)
+                WhenNoDialogIsOpen(((Form)ScanToPDFUI).Close, true);
             else
                 Application.Exit();
+        }
+
+        /// <summary>
+        /// Runs the action now, or once no modal dialog is open (closing them when asked): Mono ignores
+        /// Close() on a form that a modal dialog disables, and a main window closed from a dialog's message
+        /// loop leaves the program running without windows.
+        /// </summary>
+        private void WhenNoDialogIsOpen(Action action, bool closeDialogs)
+        {
+            Func<List<Form>> dialogs = () => new List<Form>(System.Linq.Enumerable.Where(System.Linq.Enumerable.OfType<Form>(Application.OpenForms), form => form.Modal));
+            if (dialogs().Count == 0)
+            {
+                action();
+                return;
+            }
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                if (dialogs().Count > 0)
+                    return;
+                timer.Dispose();
+                action();
+            };
+            timer.Start();
+            if (closeDialogs)
+                foreach (Form dialog in dialogs())
+                    dialog.Close();
         }
 
         /// <summary>
