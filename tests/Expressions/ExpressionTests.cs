@@ -59,6 +59,8 @@ namespace ScanToPDF.Tests.Expressions
                 program.Core.GlobalVars.Write("ImageIncrement", 7L);
                 Assert.True(program.Core.ExpandVariableExpression(".\\{GetFileNameWithoutExtension(OutputFilePath)}-{ImageIncrement:D4}.{ImageExtension}", out text));
                 Assert.Equal(".\\Invoice-0007.png", text);
+                Assert.True(program.Core.ExpandVariableExpression("Profile {DocumentProfileName}", out text));
+                Assert.Equal("Profile " + program.Core.DocumentProfile, text);
 
                 program.Core.GlobalVars.Write("%increment%", 5L);
                 Assert.True(program.Core.ExpandVariableExpression("Scan_%increment%_%unknown%", out text));

@@ -7,32 +7,46 @@ using Xunit;
 namespace ScanToPDF.Tests.Options
 {
     /// <summary>
-    /// The Options dialog (J9): a plug-in unticked in its list is disabled by Apply, which asks for the restart.
+    /// The Options dialog (J9): OK applies the plug-in pages shown and the plug-ins unticked in the list, and asks for
+    /// the restart that the change needs.
     /// </summary>
     public class OptionsDialogTests
     {
+        private static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
         [Fact]
-        public void PlugInUntickedAndAppliedIsDisabledAndTheRestartIsAsked()
+        public void OKSavesTheEditedPageAndDisablesAnUntickedPlugInThenAsksForTheRestart()
         {
             using (TestProgram.KeepSettings())
             {
                 TestProgram.EnablePlugIns("AutoRotate", "Transparency");
                 using (TestProgram program = new TestProgram())
                 using (OptionsForm options = new OptionsForm(program.Core, false))
+                using (Timer timer = new Timer { Interval = 100 })
                 {
-                    options.Show();
-                    Application.DoEvents();
-                    var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)typeof(OptionsForm).GetField("optionsDialog", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(options);
-                    var list = (ListView)typeof(Vallator.Gui.OptionsDialog.OptionsDialog).GetField("plugInListView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
-                    list.Items.Cast<ListViewItem>().Single(item => item.Text == "Transparency").Checked = false;
-                    dialog.cmdApply.PerformClick();
+                    var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)Field(options, "optionsDialog");
+                    timer.Tick += (sender, e) =>
+                    {
+                        timer.Stop();
+                        dialog.ActivateItem("autorotate");
+                        object page = dialog.PluginHolders.Single(holder => holder.Key == "autorotate").PropertyPage;
+                        ((ComboBox)Field(page, "rotationAngleComboBox")).Text = "180";
+                        var list = (ListView)Field(dialog, "plugInListView");
+                        list.Items.Cast<ListViewItem>().Single(item => item.Text == "Transparency").Checked = false;
+                        dialog.cmdOK.PerformClick();
+                    };
+                    timer.Start();
+                    options.ShowDialog();
 
                     Assert.Equal(new[] { "PlugIns/AutoRotate.xtm" }, program.Core.AppSettings.PlugInPaths.Select(path => path.Replace('\\', '/')));
                     Assert.True(program.MainFrame.IsRestarting);
                 }
                 using (TestProgram program = new TestProgram())
                 {
-                    Assert.True(program.Core.PlugInCollection.ContainsKey("AutoRotate"));
+                    Assert.Equal(180, (int)((dynamic)program.Core.PlugInCollection["AutoRotate"].ActivatedInstance).PlugInSettings.RotationAngle);
                     Assert.False(program.Core.PlugInCollection.ContainsKey("Transparency"));
                 }
             }

@@ -359,12 +359,19 @@ namespace Vallator.Gui.OptionsDialog
             };
 
             // hook for cmdOK
+            // Mono closes a dialog as soon as a button sets its DialogResult, before the button's Click handlers
+            // run: OK sets it itself once the pages are applied
+            this.cmdOK.DialogResult = DialogResult.None;
             this.cmdOK.Click += (sender, e) =>
             {
                 this.Apply(true);
                 if (this.OKClicked != null)
                 {
                     this.OKClicked(this, new EventArgs());
+                }
+                if (this.ParentForm != null)
+                {
+                    this.ParentForm.DialogResult = DialogResult.OK;
                 }
             };
 
