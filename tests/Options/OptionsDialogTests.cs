@@ -30,6 +30,8 @@ namespace ScanToPDF.Tests.Options
                     var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)Field(options, "optionsDialog");
                     timer.Tick += (sender, e) =>
                     {
+                        if ((bool)Field(dialog, "isLoading"))
+                            return;
                         timer.Stop();
                         dialog.ActivateItem("autorotate");
                         object page = dialog.PluginHolders.Single(holder => holder.Key == "autorotate").PropertyPage;

@@ -28,6 +28,8 @@ namespace ScanToPDF.Tests.Program
                     mainFrame.Close();
                 };
                 Application.Run(mainFrame);
+                // the close and the program's Application.Exit both post a quit: the second would end the next modal dialog
+                Application.DoEvents();
                 return mainFrame;
             }
         }

@@ -71,10 +71,15 @@ namespace ScanToPDF.Tests.Save
                 TestProgram.EnablePlugIns("Transparency");
                 using (TestProgram program = new TestProgram())
                 {
-                    dynamic settings = ((dynamic)program.Core.PlugInCollection["Transparency"].ActivatedInstance).PlugInSettings;
+                    // set and saved as the settings page does, read back at the next start
+                    dynamic plugIn = program.Core.PlugInCollection["Transparency"].ActivatedInstance;
+                    dynamic settings = plugIn.PlugInSettings;
                     settings.TransparencyColorStart = Color.FromArgb(240, 230, 220);
                     settings.TransparencyColorEnd = Color.FromArgb(250, 255, 245);
-
+                    plugIn.SaveEditSettings(settings);
+                }
+                using (TestProgram program = new TestProgram())
+                {
                     string path = ImportAndSave(program, "transparent.pdf", 2);
 
                     using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))

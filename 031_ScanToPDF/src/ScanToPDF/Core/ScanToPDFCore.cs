@@ -217,6 +217,8 @@ namespace ScanToPDF.Core
                 return;
             }
             var timer = new Timer { Interval = 100 };
+            if (ScanToPDFUI is Form)
+                ((Form)ScanToPDFUI).Disposed += (sender, e) => timer.Dispose();
             timer.Tick += (sender, e) =>
             {
                 if (dialogs().Count > 0)

@@ -103,7 +103,7 @@ namespace ScanToPDF.Plugin
                     doc.DocumentElement.RemoveChild(old);
                 XmlElement element = doc.CreateElement(SectionName);
                 doc.DocumentElement.AppendChild(element);
-                foreach (XmlElement child in ExportToXmlElements(doc, element))
+                foreach (XmlElement child in ExportToXmlElements(doc, element) ?? new XmlElement[0])
                 {
                     if (child != null && child.ParentNode == null)
                         element.AppendChild(child);
