@@ -54,6 +54,14 @@ namespace ScanToPDF.Tests
         }
 
         /// <summary>
+        /// The value of a private field of a window or page, read as the tests reach into the program's forms.
+        /// </summary>
+        public static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
+        }
+
+        /// <summary>
         /// Keeps the program's settings folders as they are until the snapshot is disposed.
         /// </summary>
         public static PlugIns.SettingsSnapshot KeepSettings()

@@ -46,11 +46,6 @@ namespace ScanToPDF.Tests.Licence
                 + DateTime.Today.AddDays(-days).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "\" />";
         }
 
-        private static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
         /// <summary>Runs the action while a timer answers the modal windows it opens; returns the texts of the message boxes.</summary>
         private static List<string> AnswerDialogs(Action action, Func<Form, bool> answer)
         {
@@ -148,14 +143,14 @@ namespace ScanToPDF.Tests.Licence
                 core.Silent = false;
                 using (OptionsForm options = new OptionsForm(core, false))
                 {
-                    PageActivation page = (PageActivation)Field(options, "pageActivation");
-                    ToolStripMenuItem addManually = (ToolStripMenuItem)Field(page, "menuAddManually");
+                    PageActivation page = (PageActivation)TestProgram.Field(options, "pageActivation");
+                    ToolStripMenuItem addManually = (ToolStripMenuItem)TestProgram.Field(page, "menuAddManually");
                     messages = AnswerDialogs(() => addManually.PerformClick(), form =>
                     {
                         if (!(form is ActivationDialog))
                             return false;
-                        ((TextBox)Field(form, "activationNoTextBox")).Text = key;
-                        ((Button)Field(form, "cmdOK")).PerformClick();
+                        ((TextBox)TestProgram.Field(form, "activationNoTextBox")).Text = key;
+                        ((Button)TestProgram.Field(form, "cmdOK")).PerformClick();
                         return true;
                     });
                     page.OnApply();
@@ -215,8 +210,8 @@ namespace ScanToPDF.Tests.Licence
                     {
                         if (form.GetType().Name != "NotificationWindow")
                             return false;
-                        shown = (string)Field(form, "notificationMsg");
-                        ((Button)Field(form, "cmdOK")).PerformClick();
+                        shown = (string)TestProgram.Field(form, "notificationMsg");
+                        ((Button)TestProgram.Field(form, "cmdOK")).PerformClick();
                         return true;
                     });
 

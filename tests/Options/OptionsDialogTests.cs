@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ScanToPDF.UI;
 using Xunit;
@@ -12,11 +11,6 @@ namespace ScanToPDF.Tests.Options
     /// </summary>
     public class OptionsDialogTests
     {
-        private static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
         [Fact]
         public void OKSavesTheEditedPageAndDisablesAnUntickedPlugInThenAsksForTheRestart()
         {
@@ -27,16 +21,16 @@ namespace ScanToPDF.Tests.Options
                 using (OptionsForm options = new OptionsForm(program.Core, false))
                 using (Timer timer = new Timer { Interval = 100 })
                 {
-                    var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)Field(options, "optionsDialog");
+                    var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)TestProgram.Field(options, "optionsDialog");
                     timer.Tick += (sender, e) =>
                     {
-                        if ((bool)Field(dialog, "isLoading"))
+                        if ((bool)TestProgram.Field(dialog, "isLoading"))
                             return;
                         timer.Stop();
                         dialog.ActivateItem("autorotate");
                         object page = dialog.PluginHolders.Single(holder => holder.Key == "autorotate").PropertyPage;
-                        ((ComboBox)Field(page, "rotationAngleComboBox")).Text = "180";
-                        var list = (ListView)Field(dialog, "plugInListView");
+                        ((ComboBox)TestProgram.Field(page, "rotationAngleComboBox")).Text = "180";
+                        var list = (ListView)TestProgram.Field(dialog, "plugInListView");
                         list.Items.Cast<ListViewItem>().Single(item => item.Text == "Transparency").Checked = false;
                         dialog.cmdOK.PerformClick();
                     };

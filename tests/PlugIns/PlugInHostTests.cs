@@ -90,7 +90,7 @@ namespace ScanToPDF.Tests.PlugIns
                     string current = core.DocumentProfile;
                     // the selector's settings page, as the Options dialog shows it, follows the list
                     object page = ((dynamic)core.PlugInCollection["DocumentProfileSelector"].ActivatedInstance).PropertyPages[0];
-                    var listView = (System.Windows.Forms.ListView)page.GetType().GetField("documentProfileListView", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(page);
+                    var listView = (System.Windows.Forms.ListView)TestProgram.Field(page, "documentProfileListView");
                     Func<string[]> shown = () => listView.Items.Cast<System.Windows.Forms.ListViewItem>().Select(item => item.Text).ToArray();
                     Assert.True(core.ParameterManagement(null, new ParametersManagementEventArgs(core, EventTriggerId.DocumentProfileCreate, new DocumentProfile(profiles.GetProfilePathFromName("Invoices"))), true));
                     Assert.True(File.Exists(profiles.GetProfilePathFromName("Invoices")));
