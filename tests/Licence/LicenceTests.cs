@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -11,6 +13,8 @@ using ScanToPDF.Core;
 using ScanToPDF.Plugin;
 using ScanToPDF.Tests.PlugIns;
 using ScanToPDF.UI;
+using UglyToad.PdfPig;
+using UglyToad.PdfPig.Content;
 using Xunit;
 
 namespace ScanToPDF.Tests.Licence
@@ -184,6 +188,155 @@ namespace ScanToPDF.Tests.Licence
             }
         }
 
+        /// <summary>Saves one white page to a PDF; the dark pixels of the page image written.</summary>
+        private static int DarkPixelsOfSavedWhitePage(TestProgram program)
+        {
+            string page = program.WriteImage("white.png", 600, 600, ImageFormat.Png, 0);
+            string pdfPath = Path.Combine(program.Folder, "out.pdf");
+            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = pdfPath; e.JobDoneByPlugIn = true; };
+            program.Core.CoreSettings.CapturePreferences.JpegQuality = -1;
+            program.Core.ImportFileList(0, new[] { page });
+            program.Core.QueueCommand(ScanToPDFCommand.Save);
+            using (PdfDocument pdf = PdfDocument.Open(pdfPath))
+            {
+                byte[] png;
+                Assert.True(pdf.GetPage(1).GetImages().Single().TryGetPng(out png));
+                using (Bitmap bitmap = new Bitmap(new MemoryStream(png)))
+                {
+                    int dark = 0;
+                    for (int y = 0; y < bitmap.Height; y += 2)
+                        for (int x = 0; x < bitmap.Width; x += 2)
+                            if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f)
+                                dark++;
+                    return dark;
+                }
+            }
+        }
+
+        [Fact]
+        public void OutputCarriesTheProductStampOnlyOnceTheTrialIsOver()
+        {
+            using (WithLicenceFile(LicenceFileInstalledDaysAgo(40)))
+            using (TestProgram program = new TestProgram())
+                Assert.True(DarkPixelsOfSavedWhitePage(program) > 100);
+            using (WithLicenceFile(LicenceFileInstalledDaysAgo(10)))
+            using (TestProgram program = new TestProgram())
+                Assert.Equal(0, DarkPixelsOfSavedWhitePage(program));
+        }
+
+        [Fact]
+        public void RandomSerialKeepsTheFirstRunDateOfTheLicenceFile()
+        {
+            using (WithLicenceFile(null))
+            {
+                string serial;
+                using (TestProgram program = new TestProgram("/randomserial"))
+                {
+                    serial = program.Core.ActivationEventArgs.SerialNo;
+                    Assert.False(program.Core.ActivationEventArgs.FixedSerialNo);
+                }
+                Assert.Contains("installDate=\"" + DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "\"", File.ReadAllText(GlobalLicence));
+                File.WriteAllText(GlobalLicence, LicenceFileInstalledDaysAgo(40));
+                using (TestProgram program = new TestProgram("/randomserial"))
+                {
+                    Assert.NotEqual(serial, program.Core.ActivationEventArgs.SerialNo);
+                    Assert.Equal(DateTime.Today.AddDays(-40), program.Core.InstallDate);
+                    Assert.True(program.Core.ScanToPDFLicence.IsInvalid);
+                }
+            }
+        }
+
+        [Fact]
+        public void ExitUnloadsThePlugInsAndRemovesTheBatchFolder()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                TestProgram.EnablePlugIns("AutoRotate");
+                TestProgram program = new TestProgram();
+                object autoRotate = program.Core.PlugInCollection["AutoRotate"].ActivatedInstance;
+                Func<bool> subscribed = () => ((Delegate)typeof(ScanToPDFCore).GetField("plugInFileCapture", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .GetValue(program.Core) ?? (Action)(() => { })).GetInvocationList().Any(d => d.Target == autoRotate);
+                program.Core.ImportFileList(0, new[] { program.WriteImage("page.png", 100, 100, ImageFormat.Png) });
+                Assert.True(Directory.Exists(program.Core.BatchFolder));
+                Assert.True(subscribed());
+
+                program.Dispose();
+
+                Assert.False(subscribed());
+                Assert.Empty(program.Core.PlugInCollection);
+                Assert.False(Directory.Exists(program.Core.BatchFolder));
+            }
+        }
+
+        /// <summary>
+        /// The floating licence plug-in as an optional module, set to ask this machine's licence server; one folder for
+        /// every test, as the assembly stays loaded from the first path it was loaded from.
+        /// </summary>
+        private static string FloatingLicencePlugIn()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ScanToPDFTests", "FloatingLicence");
+            string path = Path.Combine(folder, "FloatingLicence.xtm");
+            Directory.CreateDirectory(folder);
+            if (!File.Exists(path))
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FloatingLicence.dll"), path);
+            File.WriteAllText(Path.Combine(folder, "stpe-lic.xml"), "<Settings><FloatingLicence><ServerName>127.0.0.1</ServerName></FloatingLicence></Settings>");
+            return path;
+        }
+
+        private static bool CloseNotification(Form form)
+        {
+            if (form.GetType().Name != "NotificationWindow")
+                return false;
+            ((Button)TestProgram.Field(form, "cmdOK")).PerformClick();
+            return true;
+        }
+
+        [Fact]
+        public void RefusedFloatingLicenceEndsTheProgramAtStartAndStopsTheCapture()
+        {
+            using (WithLicenceFile(null))
+            {
+                ServiceHost host = LicenceServerStandIn.Open(new LicenceServerStandIn(), "127.0.0.1:8000");
+                try
+                {
+                    string plugIn = FloatingLicencePlugIn();
+                    using (TestProgram setup = new TestProgram())
+                    {
+                        setup.Core.AppSettings.PlugInPaths = new List<string> { plugIn };
+                        setup.Core.SaveSettings();
+                    }
+
+                    bool stillOpen = false;
+                    using (ScanToPDFCore core = new ScanToPDFCore(ScanToPDFMode.ProgramFirstInstance, new string[0]))
+                    using (Timer failSafe = new Timer { Interval = 30000 })
+                    {
+                        core.Silent = true;
+                        MainFrame frame = new MainFrame(core, null);
+                        core.ResourceSuppliers.Add(frame);
+                        Assert.True(core.AttachUI(frame, true));
+                        failSafe.Tick += (sender, e) => { stillOpen = true; frame.Close(); };
+                        failSafe.Start();
+                        AnswerDialogs(() => Application.Run(frame), CloseNotification);
+                        Application.DoEvents();
+                        Assert.True(frame.IsDisposed);
+                    }
+                    Assert.False(stillOpen);
+
+                    using (TestProgram program = new TestProgram())
+                    {
+                        program.Core.CoreSettings.CapturePreferences.ImportSourceDefinition.Folder = program.Folder;
+                        program.WriteImage("page.png", 100, 100, ImageFormat.Png);
+                        AnswerDialogs(() => program.Core.QueueCommand(ScanToPDFCommand.ScanFromFileSystemFolder), CloseNotification);
+                        Assert.Empty(program.Core.CapturedPageCollection);
+                    }
+                }
+                finally
+                {
+                    host.Close();
+                }
+            }
+        }
+
         [Fact]
         public void FloatingLicencePlugInGetsARefusalFromTheLicenceServer()
         {
@@ -195,11 +348,7 @@ namespace ScanToPDF.Tests.Licence
                 ServiceHost host = LicenceServerStandIn.Open(server, "127.0.0.1:8000");
                 try
                 {
-                    string folder = Path.Combine(program.Folder, "PlugIns");
-                    Directory.CreateDirectory(folder);
-                    string path = Path.Combine(folder, "FloatingLicence.xtm");
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FloatingLicence.dll"), path);
-                    File.WriteAllText(Path.Combine(folder, "stpe-lic.xml"), "<Settings><FloatingLicence><ServerName>127.0.0.1</ServerName></FloatingLicence></Settings>");
+                    string path = FloatingLicencePlugIn();
                     ScanToPDFPlugIn plugIn = new ScanToPDFPlugIn(core, path);
                     Assert.True(plugIn.Loaded, Convert.ToString(plugIn.LoadError));
                     core.PlugInCollection.AddPlugIn(plugIn);
@@ -208,11 +357,9 @@ namespace ScanToPDF.Tests.Licence
                     bool goOn = true;
                     AnswerDialogs(() => goOn = core.GetActivationKeyFromPlugIns(EventTriggerId.LoadDocument), form =>
                     {
-                        if (form.GetType().Name != "NotificationWindow")
-                            return false;
-                        shown = (string)TestProgram.Field(form, "notificationMsg");
-                        ((Button)TestProgram.Field(form, "cmdOK")).PerformClick();
-                        return true;
+                        if (form.GetType().Name == "NotificationWindow")
+                            shown = (string)TestProgram.Field(form, "notificationMsg");
+                        return CloseNotification(form);
                     });
 
                     Assert.False(goOn);

@@ -85,7 +85,7 @@ namespace ScanToPDF.Core
         /// </summary>
         public void Scan(CaptureMode captureMode)
         {
-            if (!IsIdleOrWaitingForSave)
+            if (!IsIdleOrWaitingForSave || !GetActivationKeyFromPlugIns(EventTriggerId.PoolImages))
                 return;
             ImageCaptureEventArgs startArgs = new ImageCaptureEventArgs(this, captureMode);
             TriggerSpecificPlugInEvent("plugInCaptureStart", startArgs, EventTriggerId.JobBegun);

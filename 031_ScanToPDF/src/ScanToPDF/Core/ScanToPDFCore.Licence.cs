@@ -45,7 +45,8 @@ namespace ScanToPDF.Core
 
         /// <summary>
         /// The licence: read from the global licence file, else the user's one. On the first run a serial
-        /// number is drawn and saved with the date; with /randomserial a new one is drawn for this run only.
+        /// number is drawn and saved with the date; with /randomserial a new one is drawn for this run, and the first-run
+        /// date stays the licence file's.
         /// An unreadable licence file gives an expired trial.
         /// </summary>
         public ScanToPDFLicence ScanToPDFLicence
@@ -72,7 +73,7 @@ namespace ScanToPDF.Core
 
         private void LoadLicenceData()
         {
-            bool randomSerial = Environment.GetCommandLineArgs().Any(a => string.Equals(a.TrimStart('/', '-'), "randomserial", StringComparison.OrdinalIgnoreCase));
+            bool randomSerial = CommandLineArguments != null && CommandLineArguments["randomserial"] != null;
             string serialNo;
             DateTime installDate;
             List<KeyValuePair<string, string>> keys;
@@ -94,7 +95,7 @@ namespace ScanToPDF.Core
             foreach (KeyValuePair<string, string> k in keys)
                 scanToPDFLicence.Add(k.Value, new ScanToPDFModule(scanToPDFLicence, serialNo, k.Key, k.Value, TodaysDateSymb));
             activationEventArgs = new ActivationEventArgs(this as IScanToPDF, serialNo, !randomSerial && !unreadable);
-            if (!found && !randomSerial && !unreadable)
+            if (!found && !unreadable)
             {
                 string trace;
                 if (!SaveLicenceData(GlobalLicenceFilePath, out trace))

@@ -152,6 +152,8 @@ namespace ScanToPDF.Core
                 return SaveCancellationReason.UserCancelled;
 
             BuildOutputDocumentEventArgs build = new BuildOutputDocumentEventArgs(this, document);
+            build.StampIt = ScanToPDFLicence.IsInvalid || ScanToPDFLicence.HasUnlicensedModules;
+            build.ProductionStamp = Localiser.ResourceString("Licence.ProductionStamp");
             TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.OutputFileSave);
             if (!build.Cancel && !build.JobDoneByPlugIn)
                 TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.EtBuildOutputDocument_Output);

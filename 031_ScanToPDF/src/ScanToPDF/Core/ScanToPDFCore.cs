@@ -339,8 +339,22 @@ namespace ScanToPDF.Core
 
         #endregion
 
+        /// <summary>
+        /// At exit and restart: the plug-ins are unloaded (a floating licence is given back) and this run's page files go.
+        /// </summary>
         public void Dispose()
         {
+            foreach (string id in new List<string>(PlugInCollection.Keys))
+                PlugInCollection.Remove(id);
+            try
+            {
+                if (Directory.Exists(BatchFolder))
+                    Directory.Delete(BatchFolder, true);
+            }
+            catch (Exception ex)
+            {
+                if (TraceSwitch.TraceError) WriteLine("Batch folder " + BatchFolder + ": " + ex.Message);
+            }
         }
     }
 }

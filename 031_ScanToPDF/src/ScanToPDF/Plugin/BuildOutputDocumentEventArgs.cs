@@ -26,5 +26,15 @@ namespace ScanToPDF.Plugin
         public Color TransparencyColorStart { get; set; }
 
         public Color TransparencyColorEnd { get; set; }
+
+        /// <summary>
+        /// Whether the page images carry the product stamp (the trial is over or the licence is invalid).
+        /// </summary>
+        public bool StampIt { get; set; }
+
+        /// <summary>
+        /// The text of the product stamp.
+        /// </summary>
+        public string ProductionStamp { get; set; }
     }
 }

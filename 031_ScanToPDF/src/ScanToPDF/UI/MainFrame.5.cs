@@ -360,7 +360,12 @@ namespace ScanToPDF.UI
 			Application.Idle += new EventHandler(Application_Idle);
 			Shown += (sender, e) =>
 			{
-				scanToPDFCore.GetActivationKeyFromPlugIns(EventTriggerId.LoadDocument);
+				// A plug-in that can't license the program (floating licence refused) ends it, as File > Exit does.
+				if (!scanToPDFCore.GetActivationKeyFromPlugIns(EventTriggerId.LoadDocument))
+				{
+					(TabbedMainFrameParent ?? (Form)this).Close();
+					return;
+				}
 				if (!scanToPDFCore.Silent)
 				{
 					// A modal dialog disables the splash, and Mono ignores Close on a disabled form: close it first.

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using ScanToPDF;
 using ScanToPDF.Core;
 using ScanToPDF.Plugin;
@@ -15,9 +16,15 @@ namespace Vallator.ToolKit.PDF
         protected EventHandler<PDFProgressEventArgs> PDFProgressEvent;
         protected PDFPreferences ActivePDFPreferences;
 
+        /// <summary>Whether the page images carry the product stamp, and its text (from the build's event arguments).</summary>
+        protected bool StampProduct;
+        protected string ProductionStamp;
+
         public virtual bool Initialize(BuildOutputDocumentEventArgs evArgs)
         {
             buildEventArgs = evArgs;
+            StampProduct = evArgs.StampIt;
+            ProductionStamp = evArgs.ProductionStamp;
             scanToPDFInstance = evArgs.ScanToPDFInstance;
             PDFProgressEvent = scanToPDFInstance != null && scanToPDFInstance.ScanToPDFUI != null
                 ? scanToPDFInstance.ScanToPDFUI.GetProgressEventHandler(UIEvent.BuildPDF) : null;
@@ -30,6 +37,19 @@ namespace Vallator.ToolKit.PDF
 
         public virtual void Dispose()
         {
+        }
+
+        /// <summary>
+        /// Draws the product stamp across the bitmap: the text at 45 degrees from a third of the width.
+        /// </summary>
+        protected void WatermarkBitmap(Bitmap bm)
+        {
+            using (Graphics g = Graphics.FromImage(bm))
+            using (Font font = new Font("Arial", 44, FontStyle.Bold))
+            {
+                g.RotateTransform(45);
+                g.DrawString(ProductionStamp, font, Brushes.Black, bm.Width / 3, 10);
+            }
         }
 
         /// <summary>

@@ -178,6 +178,8 @@ namespace Vallator.ToolKit.PDF
                 pdfPage.Height = XUnit.FromPoint(height);
                 bool monochrome = original.PixelFormat == PixelFormat.Format1bppIndexed;
                 Bitmap bitmap = LimitResolution(original, xRes, yRes, maxResolution, monochrome);
+                if (StampProduct)
+                    bitmap = Stamp(bitmap, original, monochrome);
                 try
                 {
                     using (MemoryStream stream = Encode(bitmap, monochrome, jpegQuality))
@@ -220,6 +222,25 @@ namespace Vallator.ToolKit.PDF
                 return scaled;
             using (scaled)
                 return ToMonochrome(scaled);
+        }
+
+        /// <summary>
+        /// A colour copy of the page image with the product stamp drawn on it (1-bit images can't be drawn on, so a
+        /// 1-bit image is made 1-bit again afterwards); the image given is disposed unless it is the original.
+        /// </summary>
+        private Bitmap Stamp(Bitmap bitmap, Bitmap original, bool monochrome)
+        {
+            Bitmap stamped = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format24bppRgb);
+            stamped.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+            using (Graphics g = Graphics.FromImage(stamped))
+                g.DrawImage(bitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height), 0, 0, bitmap.Width, bitmap.Height, GraphicsUnit.Pixel);
+            if (bitmap != original)
+                bitmap.Dispose();
+            WatermarkBitmap(stamped);
+            if (!monochrome)
+                return stamped;
+            using (stamped)
+                return ToMonochrome(stamped);
         }
 
         private static Bitmap ToMonochrome(Bitmap bitmap)
