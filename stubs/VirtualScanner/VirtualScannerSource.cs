@@ -49,6 +49,7 @@ namespace VirtualScanner
         private List<VirtualScannerPages.Page> pages;
         private int nextPage;
         private int pending;
+        private bool showUI;
 
         public VirtualScannerSource(uint id, uint applicationId, string name)
         {
@@ -365,7 +366,9 @@ namespace VirtualScanner
             {
                 if (state != 4)
                     return Fail(Tw.TWCC_SEQERROR);
-                // ShowUI (offset 0) TRUE or FALSE: this driver has no dialog to show either way.
+                // ShowUI (offset 0) TRUE or FALSE: this driver has no dialog to show either way; with TRUE, the dialog it
+                // stands for is closed at once after the last page (MSG_CLOSEDSREQ).
+                showUI = Marshal.ReadInt16(pData, 0) != 0;
                 pages = VirtualScannerPages.Load();
                 nextPage = 0;
                 int count = (int)Value(Tw.CAP_XFERCOUNT);
@@ -483,6 +486,8 @@ namespace VirtualScanner
                     nextPage++;
                     pending--;
                     state = pending > 0 ? 6 : 5;
+                    if (pending == 0 && showUI)
+                        ThreadPool.QueueUserWorkItem(_ => Signal(Tw.MSG_CLOSEDSREQ));
                     break;
                 case Tw.MSG_RESET:
                     if (state != 6)

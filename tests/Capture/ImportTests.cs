@@ -30,6 +30,22 @@ namespace ScanToPDF.Tests.Capture
         }
 
         [Fact]
+        public void ImagesWithoutResolutionImportAt96Dpi()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                string data = Path.Combine(Path.GetDirectoryName(new Uri(typeof(ImportTests).Assembly.CodeBase).LocalPath), "Capture", "Data");
+
+                program.Core.ImportFileList(0, new[] { Path.Combine(data, "nodpi.jpg"), Path.Combine(data, "nodpi.tif") });
+
+                Assert.Equal(2, program.Core.CapturedPageCollection.Count);
+                foreach (ScanToPDFPage page in program.Core.CapturedPageCollection)
+                    using (Bitmap bitmap = page.ReadBitmapFromFile())
+                        Assert.Equal(new[] { 110F, 96F, 96F }, new[] { bitmap.Width, bitmap.HorizontalResolution, bitmap.VerticalResolution });
+            }
+        }
+
+        [Fact]
         public void FolderImportHonoursSortFilterAndMaximum()
         {
             using (TestProgram program = new TestProgram())

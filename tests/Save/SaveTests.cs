@@ -107,6 +107,24 @@ namespace ScanToPDF.Tests.Save
         }
 
         [Fact]
+        public void CaptureWithAutomaticSaveWritesThePdf()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                string path = OutputTo(program, "auto.pdf");
+                program.Core.CoreSettings.CapturePreferences.FixedSavedOptions.AutomaticSave = true;
+                program.WriteImage("a.png", 96, 96, ImageFormat.Png);
+                program.WriteImage("b.png", 96, 96, ImageFormat.Png);
+                program.Core.CoreSettings.CapturePreferences.ImportSourceDefinition.Folder = program.Folder;
+
+                program.Core.QueueCommand(ScanToPDFCommand.ScanFromFileSystemFolder);
+
+                Assert.Equal(new[] { 1.0, 1.0 }, PageWidthsInInches(path));
+                Assert.Empty(program.Core.CapturedPageCollection);
+            }
+        }
+
+        [Fact]
         public void PasswordsProtectTheFile()
         {
             using (TestProgram program = new TestProgram())

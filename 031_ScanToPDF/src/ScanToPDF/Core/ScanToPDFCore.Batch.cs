@@ -30,6 +30,7 @@ namespace ScanToPDF.Core
         public event EventHandler<DocumentJobEventArgs> plugInClearBatch;
 
         private CancellationTokenSource captureCancellation;
+        private bool sendAfterCapture;
 
         /// <summary>
         /// The folder of this run's page files.
@@ -68,8 +69,20 @@ namespace ScanToPDF.Core
                     Save(command);
                     break;
                 case ScanToPDFCommand.ScanAndSend:
-                    Scan(CaptureMode.Scan);
+                    sendAfterCapture = true;
+                    try
+                    {
+                        Scan(CaptureMode.Scan);
+                    }
+                    finally
+                    {
+                        sendAfterCapture = false;
+                    }
                     Save(command);
+                    break;
+                case ScanToPDFCommand.ReprocessCapture:
+                case ScanToPDFCommand.StatusSummaryReProcessCapture:
+                    ReprocessCapture();
                     break;
                 case ScanToPDFCommand.Restart:
                     WhenNoDialogIsOpen(() => ExitApplication(TerminationMode.Restart), false);
@@ -96,6 +109,11 @@ namespace ScanToPDF.Core
             captureCancellation = new CancellationTokenSource();
             CurrentApplicationState = captureMode == CaptureMode.Scan ? ApplicationState.Capturing : ApplicationState.File;
             SetCaptureInterruption(true);
+            System.Windows.Forms.Form window = CoreSettings.CapturePreferences.MinimizeDuringCapture && ScanToPDFUI != null
+                ? ScanToPDFUI.GetUIElement(UIElement.Form) as System.Windows.Forms.Form : null;
+            System.Windows.Forms.FormWindowState windowState = window != null ? window.WindowState : System.Windows.Forms.FormWindowState.Normal;
+            if (window != null)
+                ScanToPDFUI.ExecuteCommand(UICommand.WindowStateShow, System.Windows.Forms.FormWindowState.Minimized);
             try
             {
                 switch (captureMode)
@@ -124,6 +142,8 @@ namespace ScanToPDF.Core
             }
             finally
             {
+                if (window != null)
+                    ScanToPDFUI.ExecuteCommand(UICommand.WindowStateShow, windowState);
                 SetCaptureInterruption(false);
                 CaptureProperties.Set(true, false);
                 captureCancellation = null;
@@ -131,6 +151,7 @@ namespace ScanToPDF.Core
             }
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
+            SaveAfterCapture(captured);
         }
 
         /// <summary>
@@ -147,6 +168,42 @@ namespace ScanToPDF.Core
             finally
             {
                 CaptureProperties.Set(true, false);
+                ResetStateToIdleOrWaitingForSave();
+            }
+            TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
+            DisplayPageAfterCapture(captured);
+            SaveAfterCapture(captured);
+        }
+
+        /// <summary>
+        /// With automatic save on, a capture that gave pages is saved as File > Save saves it (Scan and send saves by itself).
+        /// </summary>
+        private void SaveAfterCapture(ScanToPDFDocument captured)
+        {
+            if (captured.Count > 0 && !sendAfterCapture && CoreSettings.CapturePreferences.FixedSavedOptions.AutomaticSave)
+                Save(ScanToPDFCommand.Save);
+        }
+
+        /// <summary>
+        /// Runs the batch's pages, as they are, through the capture events again, as a new capture of them does, so that the
+        /// plug-ins do their page work (rotation, recognition) once more.
+        /// </summary>
+        public void ReprocessCapture()
+        {
+            ScanToPDFDocument captured = new ScanToPDFDocument(this);
+            captured.AddRange(CapturedPageCollection);
+            CurrentApplicationState = ApplicationState.File;
+            try
+            {
+                foreach (ScanToPDFPage page in captured)
+                {
+                    TriggerSpecificPlugInEvent("plugInFileCapture", new ImageEventArgs(this, page), EventTriggerId.PoolImages);
+                    if (ScanToPDFUI != null)
+                        ScanToPDFUI.ExecuteUIAction(() => ScanToPDFUI.ExecuteCommand(UICommand.RefreshAllPages, page));
+                }
+            }
+            finally
+            {
                 ResetStateToIdleOrWaitingForSave();
             }
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
@@ -193,6 +250,7 @@ namespace ScanToPDF.Core
             CaptureDeviceSettings settings = startArgs.DoSetParameters && startArgs.DeviceParameters != null
                 ? startArgs.DeviceParameters : CoreSettings.CaptureDeviceSettings;
             bool showUI = ScanToPDFUI != null ? ScanToPDFUI.DeviceUI : settings.ShowDeviceUI;
+            device.KeepDeviceUIOpen = CoreSettings.CapturePreferences.DeviceUIClosureMode == DeviceUIClosureMode.DoNotAutomaticallyClose;
             foreach (Bitmap bitmap in device.Acquire(settings, showUI, captureCancellation.Token))
             {
                 AddCapturedPage(NewPageFromBitmap(bitmap, null, 0), "plugInBitmapCapture", captured);
@@ -277,7 +335,8 @@ namespace ScanToPDF.Core
                     if (frames > 1)
                         image.SelectActiveFrame(FrameDimension.Page, frame);
                     Bitmap bitmap = new Bitmap(image);
-                    bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+                    if (image.HorizontalResolution > 0 && image.VerticalResolution > 0)
+                        bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
                     AddCapturedPage(NewPageFromBitmap(bitmap, file, frame + 1), "plugInFileCapture", captured);
                 }
             }

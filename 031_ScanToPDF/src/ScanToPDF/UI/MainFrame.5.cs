@@ -176,6 +176,7 @@ namespace ScanToPDF.UI
 				using (optionsForm)
 					optionsForm.ShowDialog(this);
 				optionsForm = null;
+				RefreshClientUI();
 			}
 		}
 
@@ -352,7 +353,7 @@ namespace ScanToPDF.UI
 			SetUIPreferences();
 			SetUIItemsVisibility();
 			toolBar.Visible = true;
-			RefreshDeviceUIIcon();
+			RefreshClientUI();
 			ProcessCommandLineArguments(scanToPDFCore.CommandLineArguments);
 			CreateClientAreaPanel();
 			RaiseUIEvent("plugInBuildUI", EventTriggerId.CreateMainWindow);
@@ -428,6 +429,9 @@ namespace ScanToPDF.UI
 
 		void RefreshClientUI()
 		{
+			UseRefreshEcoMode = scanToPDFCore.CoreSettings.CapturePreferences.UseRefreshEcoMode;
+			capturedPagesThumbnailList.AllowDropFile = scanToPDFCore.CoreSettings.CapturePreferences.AllowImageFileDrop;
+			capturedPagesThumbnailList.AllowDrop = true; // the pages are still moved by dragging
 			if (SecondaryView != null)
 				documentViewPage.BuildDocumentList(UICommand.RefreshSubscribers);
 			SetUIItemsVisibility();

@@ -19,6 +19,9 @@ namespace Vallator.Capture
 
         public bool IsWIA { get { return Engine == ImageCaptureEngine.Wia; } }
 
+        // Whether the device's own window, shown for a capture, stays open for the next one (until the user closes it).
+        public bool KeepDeviceUIOpen { get; set; }
+
         public abstract bool GetCaptureDeviceCapabilities(out ICaptureDeviceCapabilities captureDeviceCapabilities);
 
         // Scans with the settings and yields one bitmap a page, lazily, at the resolution used; B/W 1 bpp, grey 8 bpp indexed, colour 24 bpp.

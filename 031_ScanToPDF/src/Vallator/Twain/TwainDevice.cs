@@ -60,6 +60,9 @@ namespace Vallator.Twain
                     Bitmap bitmap;
                     TwRC rc = session.TransferNativeImage(out bitmap);
                     pending = session.EndTransfer();
+                    // With its window kept open, the source gives the pages of the next scan until the user closes it.
+                    if (pending == 0 && showDeviceUI && KeepDeviceUIOpen && session.WaitForTransferReady(cancellationToken))
+                        pending = -1;
                     if (rc != TwRC.TWRC_XFERDONE || bitmap == null)
                         continue;
                     float xResolution = info.XResolution.ToFloat(), yResolution = info.YResolution.ToFloat();

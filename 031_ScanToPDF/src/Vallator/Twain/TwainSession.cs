@@ -245,12 +245,14 @@ namespace Vallator.Twain
             State = 4;
         }
 
-        // Waits for the source's MSG_XFERREADY (true) or MSG_CLOSEDSREQ / MSG_CLOSEDSOK / cancellation (false).
+        // Waits for the source's next MSG_XFERREADY (true) or MSG_CLOSEDSREQ / MSG_CLOSEDSOK / cancellation (false).
         public bool WaitForTransferReady(CancellationToken cancellationToken)
         {
             if (WaitHandle.WaitAny(new WaitHandle[] { sourceMessage, cancellationToken.WaitHandle }) != 0)
                 return false;
-            if (lastSourceMessage != TwMSG.MSG_XFERREADY)
+            TwMSG message = lastSourceMessage;
+            sourceMessage.Reset();
+            if (message != TwMSG.MSG_XFERREADY)
                 return false;
             State = 6;
             return true;
