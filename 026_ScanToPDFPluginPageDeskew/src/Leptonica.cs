@@ -35,7 +35,7 @@ namespace ScanToPDF.Plugin.PageDeskew
         public static extern void pixDestroy(ref IntPtr ptr);
            
         /// <summary>
-        /// Leptonica file formats used by pixRead
+        /// Leptonica file formats used by pixRead (numbered as liblept5, 1.82, numbers them)
         /// </summary>
         public enum FileFormat
         {
@@ -56,8 +56,9 @@ namespace ScanToPDF.Plugin.PageDeskew
             IFF_JP2           = 14,
             IFF_WEBP          = 15,
             IFF_LPDF          = 16,
-            IFF_DEFAULT       = 17,
-            IFF_SPIX          = 18
+            IFF_TIFF_JPEG     = 17,
+            IFF_DEFAULT       = 18,
+            IFF_SPIX          = 19
         }
         
         /// <summary>
@@ -74,6 +75,12 @@ namespace ScanToPDF.Plugin.PageDeskew
         
         public static bool Initialise(string pluginFolder)
         {
+            // Without Win32 the library is the system's, named by the <dllmap> of the module's .config.
+            if (!ScanToPDF.Core.EnvironmentHelper.PInvokeOK)
+            {
+                try { Marshal.Prelink(typeof(Leptonica).GetMethod("pixRead")); return true; }
+                catch (DllNotFoundException) { return false; }
+            }
             return NativeMethods.LoadLibrary(GetDllPath(pluginFolder)) != IntPtr.Zero;
         }
        

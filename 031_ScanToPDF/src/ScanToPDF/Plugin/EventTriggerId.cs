@@ -60,5 +60,12 @@ namespace ScanToPDF.Plugin
         DOCUMENT_PROFILE_MANAGEMENT_COPY = DocumentProfileCopy,
         DOCUMENT_PROFILE_MANAGEMENT_RENAME = DocumentProfileRename,
         DOCUMENT_PROFILE_MANAGEMENT_DELETE = DocumentProfileDelete,
+        /// <summary>The main window's user interface is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildUI = CreateMainWindow,
+        /// <summary>The plug-ins load the current profile's settings: <see cref="ParameratersLoad"/> under another name.</summary>
+        DocumentProfileLoad = ParameratersLoad,
+        /// <summary>The settings are loaded after the command line is known: <see cref="ParameratersLoad"/> under another name.</summary>
+        CommandLineLoad = ParameratersLoad,
+        UILanguageChanged,
     }
 }
