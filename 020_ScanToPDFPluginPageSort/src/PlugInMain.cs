@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using Vallator.Core;
 using Vallator.Core.Localisation;
 using Vallator.Parsers;
+using Vallator.Win32;
 using ScanToPDF.UI;
 
 namespace ScanToPDF.Plugin.PageSort {
@@ -45,7 +46,7 @@ namespace ScanToPDF.Plugin.PageSort {
             plugInLoadEventArgs.ScanToPDFInstance.plugInUpdateUIState += this.UpdateUIState;
             plugInLoadEventArgs.ScanToPDFInstance.plugInGetTasksToWaitFor += this.GetTasksToWaitFor;
             plugInLoadEventArgs.ScanToPDFInstance.plugInFileCapture += this.FileCapture;
-            plugInLoadEventArgs.ScanToPDFInstance.plugInSetMetaData += this.SortBeforeSave;
+            plugInLoadEventArgs.ScanToPDFInstance.plugInStartOfSaveBatch += this.SortBeforeSave;
             plugInLoadEventArgs.ScanToPDFInstance.plugInBuildOutputDocument += this.BuildOutputDocument;
             plugInLoadEventArgs.ScanToPDFInstance.plugInCaptureComplete += this.CaptureComplete;
         }
@@ -57,7 +58,7 @@ namespace ScanToPDF.Plugin.PageSort {
             plugInUnloadEventArgs.ScanToPDFInstance.plugInUpdateUIState -= this.UpdateUIState;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInGetTasksToWaitFor -= this.GetTasksToWaitFor;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInFileCapture -= this.FileCapture;
-            plugInUnloadEventArgs.ScanToPDFInstance.plugInSetMetaData -= this.SortBeforeSave;
+            plugInUnloadEventArgs.ScanToPDFInstance.plugInStartOfSaveBatch -= this.SortBeforeSave;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInBuildOutputDocument -= this.BuildOutputDocument;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInCaptureComplete -= this.CaptureComplete;
         }

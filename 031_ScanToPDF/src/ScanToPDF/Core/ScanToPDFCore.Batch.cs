@@ -154,6 +154,14 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
+        /// The token of the capture under way, cancelled by <see cref="CancelCapture"/>; none between captures.
+        /// </summary>
+        public CancellationToken CancellationToken
+        {
+            get { CancellationTokenSource source = captureCancellation; return source != null ? source.Token : CancellationToken.None; }
+        }
+
+        /// <summary>
         /// Stops the capture under way after the page being captured.
         /// </summary>
         public void CancelCapture()

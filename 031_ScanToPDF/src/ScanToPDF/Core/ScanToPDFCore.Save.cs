@@ -74,6 +74,13 @@ namespace ScanToPDF.Core
                     return false;
                 }
                 WaitForPlugInTasks(EventTriggerId.FileLoad);
+                if (!selected)
+                {
+                    // the batch is saved in the order a plug-in may have given it meanwhile (a sort before save)
+                    ScanToPDFDocument ordered = new ScanToPDFDocument(this);
+                    ordered.AddRange(CapturedPageCollection.Where(batch.Contains));
+                    batch.ReplacePages(ordered);
+                }
                 DocumentBatchEventArgs separation = new DocumentBatchEventArgs(this, batch);
                 separation.EventTriggerId = EventTriggerId.BatchSeparation;
                 SeparateOutputDocuments(separation);
@@ -243,8 +250,21 @@ namespace ScanToPDF.Core
             GetTasksToWaitForEventArgs tasks = new GetTasksToWaitForEventArgs(this);
             TriggerSpecificPlugInEvent("plugInGetTasksToWaitFor", tasks, eventTriggerId);
             Task[] pending = tasks.Tasks.Where(t => t != null).ToArray();
-            if (pending.Length > 0)
+            try
+            {
                 Task.WaitAll(pending);
+            }
+            catch (AggregateException ex)
+            {
+                foreach (Exception inner in ex.Flatten().InnerExceptions)
+                {
+                    AsyncTaskErrorEventArgs error = new AsyncTaskErrorEventArgs(this, inner);
+                    if (tasks.AsyncTaskErrorEventHandler != null)
+                        tasks.AsyncTaskErrorEventHandler(this, error);
+                    if (!error.Handled)
+                        throw;
+                }
+            }
         }
 
         private void SaveCancelled(ScanToPDFDocument document, SaveCancellationReason reason)

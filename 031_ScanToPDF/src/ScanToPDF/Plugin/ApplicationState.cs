@@ -14,5 +14,9 @@ namespace ScanToPDF.Plugin
         movingPages,
         Idle = StandbyNoProcessing,
         TaskWaiting = FinishedReady,
+        /// <summary>Nothing runs and the batch's pages wait: <see cref="FinishedReady"/> under another name.</summary>
+        None = FinishedReady,
+        /// <summary>A plug-in works on the batch (the program takes no command meanwhile).</summary>
+        PluginProcessing,
     }
 }

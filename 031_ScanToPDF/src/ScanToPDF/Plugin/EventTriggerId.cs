@@ -67,5 +67,10 @@ namespace ScanToPDF.Plugin
         /// <summary>The settings are loaded after the command line is known: <see cref="ParameratersLoad"/> under another name.</summary>
         CommandLineLoad = ParameratersLoad,
         UILanguageChanged,
+        /// <summary>The application state changed (plugInUpdateUIState): <see cref="UpdateUIState"/> under another name.</summary>
+        UIActivationChanged = UpdateUIState,
+        /// <summary>The main window is built and the plug-ins loaded: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildUIAfterLoad = CreateMainWindow,
+        FileBatchLoadComplete,
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -15,5 +16,11 @@ namespace ScanToPDF.Plugin
         }
 
         public List<Task> Tasks { get; private set; }
+
+        /// <summary>Whether the plug-in's own list of tasks is emptied once they are handed over.</summary>
+        public bool AutoClear { get; set; }
+
+        /// <summary>Told of each handed task that fails; a failure it leaves unhandled stops the work waiting.</summary>
+        public EventHandler<AsyncTaskErrorEventArgs> AsyncTaskErrorEventHandler { get; set; }
     }
 }

@@ -58,6 +58,8 @@ namespace ScanToPDF.Plugin
         event EventHandler<LanguageEventArgs> plugInLoadLanguageDependentResources;
         event EventHandler<ImageEventArgs> plugInBitmapCapture;
         event EventHandler<ImageEventArgs> plugInFileCapture;
+        event EventHandler<Vallator.Win32.StatusDocumentJobEventArgs> plugInCaptureComplete;
+        System.Threading.CancellationToken CancellationToken { get; }
         event EventHandler<MessageEventArgs> plugInMessage;
         event EventHandler<UIEventArgs> plugInBuildUI;
         event EventHandler<UIEventArgs> plugInUpdateUIState;
@@ -76,6 +78,7 @@ namespace ScanToPDF.Plugin
         event EventHandler<EvaluateFunctionEventArgs> plugInEvaluateFunction;
         event EventHandler<ActivationEventArgs> plugInGetActivationKey;
         event EventHandler<ButtonClickEventArgs> plugInButtonClick;
+        event EventHandler<StartOfSaveBatchEventArgs> plugInStartOfSaveBatch;
         event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
         event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;

@@ -30,5 +30,7 @@ namespace ScanToPDF.Plugin
         DocumentProfileFrameSize = CapturedPagesPanelSize,
         /// <summary>The main window's menu bar: <see cref="MainMenuBar"/> under another name.</summary>
         MenuStrip = MainMenuBar,
+        /// <summary>The main window's toolbar: <see cref="ToolBar"/> under another name.</summary>
+        ToolStrip = ToolBar,
     }
 }

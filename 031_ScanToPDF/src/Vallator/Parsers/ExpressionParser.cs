@@ -22,7 +22,7 @@ namespace Vallator.Parsers
     /// case) and &amp;&amp; (and), || (or). A script is statements separated by ; or line ends: an assignment
     /// <c>Name = expression</c> (written to the global variables) or an expression.
     /// Variables are looked up in the local collections, the contextual page's variables, the global variables, the
-    /// plug-ins (plugInGetVariableValue), then the built-in OutputFilePath and DocumentProfileName (the current profile); functions among the built-in
+    /// plug-ins (plugInGetVariableValue), then the built-in OutputFilePath, ImportFilePath (the file the page was imported from) and DocumentProfileName (the current profile); functions among the built-in
     /// GetFileNameWithoutExtension, the defined functions (their delegate, else plugInEvaluateFunction) and the plug-ins.
     /// </summary>
     public class ExpressionParser
@@ -248,6 +248,11 @@ namespace Vallator.Parsers
             {
                 value = ContextualDocument != null && !string.IsNullOrEmpty(ContextualDocument.OutputFilePath)
                     ? ContextualDocument.OutputFilePath : ScanToPDFInstance.LastOutputFilePath;
+                return true;
+            }
+            if (string.Equals(name, "ImportFilePath", StringComparison.OrdinalIgnoreCase) && ContextualPage != null)
+            {
+                value = ContextualPage.ImportFilePath ?? string.Empty;
                 return true;
             }
             if (string.Equals(name, "DocumentProfileName", StringComparison.OrdinalIgnoreCase))
