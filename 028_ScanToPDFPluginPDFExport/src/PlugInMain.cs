@@ -115,7 +115,7 @@ namespace ScanToPDF.Plugin.PDFExport
     //-----------------------------------------------------------------------------
     // Scan to PDF 
 
-        private void DocumentSaved(object sender, ScanToPDF.DocumentJobEventArgs e)
+        private void DocumentSaved(object sender, DocumentJobEventArgs e)
         {
             if (!this.IsActive)
             {
@@ -125,7 +125,7 @@ namespace ScanToPDF.Plugin.PDFExport
                 return;
             }
 
-            Document document = e.Document;
+            ScanToPDFDocument document = e.Document;
 
             if (document.IncludedPageCount > 0)
             {
@@ -284,7 +284,8 @@ namespace ScanToPDF.Plugin.PDFExport
                         {
                 if (filePath != string.Empty)
                             {
-                    var lstrDirName = Path.GetDirectoryName(GlobalHelper.GetPathRelativeTo(filePath, relativeToFolderName));
+                    filePath = GlobalHelper.GetPathRelativeTo(filePath, relativeToFolderName);
+                    var lstrDirName = Path.GetDirectoryName(filePath);
                     if (this.PlugInSettings.AutoCreateFolder)
                         if (!Directory.Exists(lstrDirName))
                             try { Directory.CreateDirectory(lstrDirName);}

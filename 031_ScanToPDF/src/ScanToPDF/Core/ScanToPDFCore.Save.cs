@@ -52,8 +52,9 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
-        /// Saves the pages given (all of the batch, or a selection); true when every document was saved. After the save the
-        /// batch is cleared, or only the saved pages leave it (selected), or it stays whole (retain).
+        /// Saves the pages given (all of the batch, or a selection); true when every document was saved. The files that a
+        /// plug-in marked temporary are deleted at the end. After the save the batch is cleared, or only the saved pages
+        /// leave it (selected), or it stays whole (retain).
         /// </summary>
         public bool SavePages(IList<ScanToPDFPage> pages, bool send, bool selected, bool retain)
         {
@@ -96,8 +97,8 @@ namespace ScanToPDF.Core
                 ResetStateToIdleOrWaitingForSave();
             }
             TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this), EventTriggerId.EndOfSaveBatch);
-            if (DocumentSavedCollection.Count > 0)
-                LastOutputFilePath = DocumentSavedCollection[DocumentSavedCollection.Count - 1].OutputFilePath;
+            foreach (ScanToPDFDocument document in DocumentSavedCollection.Where(d => d.OutputFilePathIsTemporary))
+                document.DeleteOutputFile();
             if (complete && !retain)
             {
                 if (selected)
@@ -172,6 +173,7 @@ namespace ScanToPDF.Core
             }
 
             DocumentSavedCollection.Add(document);
+            LastOutputFilePath = document.OutputFilePath;
             TriggerSpecificPlugInEvent("plugInDocumentSaved", new DocumentJobEventArgs(this, document), EventTriggerId.DocumentSaved);
             if (send)
                 SendDocument(document);

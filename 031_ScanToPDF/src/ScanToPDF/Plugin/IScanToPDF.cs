@@ -78,6 +78,7 @@ namespace ScanToPDF.Plugin
         event EventHandler<ButtonClickEventArgs> plugInButtonClick;
         event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
         event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
+        event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;

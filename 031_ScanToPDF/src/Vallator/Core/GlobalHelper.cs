@@ -24,9 +24,15 @@ namespace Vallator.Core
             return relative.Replace('/', Path.DirectorySeparatorChar);
         }
 
+        /// <summary>
+        /// The path taken relative to baseFolder: a relative path (".\name", "sub\name") joined to it, a full path
+        /// as it is.
+        /// </summary>
         public static string GetPathRelativeTo(string path, string baseFolder)
         {
-            return AbsoluteToRelativePath(baseFolder, path);
+            if (string.IsNullOrEmpty(path) || string.IsNullOrEmpty(baseFolder) || Path.IsPathRooted(path))
+                return path;
+            return Path.GetFullPath(Path.Combine(baseFolder, path.Replace('\\', Path.DirectorySeparatorChar)));
         }
 
         public static bool DeleteFile(string path)
