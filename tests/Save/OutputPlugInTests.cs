@@ -25,7 +25,7 @@ namespace ScanToPDF.Tests.Save
         /// <summary>
         /// Imports pages of two by three inches (a white page with a black bar) and saves them to name in the test's folder.
         /// </summary>
-        private static string ImportAndSave(TestProgram program, string name, int pageCount)
+        internal static string ImportAndSave(TestProgram program, string name, int pageCount)
         {
             string path = Path.Combine(program.Folder, name);
             program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };

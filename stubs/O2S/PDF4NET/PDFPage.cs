@@ -1,5 +1,6 @@
 // Stand-in for O2S.Components.PDF4NET.PDFPage of the commercial O2S PDF4NET library: one page of a document,
 // the PDFsharp page it wraps.
+using O2S.Components.PDF4NET.Forms;
 using PdfSharp.Pdf;
 
 namespace O2S.Components.PDF4NET
@@ -12,7 +13,13 @@ namespace O2S.Components.PDF4NET
         internal PDFPage(PdfPage page)
         {
             Page = page;
+            Fields = new PDFFieldCollection(page);
         }
+
+        /// <summary>
+        /// The form fields of the page.
+        /// </summary>
+        public PDFFieldCollection Fields { get; private set; }
 
         /// <summary>
         /// The PDFsharp page.
