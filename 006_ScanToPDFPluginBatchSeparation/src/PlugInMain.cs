@@ -590,6 +590,7 @@ namespace ScanToPDF.Plugin.BatchSeparation
     [Flags]
     public enum SeparatorType
     {
+        None = 0,
         Barcoded = 2,
         Blank = 8,
         ChangingExpression = 16,
@@ -660,7 +661,7 @@ namespace ScanToPDF.Plugin.BatchSeparation
                     // remove empty variable
                     if (var.Value==null)
                     {
-                        Remove(var);
+                        RemoveAt(index);
                     }
                     else
                     {

@@ -65,6 +65,17 @@ namespace ScanToPDF.Core
             return GetExpressionParser(expression).TryParseExpression(out result);
         }
 
+        /// <summary>
+        /// The value of the variable for the page (its own variables, the global ones, the plug-ins'); null when it has none.
+        /// </summary>
+        public object GetVariableValueFromPage(ScanToPDFPage page, string variableName)
+        {
+            ExpressionParser parser = GetExpressionParser(variableName);
+            parser.ContextualPage = page;
+            object value;
+            return parser.TryParseValue(out value) ? value : null;
+        }
+
         private static readonly Regex identifierRegex = new Regex(@"^[A-Za-z_][A-Za-z0-9_]*$");
 
         /// <summary>

@@ -17,6 +17,15 @@ namespace ScanToPDF.Core
 
         public event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
 
+        /// <summary>Set by plug-ins that need to know of every page whether it is blank (the pages work it out when asked).</summary>
+        public bool ComputeBlankPages { get; set; }
+
+        /// <summary>A new output document with no pages.</summary>
+        public ScanToPDFDocument CreateEmptyDocument()
+        {
+            return new ScanToPDFDocument(this);
+        }
+
         /// <summary>False when the program was started with /locked: the settings can then be viewed but not changed.</summary>
         public bool SettingsUpdatable
         {

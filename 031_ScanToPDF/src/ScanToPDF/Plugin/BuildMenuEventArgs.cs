@@ -18,6 +18,9 @@ namespace ScanToPDF.Plugin
 
         public ContextMenuStrip ContextMenu { get; private set; }
 
+        /// <summary>The menu being built (the same as ContextMenu).</summary>
+        public ContextMenuStrip Menu { get { return ContextMenu; } }
+
         public bool ShowSaveAsTemplate { get; set; }
 
         public bool ShowImageCrop { get; set; }

@@ -5,16 +5,18 @@ namespace ScanToPDF.Plugin
     /// <summary>
     /// The batch and the output documents it is split into.
     /// </summary>
-    public class DocumentBatchEventArgs : ScanToPDFBaseEventArgs
+    public class DocumentBatchEventArgs : DocumentJobEventArgs
     {
         public DocumentBatchEventArgs(IScanToPDF scanToPDFInstance, ScanToPDFDocument document)
-            : base(scanToPDFInstance)
+            : base(scanToPDFInstance, document)
         {
-            Document = document;
         }
 
-        public ScanToPDFDocument Document { get; private set; }
+        public bool DocumentHasPages { get { return Document != null && Document.Count > 0; } }
 
         public List<ScanToPDFDocument> OutputDocuments { get; set; }
+
+        /// <summary>A text for the status bar, set by a plug-in.</summary>
+        public string StatusBarMessage { get; set; }
     }
 }

@@ -81,5 +81,11 @@ namespace ScanToPDF.Plugin
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
+        event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
+        event EventHandler<GetNextPageToDisplayEventArgs> plugInGetNextPageToDisplay;
+        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        ScanToPDFDocument CreateEmptyDocument();
+        object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
+        bool ComputeBlankPages { get; set; }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using ScanToPDF;
@@ -43,6 +44,59 @@ namespace Vallator.Parsers
         public ScanToPDFPage ContextualPage { get; set; }
 
         public List<IScanToPDFValueCollection> LocalVarCollectionList { get; set; }
+
+        public ExpressionType ExpressionType { get; set; }
+
+        /// <summary>
+        /// The names of the variables that the text refers to (in its blocks and %name% variables, or, for a
+        /// BinaryExpression without blocks, in the whole text), each once, in order; nothing is evaluated.
+        /// </summary>
+        public List<string> VariableNameList
+        {
+            get
+            {
+                List<string> names = new List<string>();
+                string text = Expression ?? string.Empty;
+                referencedNames = names;
+                try
+                {
+                    if (ExpressionType == ExpressionType.BinaryExpression && text.IndexOf('{') < 0 && !percentVariableRegex.IsMatch(text))
+                        CompileQuietly(text);
+                    int i = 0;
+                    while (i < text.Length)
+                    {
+                        int open = text.IndexOf('{', i);
+                        int close = open < 0 ? -1 : FindBlockEnd(text, open + 1);
+                        foreach (Match m in percentVariableRegex.Matches(text.Substring(i, (close < 0 ? text.Length : open) - i)))
+                            referencedNames.Add(m.Value);
+                        if (close < 0)
+                            break;
+                        string block = text.Substring(open + 1, close - open - 1);
+                        int colon = FindFormatSeparator(block);
+                        CompileQuietly(colon < 0 ? block : block.Substring(0, colon));
+                        i = close + 1;
+                    }
+                }
+                finally
+                {
+                    referencedNames = null;
+                }
+                return names.Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            }
+        }
+
+        private List<string> referencedNames;
+
+        private void CompileQuietly(string expression)
+        {
+            try
+            {
+                new Compiler(this, expression).CompileSingleExpression();
+            }
+            catch (ExpressionException)
+            {
+            }
+        }
 
         #region Entry points
         public bool TryParseExpression(out string result)
@@ -784,7 +838,11 @@ namespace Vallator.Parsers
                             throw new ExpressionException(string.Format("Unexpected '{0}' at {1}", token.Text, token.Position));
                         string name = token.Text;
                         if (!Current.Is("("))
+                        {
+                            if (owner.referencedNames != null)
+                                owner.referencedNames.Add(name);
                             return () => owner.GetVariable(name);
+                        }
                         Next();
                         List<Func<object>> arguments = new List<Func<object>>();
                         if (!Current.Is(")"))
