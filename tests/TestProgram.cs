@@ -17,6 +17,13 @@ namespace ScanToPDF.Tests
         {
             Folder = Path.Combine(Path.GetTempPath(), "ScanToPDFTests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
+            // The program enables every optional module on its first run; the tests enable those they need (EnablePlugIns).
+            string appSettings = Path.Combine(CommonFolder, "ScanToPDFAppSettings.xml");
+            if (!File.Exists(appSettings))
+            {
+                Directory.CreateDirectory(CommonFolder);
+                new AppSettings(null).SaveToXMLFile(appSettings);
+            }
             Core = new ScanToPDFCore(ScanToPDFMode.ProgramFirstInstance, args);
             Core.Silent = true;
             MainFrame = new MainFrame(Core, null);
@@ -61,12 +68,17 @@ namespace ScanToPDF.Tests
             return o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
         }
 
+        private static string CommonFolder
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ScanToPDFCore.ProductName); }
+        }
+
         /// <summary>
         /// Keeps the program's settings folders as they are until the snapshot is disposed.
         /// </summary>
         public static PlugIns.SettingsSnapshot KeepSettings()
         {
-            string common = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ScanToPDFCore.ProductName);
+            string common = CommonFolder;
             string user = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ScanToPDFCore.ProductName);
             return new PlugIns.SettingsSnapshot(common, user);
         }

@@ -10,7 +10,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Vallator.Utility.Localisation;
 
 namespace ScanToPDF.Plugin.FileNamer
 {

@@ -42,7 +42,7 @@ namespace ScanToPDF.Plugin.FileNamer
     internal long LoadCustomIncrementValue(string id)
     {
       long value = 0;
-      if (PlugInMain.ScanToPDFInstance.GetApplicationData(ScanToPDF.DataType.Decimal, GetCustomXMLCounterPath(id), out value))
+      if (PlugInMain.ScanToPDFInstance.GetApplicationData(DataType.Decimal, GetCustomXMLCounterPath(id), out value))
       {
         if (PlugInMain.ScanToPDFInstance.TraceSwitch.TraceVerbose)
           PlugInMain.ScanToPDFInstance.WriteLine(PlugInMain.InternalName, "load Counter(" + id + ")=" + value.ToString());
@@ -66,7 +66,7 @@ namespace ScanToPDF.Plugin.FileNamer
         PlugInMain.ScanToPDFInstance.WriteLine(PlugInMain.InternalName, "save Counter(" + id + ")=" + incrementVal.ToString());
       if (string.IsNullOrEmpty(id))
         storedIncrementValue = incrementVal;
-      if (!PlugInMain.ScanToPDFInstance.SaveApplicationData(ScanToPDF.DataType.Decimal, GetCustomXMLCounterPath(id), incrementVal))
+      if (!PlugInMain.ScanToPDFInstance.SaveApplicationData(DataType.Decimal, GetCustomXMLCounterPath(id), incrementVal))
       {
         if (PlugInMain.ScanToPDFInstance.TraceSwitch.TraceError)
           PlugInMain.ScanToPDFInstance.WriteLine(PlugInMain.InternalName, "Error writing increment Counter(" + id + ")!");

@@ -117,7 +117,7 @@ namespace ScanToPDF.Plugin.FileNamer
                             success = false;
                         }
 
-                        if (success && !string.IsNullOrEmpty(root))
+                        if (success && string.IsNullOrEmpty(root))
                         {
                             try
                             {

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
-using ScanToPDF.Library.Naming;
-using ScanToPDF.Library.ScanOptions;
 using Vallator.Core.Localisation;
-using Vallator.Core.ScanOptions;
 
 namespace ScanToPDF.Plugin.FileNamer
 {

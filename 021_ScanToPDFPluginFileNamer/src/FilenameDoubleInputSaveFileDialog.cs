@@ -241,10 +241,16 @@ namespace ScanToPDF.Plugin.FileNamer {
       if (Environment.OSVersion.Platform != PlatformID.Win32NT)
         ofn.lStructSize -= 12;
 
-      if (!GetSaveFileName(ref ofn))
-        res = DialogResult.Cancel;
-      else
-        res = DialogResult.OK;
+      try {
+        res = GetSaveFileName(ref ofn) ? DialogResult.OK : DialogResult.Cancel;
+      } catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException) {
+        // No Win32 common dialog (Mono on Linux): the same two names in a Windows Forms dialog.
+        using (DoubleInputFileNameForm form = new DoubleInputFileNameForm(this, plugInMain.ScanToPDFInstance.Localiser)) {
+          res = form.ShowDialog(ofn.hwndOwner == IntPtr.Zero ? null : Control.FromHandle(ofn.hwndOwner));
+          if (res == DialogResult.OK)
+            FileName = form.FilePath;
+        }
+      }
 
       plugInMain.ScanToPDFInstance.ScanToPDFUI.ExecuteCommand(UICommand.SetStatusBarZoneMessageText,
                                                               new object[] { string.Empty });
@@ -350,31 +356,7 @@ namespace ScanToPDF.Plugin.FileNamer {
           // check if two file names match - if not reject.
           s = GetMainFileName(hDialog);
           e = GetSecondaryFileName(secondFilenameTextBoxHandle);
-
-          string extMainFileName = null;
-          try {
-            extMainFileName = Path.GetExtension(s);
-          } catch {}
-          if (string.IsNullOrEmpty(extMainFileName))
-            extMainFileName = STR_PDF_extension;
-
-          string extSecondaryFileName = null;
-          try {
-            extSecondaryFileName = Path.GetExtension(e);
-          } catch {}
-          if (string.IsNullOrEmpty(extSecondaryFileName))
-            extSecondaryFileName = STR_PDF_extension;
-
-          string fileNameMainFileName = Path.GetFileNameWithoutExtension(s);
-          string fileNameSecondaryFileName = Path.GetFileNameWithoutExtension(e);
-
-          if (string.Compare(fileNameMainFileName, fileNameSecondaryFileName, true) != 0 ||
-              string.Compare(extMainFileName, extSecondaryFileName, true) != 0) {
-            string errText = plugInMain.ScanToPDFInstance.Localiser.ResourceString("FileNamer.SaveFileDialogWithFilenameDoubleInput.Error.NonMatchingFilenames");
-            errText = string.Format(errText, fileNameMainFileName, extMainFileName, fileNameSecondaryFileName, extSecondaryFileName);
-            plugInMain.ScanToPDFInstance.ScanToPDFUI.MessageBox(MessageBoxType.YesNo,
-                                         errText,
-                                         null);
+          if (!NamesMatch(s, e)) {
             SetWindowLong(hDialog, DWL_MSGRESULT, -1); // Reject the OK button event
             return -1;
           }
@@ -391,6 +373,39 @@ namespace ScanToPDF.Plugin.FileNamer {
         break;
       }
       return 0; // Default dialog procedure handles all other messages
+    }
+
+    /// <summary>
+    /// True when the two names given are the same file name (the extension .pdf when none is given); else says so.
+    /// </summary>
+    internal bool NamesMatch(string s, string e) {
+      string extMainFileName = null;
+      try {
+        extMainFileName = Path.GetExtension(s);
+      } catch {}
+      if (string.IsNullOrEmpty(extMainFileName))
+        extMainFileName = STR_PDF_extension;
+
+      string extSecondaryFileName = null;
+      try {
+        extSecondaryFileName = Path.GetExtension(e);
+      } catch {}
+      if (string.IsNullOrEmpty(extSecondaryFileName))
+        extSecondaryFileName = STR_PDF_extension;
+
+      string fileNameMainFileName = Path.GetFileNameWithoutExtension(s);
+      string fileNameSecondaryFileName = Path.GetFileNameWithoutExtension(e);
+
+      if (string.Compare(fileNameMainFileName, fileNameSecondaryFileName, true) != 0 ||
+          string.Compare(extMainFileName, extSecondaryFileName, true) != 0) {
+        string errText = plugInMain.ScanToPDFInstance.Localiser.ResourceString("FileNamer.SaveFileDialogWithFilenameDoubleInput.Error.NonMatchingFilenames");
+        errText = string.Format(errText, fileNameMainFileName, extMainFileName, fileNameSecondaryFileName, extSecondaryFileName);
+        plugInMain.ScanToPDFInstance.ScanToPDFUI.MessageBox(MessageBoxType.YesNo,
+                                     errText,
+                                     null);
+        return false;
+    }
+    return true;
     }
 
     private string GetMainFilePath(IntPtr hWindow) {

@@ -6,13 +6,11 @@ using SM=System.Math;
 using SWF=System.Windows.Forms;
 using reflection = System.Reflection;
 using Vallator;
-using Vallator.DXLWizards;
 using Vallator.Win32;
 using Vallator.Parsers;
 using Vallator.Core.Localisation;
 using ScanToPDF;
 using ScanToPDF.UI;
-using ScanToPDF.WIA.Utility;
 
 namespace ScanToPDF.Plugin.FileNamer
 {

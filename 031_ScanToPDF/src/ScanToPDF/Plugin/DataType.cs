@@ -11,5 +11,6 @@ namespace ScanToPDF.Plugin
         CustomData,
         XMLString,
         Person,
+        Decimal,
     }
 }

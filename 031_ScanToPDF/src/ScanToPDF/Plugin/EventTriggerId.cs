@@ -62,6 +62,7 @@ namespace ScanToPDF.Plugin
         EndBatch,
         VisualisationPreparation,
         Workflow_Automation,
+        AtStartOfAcquisition,
         BuildThumbnailMenu = FileListContextMenuClick,
         DOCUMENT_PROFILE_MANAGEMENT_CREATE = DocumentProfileCreate,
         DOCUMENT_PROFILE_MANAGEMENT_COPY = DocumentProfileCopy,

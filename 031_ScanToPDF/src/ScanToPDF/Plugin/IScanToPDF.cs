@@ -84,6 +84,10 @@ namespace ScanToPDF.Plugin
         event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
         event EventHandler<GetNextPageToDisplayEventArgs> plugInGetNextPageToDisplay;
         event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        event EventHandler<DocumentProductionEventArgs> plugInResolveAppendSituation;
+        event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
+        event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
+        event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
         ScanToPDFDocument CreateEmptyDocument();
         object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
         bool ComputeBlankPages { get; set; }

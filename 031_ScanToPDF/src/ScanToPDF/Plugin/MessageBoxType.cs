@@ -14,5 +14,7 @@ namespace ScanToPDF.Plugin
         YesNoWarning,
         Cancel,
         WarningWithoutBell,
+        Ok,
+        YesNo,
     }
 }

@@ -12,5 +12,8 @@ namespace ScanToPDF.Plugin
         }
 
         public string DefaultSaveFolder { get; private set; }
+
+        /// <summary>False when a plug-in stops the save (with Cancel).</summary>
+        public bool DialogResult { get; set; } = true;
     }
 }

@@ -357,6 +357,7 @@ namespace ScanToPDF.UI
 			CreateClientAreaPanel();
 			RaiseUIEvent("plugInBuildUI", EventTriggerId.CreateMainWindow);
 			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.UpdateUIState);
+			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.AtStartOfAcquisition);
 			Application.Idle += new EventHandler(Application_Idle);
 			Shown += (sender, e) =>
 			{
