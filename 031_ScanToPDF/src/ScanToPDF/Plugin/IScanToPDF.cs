@@ -85,5 +85,14 @@ namespace ScanToPDF.Plugin
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
+        event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
+        event EventHandler<GetNextPageToDisplayEventArgs> plugInGetNextPageToDisplay;
+        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        event EventHandler<DocumentProductionEventArgs> plugInResolveAppendSituation;
+        event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
+        event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
+        ScanToPDFDocument CreateEmptyDocument();
+        object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
+        bool ComputeBlankPages { get; set; }
     }
 }
