@@ -17,13 +17,7 @@ namespace ScanToPDF.Tests
         {
             Folder = Path.Combine(Path.GetTempPath(), "ScanToPDFTests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
-            // The program enables every optional module on its first run; the tests enable those they need (EnablePlugIns).
-            string appSettings = Path.Combine(CommonFolder, "ScanToPDFAppSettings.xml");
-            if (!File.Exists(appSettings))
-            {
-                Directory.CreateDirectory(CommonFolder);
-                new AppSettings(null).SaveToXMLFile(appSettings);
-            }
+            NoOptionalModulesOnFirstRun();
             Core = new ScanToPDFCore(ScanToPDFMode.ProgramFirstInstance, args);
             Core.Silent = true;
             MainFrame = new MainFrame(Core, null);
@@ -66,6 +60,19 @@ namespace ScanToPDF.Tests
         public static object Field(object o, string name)
         {
             return o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
+        }
+
+        /// <summary>
+        /// The program enables every optional module on its first run; the tests enable those they need (EnablePlugIns).
+        /// </summary>
+        public static void NoOptionalModulesOnFirstRun()
+        {
+            string appSettings = Path.Combine(CommonFolder, "ScanToPDFAppSettings.xml");
+            if (!File.Exists(appSettings))
+            {
+                Directory.CreateDirectory(CommonFolder);
+                new AppSettings(null).SaveToXMLFile(appSettings);
+            }
         }
 
         private static string CommonFolder

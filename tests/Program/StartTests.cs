@@ -16,6 +16,7 @@ namespace ScanToPDF.Tests.Program
     {
         private static MainFrame RunMainWindow(Action<MainFrame> whileShown)
         {
+            TestProgram.NoOptionalModulesOnFirstRun();
             using (ScanToPDFCore core = new ScanToPDFCore(ScanToPDFMode.ProgramFirstInstance, new string[0]))
             {
                 core.Silent = true;
