@@ -83,6 +83,24 @@ namespace ScanToPDF.Tests
             }
         }
 
+        /// <summary>
+        /// Starts the program with the optional module enabled and the plug-in's settings read from the XML given (its
+        /// element's content, as the settings file holds it), when there is one.
+        /// </summary>
+        public static TestProgram WithPlugIn(string name, string settings = null)
+        {
+            EnablePlugIns(name);
+            TestProgram program = new TestProgram();
+            Xunit.Assert.True(program.Core.PlugInCollection[name].Loaded);
+            if (settings != null)
+            {
+                System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+                xml.LoadXml("<" + name + ">" + settings + "</" + name + ">");
+                ((dynamic)program.Core.PlugInCollection[name].ActivatedInstance).PlugInSettings.ImportFromXmlElement(xml, xml.DocumentElement);
+            }
+            return program;
+        }
+
         public void Dispose()
         {
             MainFrame.Dispose();

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Xml;
 using ScanToPDF.Core;
 using ScanToPDF.Plugin;
 using Xunit;
@@ -15,23 +14,6 @@ namespace ScanToPDF.Tests.Output
     /// </summary>
     public class PDFExportTests
     {
-        /// <summary>
-        /// Starts the program with PDFExport enabled and its Destination settings given as the settings file holds them.
-        /// </summary>
-        private static TestProgram Start(string destination)
-        {
-            TestProgram.EnablePlugIns("PDFExport");
-            TestProgram program = new TestProgram();
-            Assert.True(program.Core.PlugInCollection["PDFExport"].Loaded);
-            if (destination != null)
-            {
-                XmlDocument xml = new XmlDocument();
-                xml.LoadXml("<PDFExport>" + destination + "</PDFExport>");
-                ((dynamic)program.Core.PlugInCollection["PDFExport"].ActivatedInstance).PlugInSettings.ImportFromXmlElement(xml, xml.DocumentElement);
-            }
-            return program;
-        }
-
         /// <summary>
         /// Saves two pages of two by three inches (bars of different widths) to name.pdf in the test's folder.
         /// </summary>
@@ -52,7 +34,7 @@ namespace ScanToPDF.Tests.Output
         public void SavedPdfPagesAreExportedAsOneTiffPerPageAt200Dpi()
         {
             using (TestProgram.KeepSettings())
-            using (TestProgram program = Start(null))
+            using (TestProgram program = TestProgram.WithPlugIn("PDFExport"))
             {
                 string pdf = Save(program, "scan");
 
@@ -73,7 +55,7 @@ namespace ScanToPDF.Tests.Output
         public void NameWithoutIncrementGivesOneMultiPageTiffAndTheTemporaryPdfIsDeleted()
         {
             using (TestProgram.KeepSettings())
-            using (TestProgram program = Start("<Destination FileNameFormat=\"out\\{GetFileNameWithoutExtension(OutputFilePath)}.tif\" "
+            using (TestProgram program = TestProgram.WithPlugIn("PDFExport", "<Destination FileNameFormat=\"out\\{GetFileNameWithoutExtension(OutputFilePath)}.tif\" "
                 + "RenderResolution=\"100\" AutoCreateFolder=\"True\" DeleteOutputPDF=\"True\" />"))
             {
                 string pdf = Save(program, "all");
@@ -91,7 +73,7 @@ namespace ScanToPDF.Tests.Output
         public void BlackAndWhiteExportWritesOneBitImages()
         {
             using (TestProgram.KeepSettings())
-            using (TestProgram program = Start("<Destination FileNameFormat=\".\\page{ImageIncrement}.{ImageExtension}\" "
+            using (TestProgram program = TestProgram.WithPlugIn("PDFExport", "<Destination FileNameFormat=\".\\page{ImageIncrement}.{ImageExtension}\" "
                 + "ExportToBW=\"True\" ImageFileFormat=\"Png\" RenderResolution=\"100\" />"))
             {
                 Save(program, "bw");
@@ -106,7 +88,7 @@ namespace ScanToPDF.Tests.Output
         public void MissingFolderIsNotCreatedUnlessAsked()
         {
             using (TestProgram.KeepSettings())
-            using (TestProgram program = Start("<Destination FileNameFormat=\"missing\\{ImageIncrement}.png\" ImageFileFormat=\"Png\" />"))
+            using (TestProgram program = TestProgram.WithPlugIn("PDFExport", "<Destination FileNameFormat=\"missing\\{ImageIncrement}.png\" ImageFileFormat=\"Png\" />"))
             {
                 Save(program, "kept");
 

@@ -109,21 +109,25 @@ namespace ScanToPDF.Tests.Save
         [Fact]
         public void PasswordsProtectTheFile()
         {
-            using (TestProgram program = new TestProgram())
+            using (TestProgram.KeepSettings())
             {
-                string path = OutputTo(program, "secure.pdf");
-                program.Core.CoreSettings.PDFPreferences.UseSecurity = true;
-                program.Core.CoreSettings.PDFPreferences.UserPassword = "user";
-                program.Core.CoreSettings.PDFPreferences.MasterPassword = "master";
-                program.Core.CoreSettings.PDFPreferences.AllowPrint = false;
-                Import(program, 1);
-                program.Core.QueueCommand(ScanToPDFCommand.Save);
+                TestProgram.EnablePlugIns(); // none: PDFExport would read the protected file without its password
+                using (TestProgram program = new TestProgram())
+                {
+                    string path = OutputTo(program, "secure.pdf");
+                    program.Core.CoreSettings.PDFPreferences.UseSecurity = true;
+                    program.Core.CoreSettings.PDFPreferences.UserPassword = "user";
+                    program.Core.CoreSettings.PDFPreferences.MasterPassword = "master";
+                    program.Core.CoreSettings.PDFPreferences.AllowPrint = false;
+                    Import(program, 1);
+                    program.Core.QueueCommand(ScanToPDFCommand.Save);
 
-                Assert.ThrowsAny<Exception>(() => { using (PdfDocument.Open(path)) { } });
-                using (PdfDocument pdf = PdfDocument.Open(path, new ParsingOptions { Password = "user" }))
-                    Assert.Equal(1, pdf.NumberOfPages);
-                using (PdfDocument pdf = PdfDocument.Open(path, new ParsingOptions { Password = "master" }))
-                    Assert.Equal(1, pdf.NumberOfPages);
+                    Assert.ThrowsAny<Exception>(() => { using (PdfDocument.Open(path)) { } });
+                    using (PdfDocument pdf = PdfDocument.Open(path, new ParsingOptions { Password = "user" }))
+                        Assert.Equal(1, pdf.NumberOfPages);
+                    using (PdfDocument pdf = PdfDocument.Open(path, new ParsingOptions { Password = "master" }))
+                        Assert.Equal(1, pdf.NumberOfPages);
+                }
             }
         }
 
@@ -196,24 +200,28 @@ namespace ScanToPDF.Tests.Save
         [Fact]
         public void ProtectedPdfWithWrongPasswordIsLeftAlone()
         {
-            using (TestProgram program = new TestProgram())
+            using (TestProgram.KeepSettings())
             {
-                string path = OutputTo(program, "locked.pdf", AppendChoice.InsertAtEnd);
-                program.Core.CoreSettings.PDFPreferences.UseSecurity = true;
-                program.Core.CoreSettings.PDFPreferences.UserPassword = "user";
-                program.Core.CoreSettings.PDFPreferences.MasterPassword = "master";
-                Import(program, 1);
-                program.Core.QueueCommand(ScanToPDFCommand.Save);
-                byte[] before = File.ReadAllBytes(path);
+                TestProgram.EnablePlugIns(); // none: PDFExport would read the protected file without its password
+                using (TestProgram program = new TestProgram())
+                {
+                    string path = OutputTo(program, "locked.pdf", AppendChoice.InsertAtEnd);
+                    program.Core.CoreSettings.PDFPreferences.UseSecurity = true;
+                    program.Core.CoreSettings.PDFPreferences.UserPassword = "user";
+                    program.Core.CoreSettings.PDFPreferences.MasterPassword = "master";
+                    Import(program, 1);
+                    program.Core.QueueCommand(ScanToPDFCommand.Save);
+                    byte[] before = File.ReadAllBytes(path);
 
-                program.Core.CoreSettings.PDFPreferences.MasterPassword = "wrong";
-                SaveCancellationReason reason = SaveCancellationReason.None;
-                program.Core.plugInSaveCancelled += (s, e) => reason = e.Reason;
-                Import(program, 2);
-                program.Core.QueueCommand(ScanToPDFCommand.Save);
-                Assert.NotEqual(SaveCancellationReason.None, reason);
-                Assert.Equal(before, File.ReadAllBytes(path));
-                Assert.Single(program.Core.CapturedPageCollection);
+                    program.Core.CoreSettings.PDFPreferences.MasterPassword = "wrong";
+                    SaveCancellationReason reason = SaveCancellationReason.None;
+                    program.Core.plugInSaveCancelled += (s, e) => reason = e.Reason;
+                    Import(program, 2);
+                    program.Core.QueueCommand(ScanToPDFCommand.Save);
+                    Assert.NotEqual(SaveCancellationReason.None, reason);
+                    Assert.Equal(before, File.ReadAllBytes(path));
+                    Assert.Single(program.Core.CapturedPageCollection);
+                }
             }
         }
     }

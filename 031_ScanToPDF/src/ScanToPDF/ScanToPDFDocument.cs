@@ -70,7 +70,41 @@ namespace ScanToPDF
 
         #region Output file
 
-        public string OutputFilePath { get; set; }
+        private string outputFilePath;
+
+        /// <summary>
+        /// The output file; a path with the extension of an output format (.pdf, .tif, .tiff, .jpg, .jpeg, .png, .bmp)
+        /// sets the OutputFormat too.
+        /// </summary>
+        public string OutputFilePath
+        {
+            get { return outputFilePath; }
+            set
+            {
+                outputFilePath = value;
+                OutputFormat format = FormatOfExtension(OutputFileExtension);
+                if (format != OutputFormat.NotSet)
+                    OutputFormat = format;
+            }
+        }
+
+        /// <summary>
+        /// The output format whose files have the extension (with its dot); NotSet for another.
+        /// </summary>
+        public static OutputFormat FormatOfExtension(string extension)
+        {
+            switch ((extension ?? string.Empty).ToLowerInvariant())
+            {
+                case ".pdf": return OutputFormat.Pdf;
+                case ".tif":
+                case ".tiff": return OutputFormat.Tiff;
+                case ".jpg":
+                case ".jpeg": return OutputFormat.Jpeg;
+                case ".png": return OutputFormat.Png;
+                case ".bmp": return OutputFormat.Bmp;
+                default: return OutputFormat.NotSet;
+            }
+        }
 
         public bool OutputFilePathIsTemporary { get; set; }
 

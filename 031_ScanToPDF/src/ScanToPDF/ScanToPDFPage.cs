@@ -6,6 +6,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -183,11 +184,41 @@ namespace ScanToPDF
             using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
             using (Image image = Image.FromStream(stream))
             {
-                Bitmap copy = new Bitmap(image);
+                Bitmap copy = CopyBitmap(image);
                 if (image.HorizontalResolution > 0 && image.VerticalResolution > 0)
                     copy.SetResolution(image.HorizontalResolution, image.VerticalResolution);
                 return copy;
             }
+        }
+
+        /// <summary>
+        /// A copy of the image (of its active frame) as a bitmap: 32 bits, or 1 bit when it is black and white.
+        /// </summary>
+        internal static Bitmap CopyBitmap(Image image)
+        {
+            if (image.PixelFormat != PixelFormat.Format1bppIndexed)
+                return new Bitmap(image);
+            Bitmap original = (Bitmap)image;
+            Bitmap copy = new Bitmap(image.Width, image.Height, PixelFormat.Format1bppIndexed);
+            copy.Palette = image.Palette;
+            Rectangle all = new Rectangle(Point.Empty, image.Size);
+            BitmapData source = original.LockBits(all, ImageLockMode.ReadOnly, PixelFormat.Format1bppIndexed);
+            BitmapData target = copy.LockBits(all, ImageLockMode.WriteOnly, PixelFormat.Format1bppIndexed);
+            try
+            {
+                byte[] row = new byte[Math.Min(Math.Abs(source.Stride), Math.Abs(target.Stride))];
+                for (int y = 0; y < image.Height; y++)
+                {
+                    Marshal.Copy(source.Scan0 + y * source.Stride, row, 0, row.Length);
+                    Marshal.Copy(row, 0, target.Scan0 + y * target.Stride, row.Length);
+                }
+            }
+            finally
+            {
+                original.UnlockBits(source);
+                copy.UnlockBits(target);
+            }
+            return copy;
         }
 
         /// <summary>

@@ -276,7 +276,7 @@ namespace ScanToPDF.Core
                 {
                     if (frames > 1)
                         image.SelectActiveFrame(FrameDimension.Page, frame);
-                    Bitmap bitmap = new Bitmap(image);
+                    Bitmap bitmap = ScanToPDFPage.CopyBitmap(image);
                     bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
                     AddCapturedPage(NewPageFromBitmap(bitmap, file, frame + 1), "plugInFileCapture", captured);
                 }

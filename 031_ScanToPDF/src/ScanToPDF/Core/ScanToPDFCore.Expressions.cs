@@ -44,17 +44,20 @@ namespace ScanToPDF.Core
 
         public ExpressionParser GetExpressionParser(string expression)
         {
-            return new ExpressionParser(this, expression, null);
+            return GetExpressionParser(expression, (List<IScanToPDFValueCollection>)null);
         }
 
         public ExpressionParser GetExpressionParser(string expression, IScanToPDFValueCollection localVariables)
         {
-            return new ExpressionParser(this, expression, new List<IScanToPDFValueCollection> { localVariables });
+            return GetExpressionParser(expression, new List<IScanToPDFValueCollection> { localVariables });
         }
 
+        /// <summary>
+        /// A parser of the expression; while a document is saved, that document is its contextual document.
+        /// </summary>
         public ExpressionParser GetExpressionParser(string expression, List<IScanToPDFValueCollection> localVariables)
         {
-            return new ExpressionParser(this, expression, localVariables);
+            return new ExpressionParser(this, expression, localVariables) { ContextualDocument = CurrentOutputDocument };
         }
 
         /// <summary>

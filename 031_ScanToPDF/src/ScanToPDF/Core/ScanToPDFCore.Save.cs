@@ -31,6 +31,32 @@ namespace ScanToPDF.Core
         public event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         public event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         public event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
+        public event EventHandler<DocumentOperationEventArgs> plugInDocumentOperation;
+
+        /// <summary>
+        /// The output formats the Save dialog may offer, with the language keys of their file filters.
+        /// </summary>
+        private static readonly KeyValuePair<OutputFormat, string>[] OutputFormatFilters =
+        {
+            new KeyValuePair<OutputFormat, string>(OutputFormat.Pdf, "OutputFormat.Filter.PDF"),
+            new KeyValuePair<OutputFormat, string>(OutputFormat.Tiff, "OutputFormat.Filter.TIFF"),
+            new KeyValuePair<OutputFormat, string>(OutputFormat.Jpeg, "OutputFormat.Filter.JPEG"),
+            new KeyValuePair<OutputFormat, string>(OutputFormat.Png, "OutputFormat.Filter.PNG"),
+            new KeyValuePair<OutputFormat, string>(OutputFormat.Bmp, "OutputFormat.Filter.BMP"),
+        };
+
+        /// <summary>
+        /// The output document being saved, from its naming to its sending; null between saves.
+        /// </summary>
+        public ScanToPDFDocument CurrentOutputDocument { get; private set; }
+
+        /// <summary>
+        /// A new output document of this core, without pages.
+        /// </summary>
+        public ScanToPDFDocument CreateEmptyDocument()
+        {
+            return new ScanToPDFDocument(this);
+        }
 
         /// <summary>
         /// Save, Send, Save selected (the saved pages leave the batch), Save selected and retain (the batch stays whole).
@@ -82,6 +108,7 @@ namespace ScanToPDF.Core
                 {
                     if (document.IncludedPageCount == 0)
                         continue;
+                    CurrentOutputDocument = document;
                     SaveCancellationReason reason = SaveDocument(document, send);
                     if (reason != SaveCancellationReason.None)
                     {
@@ -94,6 +121,7 @@ namespace ScanToPDF.Core
             }
             finally
             {
+                CurrentOutputDocument = null;
                 ResetStateToIdleOrWaitingForSave();
             }
             TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this), EventTriggerId.EndOfSaveBatch);
@@ -136,7 +164,7 @@ namespace ScanToPDF.Core
                 return SaveCancellationReason.PlugInCancelled;
             if (!pathArgs.JobDoneByPlugIn || string.IsNullOrEmpty(document.OutputFilePath))
             {
-                document.OutputFilePath = AskOutputPath(saveOptions.DefaultFolder);
+                document.OutputFilePath = AskOutputPath(saveOptions.DefaultFolder, document.AllowedOutputFormats);
                 if (string.IsNullOrEmpty(document.OutputFilePath))
                     return SaveCancellationReason.UserCancelled;
             }
@@ -155,6 +183,9 @@ namespace ScanToPDF.Core
             BuildOutputDocumentEventArgs build = new BuildOutputDocumentEventArgs(this, document);
             TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.OutputFileSave);
             if (!build.Cancel && !build.JobDoneByPlugIn)
+                TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, document.OutputFormat == OutputFormat.Pdf ? EventTriggerId.SinglePagePDF
+                    : document.OutputFormat == OutputFormat.Tiff ? EventTriggerId.SaveFileWorkerTIF : EventTriggerId.SaveFileWorkerImages);
+            if (!build.Cancel && !build.JobDoneByPlugIn)
                 TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.EtBuildOutputDocument_Output);
             if (build.Cancel)
                 return SaveCancellationReason.PlugInCancelled;
@@ -171,6 +202,7 @@ namespace ScanToPDF.Core
                         return reason;
                 }
             }
+            TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.FormatPages);
 
             DocumentSavedCollection.Add(document);
             LastOutputFilePath = document.OutputFilePath;
@@ -181,9 +213,10 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
-        /// The Save dialog on the default folder; null when the user cancels or there is no window to ask.
+        /// The Save dialog on the default folder, offering the output formats allowed; null when the user cancels or
+        /// there is no window to ask.
         /// </summary>
-        private string AskOutputPath(string defaultFolder)
+        private string AskOutputPath(string defaultFolder, OutputFormat allowedFormats)
         {
             if (ScanToPDFUI == null || !ScanToPDFUI.HasUI || Silent)
                 return null;
@@ -191,8 +224,9 @@ namespace ScanToPDF.Core
             {
                 using (SaveFileDialog dialog = new SaveFileDialog())
                 {
-                    dialog.Filter = "PDF (*.pdf)|*.pdf";
-                    dialog.DefaultExt = "pdf";
+                    dialog.Filter = string.Join("|", OutputFormatFilters.Where(f => (allowedFormats & f.Key) != 0)
+                        .Select(f => Localiser.ResourceString(f.Value)));
+                    dialog.AddExtension = true;
                     dialog.InitialDirectory = defaultFolder;
                     dialog.OverwritePrompt = false;
                     return dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;

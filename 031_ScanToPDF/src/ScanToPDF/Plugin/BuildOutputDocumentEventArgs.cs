@@ -26,5 +26,20 @@ namespace ScanToPDF.Plugin
         public Color TransparencyColorStart { get; set; }
 
         public Color TransparencyColorEnd { get; set; }
+
+        /// <summary>
+        /// Whether the producers draw ProductionStamp on the page images.
+        /// </summary>
+        public bool StampIt { get; set; }
+
+        public string ProductionStamp { get; set; }
+
+        /// <summary>
+        /// Arguments for another build with the same settings (producer, transparency, stamp) and document.
+        /// </summary>
+        public BuildOutputDocumentEventArgs Copy()
+        {
+            return (BuildOutputDocumentEventArgs)MemberwiseClone();
+        }
     }
 }

@@ -11,6 +11,6 @@ namespace ScanToPDF.Plugin
             Document = document;
         }
 
-        public ScanToPDFDocument Document { get; private set; }
+        public ScanToPDFDocument Document { get; set; }
     }
 }

@@ -79,6 +79,8 @@ namespace ScanToPDF.Plugin
         event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
         event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
         event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
+        event EventHandler<DocumentJobEventArgs> plugInGetPossibleOutputFileFormats;
+        ScanToPDFDocument CreateEmptyDocument();
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;

@@ -22,8 +22,9 @@ namespace Vallator.Parsers
     /// case) and &amp;&amp; (and), || (or). A script is statements separated by ; or line ends: an assignment
     /// <c>Name = expression</c> (written to the global variables) or an expression.
     /// Variables are looked up in the local collections, the contextual page's variables, the global variables, the
-    /// plug-ins (plugInGetVariableValue), then the built-in OutputFilePath and DocumentProfileName (the current profile); functions among the built-in
-    /// GetFileNameWithoutExtension, the defined functions (their delegate, else plugInEvaluateFunction) and the plug-ins.
+    /// plug-ins (plugInGetVariableValue, with the contextual document, else the batch), then the built-in OutputFilePath
+    /// and DocumentProfileName (the current profile); functions among the built-in GetFileNameWithoutExtension, the
+    /// defined functions (their delegate, else plugInEvaluateFunction) and the plug-ins.
     /// </summary>
     public class ExpressionParser
     {
@@ -236,7 +237,7 @@ namespace Vallator.Parsers
                 return true;
             }
             GetVariableValueEventArgs args = new GetVariableValueEventArgs(ScanToPDFInstance, name);
-            args.Document = ContextualDocument;
+            args.Document = ContextualDocument ?? ScanToPDFInstance.CapturedPageCollection;
             args.Page = ContextualPage;
             ScanToPDFInstance.TriggerSpecificPlugInEvent("plugInGetVariableValue", this, args, EventTriggerId.PlugIn);
             if (args.HasValue)
@@ -302,7 +303,7 @@ namespace Vallator.Parsers
             if (ScanToPDFInstance == null)
                 throw new ExpressionException("Unknown function: " + name);
             EvaluateFunctionEventArgs args = new EvaluateFunctionEventArgs(ScanToPDFInstance, name, parameters);
-            args.Document = ContextualDocument;
+            args.Document = ContextualDocument ?? ScanToPDFInstance.CapturedPageCollection;
             args.CurrentPage = ContextualPage;
             ScanToPDFInstance.TriggerSpecificPlugInEvent("plugInEvaluateFunction", this, args, EventTriggerId.PlugIn);
             if (args.HasValue)

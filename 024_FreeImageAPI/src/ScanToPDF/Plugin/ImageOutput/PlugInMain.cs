@@ -27,7 +27,6 @@ using Vallator.ToolKit.PDF;
 using Vallator.ToolKit.TIF;
 using ScanToPDF;
 using ScanToPDF.Plugin;
-using ScanToPDF.Plugin.GeneralOutput;
 using ScanToPDF.UI;
 
 namespace ScanToPDF.Plugin.ImageOutput
@@ -532,7 +531,7 @@ namespace ScanToPDF.Plugin.ImageOutput
 			// IF the OutputFilePath doesn't exist OR
 			// the append choice was overwrite existing file
 			if (!System.IO.File.Exists(outputDocument.OutputFilePath) ||
-				outputDocument.AppendChoice == AppendChoice.Overwrite)
+				outputDocument.AppendChoice == AppendChoice.OverWrite)
 			{
 				// if there is only one page
 				if (outputDocument.Count == 1)

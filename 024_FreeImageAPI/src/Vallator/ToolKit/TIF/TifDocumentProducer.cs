@@ -56,7 +56,7 @@ namespace Vallator.ToolKit.TIF
             saveCancellationReason = SaveCancellationReason.None;
             bool success = false;
 
-            if (outputDocument.AppendChoice == AppendChoice.New || !File.Exists(outputDocument.OutputFilePath))
+            if (outputDocument.AppendChoice == AppendChoice.OverWrite || !File.Exists(outputDocument.OutputFilePath))
             {
                 if (!outputTIFDib.IsNull)
                 {
@@ -84,44 +84,54 @@ namespace Vallator.ToolKit.TIF
                 EncoderParameters ep = new EncoderParameters(2);
 
                 ep.Param[0] = new EncoderParameter(enc, (long)EncoderValue.MultiFrame);
-                int pagenum = 0;
-                foreach (ScanToPDFPage page in outputDocument)
+                try
                 {
-                    if ((page != null) && (page.IncludeInOutputDocument))
+                    int pagenum = 0;
+                    foreach (ScanToPDFPage page in outputDocument)
                     {
-                        if (pagenum == 0 || firstPage == null)
+                        if ((page != null) && (page.IncludeInOutputDocument))
                         {
-                            firstPage = GrabBitmap(page);
-                            bitdepth = 2;
-
-                            if (firstPage.PixelFormat == PixelFormat.Format1bppIndexed)
-                                bitdepth = 4;
-                            else if (firstPage.PixelFormat == PixelFormat.Format4bppIndexed)
+                            if (pagenum == 0 || firstPage == null)
+                            {
+                                firstPage = GrabBitmap(page);
                                 bitdepth = 2;
-                            ep.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, bitdepth);
-                            firstPage.Save(outputDocument.OutputFilePath, info, ep);
-                        }
-                        else
-                        {
-                            ep.Param[0] = new EncoderParameter(enc, (long)EncoderValue.FrameDimensionPage);
-                            Bitmap nextPage = GrabBitmap(page);
-                            bitdepth = 2;
 
-                            if (nextPage.PixelFormat == PixelFormat.Format1bppIndexed)
-                                bitdepth = 4;
-                            ep.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, bitdepth);
-                            firstPage.SaveAdd(nextPage, ep);
-                            nextPage.Dispose();
+                                if (firstPage.PixelFormat == PixelFormat.Format1bppIndexed)
+                                    bitdepth = 4;
+                                else if (firstPage.PixelFormat == PixelFormat.Format4bppIndexed)
+                                    bitdepth = 2;
+                                ep.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, bitdepth);
+                                firstPage.Save(outputDocument.OutputFilePath, info, ep);
+                            }
+                            else
+                            {
+                                ep.Param[0] = new EncoderParameter(enc, (long)EncoderValue.FrameDimensionPage);
+                                Bitmap nextPage = GrabBitmap(page);
+                                bitdepth = 2;
+
+                                if (nextPage.PixelFormat == PixelFormat.Format1bppIndexed)
+                                    bitdepth = 4;
+                                ep.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, bitdepth);
+                                firstPage.SaveAdd(nextPage, ep);
+                                nextPage.Dispose();
+                            }
                         }
+                        if (pagenum == outputDocument.Count - 1)
+                        {
+                            ep.Param[0] = new EncoderParameter(enc, (long)EncoderValue.Flush);
+                            bitdepth = 2;
+                            ep.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, bitdepth);
+                            firstPage.SaveAdd(ep);
+                        }
+                        pagenum++;
                     }
-                    if (pagenum == outputDocument.Count - 1)
-                    {
-                        ep.Param[0] = new EncoderParameter(enc, (long)EncoderValue.Flush);
-                        bitdepth = 2;
-                        ep.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, bitdepth);
-                        firstPage.SaveAdd(ep);
-                    }
-                    pagenum++;
+                }
+                catch (NotImplementedException)
+                {
+                    // GDI+ under Mono (libgdiplus) writes neither several frames nor 1-bit pages into a TIFF: there
+                    // FreeImage writes the new file, with the pages added below.
+                    outputDocument.DeleteOutputFile();
+                    outputTIFDib = FreeImage.OpenMultiBitmapEx(outputDocument.OutputFilePath);
                 }
                 success = true;
             }
@@ -136,11 +146,11 @@ namespace Vallator.ToolKit.TIF
                     {
                         FIBITMAP pageToAddFI = FreeImageAPI.FreeImage.CreateFromBitmap(GrabBitmap(page));
 
-                        if (outputDocument.AppendChoice == AppendChoice.Append || outputDocument.AppendChoice == AppendChoice.New)
+                        if (outputDocument.AppendChoice == AppendChoice.InsertAtEnd || outputDocument.AppendChoice == AppendChoice.OverWrite)
                             FreeImageAPI.FreeImage.AppendPage(outputTIFDib, pageToAddFI);
-                        else if (outputDocument.AppendChoice == AppendChoice.InsertFirst)
+                        else if (outputDocument.AppendChoice == AppendChoice.InsertAtStart)
                             FreeImageAPI.FreeImage.InsertPage(outputTIFDib, pagesAdded, pageToAddFI);
-                        else if (outputDocument.AppendChoice == AppendChoice.InsertAfter)
+                        else if (outputDocument.AppendChoice == AppendChoice.InsertAfterPage)
                         {
                             if (outputDocument.InsertionPageNumber > existingPages)
                                 outputDocument.InsertionPageNumber = existingPages;

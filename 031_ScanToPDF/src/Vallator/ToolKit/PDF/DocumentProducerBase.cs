@@ -14,6 +14,22 @@ namespace Vallator.ToolKit.PDF
         protected BuildOutputDocumentEventArgs buildEventArgs;
         protected EventHandler<PDFProgressEventArgs> PDFProgressEvent;
         protected PDFPreferences ActivePDFPreferences;
+        protected EventHandler<PDFStampingEventArgs> PDFStampingEvent;
+        protected EventHandler<BookmarkingEventArgs> PDFBookmarkingEvent;
+        protected bool CreatedByScanToPDF;
+
+        /// <summary>
+        /// Whether the build asks for the production stamp on the pages, and its text.
+        /// </summary>
+        protected bool StampProduct
+        {
+            get { return buildEventArgs != null && buildEventArgs.StampIt; }
+        }
+
+        protected string ProductionStamp
+        {
+            get { return buildEventArgs != null ? buildEventArgs.ProductionStamp : null; }
+        }
 
         public virtual bool Initialize(BuildOutputDocumentEventArgs evArgs)
         {
