@@ -28,10 +28,13 @@ namespace ScanToPDF.Plugin
         public Color TransparencyColorEnd { get; set; }
 
         /// <summary>
-        /// Whether the producers draw ProductionStamp on the page images.
+        /// Whether the page images carry the product stamp (the trial is over or the licence is invalid).
         /// </summary>
         public bool StampIt { get; set; }
 
+        /// <summary>
+        /// The text of the product stamp.
+        /// </summary>
         public string ProductionStamp { get; set; }
 
         /// <summary>

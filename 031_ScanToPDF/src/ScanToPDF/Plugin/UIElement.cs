@@ -28,5 +28,9 @@ namespace ScanToPDF.Plugin
         ApplicationIcon = Icon,
         /// <summary>The size of the document profile frame above the captured pages: <see cref="CapturedPagesPanelSize"/> under another name.</summary>
         DocumentProfileFrameSize = CapturedPagesPanelSize,
+        /// <summary>The main window's menu bar: <see cref="MainMenuBar"/> under another name.</summary>
+        MenuStrip = MainMenuBar,
+        /// <summary>The main window's toolbar: <see cref="ToolBar"/> under another name.</summary>
+        ToolStrip = ToolBar,
     }
 }
