@@ -84,13 +84,13 @@ namespace ScanToPDF.Tests
         }
 
         /// <summary>
-        /// Starts the program with the optional module enabled and the plug-in's settings read from the XML given (its
-        /// element's content, as the settings file holds it), when there is one.
+        /// Starts the program (with the command line given) with the optional module enabled and the plug-in's settings
+        /// read from the XML given (its element's content, as the settings file holds it), when there is one.
         /// </summary>
-        public static TestProgram WithPlugIn(string name, string settings = null)
+        public static TestProgram WithPlugIn(string name, string settings = null, params string[] args)
         {
             EnablePlugIns(name);
-            TestProgram program = new TestProgram();
+            TestProgram program = new TestProgram(args);
             Xunit.Assert.True(program.Core.PlugInCollection[name].Loaded);
             if (settings != null)
             {

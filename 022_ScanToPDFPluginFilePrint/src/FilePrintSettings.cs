@@ -1,8 +1,6 @@
 using ScanToPDF;
 using System;
 using System.Xml;
-using ScanToPDF.MasterSDK;
-using ScanToPDF.Helpers;
 using O2S.Components.PDFRender4NET;
 using System.Drawing.Imaging;
 using Microsoft.Win32;

@@ -152,7 +152,7 @@ namespace ScanToPDF.Plugin.FilePrint
             plugInUnloadEventArgs.ScanToPDFInstance.plugInDocumentSend -= new EventHandler<DocumentDialogEventArgs>(PrintDocument);
         }
 
-        protected override void LoadLanguageDependentResources(object sender, Vallator.Core.Localisation.LanguageEventArgs e)
+        protected override void LoadLanguageDependentResources(object sender, LanguageEventArgs e)
         {
             base.LoadLanguageDependentResources(sender, e);
             if (e.Localiser != null)

@@ -84,6 +84,18 @@ namespace ScanToPDF.Core
                 case ScanToPDFCommand.StatusSummaryReProcessCapture:
                     ReprocessCapture();
                     break;
+                case ScanToPDFCommand.Print:
+                case ScanToPDFCommand.PrintOnly:
+                    OutputProperties.ShouldPrint = true;
+                    try
+                    {
+                        Save(command);
+                    }
+                    finally
+                    {
+                        OutputProperties.ShouldPrint = false;
+                    }
+                    break;
                 case ScanToPDFCommand.Restart:
                     WhenNoDialogIsOpen(() => ExitApplication(TerminationMode.Restart), false);
                     break;
@@ -313,7 +325,7 @@ namespace ScanToPDF.Core
         private void ImportFile(string file, ScanToPDFDocument captured)
         {
             ImportFileEventArgs importArgs = new ImportFileEventArgs(this, file);
-            TriggerSpecificPlugInEvent("plugInFileImport", importArgs, EventTriggerId.LoadDocument);
+            TriggerSpecificPlugInEvent("plugInFileImport", importArgs, EventTriggerId.FileImport);
             if (importArgs.Cancel)
                 return;
             if (importArgs.IsImportingPDF)

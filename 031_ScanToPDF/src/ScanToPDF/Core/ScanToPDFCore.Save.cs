@@ -59,7 +59,8 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
-        /// Save, Send, Save selected (the saved pages leave the batch), Save selected and retain (the batch stays whole).
+        /// Save, Send, Print (saved, then printed by a plug-in), Save selected (the saved pages leave the batch), Save selected
+        /// and retain (the batch stays whole).
         /// </summary>
         public bool Save(ScanToPDFCommand command)
         {
@@ -73,7 +74,7 @@ namespace ScanToPDF.Core
             }
             else
                 pages = CapturedPageCollection.ToList();
-            return SavePages(pages, command == ScanToPDFCommand.Send || command == ScanToPDFCommand.ScanAndSend,
+            return SavePages(pages, command == ScanToPDFCommand.Send || command == ScanToPDFCommand.ScanAndSend || OutputProperties.ShouldPrint,
                 selected, command == ScanToPDFCommand.SaveSelectedRetain);
         }
 
@@ -269,14 +270,16 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
-        /// A plug-in sends the saved file, else the mail client gets it (mailto) when the preferences ask for it.
+        /// A plug-in sends (or prints, when OutputProperties.ShouldPrint) the saved file, else the mail client gets it
+        /// (mailto) when the preferences ask for it and it isn't a print.
         /// </summary>
         private void SendDocument(ScanToPDFDocument document)
         {
             DocumentDialogEventArgs sendArgs = new DocumentDialogEventArgs(this, document);
             TriggerSpecificPlugInEvent("plugInDocumentSend", sendArgs, EventTriggerId.DocumentSend);
             MainFrame frame = ScanToPDFUI as MainFrame;
-            if (!sendArgs.JobDoneByPlugIn && !sendArgs.Cancel && CoreSettings.CapturePreferences.LaunchMailClient && frame != null)
+            if (!sendArgs.JobDoneByPlugIn && !sendArgs.Cancel && CoreSettings.CapturePreferences.LaunchMailClient && frame != null
+                && !OutputProperties.ShouldPrint)
                 frame.SendEmailUsingMailto(string.Empty, document.OutputFileName, string.Empty, new[] { document.OutputFilePath });
         }
 

@@ -317,6 +317,8 @@ namespace ScanToPDF.Core
 
         public CaptureProperties CaptureProperties { get; private set; }
 
+        public OutputProperties OutputProperties { get; private set; } = new OutputProperties();
+
         public ApplicationState CurrentApplicationState { get; set; }
 
         public string LastOutputFilePath { get; set; }

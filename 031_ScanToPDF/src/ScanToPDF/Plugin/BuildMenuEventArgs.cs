@@ -3,7 +3,8 @@ using System.Windows.Forms;
 namespace ScanToPDF.Plugin
 {
     /// <summary>
-    /// The page context menu being built; plug-ins add items to it or hide the optional ones.
+    /// The page context menu being built, or the items of a toolbar button's menu (Menu); plug-ins add items to it or
+    /// hide the optional ones.
     /// </summary>
     public class BuildMenuEventArgs : ScanToPDFBaseEventArgs
     {
@@ -13,6 +14,17 @@ namespace ScanToPDF.Plugin
             Page = page;
             ContextMenu = contextMenu;
         }
+
+        public BuildMenuEventArgs(IScanToPDF scanToPDFInstance, ToolStripItemCollection menu)
+            : base(scanToPDFInstance)
+        {
+            Menu = menu;
+        }
+
+        /// <summary>
+        /// The items of the toolbar menu being built (RequestToolbarState).
+        /// </summary>
+        public object Menu { get; private set; }
 
         public ScanToPDFPage Page { get; private set; }
 

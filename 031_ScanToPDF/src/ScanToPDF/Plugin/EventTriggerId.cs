@@ -61,6 +61,15 @@ namespace ScanToPDF.Plugin
         SaveFileWorkerImages,
         FormatPages,
         BeforeAppendOperation,
+        FileImport,
+        RequestMainWindowState,
+        RequestDocumentObjectState,
+        RequestToolbarState,
+        CloseMainWindow,
+        /// <summary>No trigger: <see cref="None"/> under another name.</summary>
+        UnSpecified = None,
+        /// <summary>The saved document is sent (or printed): <see cref="DocumentSend"/> under another name.</summary>
+        DocumentPrint = DocumentSend,
         DOCUMENT_PROFILE_MANAGEMENT_CREATE = DocumentProfileCreate,
         DOCUMENT_PROFILE_MANAGEMENT_COPY = DocumentProfileCopy,
         DOCUMENT_PROFILE_MANAGEMENT_RENAME = DocumentProfileRename,

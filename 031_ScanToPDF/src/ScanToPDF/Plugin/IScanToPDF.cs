@@ -82,6 +82,10 @@ namespace ScanToPDF.Plugin
         event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
         event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
         event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
+        event EventHandler<DocumentDialogEventArgs> plugInDocumentSend;
+        event EventHandler<ImportFileEventArgs> plugInFileImport;
+        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        OutputProperties OutputProperties { get; }
         event EventHandler<DocumentJobEventArgs> plugInGetPossibleOutputFileFormats;
         ScanToPDFDocument CreateEmptyDocument();
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;

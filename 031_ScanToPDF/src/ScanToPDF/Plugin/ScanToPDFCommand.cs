@@ -9,6 +9,7 @@ namespace ScanToPDF.Plugin
         ImportSingleFile,
         None,
         Print,
+        PrintOnly,
         ReprocessCapture,
         Restart,
         Save,

@@ -20,6 +20,16 @@ namespace ScanToPDF.Plugin
         public bool OverrideDeviceOptions { get; set; }
         public string OverrideDeviceOptionsComment { get; set; }
 
+        /// <summary>
+        /// The command of the Save button (a plug-in may make another release command the default); None leaves Save.
+        /// </summary>
+        public ScanToPDFCommand DefaultRelease { get; set; } = ScanToPDFCommand.None;
+
+        /// <summary>
+        /// Whether the last saved file exists, so that it can be viewed or printed.
+        /// </summary>
+        public bool AllowViewLastSavedFile { get; set; }
+
         public ScanToPDFUIState Clone()
         {
             return (ScanToPDFUIState)MemberwiseClone();

@@ -32,5 +32,11 @@ namespace ScanToPDF.Plugin
         MenuStrip = MainMenuBar,
         /// <summary>The main window's toolbar: <see cref="ToolBar"/> under another name.</summary>
         ToolStrip = ToolBar,
+        /// <summary>The main window's menu bar: <see cref="MainMenuBar"/> under another name.</summary>
+        MainMenu = MainMenuBar,
+        /// <summary>The File menu, whose drop-down plug-ins add to: <see cref="FileMenu"/> under another name.</summary>
+        FileMenuDropDown = FileMenu,
+        /// <summary>The images of the toolbar's commands: <see cref="ToolBarImages"/> under another name.</summary>
+        CommandImages = ToolBarImages,
     }
 }

@@ -60,6 +60,8 @@ namespace ScanToPDF.UI
 			{
 				menuSave.Enabled = menuSend.Enabled = menuAbandonBatch.Enabled = scanToPDFCore.CapturedPageCollection.Count > 0;
 				menuViewLastSavedFile.Enabled = File.Exists(scanToPDFCore.LastOutputFilePath);
+				UIState.AllowViewLastSavedFile = menuViewLastSavedFile.Enabled;
+				RaiseUIEvent("plugInUpdateUIState", EventTriggerId.RequestDocumentObjectState);
 			};
 			menuView.DropDownOpening += (sender, e) => RefreshDeviceUIIcon();
 
@@ -357,6 +359,9 @@ namespace ScanToPDF.UI
 			ProcessCommandLineArguments(scanToPDFCore.CommandLineArguments);
 			CreateClientAreaPanel();
 			RaiseUIEvent("plugInBuildUI", EventTriggerId.CreateMainWindow);
+			RaiseUIEvent("plugInBuildUI", EventTriggerId.RequestDocumentObjectState);
+			BuildSaveButtonMenu();
+			scanToPDFCore.TriggerSpecificPlugInEvent("plugInLoadLanguageDependentResources", new LanguageEventArgs(scanToPDFCore, scanToPDFCore.Localiser), EventTriggerId.Default);
 			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.UpdateUIState);
 			Application.Idle += new EventHandler(Application_Idle);
 			Shown += (sender, e) =>
@@ -376,6 +381,18 @@ namespace ScanToPDF.UI
 				}
 			};
 			started = true;
+		}
+
+		/// <summary>
+		/// Lets the plug-ins add to the Save button's menu (RequestToolbarState) and make another release command the
+		/// button's own (RequestMainWindowState).
+		/// </summary>
+		void BuildSaveButtonMenu()
+		{
+			scanToPDFCore.TriggerSpecificPlugInEvent("plugInBuildMenu", new BuildMenuEventArgs(scanToPDFCore, tbSaveButton.DropDownItems), EventTriggerId.RequestToolbarState);
+			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.RequestMainWindowState);
+			if (UIState.DefaultRelease != ScanToPDFCommand.None)
+				tbSaveButton.Tag = UIState.DefaultRelease;
 		}
 
 		void Application_Idle(object sender, EventArgs e)
