@@ -127,7 +127,7 @@ namespace ScanToPDF.Plugin.PDFExport
 
             ScanToPDFDocument document = e.Document;
 
-            if (document.IncludedPageCount > 0)
+            if (document.IncludedPageCount > 0 && document.OutputFormat == OutputFormat.Pdf) // a TIFF or images (024) is no PDF to render
             {
                 bool lblnIsUpdated = false;
                 #region Determine Document's Output folder.

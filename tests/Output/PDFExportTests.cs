@@ -15,11 +15,11 @@ namespace ScanToPDF.Tests.Output
     public class PDFExportTests
     {
         /// <summary>
-        /// Saves two pages of two by three inches (bars of different widths) to name.pdf in the test's folder.
+        /// Saves two pages of two by three inches (bars of different widths) to name.pdf (or the extension given) in the test's folder.
         /// </summary>
-        private static string Save(TestProgram program, string name)
+        private static string Save(TestProgram program, string name, string extension = ".pdf")
         {
-            string path = Path.Combine(program.Folder, name + ".pdf");
+            string path = Path.Combine(program.Folder, name + extension);
             program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
             program.Core.ImportFileList(0, new[]
             {
@@ -94,6 +94,21 @@ namespace ScanToPDF.Tests.Output
 
                 Assert.False(Directory.Exists(Path.Combine(program.Folder, "missing")));
                 Assert.True(File.Exists(Path.Combine(program.Folder, "kept.pdf")));
+            }
+        }
+
+        [Fact]
+        public void TiffOutputOfImageOutputIsNotExported()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                TestProgram.EnablePlugIns("ImageOutput", "PDFExport");
+                using (TestProgram program = new TestProgram())
+                {
+                    Save(program, "batch", ".tif");
+
+                    Assert.Equal(new[] { "batch.tif" }, Directory.GetFiles(program.Folder, "batch*").Select(Path.GetFileName).ToArray());
+                }
             }
         }
 
