@@ -82,16 +82,20 @@ namespace ScanToPDF.Plugin
         event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
         event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
         event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
+        event EventHandler<DocumentDialogEventArgs> plugInDocumentSend;
+        event EventHandler<ImportFileEventArgs> plugInFileImport;
+        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        OutputProperties OutputProperties { get; }
+        event EventHandler<DocumentJobEventArgs> plugInGetPossibleOutputFileFormats;
+        ScanToPDFDocument CreateEmptyDocument();
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
         event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
         event EventHandler<GetNextPageToDisplayEventArgs> plugInGetNextPageToDisplay;
-        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
         event EventHandler<DocumentProductionEventArgs> plugInResolveAppendSituation;
         event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
         event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
-        ScanToPDFDocument CreateEmptyDocument();
         object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
         bool ComputeBlankPages { get; set; }
     }
