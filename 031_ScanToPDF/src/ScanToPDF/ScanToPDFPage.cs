@@ -806,6 +806,11 @@ namespace ScanToPDF
         public bool IncludeInOutputDocument { get; set; }
 
         /// <summary>
+        /// The PDF page this page was last written to, while the output PDF is built (plug-ins draw their stamps on it).
+        /// </summary>
+        public O2S.Components.PDF4NET.PDFPage PDFPage { get; set; }
+
+        /// <summary>
         /// A page that the batch separation passes over: it joins no document.
         /// </summary>
         public bool SkipThisPage { get; set; }

@@ -4,7 +4,6 @@ using System.Xml;
 using ScanToPDF;
 using O2S.Components.PDF4NET.Graphics;
 using O2S.Components.PDF4NET.Graphics.Fonts;
-using O2S.Components.PDF4NET.Graphics.Shadings;
 using Vallator.Core.Serialization;
 using ScanToPDF.Plugin;
 using Vallator.Core.Localisation;

@@ -169,6 +169,7 @@ namespace Vallator.ToolKit.PDF
         private void AddPage(ScanToPDFPage page, int index, int jpegQuality, int maxResolution)
         {
             PdfPage pdfPage = outputPDFDoc.Pages.Insert(index, new PdfPage());
+            page.PDFPage = new O2S.Components.PDF4NET.PDFDocument(outputPDFDoc).Pages[index];
             using (Bitmap original = page.ReadBitmapFromFile())
             {
                 float xRes = original.HorizontalResolution > 1 ? original.HorizontalResolution : 96f;

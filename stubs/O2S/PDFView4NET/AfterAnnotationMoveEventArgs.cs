@@ -1,0 +1,17 @@
+// Stand-in for O2S.Components.PDFView4NET.AfterAnnotationMoveEventArgs of the commercial O2S PDFView4NET library: the annotation
+// of a page view's AfterAnnotationMove event.
+using System;
+using O2S.Components.PDFView4NET.Annotations;
+
+namespace O2S.Components.PDFView4NET
+{
+    public class AfterAnnotationMoveEventArgs : EventArgs
+    {
+        public AfterAnnotationMoveEventArgs(PDFAnnotation annotation)
+        {
+            Annotation = annotation;
+        }
+
+        public PDFAnnotation Annotation { get; private set; }
+    }
+}
