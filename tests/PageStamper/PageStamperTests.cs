@@ -117,5 +117,30 @@ namespace ScanToPDF.Tests.PageStamper
                 }
             }
         }
+
+        [Fact]
+        public void ImageResizingShrinksThePageIntoTheCornerChosen()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                TestProgram.EnablePlugIns("PageStamper");
+                using (TestProgram program = new TestProgram())
+                {
+                    dynamic settings = Settings(program, string.Empty);
+                    XmlDocument xml = new XmlDocument();
+                    xml.LoadXml("<PageStamper><ImageResizing factor='2' positioning='BottomRight'/></PageStamper>");
+                    settings.ImportFromXmlElement(xml, xml.DocumentElement);
+
+                    string path = OutputPlugInTests.ImportAndSave(program, "shrunk.pdf", 1);
+
+                    // the page's bar (0.5 inch from the left, from 0.75 to 2.25 inches down) halved into the bottom right
+                    using (Bitmap image = Render(path, 1))
+                    {
+                        Assert.Equal(Color.Black.ToArgb(), image.GetPixel((int)(1.27 * 144), (int)(2.2 * 144)).ToArgb());
+                        Assert.Equal(Color.White.ToArgb(), image.GetPixel((int)(0.55 * 144), (int)(1.5 * 144)).ToArgb());
+                    }
+                }
+            }
+        }
     }
 }

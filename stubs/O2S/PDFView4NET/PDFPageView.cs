@@ -117,8 +117,10 @@ namespace O2S.Components.PDFView4NET
         {
             switch (ZoomMode)
             {
-                case PDFZoomMode.FitWidth: return (float)Math.Max(0.05, (ClientSize.Width - SystemInformation.VerticalScrollBarWidth) / page.Width);
-                case PDFZoomMode.FitHeight: return (float)Math.Max(0.05, ClientSize.Height / page.Height);
+                // From the size of the view less a scroll bar and the border, which doesn't change when the scroll bars
+                // come and go (else the scale and the scroll bars would chase each other).
+                case PDFZoomMode.FitWidth: return (float)Math.Max(0.05, (Width - SystemInformation.VerticalScrollBarWidth - 4) / page.Width);
+                case PDFZoomMode.FitHeight: return (float)Math.Max(0.05, (Height - SystemInformation.HorizontalScrollBarHeight - 4) / page.Height);
                 default: return Math.Max(0.05f, Zoom / 100f * 96f / 72f);
             }
         }

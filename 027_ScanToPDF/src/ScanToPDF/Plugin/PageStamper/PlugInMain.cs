@@ -1,5 +1,8 @@
 using System;
+using System.Globalization;
 using System.Reflection;
+using System.Text;
+using PdfSharp.Pdf;
 using Vallator.ToolKit.PDF;
 using static ScanToPDF.ScanToPDFModule;
 
@@ -29,6 +32,26 @@ namespace ScanToPDF.Plugin.PageStamper
         }
 
         /// <summary>
+        /// The page's content (its image and text layer) shrunk by the resizing factor and put in the corner, or the
+        /// centre, that the positioning mode says, which leaves room for the stamps.
+        /// </summary>
+        private void ShrinkPageContent(PDFStampingEventArgs e)
+        {
+            PDFProducer producer = e.DocumentProducer as PDFProducer;
+            if (producer == null || producer.outputPDFDoc == null || e.PageNumber < 1 || e.PageNumber > producer.outputPDFDoc.PageCount)
+                return;
+            PdfPage page = producer.outputPDFDoc.Pages[e.PageNumber - 1];
+            double scale = 1.0 / PlugInSettings.ImageResizingFactor;
+            double spareWidth = page.Width.Point * (1 - scale), spareHeight = page.Height.Point * (1 - scale);
+            ImagePositioningMode mode = PlugInSettings.ImagePositioningMode;
+            // PDF coordinates start at the bottom left.
+            double dx = mode == ImagePositioningMode.Centered ? spareWidth / 2 : mode == ImagePositioningMode.TopRight || mode == ImagePositioningMode.BottomRight ? spareWidth : 0;
+            double dy = mode == ImagePositioningMode.Centered ? spareHeight / 2 : mode == ImagePositioningMode.TopLeft || mode == ImagePositioningMode.TopRight ? spareHeight : 0;
+            page.Contents.PrependContent().CreateStream(Encoding.ASCII.GetBytes(string.Format(CultureInfo.InvariantCulture, "q {0} 0 0 {0} {1} {2} cm\n", scale, dx, dy)));
+            page.Contents.AppendContent().CreateStream(Encoding.ASCII.GetBytes("Q\n"));
+        }
+
+        /// <summary>
         /// Each stamp whose condition holds (and, for a first-page stamp, on the first page) drawn on the page.
         /// </summary>
         private void StampPage(object sender, PDFStampingEventArgs e)
@@ -41,6 +64,8 @@ namespace ScanToPDF.Plugin.PageStamper
             }
             if (e.Page == null || e.Page.PDFPage == null)
                 return;
+            if (PlugInSettings.ImageResizingFactor > 1f)
+                ShrinkPageContent(e);
             foreach (IPDFStamp stamp in PlugInSettings.StampFieldList)
             {
                 PDFStamp pdfStamp = stamp as PDFStamp;

@@ -16,7 +16,7 @@ namespace Vallator.Core.Serialization
 
 		public static string SerializeToXML(RectangleF rectangle)
 		{
-			return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
+			return string.Format(CultureInfo.InvariantCulture, "{0:R},{1:R},{2:R},{3:R}", rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
 		}
 
 		/// <summary>
