@@ -176,6 +176,7 @@ namespace ScanToPDF.UI
 				using (optionsForm)
 					optionsForm.ShowDialog(this);
 				optionsForm = null;
+				RefreshClientUI();
 			}
 		}
 
@@ -352,7 +353,7 @@ namespace ScanToPDF.UI
 			SetUIPreferences();
 			SetUIItemsVisibility();
 			toolBar.Visible = true;
-			RefreshDeviceUIIcon();
+			RefreshClientUI();
 			ProcessCommandLineArguments(scanToPDFCore.CommandLineArguments);
 			CreateClientAreaPanel();
 			RaiseUIEvent("plugInBuildUI", EventTriggerId.CreateMainWindow);
@@ -360,7 +361,12 @@ namespace ScanToPDF.UI
 			Application.Idle += new EventHandler(Application_Idle);
 			Shown += (sender, e) =>
 			{
-				scanToPDFCore.GetActivationKeyFromPlugIns(EventTriggerId.LoadDocument);
+				// A plug-in that can't license the program (floating licence refused) ends it, as File > Exit does.
+				if (!scanToPDFCore.GetActivationKeyFromPlugIns(EventTriggerId.LoadDocument))
+				{
+					(TabbedMainFrameParent ?? (Form)this).Close();
+					return;
+				}
 				if (!scanToPDFCore.Silent)
 				{
 					// A modal dialog disables the splash, and Mono ignores Close on a disabled form: close it first.
@@ -428,6 +434,9 @@ namespace ScanToPDF.UI
 
 		void RefreshClientUI()
 		{
+			UseRefreshEcoMode = scanToPDFCore.CoreSettings.CapturePreferences.UseRefreshEcoMode;
+			capturedPagesThumbnailList.AllowDropFile = scanToPDFCore.CoreSettings.CapturePreferences.AllowImageFileDrop;
+			capturedPagesThumbnailList.AllowDrop = true; // the pages are still moved by dragging
 			if (SecondaryView != null)
 				documentViewPage.BuildDocumentList(UICommand.RefreshSubscribers);
 			SetUIItemsVisibility();
