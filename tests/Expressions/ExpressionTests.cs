@@ -161,6 +161,49 @@ namespace ScanToPDF.Tests.Expressions
             }
         }
 
+        /// <summary>
+        /// Types the text into the box as the keyboard does: a WM_CHAR message a character, each handled before the next.
+        /// </summary>
+        private static void Type(System.Windows.Forms.Control box, string text)
+        {
+            System.Reflection.MethodInfo wndProc = typeof(System.Windows.Forms.Control).GetMethod("WndProc",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            foreach (char c in text)
+            {
+                object[] message = { System.Windows.Forms.Message.Create(box.Handle, 0x0102, (IntPtr)c, IntPtr.Zero) };
+                wndProc.Invoke(box, message);
+                System.Windows.Forms.Application.DoEvents();
+            }
+        }
+
+        [Fact]
+        public void KeysTypedAfterTheBraceGoIntoTheExpressionBox()
+        {
+            using (TestProgram program = new TestProgram())
+            using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+            using (ExpressionEditBox box = new ExpressionEditBox { Width = 400 })
+            {
+                box.Initialise(program.Core);
+                form.Controls.Add(box);
+                form.Show();
+                form.Activate();
+                box.Focus();
+
+                Type(box, "Batch {");
+                System.Windows.Forms.Application.DoEvents();
+                System.Windows.Forms.Control list = form.Controls.OfType<System.Windows.Forms.ListBox>().Single();
+                Assert.True(list.Visible);
+                Type(box, "2*21} of %DocumentProfileName%");
+                System.Windows.Forms.Application.DoEvents();
+
+                Assert.Equal("Batch {2*21} of %DocumentProfileName%", box.Text);
+                Assert.False(list.Visible);
+                string title;
+                Assert.True(program.Core.ExpandVariableExpression(box.Text, out title));
+                Assert.Equal("Batch 42 of " + program.Core.DocumentProfile, title);
+            }
+        }
+
         [Fact]
         public void RegexExplanationExplainsEachPart()
         {

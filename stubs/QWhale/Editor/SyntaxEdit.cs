@@ -1,7 +1,9 @@
 // Stand-in for QWhale.Editor.SyntaxEdit of the commercial Quantum Whale Editor.NET (QWhale): a plain text box
 // with the members that the edit boxes use. A parser set as Lexer with AutoUpdate reads the text whenever it
 // changes; Ctrl+Space or one of the parser's completion characters raises NeedCodeCompletion and shows the
-// names offered in a menu, the chosen one replacing the word before the caret.
+// names offered in a list under the caret, the chosen one replacing the word before the caret. The typing stays
+// with the box: while the list shows, it keeps the names that begin with the word typed (and closes when none
+// does); Up and Down choose, Enter (or a click) takes the name, Escape closes the list.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,7 +19,9 @@ namespace QWhale.Editor
     public class SyntaxEdit : TextBox
     {
         private readonly ToolTip codeToolTip = new ToolTip();
-        private readonly ContextMenuStrip memberMenu = new ContextMenuStrip();
+        private readonly ListBox memberList = new ListBox { Visible = false, TabStop = false, Width = 220 };
+        private readonly List<string> memberNames = new List<string>();
+        private Point memberStart;
         private EditBorderStyle borderStyle = EditBorderStyle.Fixed3D;
         private ILexer lexer;
         private bool codeToolTipShown;
@@ -31,6 +35,7 @@ namespace QWhale.Editor
             Gutter = new Gutter();
             Scrolling = new Scrolling(this);
             Scrolling.ScrollBars = RichTextBoxScrollBars.Both;
+            memberList.MouseClick += (sender, e) => TakeMember();
         }
 
         public SyntaxEdit(IContainer container)
@@ -110,6 +115,8 @@ namespace QWhale.Editor
         protected override void OnTextChanged(EventArgs e)
         {
             UpdateParser();
+            if (memberList.Visible)
+                FilterMembers();
             base.OnTextChanged(e);
         }
 
@@ -119,6 +126,18 @@ namespace QWhale.Editor
             {
                 codeToolTip.Hide(this);
                 codeToolTipShown = false;
+            }
+            if (memberList.Visible && (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape))
+            {
+                if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)
+                    memberList.SelectedIndex = Math.Max(0, Math.Min(memberList.Items.Count - 1, memberList.SelectedIndex + (e.KeyCode == Keys.Up ? -1 : 1)));
+                else if (e.KeyCode == Keys.Enter)
+                    TakeMember();
+                else
+                    HideMembers();
+                e.Handled = true;
+                e.SuppressKeyPress = true;
+                return;
             }
             base.OnKeyDown(e);
             if (!e.Handled && e.Control && e.KeyCode == Keys.Space)
@@ -141,12 +160,23 @@ namespace QWhale.Editor
             }
         }
 
+        protected override void OnLeave(EventArgs e)
+        {
+            base.OnLeave(e);
+            if (IsHandleCreated)
+                BeginInvoke((Action)(() =>
+                {
+                    if (!memberList.Focused)
+                        HideMembers();
+                }));
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
                 codeToolTip.Dispose();
-                memberMenu.Dispose();
+                memberList.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -223,17 +253,53 @@ namespace QWhale.Editor
 
         private void ShowMembers(IListMembers list, Point start, Point end, Point display)
         {
-            List<string> names = new List<string>();
+            Form form = FindForm();
+            if (form == null)
+                return;
+            memberNames.Clear();
             for (int i = 0; i < list.Count; i++)
-                names.Add(list[i].Name);
-            names.Sort(StringComparer.OrdinalIgnoreCase);
-            memberMenu.Items.Clear();
-            foreach (string name in names)
+                memberNames.Add(list[i].Name);
+            memberNames.Sort(StringComparer.OrdinalIgnoreCase);
+            memberStart = start;
+            if (memberList.Parent != form)
+                form.Controls.Add(memberList);
+            memberList.Location = form.PointToClient(PointToScreen(display));
+            memberList.Height = memberList.ItemHeight * 8 + 4;
+            memberList.BringToFront();
+            memberList.Visible = true;
+            FilterMembers();
+        }
+
+        // Keeps the names that begin with what was typed since the list opened; closes the list when none does.
+        private void FilterMembers()
+        {
+            int from = IndexFromPosition(memberStart);
+            string typed = from >= 0 && from <= SelectionStart ? Text.Substring(from, SelectionStart - from) : null;
+            List<string> names = typed == null ? new List<string>()
+                : memberNames.FindAll(n => n.StartsWith(typed, StringComparison.OrdinalIgnoreCase));
+            if (names.Count == 0)
             {
-                string chosen = name;
-                memberMenu.Items.Add(chosen, null, (sender, e) => InsertMember(chosen, start, end));
+                HideMembers();
+                return;
             }
-            memberMenu.Show(this, display);
+            memberList.BeginUpdate();
+            memberList.Items.Clear();
+            memberList.Items.AddRange(names.ToArray());
+            memberList.SelectedIndex = 0;
+            memberList.EndUpdate();
+        }
+
+        private void TakeMember()
+        {
+            string name = memberList.SelectedItem as string;
+            HideMembers();
+            if (name != null)
+                InsertMember(name, memberStart, PositionFromIndex(SelectionStart));
+        }
+
+        private void HideMembers()
+        {
+            memberList.Visible = false;
         }
 
         private void InsertMember(string name, Point start, Point end)

@@ -244,18 +244,20 @@ namespace Vallator.Parsers
                 value = args.Value;
                 return true;
             }
-            if (string.Equals(name, "OutputFilePath", StringComparison.OrdinalIgnoreCase))
+            // The built-in variables are read with or without the % signs (%DocumentProfileName%).
+            string builtIn = name.Trim('%');
+            if (string.Equals(builtIn, "OutputFilePath", StringComparison.OrdinalIgnoreCase))
             {
                 value = ContextualDocument != null && !string.IsNullOrEmpty(ContextualDocument.OutputFilePath)
                     ? ContextualDocument.OutputFilePath : ScanToPDFInstance.LastOutputFilePath;
                 return true;
             }
-            if (string.Equals(name, "ImportFilePath", StringComparison.OrdinalIgnoreCase) && ContextualPage != null)
+            if (string.Equals(builtIn, "ImportFilePath", StringComparison.OrdinalIgnoreCase) && ContextualPage != null)
             {
                 value = ContextualPage.ImportFilePath ?? string.Empty;
                 return true;
             }
-            if (string.Equals(name, "DocumentProfileName", StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(builtIn, "DocumentProfileName", StringComparison.OrdinalIgnoreCase))
             {
                 value = ScanToPDFInstance.DocumentProfile;
                 return true;
