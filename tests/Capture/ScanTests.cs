@@ -9,7 +9,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Capture
 {
     /// <summary>
-    /// J5: a scan from the selected device, through the program's TWAIN session, from the virtual scanner.
+    /// J5: a scan from the selected device, through the program's TWAIN session or its WIA layer, from the virtual scanner.
     /// </summary>
     public class ScanTests
     {
@@ -35,6 +35,39 @@ namespace ScanToPDF.Tests.Capture
                     {
                         Assert.Equal(150, (int)Math.Round(bitmap.HorizontalResolution));
                         Assert.Equal(1241, bitmap.Width);
+                        Assert.True(bitmap.PixelFormat == PixelFormat.Format8bppIndexed || IsGrey(bitmap));
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void WiaScanGivesTheVirtualScannersPagesWithItsCapabilities()
+        {
+            Environment.SetEnvironmentVariable("SCANTOPDF_VIRTUAL_SCANNER_FOLDER", null);
+            Environment.SetEnvironmentVariable("SCANTOPDF_VIRTUAL_SCANNER_PAGES", "2");
+            using (TestProgram program = new TestProgram())
+            {
+                Vallator.Wia.WiaDevice device = Vallator.Wia.WIAManager.Devices.Single(d => d.DisplayName == "Virtual Scanner (WIA)");
+                ICaptureDeviceCapabilities capabilities;
+                Assert.True(device.GetCaptureDeviceCapabilities(out capabilities));
+                Assert.Contains(150F, capabilities.SupportedResolutions);
+                Assert.Equal(new[] { (int)TwPT.TWPT_BW, (int)TwPT.TWPT_GRAY, (int)TwPT.TWPT_RGB }, capabilities.SupportedPixelTypes);
+                Assert.True(capabilities.HasSheetFeeder && capabilities.HasFlatBed);
+                program.Core.SetCaptureSource(device);
+                CaptureDeviceSettings settings = program.Core.CoreSettings.CaptureDeviceSettings;
+                settings.Resolution = 150;
+                settings.PixelType = TwPT.TWPT_GRAY;
+                settings.UseADF = true;
+
+                program.Core.QueueCommand(ScanToPDFCommand.ScanFromSelectedDevice);
+
+                Assert.Equal(2, program.Core.CapturedPageCollection.Count);
+                foreach (ScanToPDFPage page in program.Core.CapturedPageCollection)
+                {
+                    using (var bitmap = page.ReadBitmapFromFile())
+                    {
+                        Assert.Equal(150, (int)Math.Round(bitmap.HorizontalResolution));
                         Assert.True(bitmap.PixelFormat == PixelFormat.Format8bppIndexed || IsGrey(bitmap));
                     }
                 }

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
 
 namespace Vallator.Wia
 {
     /// <summary>
-    /// Lists the WIA devices that are connected.
+    /// Lists the WIA scanners that the WIA device manager offers (see WiaAutomation).
     /// </summary>
     public static class WIAManager
     {
@@ -20,8 +22,23 @@ namespace Vallator.Wia
 
         private static List<WiaDevice> EnumerateDevices()
         {
-            // No WIA device manager is connected in this build yet, so no device is listed.
-            return new List<WiaDevice>();
+            List<WiaDevice> devices = new List<WiaDevice>();
+            try
+            {
+                foreach (object info in WiaAutomation.Items(WiaAutomation.Get(WiaAutomation.DeviceManager, "DeviceInfos")))
+                {
+                    if (Convert.ToInt32(WiaAutomation.Get(info, "Type"), CultureInfo.InvariantCulture) != WiaAutomation.ScannerDeviceType)
+                        continue;
+                    object name = WiaAutomation.Property(info, WiaAutomation.DeviceName);
+                    string id = Convert.ToString(WiaAutomation.Get(info, "DeviceID"), CultureInfo.InvariantCulture);
+                    devices.Add(new WiaDevice(id, name != null ? Convert.ToString(WiaAutomation.Get(name, "Value"), CultureInfo.InvariantCulture) : id));
+                }
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine("WIA: " + ex.Message);
+            }
+            return devices;
         }
     }
 }
