@@ -41,6 +41,19 @@ namespace ScanToPDF.Tests
             return path;
         }
 
+        /// <summary>
+        /// Saves the batch as the file named in the test's folder (a plug-in names the output) and reads back its page widths.
+        /// </summary>
+        public double[] SaveAndReadPageWidths(string name)
+        {
+            string path = Path.Combine(Folder, name);
+            Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            if (!Core.Save(ScanToPDF.Plugin.ScanToPDFCommand.Save))
+                return null;
+            using (PdfSharp.Pdf.PdfDocument pdf = PdfSharp.Pdf.IO.PdfReader.Open(path, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))
+                return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<PdfSharp.Pdf.PdfPage>(pdf.Pages), p => p.Width.Point));
+        }
+
         public static Bitmap MakeBitmap(int width, int height, int bar)
         {
             Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format24bppRgb);

@@ -3,10 +3,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using ScanToPDF;
-using ScanToPDF.plugins;
-using ScanToPDF.pdftools;
-using ScanToPDF.util;
-using ani = ScanToPDF.animate;
 
 using ScanToPDF.Plugin.AutoPageReorder;
 using System.Windows.Forms.VisualStyles;

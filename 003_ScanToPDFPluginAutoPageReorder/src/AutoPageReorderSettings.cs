@@ -140,9 +140,10 @@ namespace ScanToPDF.Plugin.AutoPageReorder
                                     }
                                 }
                             }
-                            xmlAttribut = xmlChildElement.Attributes["FtrHdrInclude"];
+                            // written as a child element (ExportToXmlElements), read also as an attribute
+                            XmlNode ftrHdrInclude = (XmlNode)xmlChildElement.Attributes["FtrHdrInclude"] ?? xmlChildElement["FtrHdrInclude"];
                             int tmp;
-                            if((xmlAttribut != null) && Int32.TryParse(xmlAttribut.InnerText, out tmp))
+                            if((ftrHdrInclude != null) && Int32.TryParse(ftrHdrInclude.InnerText, out tmp))
                             {
                                 HdrFooterMode hdrFooterMode = (HdrFooterMode)tmp;
                                 this.IncludeHeaderInCapture = ((hdrFooterMode & HdrFooterMode.IncludeHdrInCapture) != 0);

@@ -303,7 +303,7 @@ namespace ScanToPDF.Plugin.AutoPageReorder
 
                             if (this.PlugInSettings.IncludeFooterInCapture)
                             {
-                                Rectangle sourceRectangle = (this.PlugInSettings.PageSplitMode == PageSplitMode.HorizontalSplit ? new Rectangle(0, bmp.Height - iFooterSize - 1, bmp.Width, iFooterSize) : new Rectangle(bmp.Width - iFooterSize - 1, 0, iFooterSize, bmp.Height));
+                                Rectangle sourceRectangle = (this.PlugInSettings.PageSplitMode == PageSplitMode.HorizontalSplit ? new Rectangle(0, bmp.Height - iFooterSize, bmp.Width, iFooterSize) : new Rectangle(bmp.Width - iFooterSize, 0, iFooterSize, bmp.Height));
                                 Rectangle destRectangle = (this.PlugInSettings.PageSplitMode == PageSplitMode.HorizontalSplit ? new Rectangle(0, 0, bmp.Width, iFooterSize) : new Rectangle(0, 0, iFooterSize, bmp.Height));
                                 
                                 Bitmap destBitmap = new Bitmap(sourceRectangle.Width, sourceRectangle.Height);
@@ -418,7 +418,7 @@ namespace ScanToPDF.Plugin.AutoPageReorder
                     {
                         bool bIsAnOddPageCount = (iPageCount % 2 != 0);
 
-                        for(int i = 0; i < iPageCount; i += 2) //write pages #1 3 5 7 etc...
+                        for(int i = 0; i < (bIsAnOddPageCount ? iPageCount - 1 : iPageCount); i += 2) //write pages #1 3 5 7 etc...
                         {
                             documentToReOrder.Add(documentProcessed[i]);
                         }

@@ -4,8 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
 using ScanToPDF.Core;
 using ScanToPDF.Plugin;
 using Xunit;
@@ -63,15 +61,8 @@ namespace ScanToPDF.Tests.PageSort
                     SaveSettings(program, "<Settings><PageSortExpression ascending='True' advanced='False'>" + ByFileName
                         + "</PageSortExpression><ChildSortExpression automatic='False' /></Settings>");
                     ImportCAB(program);
-                    string path = Path.Combine(program.Folder, "sorted.pdf");
-                    program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
-                    Assert.True(program.Core.Save(ScanToPDFCommand.Save));
-
-                    using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))
-                    {
-                        double[] widths = pdf.Pages.Cast<PdfPage>().Select(p => p.Width.Point).ToArray();
-                        Assert.True(widths[0] < widths[1] && widths[1] < widths[2]);
-                    }
+                    double[] widths = program.SaveAndReadPageWidths("sorted.pdf");
+                    Assert.True(widths[0] < widths[1] && widths[1] < widths[2]);
                 }
             }
         }

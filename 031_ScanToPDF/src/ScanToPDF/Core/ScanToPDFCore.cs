@@ -293,6 +293,12 @@ namespace ScanToPDF.Core
         #region Batch
         public ScanToPDFDocument CapturedPageCollection { get; private set; }
 
+        /// <summary>A new document of no pages, for a plug-in to fill.</summary>
+        public ScanToPDFDocument CreateEmptyDocument()
+        {
+            return new ScanToPDFDocument(this);
+        }
+
         private PlugInCollection plugInCollection;
 
         public PlugInCollection PlugInCollection { get { return plugInCollection ?? (plugInCollection = new PlugInCollection(this)); } }

@@ -72,5 +72,7 @@ namespace ScanToPDF.Plugin
         /// <summary>The main window is built and the plug-ins loaded: <see cref="CreateMainWindow"/> under another name.</summary>
         BuildUIAfterLoad = CreateMainWindow,
         FileBatchLoadComplete,
+        /// <summary>A captured page is handed to the plug-ins before it joins the batch: <see cref="PoolImages"/> under another name.</summary>
+        BitmapChanging = PoolImages,
     }
 }

@@ -30,6 +30,7 @@ namespace ScanToPDF.Plugin
         bool IsTwainAvailable { get; }
         Vallator.Twain.ITwain TwainInterface { get; }
         ScanToPDFDocument CapturedPageCollection { get; }
+        ScanToPDFDocument CreateEmptyDocument();
         List<ScanToPDFDocument> DocumentSavedCollection { get; }
         ApplicationState CurrentApplicationState { get; set; }
         IDictionary<string, List<string>> DynamicVariablesDictionary { get; }
@@ -56,6 +57,8 @@ namespace ScanToPDF.Plugin
         event EventHandler<DocumentProfileEventArgs> plugInDocumentProfileChanged;
         event EventHandler<ParametersManagementEventArgs> plugInParametersManagement;
         event EventHandler<LanguageEventArgs> plugInLoadLanguageDependentResources;
+        event EventHandler<ImagesEventArgs> plugInPreprocessBitmap;
+        event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
         event EventHandler<ImageEventArgs> plugInBitmapCapture;
         event EventHandler<ImageEventArgs> plugInFileCapture;
         event EventHandler<Vallator.Win32.StatusDocumentJobEventArgs> plugInCaptureComplete;

@@ -44,6 +44,9 @@ namespace Vallator.Parsers
 
         public List<IScanToPDFValueCollection> LocalVarCollectionList { get; set; }
 
+        /// <summary>How <see cref="TryParseExpression(string, out string)"/> reads its text: with {} blocks, or as one formula.</summary>
+        public ExpressionType ExpressionType { get; set; }
+
         #region Entry points
         public bool TryParseExpression(out string result)
         {
@@ -51,11 +54,13 @@ namespace Vallator.Parsers
         }
 
         /// <summary>
-        /// Expands the text given (not the parser's Expression) in this parser's context.
+        /// Expands the text given (not the parser's Expression) in this parser's context; a formula gives its value as text.
         /// </summary>
         public bool TryParseExpression(string expression, out string result)
         {
             result = null;
+            if (ExpressionType == ExpressionType.Formula)
+                return Run(expression, () => FormatValue(new Compiler(this, expression ?? string.Empty).CompileSingleExpression()(), null), out result);
             return Run(expression, () => Expand(expression ?? string.Empty), out result);
         }
 
