@@ -370,9 +370,11 @@ namespace ScanToPDF.Plugin.PageSort {
                             page.IncludeInOutputDocument = false;
                         }
                         if (page.IncludeInOutputDocument) {
-                            parser.ContextualPage = page;
+                            // one parser a page: the pages are tested in parallel, and a parser holds its page
+                            ExpressionParser pageParser = this.ScanToPDFInstance.GetExpressionParser (this.PlugInSettings.ExcludeCondition);
+                            pageParser.ContextualPage = page;
                             bool exclude;
-                            if (parser.TryParseCondition(out exclude)) {
+                            if (pageParser.TryParseCondition(out exclude)) {
                                 if (exclude) { page.IncludeInOutputDocument = false; }
                             }
                         }

@@ -93,7 +93,7 @@ namespace ScanToPDF.Tests.AutoPageReorder
                 {
                     // header and footer kept as pages (5) but not in the output; sizes from expressions
                     SaveSettings(program, "<Split>HorizontalSplit</Split><SplitPositioning>Fixed</SplitPositioning><Count>2</Count>"
-                        + "<FtrHdrInclude>5</FtrHdrInclude><HeaderSize>60 + 40</HeaderSize><FooterSize>50</FooterSize>", "None");
+                        + "<FtrHdrInclude>5</FtrHdrInclude><HeaderSize>{60 + 40}</HeaderSize><FooterSize>50</FooterSize>", "None");
                     program.Core.ImportFileList(0, new[] { program.WriteImage("sheet.png", 300, 600, ImageFormat.Png) });
 
                     ScanToPDFPage[] pages = program.Core.CapturedPageCollection.ToArray();

@@ -30,7 +30,6 @@ namespace ScanToPDF.Plugin
         bool IsTwainAvailable { get; }
         Vallator.Twain.ITwain TwainInterface { get; }
         ScanToPDFDocument CapturedPageCollection { get; }
-        ScanToPDFDocument CreateEmptyDocument();
         List<ScanToPDFDocument> DocumentSavedCollection { get; }
         ApplicationState CurrentApplicationState { get; set; }
         IDictionary<string, List<string>> DynamicVariablesDictionary { get; }
@@ -58,7 +57,6 @@ namespace ScanToPDF.Plugin
         event EventHandler<ParametersManagementEventArgs> plugInParametersManagement;
         event EventHandler<LanguageEventArgs> plugInLoadLanguageDependentResources;
         event EventHandler<ImagesEventArgs> plugInPreprocessBitmap;
-        event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
         event EventHandler<ImageEventArgs> plugInBitmapCapture;
         event EventHandler<ImageEventArgs> plugInFileCapture;
         event EventHandler<Vallator.Win32.StatusDocumentJobEventArgs> plugInCaptureComplete;
@@ -84,8 +82,18 @@ namespace ScanToPDF.Plugin
         event EventHandler<StartOfSaveBatchEventArgs> plugInStartOfSaveBatch;
         event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
         event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
+        event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
+        event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
+        event EventHandler<GetNextPageToDisplayEventArgs> plugInGetNextPageToDisplay;
+        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        event EventHandler<DocumentProductionEventArgs> plugInResolveAppendSituation;
+        event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
+        event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
+        ScanToPDFDocument CreateEmptyDocument();
+        object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
+        bool ComputeBlankPages { get; set; }
     }
 }

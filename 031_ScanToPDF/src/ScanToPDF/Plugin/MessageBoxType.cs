@@ -13,5 +13,8 @@ namespace ScanToPDF.Plugin
         Warning,
         YesNoWarning,
         Cancel,
+        WarningWithoutBell,
+        Ok,
+        YesNo,
     }
 }

@@ -176,6 +176,7 @@ namespace ScanToPDF.UI
 				using (optionsForm)
 					optionsForm.ShowDialog(this);
 				optionsForm = null;
+				RefreshClientUI();
 			}
 		}
 
@@ -352,11 +353,12 @@ namespace ScanToPDF.UI
 			SetUIPreferences();
 			SetUIItemsVisibility();
 			toolBar.Visible = true;
-			RefreshDeviceUIIcon();
+			RefreshClientUI();
 			ProcessCommandLineArguments(scanToPDFCore.CommandLineArguments);
 			CreateClientAreaPanel();
 			RaiseUIEvent("plugInBuildUI", EventTriggerId.CreateMainWindow);
 			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.UpdateUIState);
+			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.AtStartOfAcquisition);
 			Application.Idle += new EventHandler(Application_Idle);
 			Shown += (sender, e) =>
 			{
@@ -433,6 +435,9 @@ namespace ScanToPDF.UI
 
 		void RefreshClientUI()
 		{
+			UseRefreshEcoMode = scanToPDFCore.CoreSettings.CapturePreferences.UseRefreshEcoMode;
+			capturedPagesThumbnailList.AllowDropFile = scanToPDFCore.CoreSettings.CapturePreferences.AllowImageFileDrop;
+			capturedPagesThumbnailList.AllowDrop = true; // the pages are still moved by dragging
 			if (SecondaryView != null)
 				documentViewPage.BuildDocumentList(UICommand.RefreshSubscribers);
 			SetUIItemsVisibility();

@@ -1,11 +1,11 @@
 namespace Vallator.Parsers
 {
     /// <summary>
-    /// What the text of an expression is: text with {expression} blocks, one formula, or a condition.
+    /// How the parser reads its text when it lists the variables: a text with {expression} blocks and %name% variables
+    /// (Formula), or one expression (BinaryExpression).
     /// </summary>
     public enum ExpressionType
     {
-        Text,
         Formula,
         BinaryExpression,
     }
