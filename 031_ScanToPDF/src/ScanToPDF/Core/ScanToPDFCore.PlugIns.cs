@@ -53,6 +53,8 @@ namespace ScanToPDF.Core
                 if (plugIn.Loaded)
                     PlugInCollection.AddPlugIn(plugIn);
             }
+            // the plug-ins take the texts of the current language, as after a change of language
+            TriggerSpecificPlugInEvent("plugInLoadLanguageDependentResources", new LanguageEventArgs(this, Localiser), EventTriggerId.Default);
             RequestParameterActionFromPlugins(EventTriggerId.ParameratersLoad, DocumentProfile);
         }
 
