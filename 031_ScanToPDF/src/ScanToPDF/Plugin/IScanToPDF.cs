@@ -56,6 +56,7 @@ namespace ScanToPDF.Plugin
         event EventHandler<DocumentProfileEventArgs> plugInDocumentProfileChanged;
         event EventHandler<ParametersManagementEventArgs> plugInParametersManagement;
         event EventHandler<LanguageEventArgs> plugInLoadLanguageDependentResources;
+        event EventHandler<ImagesEventArgs> plugInPreprocessBitmap;
         event EventHandler<ImageEventArgs> plugInBitmapCapture;
         event EventHandler<ImageEventArgs> plugInFileCapture;
         event EventHandler<Vallator.Win32.StatusDocumentJobEventArgs> plugInCaptureComplete;
