@@ -3,7 +3,8 @@ using System.Windows.Forms;
 namespace ScanToPDF.Plugin
 {
     /// <summary>
-    /// The page context menu being built; plug-ins add items to it or hide the optional ones.
+    /// The page context menu being built, or the items of a toolbar button's menu (Menu); plug-ins add items to it or
+    /// hide the optional ones.
     /// </summary>
     public class BuildMenuEventArgs : ScanToPDFBaseEventArgs
     {
@@ -12,14 +13,23 @@ namespace ScanToPDF.Plugin
         {
             Page = page;
             ContextMenu = contextMenu;
+            Menu = contextMenu;
         }
+
+        public BuildMenuEventArgs(IScanToPDF scanToPDFInstance, ToolStripItemCollection menu)
+            : base(scanToPDFInstance)
+        {
+            Menu = menu;
+        }
+
+        /// <summary>
+        /// The menu being built: the page context menu, or the items of the toolbar menu (RequestToolbarState).
+        /// </summary>
+        public object Menu { get; private set; }
 
         public ScanToPDFPage Page { get; private set; }
 
         public ContextMenuStrip ContextMenu { get; private set; }
-
-        /// <summary>The menu being built (the same as ContextMenu).</summary>
-        public ContextMenuStrip Menu { get { return ContextMenu; } }
 
         public bool ShowSaveAsTemplate { get; set; }
 

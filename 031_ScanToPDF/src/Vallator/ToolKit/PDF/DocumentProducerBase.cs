@@ -15,6 +15,9 @@ namespace Vallator.ToolKit.PDF
         protected BuildOutputDocumentEventArgs buildEventArgs;
         protected EventHandler<PDFProgressEventArgs> PDFProgressEvent;
         protected PDFPreferences ActivePDFPreferences;
+        protected EventHandler<PDFStampingEventArgs> PDFStampingEvent;
+        protected EventHandler<BookmarkingEventArgs> PDFBookmarkingEvent;
+        protected bool CreatedByScanToPDF;
 
         /// <summary>Whether the page images carry the product stamp, and its text (from the build's event arguments).</summary>
         protected bool StampProduct;
