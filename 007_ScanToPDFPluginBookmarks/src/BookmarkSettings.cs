@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using ScanToPDF.UI;
 using System;
 using System.Drawing;

@@ -1,9 +1,9 @@
+using JetBrains.Annotations;
 using ScanToPDF.UI;
 using System.Drawing;
 using System.Xml;
 
 using O2S.Components.PDF4NET;
-using O2S.Components.PDF4NET.PDFFAProvider;
 using O2S.Components.PDF4NET.Graphics;
 
 using ScanToPDF.Core;

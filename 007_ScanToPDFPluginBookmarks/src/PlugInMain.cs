@@ -7,6 +7,7 @@ using System.Reflection;
 using O2S.Components.PDF4NET;
 using O2S.Components.PDF4NET.Actions;
 using O2S.Components.PDF4NET.Graphics;
+using Vallator;
 using Vallator.Parsers;
 using Vallator.ToolKit.PDF;
 using ScanToPDF;
@@ -189,7 +190,7 @@ namespace ScanToPDF.Plugin.Bookmarks
                     ((ITracer)this.ScanToPDFInstance).WriteLine(this.InternalName, $"{e.FunctionName} with path = {path}");
                 }
 
-                var bookmark = new BookmarkToken(isBookmarkForCurrentPageIf, text, path, textColor, fontStyle, expanded, positionalFlag, area, pointsToAPage, e.CurrentPage);
+                var bookmark = new BookmarkToken(pointsToAPage, text, path, textColor, fontStyle, expanded, true, area, positionalFlag, e.CurrentPage);
                 this.DynamicBookmarks.Add(bookmark);
                 return;
             }
@@ -519,11 +520,7 @@ namespace ScanToPDF.Plugin.Bookmarks
                 string title = null;
                 if (this.BookmarkTitles.ContainsKey(bookmark))
                     title = this.BookmarkTitles[bookmark];
-                if (string.IsNullOrWhiteSpace(title))
-                {
-                    bookmark.Title = "";
-                }
-                else
+                if (!string.IsNullOrWhiteSpace(title))
                 {
                     bookmark.Title = title;
                 }

@@ -834,6 +834,9 @@ namespace ScanToPDF
 
         public int DocumentIncludedPageCount { get; set; }
 
+        /// <summary>The page of the PDF being built that shows this page; null outside the build or when it is left out.</summary>
+        public O2S.Components.PDF4NET.PDFPage PDFPage { get; set; }
+
         /// <summary>
         /// The file the page was imported from, and its page number there (-1 when not known).
         /// </summary>

@@ -11,12 +11,25 @@ namespace O2S.Components.PDF4NET
     {
         public PDFDocument(PdfDocument document)
         {
-            Pages = new PDFPageCollection(document);
+            Document = document;
+            Pages = new PDFPageCollection(this);
+            Bookmarks = new PDFBookmarkCollection(this, null);
         }
+
+        /// <summary>
+        /// The PDFsharp document.
+        /// </summary>
+        public PdfDocument Document { get; private set; }
 
         /// <summary>
         /// The pages of the document, in order.
         /// </summary>
         public PDFPageCollection Pages { get; private set; }
+
+        /// <summary>
+        /// The bookmarks at the top of the outline tree (those the document had when it was opened, then those added);
+        /// they are the document's outlines.
+        /// </summary>
+        public PDFBookmarkCollection Bookmarks { get; private set; }
     }
 }

@@ -9,10 +9,16 @@ namespace O2S.Components.PDF4NET
     /// </summary>
     public class PDFPage
     {
-        internal PDFPage(PdfPage page)
+        internal PDFPage(PDFDocument document, PdfPage page)
         {
+            Document = document;
             Page = page;
         }
+
+        /// <summary>
+        /// The document the page belongs to.
+        /// </summary>
+        public PDFDocument Document { get; private set; }
 
         /// <summary>
         /// The PDFsharp page.

@@ -9,21 +9,32 @@ namespace O2S.Components.PDF4NET
     /// </summary>
     public class PDFPageCollection
     {
-        private readonly PdfDocument document;
+        private readonly PDFDocument owner;
 
-        internal PDFPageCollection(PdfDocument document)
+        internal PDFPageCollection(PDFDocument owner)
         {
-            this.document = document;
+            this.owner = owner;
         }
 
         public int Count
         {
-            get { return document.PageCount; }
+            get { return owner.Document.PageCount; }
         }
 
         public PDFPage this[int index]
         {
-            get { return new PDFPage(document.Pages[index]); }
+            get { return new PDFPage(owner, owner.Document.Pages[index]); }
+        }
+
+        /// <summary>
+        /// The index of the page in the document; -1 when it is not one of its pages.
+        /// </summary>
+        public int IndexOf(PDFPage page)
+        {
+            for (int i = 0; page != null && i < owner.Document.PageCount; i++)
+                if (owner.Document.Pages[i] == page.Page)
+                    return i;
+            return -1;
         }
     }
 }

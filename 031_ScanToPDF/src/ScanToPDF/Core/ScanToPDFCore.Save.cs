@@ -95,7 +95,7 @@ namespace ScanToPDF.Core
             {
                 ResetStateToIdleOrWaitingForSave();
             }
-            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this), EventTriggerId.EndOfSaveBatch);
+            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this) { Complete = complete }, EventTriggerId.EndOfSaveBatch);
             if (DocumentSavedCollection.Count > 0)
                 LastOutputFilePath = DocumentSavedCollection[DocumentSavedCollection.Count - 1].OutputFilePath;
             if (complete && !retain)
@@ -205,7 +205,15 @@ namespace ScanToPDF.Core
         private bool ResolveAppendSituation(ScanToPDFDocument document, SaveOptionsDefinition saveOptions)
         {
             DocumentProductionEventArgs append = new DocumentProductionEventArgs(this, document);
-            TriggerSpecificPlugInEvent("plugInResolveAppendSituation", append, EventTriggerId.ResolveAppendSituation);
+            // The existing PDF, open for the plug-ins that choose from its content where the pages go.
+            using (PDFEngine existing = new PDFEngine())
+            {
+                SaveCancellationReason unused;
+                existing.Initialize(new BuildOutputDocumentEventArgs(this, document));
+                if (document.OutputFormat == OutputFormat.Pdf && existing.CreateAppendDoc(document, CoreSettings.PDFPreferences, out unused))
+                    append.DocumentProducer = existing;
+                TriggerSpecificPlugInEvent("plugInResolveAppendSituation", append, EventTriggerId.ResolveAppendSituation);
+            }
             if (append.Cancel)
                 return false;
             if (append.JobDoneByPlugIn || ScanToPDFUI == null || !ScanToPDFUI.HasUI || Silent)

@@ -9,5 +9,8 @@ namespace ScanToPDF.Plugin
             : base(scanToPDFInstance, document)
         {
         }
+
+        /// <summary>The producer of the document; when the output file exists, one that holds it open.</summary>
+        public Vallator.ToolKit.PDF.IDocumentProducer DocumentProducer { get; set; }
     }
 }

@@ -9,5 +9,8 @@ namespace ScanToPDF.Plugin
             : base(scanToPDFInstance)
         {
         }
+
+        /// <summary>True when every document of the batch was saved.</summary>
+        public bool Complete { get; set; }
     }
 }

@@ -88,6 +88,7 @@ namespace ScanToPDF.Plugin
         event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
         event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
         event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
+        event EventHandler<EndOfSaveBatchEventArgs> plugInEndOfSaveBatch;
         ScanToPDFDocument CreateEmptyDocument();
         object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
         bool ComputeBlankPages { get; set; }

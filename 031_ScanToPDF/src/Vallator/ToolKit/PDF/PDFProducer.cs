@@ -27,7 +27,24 @@ namespace Vallator.ToolKit.PDF
         /// <summary>
         /// The PDF being built: the existing file opened by CreateAppendDoc, else a new document.
         /// </summary>
-        public PdfDocument outputPDFDoc;
+        private PdfDocument pdfDocument;
+
+        private O2S.Components.PDF4NET.PDFDocument pdf4netDocument;
+
+        /// <summary>
+        /// The PDF being built as the plug-ins see it (the PDF4NET document over it, its pages and bookmarks); null when there is none.
+        /// </summary>
+        public O2S.Components.PDF4NET.PDFDocument outputPDFDoc
+        {
+            get
+            {
+                if (pdfDocument == null)
+                    return null;
+                if (pdf4netDocument == null || pdf4netDocument.Document != pdfDocument)
+                    pdf4netDocument = new O2S.Components.PDF4NET.PDFDocument(pdfDocument);
+                return pdf4netDocument;
+            }
+        }
 
         private static readonly object fontLock = new object();
 
@@ -49,7 +66,7 @@ namespace Vallator.ToolKit.PDF
             string password = null;
             try
             {
-                outputPDFDoc = PdfReader.Open(path, PdfDocumentOpenMode.Modify, (PdfReaderOptions)null);
+                pdfDocument = PdfReader.Open(path, PdfDocumentOpenMode.Modify, (PdfReaderOptions)null);
                 return true;
             }
             catch (PdfReaderException)
@@ -81,7 +98,7 @@ namespace Vallator.ToolKit.PDF
         {
             try
             {
-                outputPDFDoc = PdfReader.Open(path, password, PdfDocumentOpenMode.Modify, (PdfReaderOptions)null);
+                pdfDocument = PdfReader.Open(path, password, PdfDocumentOpenMode.Modify, (PdfReaderOptions)null);
                 return true;
             }
             catch (PdfReaderException)
@@ -99,19 +116,21 @@ namespace Vallator.ToolKit.PDF
             ActivePDFPreferences = pdfPreferences ?? new PDFPreferences();
             CapturePreferences capture = scanToPDFInstance.CoreSettings.CapturePreferences;
             string path = outputDocument.OutputFilePath;
-            bool appending = outputPDFDoc != null && outputDocument.AppendChoice != AppendChoice.OverWrite;
+            bool appending = pdfDocument != null && outputDocument.AppendChoice != AppendChoice.OverWrite;
             if (!appending)
             {
-                if (outputPDFDoc != null)
-                    outputPDFDoc.Close();
-                outputPDFDoc = new PdfDocument();
+                if (pdfDocument != null)
+                    pdfDocument.Close();
+                pdfDocument = new PdfDocument();
             }
-            int index = outputPDFDoc.PageCount;
+            int index = pdfDocument.PageCount;
             if (appending && outputDocument.AppendChoice == AppendChoice.InsertAtStart)
                 index = 0;
             else if (appending && outputDocument.AppendChoice == AppendChoice.InsertAfterPage)
-                index = Math.Max(0, Math.Min(outputDocument.InsertionPageNumber, outputPDFDoc.PageCount));
+                index = Math.Max(0, Math.Min(outputDocument.InsertionPageNumber, pdfDocument.PageCount));
 
+            foreach (ScanToPDFPage page in outputDocument)
+                page.PDFPage = null;
             scanToPDFInstance.TriggerSpecificPlugInEvent("plugInPDFPageBookmarking", new BookmarkingEventArgs(scanToPDFInstance, outputDocument, this, null, 0), EventTriggerId.StartDocument);
             ScanToPDFPage[] pages = outputDocument.Where(p => p != null && p.IncludeInOutputDocument).ToArray();
             RaiseProgress(PDFProgressEventArgs.ActionType.Start, path, null, 0, pages.Length);
@@ -124,7 +143,7 @@ namespace Vallator.ToolKit.PDF
             }
             scanToPDFInstance.TriggerSpecificPlugInEvent("plugInPDFPageBookmarking", new BookmarkingEventArgs(scanToPDFInstance, outputDocument, this, null, 0), EventTriggerId.EndDocument);
             ApplyPreferences(outputDocument, appending);
-            PDFDigitalSignatureEventArgs signature = new PDFDigitalSignatureEventArgs(scanToPDFInstance, outputDocument, new O2S.Components.PDF4NET.PDFDocument(outputPDFDoc));
+            PDFDigitalSignatureEventArgs signature = new PDFDigitalSignatureEventArgs(scanToPDFInstance, outputDocument, outputPDFDoc);
             scanToPDFInstance.TriggerSpecificPlugInEvent("plugInPDFDigitalSignature", signature, EventTriggerId.EndDocument);
             if (signature.Cancel)
             {
@@ -135,9 +154,9 @@ namespace Vallator.ToolKit.PDF
             string temporary = path + ".tmp";
             try
             {
-                outputPDFDoc.Save(temporary);
-                outputPDFDoc.Close();
-                outputPDFDoc = null;
+                pdfDocument.Save(temporary);
+                pdfDocument.Close();
+                pdfDocument = null;
                 if (File.Exists(path))
                     File.Delete(path);
                 File.Move(temporary, path);
@@ -158,9 +177,9 @@ namespace Vallator.ToolKit.PDF
 
         public override void Dispose()
         {
-            if (outputPDFDoc != null)
-                outputPDFDoc.Close();
-            outputPDFDoc = null;
+            if (pdfDocument != null)
+                pdfDocument.Close();
+            pdfDocument = null;
         }
 
         /// <summary>
@@ -168,7 +187,8 @@ namespace Vallator.ToolKit.PDF
         /// </summary>
         private void AddPage(ScanToPDFPage page, int index, int jpegQuality, int maxResolution)
         {
-            PdfPage pdfPage = outputPDFDoc.Pages.Insert(index, new PdfPage());
+            PdfPage pdfPage = pdfDocument.Pages.Insert(index, new PdfPage());
+            page.PDFPage = outputPDFDoc.Pages[index];
             using (Bitmap original = page.ReadBitmapFromFile())
             {
                 float xRes = original.HorizontalResolution > 1 ? original.HorizontalResolution : 96f;
@@ -339,36 +359,36 @@ namespace Vallator.ToolKit.PDF
         private void ApplyPreferences(ScanToPDFDocument outputDocument, bool appending)
         {
             PDFPreferences prefs = ActivePDFPreferences;
-            outputPDFDoc.Info.Author = Expand(prefs.author, outputDocument);
-            outputPDFDoc.Info.Title = Expand(prefs.title, outputDocument);
-            outputPDFDoc.Info.Subject = Expand(prefs.subject, outputDocument);
-            outputPDFDoc.Info.Keywords = Expand(prefs.keywords, outputDocument);
-            outputPDFDoc.Info.Creator = scanToPDFInstance.VallatorProductName;
+            pdfDocument.Info.Author = Expand(prefs.author, outputDocument);
+            pdfDocument.Info.Title = Expand(prefs.title, outputDocument);
+            pdfDocument.Info.Subject = Expand(prefs.subject, outputDocument);
+            pdfDocument.Info.Keywords = Expand(prefs.keywords, outputDocument);
+            pdfDocument.Info.Creator = scanToPDFInstance.VallatorProductName;
             if (outputDocument.HasMetaData)
                 foreach (string name in outputDocument.MetaData.VariableNameList)
                 {
                     object value = outputDocument.MetaData.Read(name);
                     if (value != null)
-                        outputPDFDoc.Info.Elements["/" + name] = new PdfString(Convert.ToString(value));
+                        pdfDocument.Info.Elements["/" + name] = new PdfString(Convert.ToString(value));
                 }
 
             if (prefs.UseSecurity)
             {
-                outputPDFDoc.SecuritySettings.UserPassword = prefs.UserPassword ?? string.Empty;
-                outputPDFDoc.SecuritySettings.OwnerPassword = prefs.MasterPassword ?? string.Empty;
-                outputPDFDoc.SecuritySettings.PermitPrint = prefs.AllowPrint;
-                outputPDFDoc.SecuritySettings.PermitFullQualityPrint = prefs.AllowFullQualityPrint;
-                outputPDFDoc.SecuritySettings.PermitAssembleDocument = prefs.AllowAssembleDocument;
-                outputPDFDoc.SecuritySettings.PermitModifyDocument = prefs.AllowModifyDocument;
-                outputPDFDoc.SecuritySettings.PermitExtractContent = prefs.AllowExtractContent || prefs.AllowAccessibilityExtractContent;
-                outputPDFDoc.SecuritySettings.PermitAnnotations = prefs.AllowInteractiveEdit;
-                outputPDFDoc.SecuritySettings.PermitFormsFill = prefs.AllowInteractiveEdit;
+                pdfDocument.SecuritySettings.UserPassword = prefs.UserPassword ?? string.Empty;
+                pdfDocument.SecuritySettings.OwnerPassword = prefs.MasterPassword ?? string.Empty;
+                pdfDocument.SecuritySettings.PermitPrint = prefs.AllowPrint;
+                pdfDocument.SecuritySettings.PermitFullQualityPrint = prefs.AllowFullQualityPrint;
+                pdfDocument.SecuritySettings.PermitAssembleDocument = prefs.AllowAssembleDocument;
+                pdfDocument.SecuritySettings.PermitModifyDocument = prefs.AllowModifyDocument;
+                pdfDocument.SecuritySettings.PermitExtractContent = prefs.AllowExtractContent || prefs.AllowAccessibilityExtractContent;
+                pdfDocument.SecuritySettings.PermitAnnotations = prefs.AllowInteractiveEdit;
+                pdfDocument.SecuritySettings.PermitFormsFill = prefs.AllowInteractiveEdit;
             }
 
             // A file opened for appending keeps its own viewer preferences, layout, page mode and version.
             if (appending)
                 return;
-            PdfViewerPreferences viewer = outputPDFDoc.ViewerPreferences;
+            PdfViewerPreferences viewer = pdfDocument.ViewerPreferences;
             if (viewer != null)
             {
                 viewer.FitWindow = prefs.fitWindow;
@@ -379,28 +399,28 @@ namespace Vallator.ToolKit.PDF
             }
             switch (prefs.pageLayout)
             {
-                case PDFPageLayout.OneColumn: outputPDFDoc.PageLayout = PdfPageLayout.OneColumn; break;
-                case PDFPageLayout.TwoColumnLeft: outputPDFDoc.PageLayout = PdfPageLayout.TwoColumnLeft; break;
-                case PDFPageLayout.TwoColumnRight: outputPDFDoc.PageLayout = PdfPageLayout.TwoColumnRight; break;
-                case PDFPageLayout.TwoPageLeft: outputPDFDoc.PageLayout = PdfPageLayout.TwoPageLeft; break;
-                case PDFPageLayout.TwoPageRight: outputPDFDoc.PageLayout = PdfPageLayout.TwoPageRight; break;
-                default: outputPDFDoc.PageLayout = PdfPageLayout.SinglePage; break;
+                case PDFPageLayout.OneColumn: pdfDocument.PageLayout = PdfPageLayout.OneColumn; break;
+                case PDFPageLayout.TwoColumnLeft: pdfDocument.PageLayout = PdfPageLayout.TwoColumnLeft; break;
+                case PDFPageLayout.TwoColumnRight: pdfDocument.PageLayout = PdfPageLayout.TwoColumnRight; break;
+                case PDFPageLayout.TwoPageLeft: pdfDocument.PageLayout = PdfPageLayout.TwoPageLeft; break;
+                case PDFPageLayout.TwoPageRight: pdfDocument.PageLayout = PdfPageLayout.TwoPageRight; break;
+                default: pdfDocument.PageLayout = PdfPageLayout.SinglePage; break;
             }
             switch (prefs.displayMode)
             {
-                case PDFDisplayMode.DisplayAttachments: outputPDFDoc.PageMode = PdfPageMode.UseAttachments; break;
-                case PDFDisplayMode.DisplayFullScreen: outputPDFDoc.PageMode = PdfPageMode.FullScreen; break;
-                case PDFDisplayMode.DisplayOC: outputPDFDoc.PageMode = PdfPageMode.UseOC; break;
-                case PDFDisplayMode.DisplayOutlines: outputPDFDoc.PageMode = PdfPageMode.UseOutlines; break;
-                case PDFDisplayMode.DisplayThumbs: outputPDFDoc.PageMode = PdfPageMode.UseThumbs; break;
-                default: outputPDFDoc.PageMode = PdfPageMode.UseNone; break;
+                case PDFDisplayMode.DisplayAttachments: pdfDocument.PageMode = PdfPageMode.UseAttachments; break;
+                case PDFDisplayMode.DisplayFullScreen: pdfDocument.PageMode = PdfPageMode.FullScreen; break;
+                case PDFDisplayMode.DisplayOC: pdfDocument.PageMode = PdfPageMode.UseOC; break;
+                case PDFDisplayMode.DisplayOutlines: pdfDocument.PageMode = PdfPageMode.UseOutlines; break;
+                case PDFDisplayMode.DisplayThumbs: pdfDocument.PageMode = PdfPageMode.UseThumbs; break;
+                default: pdfDocument.PageMode = PdfPageMode.UseNone; break;
             }
             // Encryption with 128 bits needs 1.4; PDFsharp writes at least what its features need.
             int version = 10 + (int)prefs.pdfVersion;
-            outputPDFDoc.Version = prefs.UseSecurity ? Math.Max(14, version) : version;
+            pdfDocument.Version = prefs.UseSecurity ? Math.Max(14, version) : version;
             // PDFsharp writes one kind of PDF/A (the XMP identification and output intent), whichever level is asked.
             if (prefs.PDFDocumentSaveFormat != PDFDocumentSaveFormat.PDFRegular && !prefs.UseSecurity)
-                outputPDFDoc.SetPdfA();
+                pdfDocument.SetPdfA();
         }
     }
 }
