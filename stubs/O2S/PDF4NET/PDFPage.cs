@@ -11,8 +11,9 @@ namespace O2S.Components.PDF4NET
     /// </summary>
     public class PDFPage
     {
-        internal PDFPage(PdfPage page)
+        internal PDFPage(PDFDocument document, PdfPage page)
         {
+            Document = document;
             Page = page;
             Fields = new PDFFieldCollection(page);
             Canvas = new PDFGraphics(page);
@@ -22,6 +23,9 @@ namespace O2S.Components.PDF4NET
         /// The canvas that draws over the page's content.
         /// </summary>
         public PDFGraphics Canvas { get; private set; }
+        /// The document the page belongs to.
+        /// </summary>
+        public PDFDocument Document { get; private set; }
 
         /// <summary>
         /// The form fields of the page.

@@ -124,7 +124,7 @@ namespace ScanToPDF.Core
                 CurrentOutputDocument = null;
                 ResetStateToIdleOrWaitingForSave();
             }
-            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this), EventTriggerId.EndOfSaveBatch);
+            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this) { Complete = complete }, EventTriggerId.EndOfSaveBatch);
             foreach (ScanToPDFDocument document in DocumentSavedCollection.Where(d => d.OutputFilePathIsTemporary))
                 document.DeleteOutputFile();
             if (complete && !retain)
@@ -243,7 +243,15 @@ namespace ScanToPDF.Core
         private bool ResolveAppendSituation(ScanToPDFDocument document, SaveOptionsDefinition saveOptions)
         {
             DocumentProductionEventArgs append = new DocumentProductionEventArgs(this, document);
-            TriggerSpecificPlugInEvent("plugInResolveAppendSituation", append, EventTriggerId.ResolveAppendSituation);
+            // The existing PDF, open for the plug-ins that choose from its content where the pages go.
+            using (PDFEngine existing = new PDFEngine())
+            {
+                SaveCancellationReason unused;
+                existing.Initialize(new BuildOutputDocumentEventArgs(this, document));
+                if (document.OutputFormat == OutputFormat.Pdf && existing.CreateAppendDoc(document, CoreSettings.PDFPreferences, out unused))
+                    append.DocumentProducer = existing;
+                TriggerSpecificPlugInEvent("plugInResolveAppendSituation", append, EventTriggerId.ResolveAppendSituation);
+            }
             if (append.Cancel)
                 return false;
             if (append.JobDoneByPlugIn || ScanToPDFUI == null || !ScanToPDFUI.HasUI || Silent)

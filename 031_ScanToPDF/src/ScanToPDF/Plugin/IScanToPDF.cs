@@ -97,6 +97,7 @@ namespace ScanToPDF.Plugin
         event EventHandler<DocumentProductionEventArgs> plugInResolveAppendSituation;
         event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
         event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
+        event EventHandler<EndOfSaveBatchEventArgs> plugInEndOfSaveBatch;
         object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
         bool ComputeBlankPages { get; set; }
     }

@@ -38,9 +38,9 @@ namespace ScanToPDF.Plugin.PageStamper
         private void ShrinkPageContent(PDFStampingEventArgs e)
         {
             PDFProducer producer = e.DocumentProducer as PDFProducer;
-            if (producer == null || producer.outputPDFDoc == null || e.PageNumber < 1 || e.PageNumber > producer.outputPDFDoc.PageCount)
+            if (producer == null || producer.outputPDFDoc == null || e.PageNumber < 1 || e.PageNumber > producer.outputPDFDoc.Document.PageCount)
                 return;
-            PdfPage page = producer.outputPDFDoc.Pages[e.PageNumber - 1];
+            PdfPage page = producer.outputPDFDoc.Document.Pages[e.PageNumber - 1];
             double scale = 1.0 / PlugInSettings.ImageResizingFactor;
             double spareWidth = page.Width.Point * (1 - scale), spareHeight = page.Height.Point * (1 - scale);
             ImagePositioningMode mode = PlugInSettings.ImagePositioningMode;
