@@ -882,7 +882,7 @@ namespace ScanToPDF
 
         /// <summary>
         /// A copy of the page with a file of its own (a copy of this page's file in BatchFolder) and the same data;
-        /// token, variable and satellite objects are shared.
+        /// OCR token, variable and satellite objects are shared; the barcode plug-in copies the barcodes (plugInClonePage).
         /// </summary>
         public ScanToPDFPage Clone()
         {
@@ -911,8 +911,6 @@ namespace ScanToPDF
             clone.StoredProfileName = StoredProfileName;
             clone.BarcodeRecognitionHasBeenPerformed = BarcodeRecognitionHasBeenPerformed;
             clone.EmbedTokens = EmbedTokens;
-            lock (BarcodeList)
-                clone.BarcodeList.AddRange(BarcodeList);
             lock (OCRTokenList)
                 clone.OCRTokenList.AddRange(OCRTokenList);
             clone.Variables.AddRange(Variables);

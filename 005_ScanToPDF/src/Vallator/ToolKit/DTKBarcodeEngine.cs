@@ -294,7 +294,7 @@ namespace Vallator.ToolKit
 				barReaderEngine.Code93Checksum = parameters.ErrorCheck;
 				barReaderEngine.Code39NoStartStop = parameters.AllowMissing3of9StartStopMarkers;
 
-				barReaderEngine.BarcodeOrientation = parameters.BarcodeDirection;
+				barReaderEngine.BarcodeOrientation = (BarcodeOrientationEnum)parameters.BarcodeDirection;
 
 				barReaderEngine.BarcodesToRead = parameters.NumberOfBarcodeRequested;
 				// The pass timeout is multiplied by 1000 before it is given to the reader, so a
@@ -570,6 +570,23 @@ namespace Vallator.ToolKit
 		}
 
 		/// <summary>
+		/// The reading direction of a DTK barcode as the plug-in's direction (the same four directions).
+		/// </summary>
+		private static BarcodeDirection ConvertFromDTKOrientation(BarcodeOrientationEnum orientation)
+		{
+			BarcodeDirection direction = BarcodeDirection.None;
+			if ((orientation & BarcodeOrientationEnum.boLeftToRight) != 0)
+				direction |= BarcodeDirection.LeftToRight;
+			if ((orientation & BarcodeOrientationEnum.boRightToLeft) != 0)
+				direction |= BarcodeDirection.RightToLeft;
+			if ((orientation & BarcodeOrientationEnum.boTopToBottom) != 0)
+				direction |= BarcodeDirection.TopToBottom;
+			if ((orientation & BarcodeOrientationEnum.boBottomToTop) != 0)
+				direction |= BarcodeDirection.BottomToTop;
+			return direction;
+		}
+
+		/// <summary>
 		/// Mapping function from DTK to BarcodeType
 		/// </summary>
 		/// <param name="barcodeType">Engine type of Barcode</param>
@@ -589,13 +606,13 @@ namespace Vallator.ToolKit
 		/// <returns>BarcodeType defined by this project</returns>
 		internal static BarcodeType StaticGetUniversalBarcodeTypeFromEngineBarcodeType(BarcodeTypeEnum barcodeType)
 		{
-			BarcodeType bcType = BarcodeType.NONE;
+			BarcodeType bcType = BarcodeType.None;
 			// Each engine type maps one-to-one to the universal type of the same kind. Any engine
 			// value not listed here, including combined flags, falls through and returns NONE.
 			switch (barcodeType)
 			{
 				case BarcodeTypeEnum.bcNone:
-					bcType = BarcodeType.NONE;
+					bcType = BarcodeType.None;
 					break;
 				case BarcodeTypeEnum.i2of5:
 					bcType = BarcodeType.I_2_of_5;
@@ -668,6 +685,15 @@ namespace Vallator.ToolKit
 					break;
 				case BarcodeTypeEnum.MSI:
 					bcType = BarcodeType.MSI;
+					break;
+				case BarcodeTypeEnum.PDF417:
+					bcType = BarcodeType.PDF417;
+					break;
+				case BarcodeTypeEnum.QRCode:
+					bcType = BarcodeType.QRCode;
+					break;
+				case BarcodeTypeEnum.DataMatrix:
+					bcType = BarcodeType.DataMatrix;
 					break;
 			}
 			return bcType;

@@ -31,6 +31,26 @@ namespace ScanToPDF.Core
 
         private CancellationTokenSource captureCancellation;
 
+        public CancellationToken CancellationToken
+        {
+            get
+            {
+                CancellationTokenSource cancellation = captureCancellation;
+                return cancellation != null ? cancellation.Token : CancellationToken.None;
+            }
+        }
+
+        /// <summary>
+        /// Whether plug-ins may work on captured pages in tasks of their own (handed back at PostCapture);
+        /// off: they work on each page as it is captured.
+        /// </summary>
+        public bool UseTasks { get; set; }
+
+        public string FormatTimeSpan(TimeSpan timeSpan, string format)
+        {
+            return timeSpan.ToString(format ?? @"hh\:mm\:ss\.fff");
+        }
+
         /// <summary>
         /// The folder of this run's page files.
         /// </summary>
@@ -129,6 +149,7 @@ namespace ScanToPDF.Core
                 captureCancellation = null;
                 ResetStateToIdleOrWaitingForSave();
             }
+            WaitForPlugInTasks(EventTriggerId.PostCapture);
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
         }
@@ -149,6 +170,7 @@ namespace ScanToPDF.Core
                 CaptureProperties.Set(true, false);
                 ResetStateToIdleOrWaitingForSave();
             }
+            WaitForPlugInTasks(EventTriggerId.PostCapture);
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
         }
@@ -314,7 +336,7 @@ namespace ScanToPDF.Core
         private void AddCapturedPage(ScanToPDFPage page, string captureEventName, ScanToPDFDocument captured)
         {
             ImagesEventArgs preprocess = new ImagesEventArgs(this, page);
-            TriggerSpecificPlugInEvent("plugInPreprocessBitmap", preprocess, EventTriggerId.PoolImages);
+            TriggerSpecificPlugInEvent("plugInPreprocessBitmap", preprocess, EventTriggerId.PreprocessBitmap);
             List<ScanToPDFPage> pages = new List<ScanToPDFPage>();
             if (!preprocess.PageDisposed)
                 pages.Add(preprocess.Page);
@@ -322,7 +344,7 @@ namespace ScanToPDF.Core
                 pages.AddRange(preprocess.OutputPages);
             foreach (ScanToPDFPage newPage in pages)
             {
-                TriggerSpecificPlugInEvent(captureEventName, new ImageEventArgs(this, newPage), EventTriggerId.PoolImages);
+                TriggerSpecificPlugInEvent(captureEventName, new ImageEventArgs(this, newPage), EventTriggerId.CaptureFile);
                 InsertCapturedPage(newPage);
                 captured.Add(newPage);
             }

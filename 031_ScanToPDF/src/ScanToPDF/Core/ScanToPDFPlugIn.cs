@@ -36,10 +36,9 @@ namespace ScanToPDF.Core
                     Id = Id,
                     AssemblyFilePath = path,
                     Comment = ActivatedInstance.Comment,
-                    LicenseRequirementModuleIDs = ActivatedInstance is ScanToPDFPlugInBase
-                        ? ((ScanToPDFPlugInBase)ActivatedInstance).DetermineRequestedModules()
-                        : ScanToPDFModule.ScanToPDFModuleID.None,
                 };
+                if (ActivatedInstance is ScanToPDFPlugInBase)
+                    ((ScanToPDFPlugInBase)ActivatedInstance).DetermineRequestedModules(this, Module);
                 scanToPDFCore.ScanToPDFLicence.RegisterModule(Module);
             }
             catch (Exception ex)

@@ -24,6 +24,12 @@ namespace ScanToPDF.Plugin
         JobBegun,
         CaptureComplete,
         PoolImages,
+        /// <summary>A captured page (its page file written) goes to the plug-ins.</summary>
+        CaptureFile,
+        /// <summary>A captured page before the plug-ins work on it (they may split or drop it).</summary>
+        PreprocessBitmap,
+        /// <summary>The capture has ended: the plug-ins' tasks on the captured pages are waited for.</summary>
+        PostCapture,
         LoadDocument,
         StartOfSave,
         FileLoad,
@@ -56,6 +62,10 @@ namespace ScanToPDF.Plugin
         StartDocument,
         PageDone,
         EndDocument,
+        /// <summary>The main window's user interface is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildUIView = CreateMainWindow,
+        /// <summary>The context menu of the page thumbnails: <see cref="FileListContextMenuClick"/> under another name.</summary>
+        BuildMenuPageThumbnailPane = FileListContextMenuClick,
         DOCUMENT_PROFILE_MANAGEMENT_CREATE = DocumentProfileCreate,
         DOCUMENT_PROFILE_MANAGEMENT_COPY = DocumentProfileCopy,
         DOCUMENT_PROFILE_MANAGEMENT_RENAME = DocumentProfileRename,

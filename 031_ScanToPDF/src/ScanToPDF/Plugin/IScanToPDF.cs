@@ -58,6 +58,18 @@ namespace ScanToPDF.Plugin
         event EventHandler<LanguageEventArgs> plugInLoadLanguageDependentResources;
         event EventHandler<ImageEventArgs> plugInBitmapCapture;
         event EventHandler<ImageEventArgs> plugInFileCapture;
+        event EventHandler<ImageCaptureEventArgs> plugInCaptureStart;
+        event EventHandler<ClonePageEventArgs> plugInClonePage;
+        event EventHandler<ImagesEventArgs> plugInPreprocessBitmap;
+        event EventHandler<ImageEventArgs> plugInSelectPage;
+        event EventHandler<Vallator.Win32.StatusDocumentJobEventArgs> plugInCaptureComplete;
+        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        /// <summary>Whether plug-ins may work on the captured pages in tasks of their own.</summary>
+        bool UseTasks { get; }
+        /// <summary>A length of time as text: the format given, else hours, minutes, seconds and milliseconds.</summary>
+        string FormatTimeSpan(TimeSpan timeSpan, string format);
+        /// <summary>Cancelled when the capture under way is stopped.</summary>
+        System.Threading.CancellationToken CancellationToken { get; }
         event EventHandler<MessageEventArgs> plugInMessage;
         event EventHandler<UIEventArgs> plugInBuildUI;
         event EventHandler<UIEventArgs> plugInUpdateUIState;

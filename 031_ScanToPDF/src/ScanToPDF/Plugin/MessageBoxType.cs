@@ -8,6 +8,10 @@ namespace ScanToPDF.Plugin
         Default,
         Error,
         Information,
+        /// <summary>Information: <see cref="Information"/> under another name.</summary>
+        Info = Information,
+        /// <summary>A question the whole program waits on.</summary>
+        ApplicationModal,
         Question,
         Stop,
         Warning,

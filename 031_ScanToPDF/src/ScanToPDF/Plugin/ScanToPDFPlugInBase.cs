@@ -59,6 +59,12 @@ namespace ScanToPDF.Plugin
             return ModuleId;
         }
 
+        /// <summary>Fills in the licence modules the plug-in asks for (and a comment on them) when it is registered.</summary>
+        protected internal virtual void DetermineRequestedModules(object sender, ModuleEventArgs e)
+        {
+            e.LicenseRequirementModuleIDs = DetermineRequestedModules();
+        }
+
         /// <summary>
         /// The plug-in's settings file: the profile's settings file for a profile, the plug-in's own one for null.
         /// </summary>

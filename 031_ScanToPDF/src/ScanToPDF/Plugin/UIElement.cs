@@ -24,6 +24,10 @@ namespace ScanToPDF.Plugin
         WindowManagerHandle,
         /// <summary>The main window as the owner of a plug-in's dialog: <see cref="Form"/> under another name.</summary>
         ParentScanToPDFForm = Form,
+        /// <summary>The menu that holds the page commands: the View menu.</summary>
+        MenuPages = ViewMenu,
+        /// <summary>The status area where file, image validation and barcode work is shown: <see cref="StatusAreaPanel"/> under another name.</summary>
+        StatusFileImageValidationAndBCRecognitionArea = StatusAreaPanel,
         /// <summary>The program's icon: <see cref="Icon"/> under another name.</summary>
         ApplicationIcon = Icon,
         /// <summary>The size of the document profile frame above the captured pages: <see cref="CapturedPagesPanelSize"/> under another name.</summary>

@@ -62,7 +62,7 @@ namespace ScanToPDF.UI
         /// defaultValue also needs a non-null dictionary, because its keys are enumerated to find
         /// the row.
         /// </summary>
-        public static void LoadListControl<TObject>(this ListControl ctrl, IDictionary<TObject, string> keyValueDictionary, object defaultValue, bool displayKey = false)
+        public static void LoadListControl<TObject>(this ListControl ctrl, IDictionary<TObject, string> keyValueDictionary, object defaultValue = null, bool displayKey = false)
         {
             if (ctrl is ComboBox)
             {

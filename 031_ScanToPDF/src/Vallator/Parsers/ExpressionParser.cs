@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -21,7 +22,8 @@ namespace Vallator.Parsers
     /// is text), comparisons = == != &lt;&gt; &lt; &lt;= &gt; &gt;= (numeric when both sides are numbers, else text, ignoring
     /// case) and &amp;&amp; (and), || (or). A script is statements separated by ; or line ends: an assignment
     /// <c>Name = expression</c> (written to the global variables) or an expression.
-    /// Variables are looked up in the local collections, the contextual page's variables, the global variables, the
+    /// Variables are looked up in the local collections, the contextual page's variables, the page's (or document's)
+    /// barcodes for the plug-ins' dynamic variables, the global variables, the
     /// plug-ins (plugInGetVariableValue), then the built-in OutputFilePath and DocumentProfileName (the current profile); functions among the built-in
     /// GetFileNameWithoutExtension, the defined functions (their delegate, else plugInEvaluateFunction) and the plug-ins.
     /// </summary>
@@ -228,6 +230,8 @@ namespace Vallator.Parsers
                         return true;
             if (ContextualPage != null && ContextualPage.Variables != null && TryRead(ContextualPage.Variables, name, out value))
                 return true;
+            if (TryReadDynamicVariable(name, out value))
+                return true;
             if (ScanToPDFInstance == null)
                 return false;
             if (ScanToPDFInstance.GlobalVars.ContainsKey(name))
@@ -255,6 +259,25 @@ namespace Vallator.Parsers
                 value = ScanToPDFInstance.DocumentProfile;
                 return true;
             }
+            return false;
+        }
+
+        /// <summary>
+        /// A variable that a plug-in declares in DynamicVariablesDictionary (a named group of a barcode capture regex):
+        /// its value is read from the first barcode of the contextual page (else of the contextual document) that has it.
+        /// </summary>
+        private bool TryReadDynamicVariable(string name, out object value)
+        {
+            value = null;
+            name = name.Trim('%');
+            if (ScanToPDFInstance == null || !ScanToPDFInstance.DynamicVariablesDictionary.Values.Any(l => l.Exists(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase))))
+                return false;
+            IEnumerable<ScanToPDFPage> pages = ContextualPage != null ? new[] { ContextualPage } : (IEnumerable<ScanToPDFPage>)ContextualDocument ?? new ScanToPDFPage[0];
+            foreach (ScanToPDFPage page in pages)
+                lock (page.BarcodeList)
+                    foreach (IScanToPDFValueCollection token in page.BarcodeList.OfType<IScanToPDFValueCollection>())
+                        if ((value = token.Read(name)) != null)
+                            return true;
             return false;
         }
 

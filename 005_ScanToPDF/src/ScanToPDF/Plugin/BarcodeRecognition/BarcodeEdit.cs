@@ -10,9 +10,7 @@
  */
 using Vallator.Core.Localisation;
 using Vallator.Gui.PictureViewer;
-using Vallator.ProgressbarDialog;
 using ScanToPDF;
-using ScanToPDF.DBContext;
 using ScanToPDF.UI;
 using System;
 using System.Collections.Generic;

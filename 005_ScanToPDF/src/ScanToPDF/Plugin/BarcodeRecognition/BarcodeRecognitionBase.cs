@@ -66,6 +66,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
         TimeoutProceed = 1001,
         TimeoutStop = 1002,
         TimeoutError = 1003,
+        InterruptedByTimeout = 1004,
         ParameterSettingError = 2000
     }
 

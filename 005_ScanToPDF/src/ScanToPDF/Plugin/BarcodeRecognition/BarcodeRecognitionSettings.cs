@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Xml;
-using Vallator.Core.Extensions;
 using Vallator.Core.Serialization;
 
 namespace ScanToPDF.Plugin.BarcodeRecognition

@@ -172,7 +172,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
         #endregion
 
         #region LocalisationSupport
-        protected override void LoadLanguageDependentResources(object sender, Vallator.Core.Localisation.LanguageEventArgs evArgs)
+        protected override void LoadLanguageDependentResources(object sender, LanguageEventArgs evArgs)
         {
             if (floatingWindow != null && !floatingWindow.IsDisposed)
                 floatingWindow.LoadLanguageDependentResources(evArgs.Localiser);
@@ -263,8 +263,8 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
 
         private void DocumentProfileChanged(object sender, DocumentProfileEventArgs e)
         {
-            if (!e.UICommandList.Contains(ScanToPDFUI.UICommand.ShowFloatingBarcodeEditingWindow ))
-                e.UICommandList.Add(ScanToPDFUI.UICommand.ShowFloatingBarcodeEditingWindow );
+            if (!e.UICommandList.Contains(UICommand.ShowFloatingBarcodeEditingWindow ))
+                e.UICommandList.Add(UICommand.ShowFloatingBarcodeEditingWindow );
             
             menuManualEditBarcodes.Enabled = base.PlugInSettings.ShowEditBarcodesOnViewMenu && this.IsActive;
 
@@ -860,7 +860,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
 
             if (e.EventTriggerId == EventTriggerId.BuildUIView)
             {
-                ToolStripMenuItem menuPages = this.ScanToPDFInstance.ScanToPDFUI.GetUIElement(ScanToPDFUI.UIElement.MenuPages) as ToolStripMenuItem;
+                ToolStripMenuItem menuPages = this.ScanToPDFInstance.ScanToPDFUI.GetUIElement(UIElement.MenuPages) as ToolStripMenuItem;
                 if (menuPages != null)
                 {
                     menuPages.Visible = true;
@@ -920,7 +920,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
             if (e.EventTriggerId != EventTriggerId.BuildMenuPageThumbnailPane)
                 return;
 
-            ContextMenuStrip menuPages = e.Menu as ContextMenuStrip;
+            ContextMenuStrip menuPages = e.ContextMenu;
 
             if (menuPages != null)
             {
@@ -1070,7 +1070,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                 return this.PlugInSettings.AutoOrientationOnBarcodePage ||
                     this.PlugInSettings.AutoOrientationOnSubsequentPages ||
                    this.PlugInSettings.RepeatBarcodeOnSubsequentPages ?
-                   true : this.ScanToPDFInstance.UseTasks;
+                   false : this.ScanToPDFInstance.UseTasks;
             }
         }
 
@@ -1331,7 +1331,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                         if (this.ScanToPDFInstance.TraceSwitch.TraceError && oicErr != RecognitionResult.OK)
                             this.ScanToPDFInstance.WriteLine(this.InternalName, string.Format("Error performing barcode recognition OICErr={0}", oicErr));
 
-                        if (oicErr != RecognitionResult.OK && this.PlugInSettings.RepeatBarcodeOnSubsequentPages)
+                        if (this.PlugInSettings.RepeatBarcodeOnSubsequentPages)
                         {
                             bool allowRepeat = true;
 
@@ -1412,7 +1412,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                 _WaitControl.Visible = !_WaitControl.Visible;
             };
 
-            var sttUI = this.ScanToPDFInstance.ScanToPDFUI.GetUIElement(ScanToPDFUI.UIElement.StatusFileImageValidationAndBCRecognitionArea);
+            var sttUI = this.ScanToPDFInstance.ScanToPDFUI.GetUIElement(UIElement.StatusFileImageValidationAndBCRecognitionArea);
             if (sttUI != null)
             {
                 if (sttUI is IClientAreaPanel)

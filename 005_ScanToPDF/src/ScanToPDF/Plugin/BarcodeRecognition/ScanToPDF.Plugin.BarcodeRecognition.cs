@@ -11,8 +11,6 @@ using ScanToPDF;
 using ScanToPDF.UI;
 using System.Text.RegularExpressions;
 using System.Collections;
-using ScanToPDFModule;
-using RegexRuleEngine;
 using Vallator.Core.Serialization;
 
 #endregion
