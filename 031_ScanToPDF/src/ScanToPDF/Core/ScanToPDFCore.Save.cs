@@ -52,8 +52,9 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
-        /// Saves the pages given (all of the batch, or a selection); true when every document was saved. After the save the
-        /// batch is cleared, or only the saved pages leave it (selected), or it stays whole (retain).
+        /// Saves the pages given (all of the batch, or a selection); true when every document was saved. The files that a
+        /// plug-in marked temporary are deleted at the end. After the save the batch is cleared, or only the saved pages
+        /// leave it (selected), or it stays whole (retain).
         /// </summary>
         public bool SavePages(IList<ScanToPDFPage> pages, bool send, bool selected, bool retain)
         {
@@ -74,6 +75,13 @@ namespace ScanToPDF.Core
                     return false;
                 }
                 WaitForPlugInTasks(EventTriggerId.FileLoad);
+                if (!selected)
+                {
+                    // the batch is saved in the order a plug-in may have given it meanwhile (a sort before save)
+                    ScanToPDFDocument ordered = new ScanToPDFDocument(this);
+                    ordered.AddRange(CapturedPageCollection.Where(batch.Contains));
+                    batch.ReplacePages(ordered);
+                }
                 DocumentBatchEventArgs separation = new DocumentBatchEventArgs(this, batch);
                 separation.EventTriggerId = EventTriggerId.BatchSeparation;
                 SeparateOutputDocuments(separation);
@@ -96,8 +104,8 @@ namespace ScanToPDF.Core
                 ResetStateToIdleOrWaitingForSave();
             }
             TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this), EventTriggerId.EndOfSaveBatch);
-            if (DocumentSavedCollection.Count > 0)
-                LastOutputFilePath = DocumentSavedCollection[DocumentSavedCollection.Count - 1].OutputFilePath;
+            foreach (ScanToPDFDocument document in DocumentSavedCollection.Where(d => d.OutputFilePathIsTemporary))
+                document.DeleteOutputFile();
             if (complete && !retain)
             {
                 if (selected)
@@ -152,6 +160,8 @@ namespace ScanToPDF.Core
                 return SaveCancellationReason.UserCancelled;
 
             BuildOutputDocumentEventArgs build = new BuildOutputDocumentEventArgs(this, document);
+            build.StampIt = ScanToPDFLicence.IsInvalid || ScanToPDFLicence.HasUnlicensedModules;
+            build.ProductionStamp = Localiser.ResourceString("Licence.ProductionStamp");
             TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.OutputFileSave);
             if (!build.Cancel && !build.JobDoneByPlugIn)
                 TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.EtBuildOutputDocument_Output);
@@ -172,6 +182,7 @@ namespace ScanToPDF.Core
             }
 
             DocumentSavedCollection.Add(document);
+            LastOutputFilePath = document.OutputFilePath;
             TriggerSpecificPlugInEvent("plugInDocumentSaved", new DocumentJobEventArgs(this, document), EventTriggerId.DocumentSaved);
             if (send)
                 SendDocument(document);
@@ -243,18 +254,17 @@ namespace ScanToPDF.Core
             GetTasksToWaitForEventArgs tasks = new GetTasksToWaitForEventArgs(this);
             TriggerSpecificPlugInEvent("plugInGetTasksToWaitFor", tasks, eventTriggerId);
             Task[] pending = tasks.Tasks.Where(t => t != null).ToArray();
-            if (pending.Length == 0)
-                return;
             try
             {
                 Task.WaitAll(pending);
             }
-            catch (AggregateException) when (tasks.AsyncTaskErrorEventHandler != null)
+            catch (AggregateException ex)
             {
-                foreach (Task task in pending.Where(t => t.IsFaulted))
+                foreach (Exception inner in ex.Flatten().InnerExceptions)
                 {
-                    AsyncTaskErrorEventArgs error = new AsyncTaskErrorEventArgs(this, task.Exception.GetBaseException());
-                    tasks.AsyncTaskErrorEventHandler(this, error);
+                    AsyncTaskErrorEventArgs error = new AsyncTaskErrorEventArgs(this, inner);
+                    if (tasks.AsyncTaskErrorEventHandler != null)
+                        tasks.AsyncTaskErrorEventHandler(this, error);
                     if (!error.Handled)
                         throw;
                 }

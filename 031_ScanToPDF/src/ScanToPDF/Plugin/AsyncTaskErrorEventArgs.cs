@@ -3,7 +3,7 @@ using System;
 namespace ScanToPDF.Plugin
 {
     /// <summary>
-    /// A plug-in's task that the core waited for ended with an exception; Handled keeps the core from reporting it.
+    /// A task a plug-in handed to the core failed; the plug-in's handler sets Handled when the failure may pass.
     /// </summary>
     public class AsyncTaskErrorEventArgs : ScanToPDFBaseEventArgs
     {

@@ -66,9 +66,29 @@ namespace ScanToPDF.Plugin
         BuildUIView = CreateMainWindow,
         /// <summary>The context menu of the page thumbnails: <see cref="FileListContextMenuClick"/> under another name.</summary>
         BuildMenuPageThumbnailPane = FileListContextMenuClick,
+        BeforeResumeBatch,
+        AfterResumeBatch,
+        BeginBatch,
+        EndBatch,
+        VisualisationPreparation,
+        Workflow_Automation,
+        AtStartOfAcquisition,
+        BuildThumbnailMenu = FileListContextMenuClick,
         DOCUMENT_PROFILE_MANAGEMENT_CREATE = DocumentProfileCreate,
         DOCUMENT_PROFILE_MANAGEMENT_COPY = DocumentProfileCopy,
         DOCUMENT_PROFILE_MANAGEMENT_RENAME = DocumentProfileRename,
         DOCUMENT_PROFILE_MANAGEMENT_DELETE = DocumentProfileDelete,
+        /// <summary>The main window's user interface is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildUI = CreateMainWindow,
+        /// <summary>The plug-ins load the current profile's settings: <see cref="ParameratersLoad"/> under another name.</summary>
+        DocumentProfileLoad = ParameratersLoad,
+        /// <summary>The settings are loaded after the command line is known: <see cref="ParameratersLoad"/> under another name.</summary>
+        CommandLineLoad = ParameratersLoad,
+        UILanguageChanged,
+        /// <summary>The application state changed (plugInUpdateUIState): <see cref="UpdateUIState"/> under another name.</summary>
+        UIActivationChanged = UpdateUIState,
+        /// <summary>The main window is built and the plug-ins loaded: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildUIAfterLoad = CreateMainWindow,
+        FileBatchLoadComplete,
     }
 }

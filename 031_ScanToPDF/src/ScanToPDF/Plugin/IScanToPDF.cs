@@ -63,7 +63,6 @@ namespace ScanToPDF.Plugin
         event EventHandler<ImagesEventArgs> plugInPreprocessBitmap;
         event EventHandler<ImageEventArgs> plugInSelectPage;
         event EventHandler<Vallator.Win32.StatusDocumentJobEventArgs> plugInCaptureComplete;
-        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
         /// <summary>Whether plug-ins may work on the captured pages in tasks of their own.</summary>
         bool UseTasks { get; }
         /// <summary>A length of time as text: the format given, else hours, minutes, seconds and milliseconds.</summary>
@@ -88,10 +87,21 @@ namespace ScanToPDF.Plugin
         event EventHandler<EvaluateFunctionEventArgs> plugInEvaluateFunction;
         event EventHandler<ActivationEventArgs> plugInGetActivationKey;
         event EventHandler<ButtonClickEventArgs> plugInButtonClick;
+        event EventHandler<StartOfSaveBatchEventArgs> plugInStartOfSaveBatch;
         event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
         event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
+        event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
+        event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
+        event EventHandler<GetNextPageToDisplayEventArgs> plugInGetNextPageToDisplay;
+        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        event EventHandler<DocumentProductionEventArgs> plugInResolveAppendSituation;
+        event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
+        event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
+        ScanToPDFDocument CreateEmptyDocument();
+        object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
+        bool ComputeBlankPages { get; set; }
     }
 }

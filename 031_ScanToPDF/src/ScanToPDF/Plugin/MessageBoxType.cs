@@ -17,5 +17,8 @@ namespace ScanToPDF.Plugin
         Warning,
         YesNoWarning,
         Cancel,
+        WarningWithoutBell,
+        Ok,
+        YesNo,
     }
 }

@@ -28,9 +28,15 @@ namespace ScanToPDF.Plugin
         MenuPages = ViewMenu,
         /// <summary>The status area where file, image validation and barcode work is shown: <see cref="StatusAreaPanel"/> under another name.</summary>
         StatusFileImageValidationAndBCRecognitionArea = StatusAreaPanel,
+        /// <summary>The main window: <see cref="Form"/> under another name.</summary>
+        MainForm = Form,
         /// <summary>The program's icon: <see cref="Icon"/> under another name.</summary>
         ApplicationIcon = Icon,
         /// <summary>The size of the document profile frame above the captured pages: <see cref="CapturedPagesPanelSize"/> under another name.</summary>
         DocumentProfileFrameSize = CapturedPagesPanelSize,
+        /// <summary>The main window's menu bar: <see cref="MainMenuBar"/> under another name.</summary>
+        MenuStrip = MainMenuBar,
+        /// <summary>The main window's toolbar: <see cref="ToolBar"/> under another name.</summary>
+        ToolStrip = ToolBar,
     }
 }
