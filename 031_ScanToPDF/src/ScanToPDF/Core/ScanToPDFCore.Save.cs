@@ -286,7 +286,7 @@ namespace ScanToPDF.Core
         /// <summary>
         /// Waits for the tasks that the plug-ins hand over for that point of the save.
         /// </summary>
-        private void WaitForPlugInTasks(EventTriggerId eventTriggerId)
+        internal void WaitForPlugInTasks(EventTriggerId eventTriggerId)
         {
             GetTasksToWaitForEventArgs tasks = new GetTasksToWaitForEventArgs(this);
             TriggerSpecificPlugInEvent("plugInGetTasksToWaitFor", tasks, eventTriggerId);

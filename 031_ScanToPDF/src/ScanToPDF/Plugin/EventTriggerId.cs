@@ -24,6 +24,12 @@ namespace ScanToPDF.Plugin
         JobBegun,
         CaptureComplete,
         PoolImages,
+        /// <summary>A captured page (its page file written) goes to the plug-ins.</summary>
+        CaptureFile,
+        /// <summary>A captured page before the plug-ins work on it (they may split or drop it).</summary>
+        PreprocessBitmap,
+        /// <summary>The capture has ended: the plug-ins' tasks on the captured pages are waited for.</summary>
+        PostCapture,
         LoadDocument,
         StartOfSave,
         FileLoad,
@@ -63,7 +69,6 @@ namespace ScanToPDF.Plugin
         VisualisationPreparation,
         Workflow_Automation,
         AtStartOfAcquisition,
-        BuildThumbnailMenu = FileListContextMenuClick,
         SinglePagePDF,
         SaveFileWorkerTIF,
         SaveFileWorkerImages,
@@ -74,6 +79,13 @@ namespace ScanToPDF.Plugin
         RequestDocumentObjectState,
         RequestToolbarState,
         CloseMainWindow,
+        UILanguageChanged,
+        FileBatchLoadComplete,
+        /// <summary>The main window's user interface is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildUIView = CreateMainWindow,
+        /// <summary>The context menu of the page thumbnails: <see cref="FileListContextMenuClick"/> under another name.</summary>
+        BuildMenuPageThumbnailPane = FileListContextMenuClick,
+        BuildThumbnailMenu = FileListContextMenuClick,
         /// <summary>No trigger: <see cref="None"/> under another name.</summary>
         UnSpecified = None,
         /// <summary>The saved document is sent (or printed): <see cref="DocumentSend"/> under another name.</summary>
@@ -88,13 +100,11 @@ namespace ScanToPDF.Plugin
         DocumentProfileLoad = ParameratersLoad,
         /// <summary>The settings are loaded after the command line is known: <see cref="ParameratersLoad"/> under another name.</summary>
         CommandLineLoad = ParameratersLoad,
-        UILanguageChanged,
         /// <summary>The application state changed (plugInUpdateUIState): <see cref="UpdateUIState"/> under another name.</summary>
         UIActivationChanged = UpdateUIState,
         /// <summary>The main window is built and the plug-ins loaded: <see cref="CreateMainWindow"/> under another name.</summary>
         BuildUIAfterLoad = CreateMainWindow,
-        FileBatchLoadComplete,
-        /// <summary>A captured page is handed to the plug-ins before it joins the batch: <see cref="PoolImages"/> under another name.</summary>
-        BitmapChanging = PoolImages,
+        /// <summary>A captured page is handed to the plug-ins before it joins the batch: <see cref="PreprocessBitmap"/> under another name.</summary>
+        BitmapChanging = PreprocessBitmap,
     }
 }

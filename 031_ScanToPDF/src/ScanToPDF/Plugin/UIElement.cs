@@ -26,6 +26,10 @@ namespace ScanToPDF.Plugin
         ParentScanToPDFForm = Form,
         /// <summary>The main window as the owner of a plug-in's dialog: <see cref="Form"/> under another name.</summary>
         MainDialog = Form,
+        /// <summary>The menu that holds the page commands: the View menu.</summary>
+        MenuPages = ViewMenu,
+        /// <summary>The status area where file, image validation and barcode work is shown: <see cref="StatusAreaPanel"/> under another name.</summary>
+        StatusFileImageValidationAndBCRecognitionArea = StatusAreaPanel,
         /// <summary>The main window: <see cref="Form"/> under another name.</summary>
         MainForm = Form,
         /// <summary>The program's icon: <see cref="Icon"/> under another name.</summary>
