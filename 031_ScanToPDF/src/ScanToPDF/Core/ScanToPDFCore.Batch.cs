@@ -31,6 +31,15 @@ namespace ScanToPDF.Core
 
         private CancellationTokenSource captureCancellation;
 
+        public CancellationToken CancellationToken
+        {
+            get
+            {
+                CancellationTokenSource cancellation = captureCancellation;
+                return cancellation != null ? cancellation.Token : CancellationToken.None;
+            }
+        }
+
         /// <summary>
         /// The folder of this run's page files.
         /// </summary>
@@ -129,6 +138,7 @@ namespace ScanToPDF.Core
                 captureCancellation = null;
                 ResetStateToIdleOrWaitingForSave();
             }
+            WaitForPlugInTasks(EventTriggerId.OnCapturing);
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
         }
@@ -149,6 +159,7 @@ namespace ScanToPDF.Core
                 CaptureProperties.Set(true, false);
                 ResetStateToIdleOrWaitingForSave();
             }
+            WaitForPlugInTasks(EventTriggerId.OnCapturing);
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
         }

@@ -73,6 +73,7 @@ namespace ScanToPDF.Core
                     SaveCancelled(batch, SaveCancellationReason.PlugInCancelled);
                     return false;
                 }
+                WaitForPlugInTasks(EventTriggerId.OnSaving);
                 WaitForPlugInTasks(EventTriggerId.FileLoad);
                 DocumentBatchEventArgs separation = new DocumentBatchEventArgs(this, batch);
                 separation.EventTriggerId = EventTriggerId.BatchSeparation;
@@ -238,13 +239,27 @@ namespace ScanToPDF.Core
         /// <summary>
         /// Waits for the tasks that the plug-ins hand over for that point of the save.
         /// </summary>
-        private void WaitForPlugInTasks(EventTriggerId eventTriggerId)
+        internal void WaitForPlugInTasks(EventTriggerId eventTriggerId)
         {
             GetTasksToWaitForEventArgs tasks = new GetTasksToWaitForEventArgs(this);
             TriggerSpecificPlugInEvent("plugInGetTasksToWaitFor", tasks, eventTriggerId);
             Task[] pending = tasks.Tasks.Where(t => t != null).ToArray();
-            if (pending.Length > 0)
+            if (pending.Length == 0)
+                return;
+            try
+            {
                 Task.WaitAll(pending);
+            }
+            catch (AggregateException) when (tasks.AsyncTaskErrorEventHandler != null)
+            {
+                foreach (Task task in pending.Where(t => t.IsFaulted))
+                {
+                    AsyncTaskErrorEventArgs error = new AsyncTaskErrorEventArgs(this, task.Exception.GetBaseException());
+                    tasks.AsyncTaskErrorEventHandler(this, error);
+                    if (!error.Handled)
+                        throw;
+                }
+            }
         }
 
         private void SaveCancelled(ScanToPDFDocument document, SaveCancellationReason reason)

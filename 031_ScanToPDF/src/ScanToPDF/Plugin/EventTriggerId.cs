@@ -56,6 +56,12 @@ namespace ScanToPDF.Plugin
         StartDocument,
         PageDone,
         EndDocument,
+        OnCapturing,
+        OnSaving,
+        /// <summary>The main window is built and ready for capture: <see cref="CreateMainWindow"/> under another name.</summary>
+        DocumentOpenedForScanning = CreateMainWindow,
+        /// <summary>Plug-in work to finish while capturing (older settings' name): <see cref="OnCapturing"/>.</summary>
+        OnScanStarted = OnCapturing,
         DOCUMENT_PROFILE_MANAGEMENT_CREATE = DocumentProfileCreate,
         DOCUMENT_PROFILE_MANAGEMENT_COPY = DocumentProfileCopy,
         DOCUMENT_PROFILE_MANAGEMENT_RENAME = DocumentProfileRename,

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -15,5 +16,11 @@ namespace ScanToPDF.Plugin
         }
 
         public List<Task> Tasks { get; private set; }
+
+        /// <summary>Whether the core may drop the tasks once waited for (the plug-in keeps no list of them).</summary>
+        public bool AutoClear { get; set; }
+
+        /// <summary>Told of each task that ends with an exception.</summary>
+        public EventHandler<AsyncTaskErrorEventArgs> AsyncTaskErrorEventHandler { get; set; }
     }
 }

@@ -58,6 +58,10 @@ namespace ScanToPDF.Plugin
         event EventHandler<LanguageEventArgs> plugInLoadLanguageDependentResources;
         event EventHandler<ImageEventArgs> plugInBitmapCapture;
         event EventHandler<ImageEventArgs> plugInFileCapture;
+        event EventHandler<ImageCaptureEventArgs> plugInCaptureStart;
+        event EventHandler<ClonePageEventArgs> plugInClonePage;
+        /// <summary>Cancelled when the capture under way is stopped.</summary>
+        System.Threading.CancellationToken CancellationToken { get; }
         event EventHandler<MessageEventArgs> plugInMessage;
         event EventHandler<UIEventArgs> plugInBuildUI;
         event EventHandler<UIEventArgs> plugInUpdateUIState;

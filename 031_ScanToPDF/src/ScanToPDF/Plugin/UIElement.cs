@@ -28,5 +28,7 @@ namespace ScanToPDF.Plugin
         ApplicationIcon = Icon,
         /// <summary>The size of the document profile frame above the captured pages: <see cref="CapturedPagesPanelSize"/> under another name.</summary>
         DocumentProfileFrameSize = CapturedPagesPanelSize,
+        /// <summary>The main window's menu bar: <see cref="MainMenuBar"/> under another name.</summary>
+        MenuStrip = MainMenuBar,
     }
 }

@@ -6,5 +6,6 @@ namespace ScanToPDF.Plugin
     {
         BuildPDF,
         PlugInWaitUntilIdle,
+        OCRStart,
     }
 }

@@ -199,6 +199,22 @@ namespace ScanToPDF.UI
 			}
 		}
 
+		/// <summary>
+		/// Progress of the recognition of the captured pages: the bar shows the pages done of those queued, and goes
+		/// when they are all done.
+		/// </summary>
+		private void OCRProgress(object sender, PDFProgressEventArgs e)
+		{
+			if (e.Action == PDFProgressEventArgs.ActionType.End || e.currentValue >= e.maxValue)
+			{
+				ClearProgressBar();
+				SetStatusBarMessage(string.Empty);
+				return;
+			}
+			InitializeProgressBar(200, e.minValue, e.maxValue, e.step, e.currentValue);
+			SetStatusBarMessage(string.Format(e.Message ?? string.Empty, e.currentValue, e.maxValue));
+		}
+
 		private void PlugInWaitUntilIdleProgress(object sender, PDFProgressEventArgs e)
 		{
 			if (scanToPDFCore.TraceSwitch.TraceVerbose)

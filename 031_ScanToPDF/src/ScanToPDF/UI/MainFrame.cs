@@ -688,6 +688,8 @@ namespace ScanToPDF.UI
 					return new EventHandler<PDFProgressEventArgs>(this.PDFBuildProgress);
 				case UIEvent.PlugInWaitUntilIdle:
 					return new EventHandler<PDFProgressEventArgs>(this.PlugInWaitUntilIdleProgress);
+				case UIEvent.OCRStart:
+					return new EventHandler<PDFProgressEventArgs>(this.OCRProgress);
 				default:
 					return null;
 			}

@@ -42,7 +42,7 @@ namespace ScanToPDF.Plugin.OCREngines
         {
             get
             {
-                var bitness = Environment.Is64BitProcess ? STR_TOCRx64Folder : STR_TOCRx86Folder;
+                var bitness = (Environment.Is64BitProcess ? STR_TOCRx64Folder : STR_TOCRx86Folder).Replace('\\', Path.DirectorySeparatorChar);
                 return Path.Combine(Path.Combine(plugInMain.PlugInFolder, bitness), STR_TOCRRdllName);
             }
         }
@@ -193,7 +193,7 @@ namespace ScanToPDF.Plugin.OCREngines
                 {
                     plugInMain.ScanToPDFInstance.WriteLine(plugInMain.InternalName, $"({Name}) TOCRGetJobDBInfo Error={e.Message}");
                 }
-                plugInMain.ScanToPDFInstance.ScanToPDFUI.MessageBox(Vallator.WinForm.MessageBoxType.ErrorOK, $"({Name}) Error={e.Message}", null);
+                plugInMain.ScanToPDFInstance.ScanToPDFUI.MessageBox(MessageBoxType.Error, $"({Name}) Error={e.Message}", null);
             }
             return max;
         }
@@ -405,7 +405,7 @@ namespace ScanToPDF.Plugin.OCREngines
                 byte[] attempts = new byte[] { TOCRJOBORIENT_270, TOCRJOBORIENT_180, TOCRJOBORIENT_90 }; // gibberish is good identifier so just try each orientation
                 if (plugInMain.ScanToPDFInstance.TraceSwitch.TraceVerbose)
                 {
-                    foreach (Plugin.OCRRecognition.IToken tk in evArgs.TokenList) { plugInMain.ScanToPDFInstance.WriteLine(tk.Text); }
+                    foreach (IToken tk in evArgs.TokenList) { plugInMain.ScanToPDFInstance.WriteLine(tk.Text); }
                 }
                 Plugin.OCRRecognition.Gibberish.GibberishAnalysis ga = new Plugin.OCRRecognition.Gibberish.GibberishAnalysis(plugInMain, evArgs.TokenList);
                 if (ga.IsGiberrish)
@@ -427,7 +427,7 @@ namespace ScanToPDF.Plugin.OCREngines
                         {
                             if (plugInMain.ScanToPDFInstance.TraceSwitch.TraceVerbose)
                             {
-                                foreach (Plugin.OCRRecognition.IToken tk in evArgs.TokenList) { plugInMain.ScanToPDFInstance.WriteLine(tk.Text); }
+                                foreach (IToken tk in evArgs.TokenList) { plugInMain.ScanToPDFInstance.WriteLine(tk.Text); }
                             }
                             Plugin.OCRRecognition.Gibberish.GibberishAnalysis gb = new Plugin.OCRRecognition.Gibberish.GibberishAnalysis(plugInMain, evArgs.TokenList);
                             if (!gb.IsGiberrish)

@@ -93,7 +93,7 @@ namespace ScanToPDF.Plugin.OCREngines
         {
             get
             {
-                string path = Environment.Is64BitProcess ? STR_TOCRx64Folder : STR_TOCRx86Folder;
+                string path = (Environment.Is64BitProcess ? STR_TOCRx64Folder : STR_TOCRx86Folder).Replace('\\', System.IO.Path.DirectorySeparatorChar);
                 return System.IO.Path.Combine(System.IO.Path.Combine(plugInMain.PlugInFolder, path), STR_TOCRRdllName);
             }
         }
@@ -788,7 +788,7 @@ namespace ScanToPDF.Plugin.OCREngines
                                 // The engine's character as a UTF-16 code unit. A carriage return
                                 // marks a paragraph end, and a space marks a word end.
                                 ushort ocrChar = item.OCRCharWUnicode;
-                                if (ocrChar == '\r' && i - 1 > 0)
+                                if (ocrChar == '\r' && i > 0)
                                 {   //current end of paragraph
                                     TOCRRESULTSITEMEX_EG lastItem = resEx_EG.Item[i - 1];
                                     paraEndRect = new InternalRectangle(lastItem.XPos, lastItem.YPos, lastItem.XDim, lastItem.YDim);

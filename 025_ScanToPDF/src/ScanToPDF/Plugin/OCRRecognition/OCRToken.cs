@@ -60,7 +60,7 @@ namespace ScanToPDF.Plugin.OCRRecognition
 
 		///<summary>Copy constructor</summary>
 		///<param name="token">Token that is being copied</param>
-		public OCRToken (OCRToken token) : base (token.Text, RectangleF.Empty, token.Angle, false, null, 0)
+		public OCRToken (OCRToken token) : base (token.Text, token.Coordinates, token.Angle, false, null, 0)
 		{
 			AbsoluteCoordinates	= token.AbsoluteCoordinates;
 			IsBoxed				= token.IsBoxed;

@@ -22,11 +22,12 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 using Vallator.Core;
+using Vallator.Utility;
 using Vallator.ToolKit.PDF;
 using ScanToPDF.Core;
-using ScanToPDF.PlugIn;
+using ScanToPDF.Plugin;
 using ScanToPDF.Plugin.OCRRecognition.Gibberish;
-using ScanToPDF.ScanToPDFModule;
+using static ScanToPDF.ScanToPDFModule;
 
 namespace ScanToPDF.Plugin.OCRRecognition
 {
@@ -404,7 +405,7 @@ namespace ScanToPDF.Plugin.OCRRecognition
 		/// Re-applies every localised text when the language changes; the engine comment is set
 		/// only when an engine is available, since it shows the engine version.
 		/// </summary>
-		protected override void LoadLanguageDependentResources(object sender, Vallator.Core.Localisation.LanguageEventArgs e)
+		protected override void LoadLanguageDependentResources(object sender, LanguageEventArgs e)
 		{
 			base.LoadLanguageDependentResources(sender, e);
 
@@ -487,7 +488,7 @@ namespace ScanToPDF.Plugin.OCRRecognition
 		/// Gives the clone its own token objects, building a new OCRToken from each source token,
 		/// so that rotating or editing one page's tokens does not touch the other page's tokens.
 		/// </summary>
-		void ClonePage(object sender, ScanToPDF.PlugIn.ClonePageEventArgs e)
+		void ClonePage(object sender, ClonePageEventArgs e)
 		{
 			if (e.SourcePage != null && e.ClonePage != null && e.SourcePage.OCRTokenList != null)
 			{
@@ -502,7 +503,7 @@ namespace ScanToPDF.Plugin.OCRRecognition
 		/// Dispatches on the function name. For GetOCRText, HasValue is left unset when the
 		/// document is missing or empty, so the host sees no value instead of an empty string.
 		/// </summary>
-		private void EvaluateFunction(object sender, PlugIn.EvaluateFunctionEventArgs e)
+		private void EvaluateFunction(object sender, EvaluateFunctionEventArgs e)
 		{
 			if (string.Compare(e.FunctionName, STR_Func_GetOCRText, true) == 0)
 			{
@@ -595,7 +596,7 @@ namespace ScanToPDF.Plugin.OCRRecognition
 					}
 					else
 					{
-						ScanToPDFPage page = e.Document[pageCountOneBased];
+						ScanToPDFPage page = e.Document[pageCountOneBased - 1];
 						this.OCRProcessPage(engine, page, ocrRectangleArea, language, restrictionCharSet, patternMatch, true);
 					}
 				}
@@ -708,7 +709,7 @@ namespace ScanToPDF.Plugin.OCRRecognition
 			return pageCountOneBased;
 		}
 
-		private void DocumentProfileChanged(object sender, PlugIn.DocumentProfileEventArgs e)
+		private void DocumentProfileChanged(object sender, DocumentProfileEventArgs e)
 		{
 			// Enables the controls only when an engine exists and the plug-in is active for the
 			// new profile, then re-applies visibility.
@@ -1056,7 +1057,7 @@ namespace ScanToPDF.Plugin.OCRRecognition
 		// GetTasksToWaitFor is a synchronous event called either:
 		// 1. from CAPTURESTART to wait for each OCR task and finish OCRing before saving the file
 		// 2. from SAVECOMPLETED to let OCR tasks be performed while continuing saving.
-		private void GetTasksToWaitFor(object sender, PlugIn.GetTasksToWaitForEventArgs e)
+		private void GetTasksToWaitFor(object sender, GetTasksToWaitForEventArgs e)
 		{
 			// Early termination, or running as a service, makes the host wait for the tasks during
 			// capture; otherwise the tasks are handed over at save time and run on while the save
@@ -1080,7 +1081,7 @@ namespace ScanToPDF.Plugin.OCRRecognition
 			}
 		}
 
-		private void AsyncTaskError(object sender, PlugIn.AsyncTaskErrorEventArgs e)
+		private void AsyncTaskError(object sender, AsyncTaskErrorEventArgs e)
 		{
 			// Marks the task failure as handled so that the host goes on; the failure is only
 			// traced.
@@ -1281,23 +1282,20 @@ namespace ScanToPDF.Plugin.OCRRecognition
 
 							// Rotate each token
 							System.Drawing.PointF centerPt = ocrData.Page.CenterPoint;
-							// Each token's top-left corner is rotated about the page centre, its
-							// width and height are swapped for quarter turns, and its Angle is
-							// reset, because the tokens now describe an upright page.
+							// Each token's box is turned about the page centre (onto the turned
+							// page for quarter turns), and its Angle is reset, because the tokens
+							// now describe an upright page.
+							// A quarter turn swaps the page's sides, which moves its centre.
+							bool quarterTurn = ocrData.RequiredAutoRotation == System.Drawing.RotateFlipType.Rotate90FlipNone
+								|| ocrData.RequiredAutoRotation == System.Drawing.RotateFlipType.Rotate270FlipNone;
+							System.Drawing.SizeF centreShift = quarterTurn ? new System.Drawing.SizeF(centerPt.Y - centerPt.X, centerPt.X - centerPt.Y) : System.Drawing.SizeF.Empty;
 							foreach (OCRToken token in ocrData.TokenList)
 							{
-								// Rotate the position of the rectangle
-								System.Drawing.PointF ret = RotatePoint(token.Coordinates.Location, centerPt, angle);
+								// Rotate two opposite corners of the rectangle
+								System.Drawing.PointF ret = RotatePoint(token.Coordinates.Location, centerPt, angle) + centreShift;
+								System.Drawing.PointF opposite = RotatePoint(new System.Drawing.PointF(token.Coordinates.Right, token.Coordinates.Bottom), centerPt, angle) + centreShift;
 
-								// perform rotation on the size of the token
-								System.Drawing.SizeF tokenSize = token.Coordinates.Size;
-								if (ocrData.RequiredAutoRotation == System.Drawing.RotateFlipType.Rotate90FlipNone
-									|| ocrData.RequiredAutoRotation == System.Drawing.RotateFlipType.Rotate270FlipNone)
-								{
-									tokenSize = new System.Drawing.SizeF(tokenSize.Height, tokenSize.Width);
-								}
-
-								token.Coordinates = new System.Drawing.RectangleF(ret, tokenSize);
+								token.Coordinates = System.Drawing.RectangleF.FromLTRB(Math.Min(ret.X, opposite.X), Math.Min(ret.Y, opposite.Y), Math.Max(ret.X, opposite.X), Math.Max(ret.Y, opposite.Y));
 
 								//reset the angle
 								token.Angle = 0;
@@ -1533,7 +1531,7 @@ namespace ScanToPDF.Plugin.OCRRecognition
 						if (string.IsNullOrEmpty(evArgs.FileName)) // must have failed, try PDF
 						{
 							evArgs.FileName = ConvertFileForOCRAsPDF(evArgs.Page);
-							if (string.IsNullOrEmpty(evArgs.FileName))
+							if (!string.IsNullOrEmpty(evArgs.FileName))
 								evArgs.OCRRecognitionFlags |= OCRRecognitionFlag.UsePDFFormat;
 						}
 						evArgs.DeleteSourceFileAfterProcess = evArgs.FileName != null && System.IO.File.Exists(evArgs.FileName);

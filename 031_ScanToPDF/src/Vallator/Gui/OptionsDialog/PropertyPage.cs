@@ -11,6 +11,8 @@ namespace Vallator.Gui.OptionsDialog
     {
         public bool IsInit { get; set; }
         public bool IsUpToDateOnLanguage { get; set; }
+        /// <summary>Whether the page belongs to a plug-in that can be taken out of the program.</summary>
+        public bool Removable { get; set; }
         public virtual string DisplayName { get { return this.Text; } }
         public virtual void OnInit() { }
         public virtual void OnSetActive() { }
