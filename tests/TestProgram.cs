@@ -17,6 +17,7 @@ namespace ScanToPDF.Tests
         {
             Folder = Path.Combine(Path.GetTempPath(), "ScanToPDFTests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
+            NoOptionalModulesOnFirstRun();
             Core = new ScanToPDFCore(ScanToPDFMode.ProgramFirstInstance, args);
             Core.Silent = true;
             MainFrame = new MainFrame(Core, null);
@@ -62,11 +63,29 @@ namespace ScanToPDF.Tests
         }
 
         /// <summary>
+        /// The program enables every optional module on its first run; the tests enable those they need (EnablePlugIns).
+        /// </summary>
+        public static void NoOptionalModulesOnFirstRun()
+        {
+            string appSettings = Path.Combine(CommonFolder, "ScanToPDFAppSettings.xml");
+            if (!File.Exists(appSettings))
+            {
+                Directory.CreateDirectory(CommonFolder);
+                new AppSettings(null).SaveToXMLFile(appSettings);
+            }
+        }
+
+        private static string CommonFolder
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ScanToPDFCore.ProductName); }
+        }
+
+        /// <summary>
         /// Keeps the program's settings folders as they are until the snapshot is disposed.
         /// </summary>
         public static PlugIns.SettingsSnapshot KeepSettings()
         {
-            string common = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ScanToPDFCore.ProductName);
+            string common = CommonFolder;
             string user = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ScanToPDFCore.ProductName);
             return new PlugIns.SettingsSnapshot(common, user);
         }
@@ -81,6 +100,24 @@ namespace ScanToPDF.Tests
                 setup.Core.AppSettings.PlugInPaths = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(names, n => Path.Combine("PlugIns", n + ".xtm")));
                 setup.Core.SaveSettings();
             }
+        }
+
+        /// <summary>
+        /// Starts the program (with the command line given) with the optional module enabled and the plug-in's settings
+        /// read from the XML given (its element's content, as the settings file holds it), when there is one.
+        /// </summary>
+        public static TestProgram WithPlugIn(string name, string settings = null, params string[] args)
+        {
+            EnablePlugIns(name);
+            TestProgram program = new TestProgram(args);
+            Xunit.Assert.True(program.Core.PlugInCollection[name].Loaded);
+            if (settings != null)
+            {
+                System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+                xml.LoadXml("<" + name + ">" + settings + "</" + name + ">");
+                ((dynamic)program.Core.PlugInCollection[name].ActivatedInstance).PlugInSettings.ImportFromXmlElement(xml, xml.DocumentElement);
+            }
+            return program;
         }
 
         public void Dispose()

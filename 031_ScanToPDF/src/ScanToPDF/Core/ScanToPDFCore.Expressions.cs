@@ -44,17 +44,20 @@ namespace ScanToPDF.Core
 
         public ExpressionParser GetExpressionParser(string expression)
         {
-            return new ExpressionParser(this, expression, null);
+            return GetExpressionParser(expression, (List<IScanToPDFValueCollection>)null);
         }
 
         public ExpressionParser GetExpressionParser(string expression, IScanToPDFValueCollection localVariables)
         {
-            return new ExpressionParser(this, expression, new List<IScanToPDFValueCollection> { localVariables });
+            return GetExpressionParser(expression, new List<IScanToPDFValueCollection> { localVariables });
         }
 
+        /// <summary>
+        /// A parser of the expression; while a document is saved, that document is its contextual document.
+        /// </summary>
         public ExpressionParser GetExpressionParser(string expression, List<IScanToPDFValueCollection> localVariables)
         {
-            return new ExpressionParser(this, expression, localVariables);
+            return new ExpressionParser(this, expression, localVariables) { ContextualDocument = CurrentOutputDocument };
         }
 
         /// <summary>
@@ -63,6 +66,17 @@ namespace ScanToPDF.Core
         public bool ExpandVariableExpression(string expression, out string result)
         {
             return GetExpressionParser(expression).TryParseExpression(out result);
+        }
+
+        /// <summary>
+        /// The value of the variable for the page (its own variables, the global ones, the plug-ins'); null when it has none.
+        /// </summary>
+        public object GetVariableValueFromPage(ScanToPDFPage page, string variableName)
+        {
+            ExpressionParser parser = GetExpressionParser(variableName);
+            parser.ContextualPage = page;
+            object value;
+            return parser.TryParseValue(out value) ? value : null;
         }
 
         private static readonly Regex identifierRegex = new Regex(@"^[A-Za-z_][A-Za-z0-9_]*$");

@@ -31,9 +31,28 @@ namespace ScanToPDF.Core
         public event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         public event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         public event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
+        public event EventHandler<DocumentOperationEventArgs> plugInDocumentOperation;
 
         /// <summary>
-        /// Save, Send, Save selected (the saved pages leave the batch), Save selected and retain (the batch stays whole).
+        /// The output formats the Save dialog may offer, with the language keys of their file filters.
+        /// </summary>
+        private static readonly KeyValuePair<OutputFormat, string>[] OutputFormatFilters =
+        {
+            new KeyValuePair<OutputFormat, string>(OutputFormat.Pdf, "OutputFormat.Filter.PDF"),
+            new KeyValuePair<OutputFormat, string>(OutputFormat.Tiff, "OutputFormat.Filter.TIFF"),
+            new KeyValuePair<OutputFormat, string>(OutputFormat.Jpeg, "OutputFormat.Filter.JPEG"),
+            new KeyValuePair<OutputFormat, string>(OutputFormat.Png, "OutputFormat.Filter.PNG"),
+            new KeyValuePair<OutputFormat, string>(OutputFormat.Bmp, "OutputFormat.Filter.BMP"),
+        };
+
+        /// <summary>
+        /// The output document being saved, from its naming to its sending; null between saves.
+        /// </summary>
+        public ScanToPDFDocument CurrentOutputDocument { get; private set; }
+
+        /// <summary>
+        /// Save, Send, Print (saved, then printed by a plug-in), Save selected (the saved pages leave the batch), Save selected
+        /// and retain (the batch stays whole).
         /// </summary>
         public bool Save(ScanToPDFCommand command)
         {
@@ -47,13 +66,14 @@ namespace ScanToPDF.Core
             }
             else
                 pages = CapturedPageCollection.ToList();
-            return SavePages(pages, command == ScanToPDFCommand.Send || command == ScanToPDFCommand.ScanAndSend,
+            return SavePages(pages, command == ScanToPDFCommand.Send || command == ScanToPDFCommand.ScanAndSend || OutputProperties.ShouldPrint,
                 selected, command == ScanToPDFCommand.SaveSelectedRetain);
         }
 
         /// <summary>
-        /// Saves the pages given (all of the batch, or a selection); true when every document was saved. After the save the
-        /// batch is cleared, or only the saved pages leave it (selected), or it stays whole (retain).
+        /// Saves the pages given (all of the batch, or a selection); true when every document was saved. The files that a
+        /// plug-in marked temporary are deleted at the end. After the save the batch is cleared, or only the saved pages
+        /// leave it (selected), or it stays whole (retain).
         /// </summary>
         public bool SavePages(IList<ScanToPDFPage> pages, bool send, bool selected, bool retain)
         {
@@ -75,6 +95,13 @@ namespace ScanToPDF.Core
                 }
                 WaitForPlugInTasks(EventTriggerId.OnSaving);
                 WaitForPlugInTasks(EventTriggerId.FileLoad);
+                if (!selected)
+                {
+                    // the batch is saved in the order a plug-in may have given it meanwhile (a sort before save)
+                    ScanToPDFDocument ordered = new ScanToPDFDocument(this);
+                    ordered.AddRange(CapturedPageCollection.Where(batch.Contains));
+                    batch.ReplacePages(ordered);
+                }
                 DocumentBatchEventArgs separation = new DocumentBatchEventArgs(this, batch);
                 separation.EventTriggerId = EventTriggerId.BatchSeparation;
                 SeparateOutputDocuments(separation);
@@ -82,6 +109,7 @@ namespace ScanToPDF.Core
                 {
                     if (document.IncludedPageCount == 0)
                         continue;
+                    CurrentOutputDocument = document;
                     SaveCancellationReason reason = SaveDocument(document, send);
                     if (reason != SaveCancellationReason.None)
                     {
@@ -94,11 +122,12 @@ namespace ScanToPDF.Core
             }
             finally
             {
+                CurrentOutputDocument = null;
                 ResetStateToIdleOrWaitingForSave();
             }
             TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this), EventTriggerId.EndOfSaveBatch);
-            if (DocumentSavedCollection.Count > 0)
-                LastOutputFilePath = DocumentSavedCollection[DocumentSavedCollection.Count - 1].OutputFilePath;
+            foreach (ScanToPDFDocument document in DocumentSavedCollection.Where(d => d.OutputFilePathIsTemporary))
+                document.DeleteOutputFile();
             if (complete && !retain)
             {
                 if (selected)
@@ -136,7 +165,7 @@ namespace ScanToPDF.Core
                 return SaveCancellationReason.PlugInCancelled;
             if (!pathArgs.JobDoneByPlugIn || string.IsNullOrEmpty(document.OutputFilePath))
             {
-                document.OutputFilePath = AskOutputPath(saveOptions.DefaultFolder);
+                document.OutputFilePath = AskOutputPath(saveOptions.DefaultFolder, document.AllowedOutputFormats);
                 if (string.IsNullOrEmpty(document.OutputFilePath))
                     return SaveCancellationReason.UserCancelled;
             }
@@ -153,7 +182,12 @@ namespace ScanToPDF.Core
                 return SaveCancellationReason.UserCancelled;
 
             BuildOutputDocumentEventArgs build = new BuildOutputDocumentEventArgs(this, document);
+            build.StampIt = ScanToPDFLicence.IsInvalid || ScanToPDFLicence.HasUnlicensedModules;
+            build.ProductionStamp = Localiser.ResourceString("Licence.ProductionStamp");
             TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.OutputFileSave);
+            if (!build.Cancel && !build.JobDoneByPlugIn)
+                TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, document.OutputFormat == OutputFormat.Pdf ? EventTriggerId.SinglePagePDF
+                    : document.OutputFormat == OutputFormat.Tiff ? EventTriggerId.SaveFileWorkerTIF : EventTriggerId.SaveFileWorkerImages);
             if (!build.Cancel && !build.JobDoneByPlugIn)
                 TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.EtBuildOutputDocument_Output);
             if (build.Cancel)
@@ -171,8 +205,10 @@ namespace ScanToPDF.Core
                         return reason;
                 }
             }
+            TriggerSpecificPlugInEvent("plugInBuildOutputDocument", build, EventTriggerId.FormatPages);
 
             DocumentSavedCollection.Add(document);
+            LastOutputFilePath = document.OutputFilePath;
             TriggerSpecificPlugInEvent("plugInDocumentSaved", new DocumentJobEventArgs(this, document), EventTriggerId.DocumentSaved);
             if (send)
                 SendDocument(document);
@@ -180,9 +216,10 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
-        /// The Save dialog on the default folder; null when the user cancels or there is no window to ask.
+        /// The Save dialog on the default folder, offering the output formats allowed; null when the user cancels or
+        /// there is no window to ask.
         /// </summary>
-        private string AskOutputPath(string defaultFolder)
+        private string AskOutputPath(string defaultFolder, OutputFormat allowedFormats)
         {
             if (ScanToPDFUI == null || !ScanToPDFUI.HasUI || Silent)
                 return null;
@@ -190,8 +227,9 @@ namespace ScanToPDF.Core
             {
                 using (SaveFileDialog dialog = new SaveFileDialog())
                 {
-                    dialog.Filter = "PDF (*.pdf)|*.pdf";
-                    dialog.DefaultExt = "pdf";
+                    dialog.Filter = string.Join("|", OutputFormatFilters.Where(f => (allowedFormats & f.Key) != 0)
+                        .Select(f => Localiser.ResourceString(f.Value)));
+                    dialog.AddExtension = true;
                     dialog.InitialDirectory = defaultFolder;
                     dialog.OverwritePrompt = false;
                     return dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;
@@ -225,14 +263,16 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
-        /// A plug-in sends the saved file, else the mail client gets it (mailto) when the preferences ask for it.
+        /// A plug-in sends (or prints, when OutputProperties.ShouldPrint) the saved file, else the mail client gets it
+        /// (mailto) when the preferences ask for it and it isn't a print.
         /// </summary>
         private void SendDocument(ScanToPDFDocument document)
         {
             DocumentDialogEventArgs sendArgs = new DocumentDialogEventArgs(this, document);
             TriggerSpecificPlugInEvent("plugInDocumentSend", sendArgs, EventTriggerId.DocumentSend);
             MainFrame frame = ScanToPDFUI as MainFrame;
-            if (!sendArgs.JobDoneByPlugIn && !sendArgs.Cancel && CoreSettings.CapturePreferences.LaunchMailClient && frame != null)
+            if (!sendArgs.JobDoneByPlugIn && !sendArgs.Cancel && CoreSettings.CapturePreferences.LaunchMailClient && frame != null
+                && !OutputProperties.ShouldPrint)
                 frame.SendEmailUsingMailto(string.Empty, document.OutputFileName, string.Empty, new[] { document.OutputFilePath });
         }
 
@@ -244,18 +284,17 @@ namespace ScanToPDF.Core
             GetTasksToWaitForEventArgs tasks = new GetTasksToWaitForEventArgs(this);
             TriggerSpecificPlugInEvent("plugInGetTasksToWaitFor", tasks, eventTriggerId);
             Task[] pending = tasks.Tasks.Where(t => t != null).ToArray();
-            if (pending.Length == 0)
-                return;
             try
             {
                 Task.WaitAll(pending);
             }
-            catch (AggregateException) when (tasks.AsyncTaskErrorEventHandler != null)
+            catch (AggregateException ex)
             {
-                foreach (Task task in pending.Where(t => t.IsFaulted))
+                foreach (Exception inner in ex.Flatten().InnerExceptions)
                 {
-                    AsyncTaskErrorEventArgs error = new AsyncTaskErrorEventArgs(this, task.Exception.GetBaseException());
-                    tasks.AsyncTaskErrorEventHandler(this, error);
+                    AsyncTaskErrorEventArgs error = new AsyncTaskErrorEventArgs(this, inner);
+                    if (tasks.AsyncTaskErrorEventHandler != null)
+                        tasks.AsyncTaskErrorEventHandler(this, error);
                     if (!error.Handled)
                         throw;
                 }

@@ -26,5 +26,23 @@ namespace ScanToPDF.Plugin
         public Color TransparencyColorStart { get; set; }
 
         public Color TransparencyColorEnd { get; set; }
+
+        /// <summary>
+        /// Whether the page images carry the product stamp (the trial is over or the licence is invalid).
+        /// </summary>
+        public bool StampIt { get; set; }
+
+        /// <summary>
+        /// The text of the product stamp.
+        /// </summary>
+        public string ProductionStamp { get; set; }
+
+        /// <summary>
+        /// Arguments for another build with the same settings (producer, transparency, stamp) and document.
+        /// </summary>
+        public BuildOutputDocumentEventArgs Copy()
+        {
+            return (BuildOutputDocumentEventArgs)MemberwiseClone();
+        }
     }
 }

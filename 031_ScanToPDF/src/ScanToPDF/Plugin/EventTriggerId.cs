@@ -62,9 +62,43 @@ namespace ScanToPDF.Plugin
         DocumentOpenedForScanning = CreateMainWindow,
         /// <summary>Plug-in work to finish while capturing (older settings' name): <see cref="OnCapturing"/>.</summary>
         OnScanStarted = OnCapturing,
+        BeforeResumeBatch,
+        AfterResumeBatch,
+        BeginBatch,
+        EndBatch,
+        VisualisationPreparation,
+        Workflow_Automation,
+        AtStartOfAcquisition,
+        BuildThumbnailMenu = FileListContextMenuClick,
+        SinglePagePDF,
+        SaveFileWorkerTIF,
+        SaveFileWorkerImages,
+        FormatPages,
+        BeforeAppendOperation,
+        FileImport,
+        RequestMainWindowState,
+        RequestDocumentObjectState,
+        RequestToolbarState,
+        CloseMainWindow,
+        /// <summary>No trigger: <see cref="None"/> under another name.</summary>
+        UnSpecified = None,
+        /// <summary>The saved document is sent (or printed): <see cref="DocumentSend"/> under another name.</summary>
+        DocumentPrint = DocumentSend,
         DOCUMENT_PROFILE_MANAGEMENT_CREATE = DocumentProfileCreate,
         DOCUMENT_PROFILE_MANAGEMENT_COPY = DocumentProfileCopy,
         DOCUMENT_PROFILE_MANAGEMENT_RENAME = DocumentProfileRename,
         DOCUMENT_PROFILE_MANAGEMENT_DELETE = DocumentProfileDelete,
+        /// <summary>The main window's user interface is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildUI = CreateMainWindow,
+        /// <summary>The plug-ins load the current profile's settings: <see cref="ParameratersLoad"/> under another name.</summary>
+        DocumentProfileLoad = ParameratersLoad,
+        /// <summary>The settings are loaded after the command line is known: <see cref="ParameratersLoad"/> under another name.</summary>
+        CommandLineLoad = ParameratersLoad,
+        UILanguageChanged,
+        /// <summary>The application state changed (plugInUpdateUIState): <see cref="UpdateUIState"/> under another name.</summary>
+        UIActivationChanged = UpdateUIState,
+        /// <summary>The main window is built and the plug-ins loaded: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildUIAfterLoad = CreateMainWindow,
+        FileBatchLoadComplete,
     }
 }

@@ -17,10 +17,10 @@ namespace ScanToPDF.Plugin
 
         public List<Task> Tasks { get; private set; }
 
-        /// <summary>Whether the core may drop the tasks once waited for (the plug-in keeps no list of them).</summary>
+        /// <summary>Whether the plug-in's own list of tasks is emptied once they are handed over.</summary>
         public bool AutoClear { get; set; }
 
-        /// <summary>Told of each task that ends with an exception.</summary>
+        /// <summary>Told of each handed task that fails; a failure it leaves unhandled stops the work waiting.</summary>
         public EventHandler<AsyncTaskErrorEventArgs> AsyncTaskErrorEventHandler { get; set; }
     }
 }

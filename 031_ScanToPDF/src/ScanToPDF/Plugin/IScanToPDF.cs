@@ -60,6 +60,7 @@ namespace ScanToPDF.Plugin
         event EventHandler<ImageEventArgs> plugInFileCapture;
         event EventHandler<ImageCaptureEventArgs> plugInCaptureStart;
         event EventHandler<ClonePageEventArgs> plugInClonePage;
+        event EventHandler<Vallator.Win32.StatusDocumentJobEventArgs> plugInCaptureComplete;
         /// <summary>Cancelled when the capture under way is stopped.</summary>
         System.Threading.CancellationToken CancellationToken { get; }
         event EventHandler<MessageEventArgs> plugInMessage;
@@ -80,10 +81,25 @@ namespace ScanToPDF.Plugin
         event EventHandler<EvaluateFunctionEventArgs> plugInEvaluateFunction;
         event EventHandler<ActivationEventArgs> plugInGetActivationKey;
         event EventHandler<ButtonClickEventArgs> plugInButtonClick;
+        event EventHandler<StartOfSaveBatchEventArgs> plugInStartOfSaveBatch;
         event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
         event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
+        event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
+        event EventHandler<DocumentDialogEventArgs> plugInDocumentSend;
+        event EventHandler<ImportFileEventArgs> plugInFileImport;
+        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        OutputProperties OutputProperties { get; }
+        event EventHandler<DocumentJobEventArgs> plugInGetPossibleOutputFileFormats;
+        ScanToPDFDocument CreateEmptyDocument();
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
+        event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
+        event EventHandler<GetNextPageToDisplayEventArgs> plugInGetNextPageToDisplay;
+        event EventHandler<DocumentProductionEventArgs> plugInResolveAppendSituation;
+        event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
+        event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
+        object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
+        bool ComputeBlankPages { get; set; }
     }
 }

@@ -14,5 +14,8 @@ namespace ScanToPDF.Plugin
         YesNoWarning,
         Cancel,
         OkCancel,
+        WarningWithoutBell,
+        Ok,
+        YesNo,
     }
 }

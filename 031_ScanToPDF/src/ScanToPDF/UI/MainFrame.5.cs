@@ -60,6 +60,8 @@ namespace ScanToPDF.UI
 			{
 				menuSave.Enabled = menuSend.Enabled = menuAbandonBatch.Enabled = scanToPDFCore.CapturedPageCollection.Count > 0;
 				menuViewLastSavedFile.Enabled = File.Exists(scanToPDFCore.LastOutputFilePath);
+				UIState.AllowViewLastSavedFile = menuViewLastSavedFile.Enabled;
+				RaiseUIEvent("plugInUpdateUIState", EventTriggerId.RequestDocumentObjectState);
 			};
 			menuView.DropDownOpening += (sender, e) => RefreshDeviceUIIcon();
 
@@ -176,6 +178,7 @@ namespace ScanToPDF.UI
 				using (optionsForm)
 					optionsForm.ShowDialog(this);
 				optionsForm = null;
+				RefreshClientUI();
 			}
 		}
 
@@ -352,15 +355,24 @@ namespace ScanToPDF.UI
 			SetUIPreferences();
 			SetUIItemsVisibility();
 			toolBar.Visible = true;
-			RefreshDeviceUIIcon();
+			RefreshClientUI();
 			ProcessCommandLineArguments(scanToPDFCore.CommandLineArguments);
 			CreateClientAreaPanel();
 			RaiseUIEvent("plugInBuildUI", EventTriggerId.CreateMainWindow);
+			RaiseUIEvent("plugInBuildUI", EventTriggerId.RequestDocumentObjectState);
+			BuildSaveButtonMenu();
+			scanToPDFCore.TriggerSpecificPlugInEvent("plugInLoadLanguageDependentResources", new LanguageEventArgs(scanToPDFCore, scanToPDFCore.Localiser), EventTriggerId.Default);
 			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.UpdateUIState);
+			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.AtStartOfAcquisition);
 			Application.Idle += new EventHandler(Application_Idle);
 			Shown += (sender, e) =>
 			{
-				scanToPDFCore.GetActivationKeyFromPlugIns(EventTriggerId.LoadDocument);
+				// A plug-in that can't license the program (floating licence refused) ends it, as File > Exit does.
+				if (!scanToPDFCore.GetActivationKeyFromPlugIns(EventTriggerId.LoadDocument))
+				{
+					(TabbedMainFrameParent ?? (Form)this).Close();
+					return;
+				}
 				if (!scanToPDFCore.Silent)
 				{
 					// A modal dialog disables the splash, and Mono ignores Close on a disabled form: close it first.
@@ -370,6 +382,18 @@ namespace ScanToPDF.UI
 				}
 			};
 			started = true;
+		}
+
+		/// <summary>
+		/// Lets the plug-ins add to the Save button's menu (RequestToolbarState) and make another release command the
+		/// button's own (RequestMainWindowState).
+		/// </summary>
+		void BuildSaveButtonMenu()
+		{
+			scanToPDFCore.TriggerSpecificPlugInEvent("plugInBuildMenu", new BuildMenuEventArgs(scanToPDFCore, tbSaveButton.DropDownItems), EventTriggerId.RequestToolbarState);
+			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.RequestMainWindowState);
+			if (UIState.DefaultRelease != ScanToPDFCommand.None)
+				tbSaveButton.Tag = UIState.DefaultRelease;
 		}
 
 		void Application_Idle(object sender, EventArgs e)
@@ -428,6 +452,9 @@ namespace ScanToPDF.UI
 
 		void RefreshClientUI()
 		{
+			UseRefreshEcoMode = scanToPDFCore.CoreSettings.CapturePreferences.UseRefreshEcoMode;
+			capturedPagesThumbnailList.AllowDropFile = scanToPDFCore.CoreSettings.CapturePreferences.AllowImageFileDrop;
+			capturedPagesThumbnailList.AllowDrop = true; // the pages are still moved by dragging
 			if (SecondaryView != null)
 				documentViewPage.BuildDocumentList(UICommand.RefreshSubscribers);
 			SetUIItemsVisibility();

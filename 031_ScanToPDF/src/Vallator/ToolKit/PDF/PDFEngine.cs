@@ -31,5 +31,15 @@ namespace Vallator.ToolKit.PDF
             }
             return File.Exists(path);
         }
+
+        public static double InchesToPoints(double inches)
+        {
+            return inches * 72.0;
+        }
+
+        public static double PointsToInches(double points)
+        {
+            return points / 72.0;
+        }
     }
 }
