@@ -173,6 +173,7 @@ namespace ScanToPDF.Core
                 ResetStateToIdleOrWaitingForSave();
             }
             WaitForPlugInTasks(EventTriggerId.PostCapture);
+            WaitForPlugInTasks(EventTriggerId.OnCapturing);
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
             SaveAfterCapture(captured);
@@ -195,6 +196,7 @@ namespace ScanToPDF.Core
                 ResetStateToIdleOrWaitingForSave();
             }
             WaitForPlugInTasks(EventTriggerId.PostCapture);
+            WaitForPlugInTasks(EventTriggerId.OnCapturing);
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
             SaveAfterCapture(captured);

@@ -93,6 +93,7 @@ namespace ScanToPDF.Core
                     SaveCancelled(batch, SaveCancellationReason.PlugInCancelled);
                     return false;
                 }
+                WaitForPlugInTasks(EventTriggerId.OnSaving);
                 WaitForPlugInTasks(EventTriggerId.FileLoad);
                 if (!selected)
                 {

@@ -62,6 +62,8 @@ namespace ScanToPDF.Plugin
         StartDocument,
         PageDone,
         EndDocument,
+        OnCapturing,
+        OnSaving,
         BeforeResumeBatch,
         AfterResumeBatch,
         BeginBatch,
@@ -81,6 +83,10 @@ namespace ScanToPDF.Plugin
         CloseMainWindow,
         UILanguageChanged,
         FileBatchLoadComplete,
+        /// <summary>The main window is built and ready for capture: <see cref="CreateMainWindow"/> under another name.</summary>
+        DocumentOpenedForScanning = CreateMainWindow,
+        /// <summary>Plug-in work to finish while capturing (older settings' name): <see cref="OnCapturing"/>.</summary>
+        OnScanStarted = OnCapturing,
         /// <summary>The main window's user interface is built: <see cref="CreateMainWindow"/> under another name.</summary>
         BuildUIView = CreateMainWindow,
         /// <summary>The context menu of the page thumbnails: <see cref="FileListContextMenuClick"/> under another name.</summary>

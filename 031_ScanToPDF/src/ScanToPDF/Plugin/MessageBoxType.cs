@@ -17,6 +17,7 @@ namespace ScanToPDF.Plugin
         Warning,
         YesNoWarning,
         Cancel,
+        OkCancel,
         WarningWithoutBell,
         Ok,
         YesNo,
