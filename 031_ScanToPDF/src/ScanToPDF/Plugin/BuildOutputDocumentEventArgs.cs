@@ -36,5 +36,13 @@ namespace ScanToPDF.Plugin
         /// The text of the product stamp.
         /// </summary>
         public string ProductionStamp { get; set; }
+
+        /// <summary>
+        /// Arguments for another build with the same settings (producer, transparency, stamp) and document.
+        /// </summary>
+        public BuildOutputDocumentEventArgs Copy()
+        {
+            return (BuildOutputDocumentEventArgs)MemberwiseClone();
+        }
     }
 }

@@ -64,6 +64,20 @@ namespace ScanToPDF.Plugin
         Workflow_Automation,
         AtStartOfAcquisition,
         BuildThumbnailMenu = FileListContextMenuClick,
+        SinglePagePDF,
+        SaveFileWorkerTIF,
+        SaveFileWorkerImages,
+        FormatPages,
+        BeforeAppendOperation,
+        FileImport,
+        RequestMainWindowState,
+        RequestDocumentObjectState,
+        RequestToolbarState,
+        CloseMainWindow,
+        /// <summary>No trigger: <see cref="None"/> under another name.</summary>
+        UnSpecified = None,
+        /// <summary>The saved document is sent (or printed): <see cref="DocumentSend"/> under another name.</summary>
+        DocumentPrint = DocumentSend,
         DOCUMENT_PROFILE_MANAGEMENT_CREATE = DocumentProfileCreate,
         DOCUMENT_PROFILE_MANAGEMENT_COPY = DocumentProfileCopy,
         DOCUMENT_PROFILE_MANAGEMENT_RENAME = DocumentProfileRename,
@@ -80,5 +94,7 @@ namespace ScanToPDF.Plugin
         /// <summary>The main window is built and the plug-ins loaded: <see cref="CreateMainWindow"/> under another name.</summary>
         BuildUIAfterLoad = CreateMainWindow,
         FileBatchLoadComplete,
+        /// <summary>A captured page is handed to the plug-ins before it joins the batch: <see cref="PoolImages"/> under another name.</summary>
+        BitmapChanging = PoolImages,
     }
 }

@@ -23,8 +23,10 @@ namespace Vallator.Parsers
     /// case) and &amp;&amp; (and), || (or). A script is statements separated by ; or line ends: an assignment
     /// <c>Name = expression</c> (written to the global variables) or an expression.
     /// Variables are looked up in the local collections, the contextual page's variables, the global variables, the
-    /// plug-ins (plugInGetVariableValue), then the built-in OutputFilePath, ImportFilePath (the file the page was imported from) and DocumentProfileName (the current profile); functions among the built-in
-    /// GetFileNameWithoutExtension, the defined functions (their delegate, else plugInEvaluateFunction) and the plug-ins.
+    /// plug-ins (plugInGetVariableValue, with the contextual document, else the batch), then the built-in OutputFilePath,
+    /// ImportFilePath (the file the page was imported from) and DocumentProfileName (the current profile); functions among
+    /// the built-in GetFileNameWithoutExtension, the defined functions (their delegate, else plugInEvaluateFunction) and
+    /// the plug-ins.
     /// </summary>
     public class ExpressionParser
     {
@@ -290,7 +292,7 @@ namespace Vallator.Parsers
                 return true;
             }
             GetVariableValueEventArgs args = new GetVariableValueEventArgs(ScanToPDFInstance, name);
-            args.Document = ContextualDocument;
+            args.Document = ContextualDocument ?? ScanToPDFInstance.CapturedPageCollection;
             args.Page = ContextualPage;
             ScanToPDFInstance.TriggerSpecificPlugInEvent("plugInGetVariableValue", this, args, EventTriggerId.PlugIn);
             if (args.HasValue)
@@ -298,18 +300,20 @@ namespace Vallator.Parsers
                 value = args.Value;
                 return true;
             }
-            if (string.Equals(name, "OutputFilePath", StringComparison.OrdinalIgnoreCase))
+            // The built-in variables are read with or without the % signs (%DocumentProfileName%).
+            string builtIn = name.Trim('%');
+            if (string.Equals(builtIn, "OutputFilePath", StringComparison.OrdinalIgnoreCase))
             {
                 value = ContextualDocument != null && !string.IsNullOrEmpty(ContextualDocument.OutputFilePath)
                     ? ContextualDocument.OutputFilePath : ScanToPDFInstance.LastOutputFilePath;
                 return true;
             }
-            if (string.Equals(name, "ImportFilePath", StringComparison.OrdinalIgnoreCase) && ContextualPage != null)
+            if (string.Equals(builtIn, "ImportFilePath", StringComparison.OrdinalIgnoreCase) && ContextualPage != null)
             {
                 value = ContextualPage.ImportFilePath ?? string.Empty;
                 return true;
             }
-            if (string.Equals(name, "DocumentProfileName", StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(builtIn, "DocumentProfileName", StringComparison.OrdinalIgnoreCase))
             {
                 value = ScanToPDFInstance.DocumentProfile;
                 return true;
@@ -361,7 +365,7 @@ namespace Vallator.Parsers
             if (ScanToPDFInstance == null)
                 throw new ExpressionException("Unknown function: " + name);
             EvaluateFunctionEventArgs args = new EvaluateFunctionEventArgs(ScanToPDFInstance, name, parameters);
-            args.Document = ContextualDocument;
+            args.Document = ContextualDocument ?? ScanToPDFInstance.CapturedPageCollection;
             args.CurrentPage = ContextualPage;
             ScanToPDFInstance.TriggerSpecificPlugInEvent("plugInEvaluateFunction", this, args, EventTriggerId.PlugIn);
             if (args.HasValue)
