@@ -61,7 +61,7 @@ namespace ScanToPDF.Tests.SMTPMailer
             using (TestProgram.KeepSettings())
             {
                 string name = "scan" + Guid.NewGuid().ToString("N").Substring(0, 8);
-                byte[] pdf = StartAndSave(name, "GetFileNameWithoutExtension(OutputFilePath) <> 'other'");
+                byte[] pdf = StartAndSave(name, "GetFileNameWithoutExtension(OutputFilePath) != 'other'");
 
                 string message = Received("Scan " + name);
                 Assert.NotNull(message);
