@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Drawing;
 using ScanToPDF;
-using ScanToPDF.Master;
 using ScanToPDF.Plugin;
 using ScanToPDF.Plugin.DynaCode;
 using Vallator.ToolKit;

@@ -65,6 +65,17 @@ namespace ScanToPDF.Core
             return GetExpressionParser(expression).TryParseExpression(out result);
         }
 
+        /// <summary>
+        /// The value of the variable as an expression sees it for that document (null when it has none).
+        /// </summary>
+        public object GetVariableValueFromDocument(ScanToPDFDocument document, string variableName)
+        {
+            ExpressionParser parser = GetExpressionParser("%" + variableName + "%");
+            parser.ContextualDocument = document;
+            object value;
+            return parser.TryParseValue(out value) ? value : null;
+        }
+
         private static readonly Regex identifierRegex = new Regex(@"^[A-Za-z_][A-Za-z0-9_]*$");
 
         /// <summary>

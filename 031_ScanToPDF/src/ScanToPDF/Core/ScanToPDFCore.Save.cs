@@ -95,7 +95,7 @@ namespace ScanToPDF.Core
             {
                 ResetStateToIdleOrWaitingForSave();
             }
-            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this), EventTriggerId.EndOfSaveBatch);
+            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this) { Document = DocumentSavedCollection.Count > 0 ? DocumentSavedCollection[DocumentSavedCollection.Count - 1] : null }, EventTriggerId.EndOfSaveBatch);
             if (DocumentSavedCollection.Count > 0)
                 LastOutputFilePath = DocumentSavedCollection[DocumentSavedCollection.Count - 1].OutputFilePath;
             if (complete && !retain)

@@ -256,6 +256,13 @@ namespace ScanToPDF.Core
         public event EventHandler<CaptureImportSourceEventArgs> plugInGetImportSource;
         public event EventHandler<MessageEventArgs> plugInMessage;
         public event EventHandler<SyntaxEventArgs> plugInGetSyntax;
+        public event EventHandler<ImageEventArgs> plugInScannedDib;
+        public event EventHandler<ImageEventArgs> plugInPageAnalysis;
+        public event EventHandler<ScanToPDFCancelBaseEventArgs> plugInApplicationTermination;
+        public event EventHandler<DocumentJobEventArgs> plugInDocumentSupervision;
+        public event EventHandler<DecideOnDocumentProfileEventArgs> plugInDecideOnDocumentProfile;
+        public event EventHandler<LoadLanguageResourceManagersEventArgs> plugInLoadLanguageResourceManagers;
+        public event EventHandler<RunScriptEventArgs> plugInRunDynamicCode;
 
         /// <summary>
         /// Raises the core event of that name with the arguments given, marked with the trigger.

@@ -9,5 +9,8 @@ namespace ScanToPDF.Plugin
             : base(scanToPDFInstance)
         {
         }
+
+        /// <summary>The last document saved.</summary>
+        public ScanToPDFDocument Document { get; set; }
     }
 }

@@ -13,5 +13,6 @@ namespace ScanToPDF.Plugin
         YesNo = 4,
         RetryCancel = 5,
         YesCancel = 1,
+        Yes = YesNo,
     }
 }

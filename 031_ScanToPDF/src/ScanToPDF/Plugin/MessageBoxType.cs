@@ -13,5 +13,6 @@ namespace ScanToPDF.Plugin
         Warning,
         YesNoWarning,
         Cancel,
+        YesNo,
     }
 }

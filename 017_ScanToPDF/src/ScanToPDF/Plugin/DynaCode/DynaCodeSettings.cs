@@ -1,11 +1,8 @@
 using System.Xml;
 using System.Windows.Forms;
 using ScanToPDF;
-using ScanToPDF.Master;
 using ScanToPDF.Plugin;
 using ScanToPDF.UI;
-using ScanToPDF.Controls;
-using ScanToPDF.Dialogs;
 
 namespace ScanToPDF.Plugin.DynaCode
 	{

@@ -7,12 +7,9 @@ using System.Windows.Forms;
 using System.IO;
 
 using Vallator.Win32;
-using Vallator.Batch.Schamas.Profile;
 using Vallator.ToolKit.DynaCode;
-using ScanToPDF.UI.Settings;
 using ScanToPDF.UI;
 
-using ScanToPDF.Batch.Schemas.Profile;
 using Vallator.Gui.CodeIDE;
 #endregion
 
@@ -80,7 +77,7 @@ namespace ScanToPDF.Plugin.DynaCode {
 		// Triggered when document is being built in memory
 		private EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument = null;
 
-		private EventHandler<Vallator.Core.Localisation.LanguageEventArgs> plugInLoadLanguageDependentResources = null;
+		private EventHandler<LanguageEventArgs> plugInLoadLanguageDependentResources = null;
 
 		/// <summary>
 		/// Defines an event used to broadcast on document profile changes
@@ -322,7 +319,7 @@ namespace ScanToPDF.Plugin.DynaCode {
 			                                                            EventTriggerId.StartOfSave.ToString());
 			plugInEndOfSaveBatch =
 			    (EventHandler<EndOfSaveBatchEventArgs>)this.HookEvent(typeof(EventHandler<EndOfSaveBatchEventArgs>),
-			                                                          EventTriggerId.EndOfSave.ToString());
+			                                                          EventTriggerId.EndOfSaveBatch.ToString());
 			plugInDocumentSupervision =
 			    (EventHandler<DocumentJobEventArgs>)this.HookEvent(typeof(EventHandler<DocumentJobEventArgs>),
 			                                                       EventTriggerId.DocumentSupervision.ToString());
@@ -364,7 +361,7 @@ namespace ScanToPDF.Plugin.DynaCode {
 			                                                          "DocumentSend");
 			plugInGetVariableValue =
 			    (EventHandler<GetVariableValueEventArgs>)this.HookEvent(typeof(EventHandler<GetVariableValueEventArgs>),
-			                                                            EventTriggerId.GetDynamicVariableValue.ToString());
+			                                                            "GetVariableValue");
 			plugInEvaluateFunction =
 			    (EventHandler<EvaluateFunctionEventArgs>)this.HookEvent(typeof(EventHandler<EvaluateFunctionEventArgs>),
 			                                                            EventTriggerId.EvaluateFunction.ToString());
