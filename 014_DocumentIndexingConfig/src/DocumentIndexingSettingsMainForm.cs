@@ -19,8 +19,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Schema;
 using Vallator.Core;
-using Vallator.Core.Config;
-using Vallator.Core.Configuration;
 using Vallator.Core.Localisation;
 using ScanToPDF;
 using ListViewItem = System.Windows.Forms.ListViewItem;

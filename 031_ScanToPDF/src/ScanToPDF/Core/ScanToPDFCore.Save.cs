@@ -120,7 +120,7 @@ namespace ScanToPDF.Core
         {
             DocumentDialogEventArgs metaData = new DocumentDialogEventArgs(this, document);
             TriggerSpecificPlugInEvent("plugInShowMetaDataDialog", metaData, EventTriggerId.ShowMetaDataDialog);
-            if (!metaData.DialogResult || metaData.Cancel)
+            if (metaData.DialogResult == false || metaData.Cancel)
                 return SaveCancellationReason.UserCancelled;
             TriggerSpecificPlugInEvent("plugInSetMetaData", new DocumentJobEventArgs(this, document), EventTriggerId.SetMetaData);
 

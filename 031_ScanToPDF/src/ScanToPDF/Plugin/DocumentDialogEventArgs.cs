@@ -1,7 +1,7 @@
 namespace ScanToPDF.Plugin
 {
     /// <summary>
-    /// A dialog a plug-in shows on a document; DialogResult false stops the job.
+    /// A dialog a plug-in shows on a document; DialogResult false stops the job (null: no answer).
     /// </summary>
     public class DocumentDialogEventArgs : DocumentJobEventArgs
     {
@@ -11,6 +11,6 @@ namespace ScanToPDF.Plugin
             DialogResult = true;
         }
 
-        public bool DialogResult { get; set; }
+        public bool? DialogResult { get; set; }
     }
 }

@@ -79,6 +79,7 @@ namespace ScanToPDF.Plugin
         BookmarkingPDFPages,
         OnManageCustomPluginClientArea,
         OnClientAreaVisibilityChange,
+        PageDeleted,
         DOCUMENT_PROFILE_MANAGEMENT_CREATE = DocumentProfileCreate,
         DOCUMENT_PROFILE_MANAGEMENT_COPY = DocumentProfileCopy,
         DOCUMENT_PROFILE_MANAGEMENT_RENAME = DocumentProfileRename,

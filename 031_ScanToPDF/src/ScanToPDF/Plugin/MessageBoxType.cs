@@ -14,5 +14,6 @@ namespace ScanToPDF.Plugin
         YesNoWarning,
         Cancel,
         YesNo,
+        Ok,
     }
 }

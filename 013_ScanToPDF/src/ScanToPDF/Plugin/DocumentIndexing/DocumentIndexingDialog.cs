@@ -13,6 +13,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Data.Odbc;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Drawing;
@@ -575,7 +576,7 @@ namespace ScanToPDF.Plugin.DocumentIndexing
             // The two-way link is what GetEnteredValues, the resize handler and ChangeFontSizes
             // rely on.
             dynaControl.DynaField = fld;
-            fld.FormControl = dynaControl as Control;
+            fld.FormControl = dynaControl;
             (dynaControl as Control).Validating += new CancelEventHandler(fld_Validating);
             if (settings.ReturnMovesToNextField)
             {
@@ -1192,12 +1193,31 @@ namespace ScanToPDF.Plugin.DocumentIndexing
             // when it converts to true, SqlClient is used, otherwise OleDb.
             return !Convert.ToBoolean(this.PlugInMain.ScanToPDFInstance.CommandLineArguments["usesql"]);
         }
+        //function to check whether the connection string is an ODBC one, as the designer writes it
+        private static bool UseOdbc(string connectionString)
+        {
+            // Driver={...};Server=...;... or DSN=...; such a string is opened with System.Data.Odbc
+            // whatever the "usesql" argument says.
+            string value = connectionString.TrimStart();
+            return value.StartsWith("Driver=", StringComparison.OrdinalIgnoreCase) || value.StartsWith("DSN=", StringComparison.OrdinalIgnoreCase);
+        }
         //function to set Load Other data-source only...
         private void FillOtherDataSource(IDynaControl dynaControl, string connectionString, string sqlQuery,
             string displayMember, string valueMember)
         {
             // Each call opens its own connection inside using blocks; the adapter's Fill opens and
             // closes it.
+            if (UseOdbc(connectionString))
+            {
+                using (OdbcConnection conn = new OdbcConnection(connectionString))
+                {
+                    using (OdbcDataAdapter dap = new OdbcDataAdapter(sqlQuery, conn))
+                    {
+                        FillDetails(dynaControl, dap, displayMember, valueMember);
+                        return;
+                    }
+                }
+            }
             if (UseOleDB(connectionString))
             {
                 using (OleDbConnection conn = new OleDbConnection(connectionString))
@@ -1224,6 +1244,19 @@ namespace ScanToPDF.Plugin.DocumentIndexing
         private void FillOtherDataSource(IDynaControl dynaControl, string connectionString, string sqlQuery,
             string displayMember, string valueMember, string filterValue)
         {
+            if (UseOdbc(connectionString))
+            {
+                using (OdbcConnection conn = new OdbcConnection(connectionString))
+                {
+                    using (OdbcDataAdapter dap = new OdbcDataAdapter(sqlQuery, conn))
+                    {
+                        // ODBC parameters are positional too, "?" in the built query.
+                        dap.SelectCommand.Parameters.AddWithValue("?", filterValue);
+                        FillDetails(dynaControl, dap, displayMember, valueMember);
+                        return;
+                    }
+                }
+            }
             if (UseOleDB(connectionString))
             {
                 using (OleDbConnection conn = new OleDbConnection(connectionString))
@@ -1254,8 +1287,8 @@ namespace ScanToPDF.Plugin.DocumentIndexing
         private string FilterPlaceholder(string connectionString)
         {
             // Must agree with the parameter names used in the filtered FillOtherDataSource
-            // overload.
-            return UseOleDB(connectionString) ? "?" : "@filterValue";
+            // overload ("?" for ODBC and OleDb).
+            return UseOdbc(connectionString) || UseOleDB(connectionString) ? "?" : "@filterValue";
         }
         //function to fill the Dataset as a whole (this happens when the field is not empty)
         private void FillDetails(IDynaControl dynaControl, IDbDataAdapter dbDataAdapter, string displayMember, string valueMember)

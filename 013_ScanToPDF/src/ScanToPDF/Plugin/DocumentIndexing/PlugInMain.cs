@@ -205,9 +205,9 @@ namespace ScanToPDF.Plugin.DocumentIndexing
             if ((this.PlugInSettings.Fields != null) && (this.PlugInSettings.Fields.Count > 0))
             {
                 string condition = this.PlugInSettings.Condition;
-                // Default decision: OneTime always shows; other modes show only until a dialog has
+                // Default decision: ShowForEachDocument always shows; other modes show only until a dialog has
                 // been accepted in this batch.
-                bool display = ((this.PlugInSettings.DisplayMode == DisplayModes.OneTime) || !dialogAlreadyShown);
+                bool display = ((this.PlugInSettings.DisplayMode == DisplayModes.ShowForEachDocument) || !dialogAlreadyShown);
 
                 // A non-empty condition replaces the default entirely, and a condition that cannot
                 // be evaluated falls back to showing the form.
@@ -268,10 +268,10 @@ namespace ScanToPDF.Plugin.DocumentIndexing
                             }
 
 
-                            // Repeats the mode check, so in modes other than OneTime a condition
+                            // Repeats the mode check, so in modes other than ShowForEachDocument a condition
                             // evaluating true still does not show the form again after acceptance
                             // within the batch.
-                            if ((this.PlugInSettings.DisplayMode == DisplayModes.OneTime) || !dialogAlreadyShown)
+                            if ((this.PlugInSettings.DisplayMode == DisplayModes.ShowForEachDocument) || !dialogAlreadyShown)
                             {
                                 Form myForm = e.ScanToPDFInstance.ScanToPDFUI.GetUIElement(UIElement.MainForm) as Form;
                                 // The progress marquee is stopped while the user types;
@@ -434,6 +434,40 @@ namespace ScanToPDF.Plugin.DocumentIndexing
             }
         }
         #endregion
+
+        /// <summary>
+        /// The definition file the form designer (014) edits, as the settings page opens it: &lt;profile&gt;.xml, or
+        /// Default.xml for the global settings, in the plug-in's data folder.
+        /// </summary>
+        public override string GetSettingsFilePath(string profile)
+        {
+            return Path.Combine(PlugInDataFolder, (string.IsNullOrEmpty(profile) ? "Default" : profile) + ".xml");
+        }
+
+        /// <summary>
+        /// The designer's file holds the settings in its root element (Indexing).
+        /// </summary>
+        protected override bool ParametersLoad(ParametersManagementEventArgs evArgs, string settingsPath)
+        {
+            if (PlugInSettings == null)
+                return false;
+            PlugInSettings.SetDefaults();
+            if (!File.Exists(settingsPath))
+                return false;
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.Load(settingsPath);
+            PlugInSettings.ImportFromXmlElement(doc, doc.DocumentElement);
+            return true;
+        }
+
+        /// <summary>
+        /// After the settings page (whose Edit saved the definition file) the file is read again.
+        /// </summary>
+        public override void SaveEditSettings(DocumentIndexingSettings editSettings)
+        {
+            base.SaveEditSettings(editSettings);
+            ParametersLoad(null, GetCurrentSettingsFilePath());
+        }
 
         #region IPlugIn<DocumentIndexingSettings> Members
 
