@@ -1,7 +1,7 @@
 namespace ScanToPDF
 {
     /// <summary>
-    /// A control whose values belong to an id that others set (a counter's name, a job number).
+    /// A control tied to a named item (a counter), set by scripts that place it on the main window.
     /// </summary>
     public interface IIdAssociation
     {

@@ -44,17 +44,20 @@ namespace ScanToPDF.Core
 
         public ExpressionParser GetExpressionParser(string expression)
         {
-            return new ExpressionParser(this, expression, null);
+            return GetExpressionParser(expression, (List<IScanToPDFValueCollection>)null);
         }
 
         public ExpressionParser GetExpressionParser(string expression, IScanToPDFValueCollection localVariables)
         {
-            return new ExpressionParser(this, expression, new List<IScanToPDFValueCollection> { localVariables });
+            return GetExpressionParser(expression, new List<IScanToPDFValueCollection> { localVariables });
         }
 
+        /// <summary>
+        /// A parser of the expression; while a document is saved, that document is its contextual document.
+        /// </summary>
         public ExpressionParser GetExpressionParser(string expression, List<IScanToPDFValueCollection> localVariables)
         {
-            return new ExpressionParser(this, expression, localVariables);
+            return new ExpressionParser(this, expression, localVariables) { ContextualDocument = CurrentOutputDocument };
         }
 
         /// <summary>
@@ -72,6 +75,17 @@ namespace ScanToPDF.Core
         {
             ExpressionParser parser = GetExpressionParser("%" + variableName + "%");
             parser.ContextualDocument = document;
+            object value;
+            return parser.TryParseValue(out value) ? value : null;
+        }
+
+        /// <summary>
+        /// The value of the variable for the page (its own variables, the global ones, the plug-ins'); null when it has none.
+        /// </summary>
+        public object GetVariableValueFromPage(ScanToPDFPage page, string variableName)
+        {
+            ExpressionParser parser = GetExpressionParser(variableName);
+            parser.ContextualPage = page;
             object value;
             return parser.TryParseValue(out value) ? value : null;
         }

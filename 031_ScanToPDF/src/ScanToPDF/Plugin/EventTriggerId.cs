@@ -56,11 +56,28 @@ namespace ScanToPDF.Plugin
         StartDocument,
         PageDone,
         EndDocument,
+        BeforeResumeBatch,
+        AfterResumeBatch,
+        BeginBatch,
+        EndBatch,
+        VisualisationPreparation,
+        Workflow_Automation,
+        AtStartOfAcquisition,
+        BuildThumbnailMenu = FileListContextMenuClick,
+        SinglePagePDF,
+        SaveFileWorkerTIF,
+        SaveFileWorkerImages,
+        FormatPages,
+        BeforeAppendOperation,
+        FileImport,
+        RequestMainWindowState,
+        RequestDocumentObjectState,
+        RequestToolbarState,
+        CloseMainWindow,
         InitializeProfileChange,
         FinalizeProfileChange,
         BuildMenu,
         ApplicationTermination,
-        FileImport,
         ScannedDib,
         PreprocessBitmap,
         BitmapCapture,
@@ -80,9 +97,27 @@ namespace ScanToPDF.Plugin
         OnManageCustomPluginClientArea,
         OnClientAreaVisibilityChange,
         PageDeleted,
+        /// <summary>No trigger: <see cref="None"/> under another name.</summary>
+        UnSpecified = None,
+        /// <summary>The saved document is sent (or printed): <see cref="DocumentSend"/> under another name.</summary>
+        DocumentPrint = DocumentSend,
         DOCUMENT_PROFILE_MANAGEMENT_CREATE = DocumentProfileCreate,
         DOCUMENT_PROFILE_MANAGEMENT_COPY = DocumentProfileCopy,
         DOCUMENT_PROFILE_MANAGEMENT_RENAME = DocumentProfileRename,
         DOCUMENT_PROFILE_MANAGEMENT_DELETE = DocumentProfileDelete,
+        /// <summary>The main window's user interface is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildUI = CreateMainWindow,
+        /// <summary>The plug-ins load the current profile's settings: <see cref="ParameratersLoad"/> under another name.</summary>
+        DocumentProfileLoad = ParameratersLoad,
+        /// <summary>The settings are loaded after the command line is known: <see cref="ParameratersLoad"/> under another name.</summary>
+        CommandLineLoad = ParameratersLoad,
+        UILanguageChanged,
+        /// <summary>The application state changed (plugInUpdateUIState): <see cref="UpdateUIState"/> under another name.</summary>
+        UIActivationChanged = UpdateUIState,
+        /// <summary>The main window is built and the plug-ins loaded: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildUIAfterLoad = CreateMainWindow,
+        FileBatchLoadComplete,
+        /// <summary>A captured page is handed to the plug-ins before it joins the batch: <see cref="PoolImages"/> under another name.</summary>
+        BitmapChanging = PoolImages,
     }
 }

@@ -56,8 +56,11 @@ namespace ScanToPDF.Plugin
         event EventHandler<DocumentProfileEventArgs> plugInDocumentProfileChanged;
         event EventHandler<ParametersManagementEventArgs> plugInParametersManagement;
         event EventHandler<LanguageEventArgs> plugInLoadLanguageDependentResources;
+        event EventHandler<ImagesEventArgs> plugInPreprocessBitmap;
         event EventHandler<ImageEventArgs> plugInBitmapCapture;
         event EventHandler<ImageEventArgs> plugInFileCapture;
+        event EventHandler<Vallator.Win32.StatusDocumentJobEventArgs> plugInCaptureComplete;
+        System.Threading.CancellationToken CancellationToken { get; }
         event EventHandler<MessageEventArgs> plugInMessage;
         event EventHandler<UIEventArgs> plugInBuildUI;
         event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
@@ -66,12 +69,10 @@ namespace ScanToPDF.Plugin
         event EventHandler<SaveCancelledEventArgs> plugInSaveCancelled;
         event EventHandler<ImportFileEventArgs> plugInFileImport;
         event EventHandler<ImageEventArgs> plugInScannedDib;
-        event EventHandler<ImagesEventArgs> plugInPreprocessBitmap;
         event EventHandler<ImageEventArgs> plugInPageAnalysis;
         event EventHandler<DocumentJobEventArgs> plugInClearBatch;
         event EventHandler<ImageEventArgs> plugInDeleteImage;
         event EventHandler<ImageCaptureEventArgs> plugInCaptureStart;
-        event EventHandler<Vallator.Win32.StatusDocumentJobEventArgs> plugInCaptureComplete;
         event EventHandler<StartOfSaveBatchEventArgs> plugInStartOfSaveBatch;
         event EventHandler<EndOfSaveBatchEventArgs> plugInEndOfSaveBatch;
         event EventHandler<DocumentJobEventArgs> plugInDocumentSupervision;
@@ -102,8 +103,15 @@ namespace ScanToPDF.Plugin
         event EventHandler<ButtonClickEventArgs> plugInButtonClick;
         event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
         event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
+        OutputProperties OutputProperties { get; }
+        event EventHandler<DocumentJobEventArgs> plugInGetPossibleOutputFileFormats;
+        ScanToPDFDocument CreateEmptyDocument();
         event EventHandler<BookmarkingEventArgs> plugInPDFPageBookmarking;
         event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
+        event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
+        event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
+        object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
+        bool ComputeBlankPages { get; set; }
     }
 }

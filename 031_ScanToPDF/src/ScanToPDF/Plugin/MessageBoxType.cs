@@ -13,7 +13,8 @@ namespace ScanToPDF.Plugin
         Warning,
         YesNoWarning,
         Cancel,
-        YesNo,
+        WarningWithoutBell,
         Ok,
+        YesNo,
     }
 }

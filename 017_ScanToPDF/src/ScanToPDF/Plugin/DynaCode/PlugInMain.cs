@@ -319,7 +319,7 @@ namespace ScanToPDF.Plugin.DynaCode {
 			                                                            EventTriggerId.StartOfSave.ToString());
 			plugInEndOfSaveBatch =
 			    (EventHandler<EndOfSaveBatchEventArgs>)this.HookEvent(typeof(EventHandler<EndOfSaveBatchEventArgs>),
-			                                                          EventTriggerId.EndOfSaveBatch.ToString());
+			                                                          "EndOfSaveBatch");
 			plugInDocumentSupervision =
 			    (EventHandler<DocumentJobEventArgs>)this.HookEvent(typeof(EventHandler<DocumentJobEventArgs>),
 			                                                       EventTriggerId.DocumentSupervision.ToString());
