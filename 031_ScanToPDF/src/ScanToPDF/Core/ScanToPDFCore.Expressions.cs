@@ -69,6 +69,17 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
+        /// The value of the variable as an expression sees it for that document (null when it has none).
+        /// </summary>
+        public object GetVariableValueFromDocument(ScanToPDFDocument document, string variableName)
+        {
+            ExpressionParser parser = GetExpressionParser("%" + variableName + "%");
+            parser.ContextualDocument = document;
+            object value;
+            return parser.TryParseValue(out value) ? value : null;
+        }
+
+        /// <summary>
         /// The value of the variable for the page (its own variables, the global ones, the plug-ins'); null when it has none.
         /// </summary>
         public object GetVariableValueFromPage(ScanToPDFPage page, string variableName)

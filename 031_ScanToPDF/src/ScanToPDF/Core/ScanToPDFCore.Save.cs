@@ -125,7 +125,7 @@ namespace ScanToPDF.Core
                 CurrentOutputDocument = null;
                 ResetStateToIdleOrWaitingForSave();
             }
-            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this) { Complete = complete }, EventTriggerId.EndOfSaveBatch);
+            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this) { Complete = complete, Document = DocumentSavedCollection.Count > 0 ? DocumentSavedCollection[DocumentSavedCollection.Count - 1] : null }, EventTriggerId.EndOfSaveBatch);
             foreach (ScanToPDFDocument document in DocumentSavedCollection.Where(d => d.OutputFilePathIsTemporary))
                 document.DeleteOutputFile();
             if (complete && !retain)
@@ -150,7 +150,7 @@ namespace ScanToPDF.Core
         {
             DocumentDialogEventArgs metaData = new DocumentDialogEventArgs(this, document);
             TriggerSpecificPlugInEvent("plugInShowMetaDataDialog", metaData, EventTriggerId.ShowMetaDataDialog);
-            if (!metaData.DialogResult || metaData.Cancel)
+            if (metaData.DialogResult == false || metaData.Cancel)
                 return SaveCancellationReason.UserCancelled;
             TriggerSpecificPlugInEvent("plugInSetMetaData", new DocumentJobEventArgs(this, document), EventTriggerId.SetMetaData);
 

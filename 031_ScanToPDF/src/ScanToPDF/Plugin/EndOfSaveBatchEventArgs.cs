@@ -12,5 +12,7 @@ namespace ScanToPDF.Plugin
 
         /// <summary>True when every document of the batch was saved.</summary>
         public bool Complete { get; set; }
+        /// <summary>The last document saved.</summary>
+        public ScanToPDFDocument Document { get; set; }
     }
 }

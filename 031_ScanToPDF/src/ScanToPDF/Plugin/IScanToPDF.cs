@@ -71,6 +71,26 @@ namespace ScanToPDF.Plugin
         System.Threading.CancellationToken CancellationToken { get; }
         event EventHandler<MessageEventArgs> plugInMessage;
         event EventHandler<UIEventArgs> plugInBuildUI;
+        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
+        event EventHandler<ScanToPDFCancelBaseEventArgs> plugInApplicationTermination;
+        event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
+        event EventHandler<SaveCancelledEventArgs> plugInSaveCancelled;
+        event EventHandler<ImportFileEventArgs> plugInFileImport;
+        event EventHandler<ImageEventArgs> plugInScannedDib;
+        event EventHandler<ImageEventArgs> plugInPageAnalysis;
+        event EventHandler<DocumentJobEventArgs> plugInClearBatch;
+        event EventHandler<ImageEventArgs> plugInDeleteImage;
+        event EventHandler<StartOfSaveBatchEventArgs> plugInStartOfSaveBatch;
+        event EventHandler<EndOfSaveBatchEventArgs> plugInEndOfSaveBatch;
+        event EventHandler<DocumentJobEventArgs> plugInDocumentSupervision;
+        event EventHandler<DecideOnDocumentProfileEventArgs> plugInDecideOnDocumentProfile;
+        event EventHandler<DocumentDialogEventArgs> plugInShowMetaDataDialog;
+        event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
+        event EventHandler<DocumentProductionEventArgs> plugInResolveAppendSituation;
+        event EventHandler<GetNextPageToDisplayEventArgs> plugInGetNextPageToDisplay;
+        event EventHandler<DocumentDialogEventArgs> plugInDocumentSend;
+        event EventHandler<LoadLanguageResourceManagersEventArgs> plugInLoadLanguageResourceManagers;
+        event EventHandler<RunScriptEventArgs> plugInRunDynamicCode;
         event EventHandler<UIEventArgs> plugInUpdateUIState;
         event EventHandler<ScanToPDFCancelBaseEventArgs> plugInApplicationStartup;
         event EventHandler<GetTasksToWaitForEventArgs> plugInGetTasksToWaitFor;
@@ -83,17 +103,13 @@ namespace ScanToPDF.Plugin
         Vallator.Parsers.ExpressionParser GetExpressionParser(string expression, IScanToPDFValueCollection localVariables);
         Vallator.Parsers.ExpressionParser GetExpressionParser(string expression, List<IScanToPDFValueCollection> localVariables);
         bool ExpandVariableExpression(string expression, out string result);
+        object GetVariableValueFromDocument(ScanToPDFDocument document, string variableName);
         event EventHandler<GetVariableValueEventArgs> plugInGetVariableValue;
         event EventHandler<EvaluateFunctionEventArgs> plugInEvaluateFunction;
         event EventHandler<ActivationEventArgs> plugInGetActivationKey;
         event EventHandler<ButtonClickEventArgs> plugInButtonClick;
-        event EventHandler<StartOfSaveBatchEventArgs> plugInStartOfSaveBatch;
         event EventHandler<DocumentJobEventArgs> plugInSetMetaData;
         event EventHandler<BuildOutputDocumentEventArgs> plugInBuildOutputDocument;
-        event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
-        event EventHandler<DocumentDialogEventArgs> plugInDocumentSend;
-        event EventHandler<ImportFileEventArgs> plugInFileImport;
-        event EventHandler<BuildMenuEventArgs> plugInBuildMenu;
         OutputProperties OutputProperties { get; }
         event EventHandler<DocumentJobEventArgs> plugInGetPossibleOutputFileFormats;
         ScanToPDFDocument CreateEmptyDocument();
@@ -101,11 +117,7 @@ namespace ScanToPDF.Plugin
         event EventHandler<PDFStampingEventArgs> plugInPDFPageStamping;
         event EventHandler<PDFDigitalSignatureEventArgs> plugInPDFDigitalSignature;
         event EventHandler<DocumentBatchEventArgs> plugInBatchSeparation;
-        event EventHandler<GetNextPageToDisplayEventArgs> plugInGetNextPageToDisplay;
-        event EventHandler<DocumentProductionEventArgs> plugInResolveAppendSituation;
-        event EventHandler<OutputPathEventArgs> plugInGetOutputPath;
         event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
-        event EventHandler<EndOfSaveBatchEventArgs> plugInEndOfSaveBatch;
         object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
         bool ComputeBlankPages { get; set; }
     }

@@ -32,6 +32,7 @@ namespace ScanToPDF.Plugin
         StatusFileImageValidationAndBCRecognitionArea = StatusAreaPanel,
         /// <summary>The main window: <see cref="Form"/> under another name.</summary>
         MainForm = Form,
+        ToolbarIcon = Icon,
         /// <summary>The program's icon: <see cref="Icon"/> under another name.</summary>
         ApplicationIcon = Icon,
         /// <summary>The size of the document profile frame above the captured pages: <see cref="CapturedPagesPanelSize"/> under another name.</summary>
