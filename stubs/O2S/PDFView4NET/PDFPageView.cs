@@ -1,9 +1,8 @@
 // Stand-in for O2S.Components.PDFView4NET.PDFPageView of the commercial O2S PDFView4NET library: a scrolling view
-// of one page of a PDFDocument, the page rendered by Ghostscript (the gs program), with its highlight annotations
-// drawn over it. In AddAnnotation mode a drag draws a new highlight annotation; in SelectAnnotation mode a click
+// of one page of a PDFDocument, the page rendered by Ghostscript (through the PDFRender4NET stand-in), with its
+// highlight annotations drawn over it. In AddAnnotation mode a drag draws a new highlight annotation; in SelectAnnotation mode a click
 // selects one, a drag moves it, a drag of its bottom-right corner resizes it and a right click asks for its menu.
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -126,7 +125,7 @@ namespace O2S.Components.PDFView4NET
         }
 
         /// <summary>
-        /// The page as an image, rendered once a page by Ghostscript; none when gs can't render it.
+        /// The page as an image, rendered once a page by Ghostscript (PDFRender4NET); none when it can't be rendered.
         /// </summary>
         private Bitmap PageImage(PDFPage page)
         {
@@ -137,25 +136,13 @@ namespace O2S.Components.PDFView4NET
             pageImage = null;
             renderedFile = document.FilePath;
             renderedPage = page.Index;
-            string png = Path.Combine(Path.GetTempPath(), "pdfpageview-" + Guid.NewGuid().ToString("N") + ".png");
             try
             {
-                ProcessStartInfo start = new ProcessStartInfo("gs", string.Format(
-                    "-q -dSAFER -dBATCH -dNOPAUSE -sDEVICE=png16m -r{0} -dFirstPage={1} -dLastPage={1} \"-sOutputFile={2}\" \"{3}\"",
-                    RenderResolution, page.Index + 1, png, document.FilePath)) { UseShellExecute = false, CreateNoWindow = true };
-                using (Process gs = Process.Start(start))
-                    gs.WaitForExit(60000);
-                if (File.Exists(png))
-                    using (Bitmap file = new Bitmap(png))
-                        pageImage = new Bitmap(file);
+                using (O2S.Components.PDFRender4NET.PDFFile file = O2S.Components.PDFRender4NET.PDFFile.Open(document.FilePath))
+                    pageImage = file.GetPageImage(page.Index, RenderResolution);
             }
-            catch (System.ComponentModel.Win32Exception)
+            catch (Exception)
             {
-            }
-            finally
-            {
-                if (File.Exists(png))
-                    File.Delete(png);
             }
             return pageImage;
         }
