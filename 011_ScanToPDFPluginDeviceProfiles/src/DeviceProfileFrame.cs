@@ -15,7 +15,6 @@ using System.Windows.Forms;
 
 using Vallator.Core;
 using Vallator.Core.Localisation;
-using ScanToPDF.Interfaces.UI;
 #endregion
 
 namespace ScanToPDF.Plugin.DeviceProfiles
@@ -48,7 +47,7 @@ namespace ScanToPDF.Plugin.DeviceProfiles
 		/// "Home" with defaultVal "home" select index 1. A null or empty devices leaves the list
 		/// empty with nothing selected.
 		/// </summary>
-		public void LoadValues(IDictionary<string, string> devices, string defaultVal, bool actOnSettingsComboBoxSelectedIndexChanged)
+		public void LoadValues(IDictionary<string, string> devices, string defaultVal, bool actOnSettingsComboBoxSelectedIndexChanged = false)
 		{
 			settingsComboBox.BeginUpdate();
 			settingsComboBox.DisplayMember = "Key";

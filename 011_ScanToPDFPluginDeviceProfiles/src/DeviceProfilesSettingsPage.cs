@@ -98,7 +98,7 @@ namespace ScanToPDF.Plugin.DeviceProfiles
 		/// </summary>
 		/// <param name="profileList">The profile list.</param>
 		/// <param name="defaultProfile">The default profile.</param>
-		public void ReloadProfiles(IEnumerable<DocumentProfile> profileList, string defaultProfile)
+		public void ReloadProfiles(IEnumerable<DocumentProfile> profileList, string defaultProfile = null)
 		{
 			this.profileSelector.LoadProfiles(profileList, defaultProfile);
 		}

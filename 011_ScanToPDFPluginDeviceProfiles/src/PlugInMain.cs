@@ -6,16 +6,9 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
-using Vallator.Code;
-
 using ScanToPDF;
-using ScanToPDF.Code;
-using ScanToPDF.Controls;
-using ScanToPDF.Code.OptionsDialog;
-using ScanToPDF.LanguageResources;
 using ScanToPDF.UI;
 using Vallator.Capture;
-using PlugInSettingsForm = ScanToPDF.Code.OptionsDialog.PlugInSettingsForm;
 
 namespace ScanToPDF.Plugin.DeviceProfiles
 {
@@ -272,6 +265,11 @@ namespace ScanToPDF.Plugin.DeviceProfiles
 					}
 					saveToXML = true;
 					break;
+				case EventTriggerId.ExportParametersProfile:
+					IPlugInSettings settingsExport = ((ScanToPDFPlugInSettings<IScanToPDF, IScanToPDF>)this.PlugInSettings).Create();
+					settingsExport.LoadFromXMLFile(deviceProfileName);
+					settingsExport.SaveToXMLFile(GetDeviceSettingsFilePath(evArgs.DestinationProfileName, evArgs.Profile.Name, true));
+					break;
 				case EventTriggerId.DeleteDeviceProfile:
 					File.Delete(deviceProfileName);
 					if (SettingsPageValid)
@@ -303,7 +301,7 @@ namespace ScanToPDF.Plugin.DeviceProfiles
 			SetUIFieldsVisibility();
 		}
 
-		protected override void LoadLanguageDependentResources(Object sender, Vallator.Core.Localisation.LanguageEventArgs e)
+		protected override void LoadLanguageDependentResources(Object sender, LanguageEventArgs e)
 		{
 			base.LoadLanguageDependentResources(sender, e);
 			if (this.settingsFrame != null)
@@ -652,10 +650,9 @@ namespace ScanToPDF.Plugin.DeviceProfiles
 		bool DeleteDirectory(string folderPath)
 		{
 			bool result = false;
-			var files = Directory.GetFiles(folderPath);
-			if (files != null && files.Length > 0)
+			foreach (var file in Directory.GetFiles(folderPath))
 			{
-				return false;
+				File.Delete(file);
 			}
 			var folders = Directory.GetDirectories(folderPath);
 			foreach (var folder in folders)

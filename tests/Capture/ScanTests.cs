@@ -74,7 +74,7 @@ namespace ScanToPDF.Tests.Capture
             }
         }
 
-        private static bool IsGrey(System.Drawing.Bitmap bitmap)
+        internal static bool IsGrey(System.Drawing.Bitmap bitmap)
         {
             for (int x = 0; x < bitmap.Width; x += 37)
                 for (int y = 0; y < bitmap.Height; y += 41)

@@ -13,7 +13,7 @@ namespace ScanToPDF.Tests.PlugIns
     /// </summary>
     public class ProfileComboTests
     {
-        private static Control Find(Control parent, string name)
+        internal static Control Find(Control parent, string name)
         {
             foreach (Control child in parent.Controls)
             {

@@ -395,7 +395,7 @@ namespace ScanToPDF.Plugin.DeviceProfiles.Forms
             if (sourceProfile != null)
             {
                 // The entered name is checked against this list's names, and the request sent
-                // below uses the DuplicateProfile trigger with that name as the target.
+                // below names that document profile as the target.
                 string targetDocumentProfileName = GetSecondProfileName(EventTriggerId.ExportParametersProfile, sourceProfile);
 
                 if (!string.IsNullOrEmpty(targetDocumentProfileName))
@@ -413,7 +413,7 @@ namespace ScanToPDF.Plugin.DeviceProfiles.Forms
                     }
                     else
                     {
-                        args = new ParametersManagementEventArgs(ScanToPDFInstance, EventTriggerId.DuplicateProfile, sourceProfile, targetDocumentProfileName);
+                        args = new ParametersManagementEventArgs(ScanToPDFInstance, EventTriggerId.ExportParametersProfile, sourceProfile, targetDocumentProfileName);
                         // The sender is passed as null, as in every request from this control.
                         this.PlugInMain.ProfileParametersManagement(null, args);
                     }

@@ -124,13 +124,17 @@ namespace ScanToPDF.Core
             if (!IsIdleOrWaitingForSave || !GetActivationKeyFromPlugIns(EventTriggerId.PoolImages))
                 return;
             ImageCaptureEventArgs startArgs = new ImageCaptureEventArgs(this, captureMode);
+            // the plug-ins are told of the capture with the state it puts the program in (a scan or a file import)
+            CurrentApplicationState = captureMode == CaptureMode.Scan ? ApplicationState.Capturing : ApplicationState.File;
             TriggerSpecificPlugInEvent("plugInCaptureStart", startArgs, EventTriggerId.JobBegun);
             if (startArgs.Cancel)
+            {
+                ResetStateToIdleOrWaitingForSave();
                 return;
+            }
 
             ScanToPDFDocument captured = new ScanToPDFDocument(this);
             captureCancellation = new CancellationTokenSource();
-            CurrentApplicationState = captureMode == CaptureMode.Scan ? ApplicationState.Capturing : ApplicationState.File;
             SetCaptureInterruption(true);
             System.Windows.Forms.Form window = CoreSettings.CapturePreferences.MinimizeDuringCapture && ScanToPDFUI != null
                 ? ScanToPDFUI.GetUIElement(UIElement.Form) as System.Windows.Forms.Form : null;

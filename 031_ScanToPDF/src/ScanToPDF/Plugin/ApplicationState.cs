@@ -18,5 +18,7 @@ namespace ScanToPDF.Plugin
         None = FinishedReady,
         /// <summary>A plug-in works on the batch (the program takes no command meanwhile).</summary>
         PluginProcessing,
+        /// <summary>Capturing from a scanner: <see cref="Capturing"/> under another name.</summary>
+        Scanning = Capturing,
     }
 }

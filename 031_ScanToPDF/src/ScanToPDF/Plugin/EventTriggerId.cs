@@ -105,6 +105,16 @@ namespace ScanToPDF.Plugin
         OnManageCustomPluginClientArea,
         OnClientAreaVisibilityChange,
         PageDeleted,
+        /// <summary>The main window's user interface is built again.</summary>
+        ReBuildingUI,
+        /// <summary>A device-settings profile is chosen (plug-in 011): its settings go to the scanner at the next capture.</summary>
+        SelectingDeviceProfile,
+        NewDeviceProfile,
+        CopyDeviceProfile,
+        RenameDeviceProfile,
+        DeleteDeviceProfile,
+        /// <summary>A device-settings profile is copied into another document profile.</summary>
+        ExportParametersProfile,
         /// <summary>The main window is built and ready for capture: <see cref="CreateMainWindow"/> under another name.</summary>
         DocumentOpenedForScanning = CreateMainWindow,
         /// <summary>Plug-in work to finish while capturing (older settings' name): <see cref="OnCapturing"/>.</summary>
@@ -134,5 +144,22 @@ namespace ScanToPDF.Plugin
         BuildUIAfterLoad = CreateMainWindow,
         /// <summary>A captured page is handed to the plug-ins before it joins the batch: <see cref="PreprocessBitmap"/> under another name.</summary>
         BitmapChanging = PreprocessBitmap,
+        /// <summary>The main window's user interface is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        BuildingUI = CreateMainWindow,
+        /// <summary>The plug-ins load the current profile's settings: <see cref="ParameratersLoad"/> under another name.</summary>
+        LoadingProfile = ParameratersLoad,
+        /// <summary>The settings are read again after a settings vault was restored: <see cref="UpdateProfileAfterSettingsActivation"/> under another name.</summary>
+        ReloadingProfile = UpdateProfileAfterSettingsActivation,
+        /// <summary>The plug-ins write the current profile's settings: <see cref="profilePrefsCommit"/> under another name.</summary>
+        FlushingCurrentProfile = profilePrefsCommit,
+        NewDocumentProfile = DocumentProfileCreate,
+        CopyDocumentProfile = DocumentProfileCopy,
+        RenameDocumentProfile = DocumentProfileRename,
+        DeleteDocumentProfile = DocumentProfileDelete,
+        /// <summary>The device profile selector's actions (plug-in 011): the device-profile triggers under other names.</summary>
+        CreateProfile = NewDeviceProfile,
+        DuplicateProfile = CopyDeviceProfile,
+        RenameProfile = RenameDeviceProfile,
+        DeleteProfile = DeleteDeviceProfile,
     }
 }

@@ -147,6 +147,19 @@ namespace ScanToPDF.Plugin
             return PlugInSettings != null && PlugInSettings.SaveToXMLFile(settingsPath);
         }
 
+        /// <summary>Creates the folder when it is missing; false when it can't be made.</summary>
+        protected static bool EnsureFolderExist(string folder)
+        {
+            try
+            {
+                return !string.IsNullOrEmpty(folder) && System.IO.Directory.CreateDirectory(folder).Exists;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
         /// <summary>Reads the settings that don't depend on the profile; false when one is missing.</summary>
         protected virtual bool LoadFixedPluginSettings()
         {

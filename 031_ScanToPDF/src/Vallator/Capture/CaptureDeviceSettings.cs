@@ -9,24 +9,21 @@ namespace Vallator.Capture
 {
     /// <summary>
     /// The settings applied to the capture device before a scan (device, area, paper, colour mode, resolution, image controls),
-    /// read from and written to an XML element.
+    /// read from and written to an XML element (named Twain in a settings file).
     /// </summary>
-    public class CaptureDeviceSettings
+    public class CaptureDeviceSettings : ScanToPDFPlugInSettings<IScanToPDF, IScanToPDF>
     {
         public CaptureDeviceSettings()
+            : this(null)
+        {
+        }
+
+        public CaptureDeviceSettings(IScanToPDF scanToPDFInstance)
+            : base(scanToPDFInstance, scanToPDFInstance, scanToPDFInstance)
         {
             SetDefaults();
         }
 
-        public CaptureDeviceSettings(IScanToPDF scanToPDFInstance)
-            : this()
-        {
-            ScanToPDFInstance = scanToPDFInstance;
-        }
-
-        public IScanToPDF ScanToPDFInstance { get; private set; }
-
-        public bool Enabled { get; set; }
         public CaptureDeviceDescriptor CaptureDeviceDescriptor { get; set; }
         public float Resolution { get; set; }
         public TwSS PaperSize { get; set; }
@@ -44,7 +41,7 @@ namespace Vallator.Capture
         public float Threshold { get; set; }
         public bool AutoNegate { get; set; }
 
-        public virtual void SetDefaults()
+        public override void SetDefaults()
         {
             Enabled = false;
             CaptureDeviceDescriptor = null;
@@ -66,7 +63,7 @@ namespace Vallator.Capture
         }
 
         // Values missing from the element keep their current value.
-        public virtual void ImportFromXmlElement(XmlDocument doc, XmlElement element)
+        public override void ImportFromXmlElement(XmlDocument doc, XmlElement element)
         {
             if (element == null)
                 return;
@@ -101,9 +98,22 @@ namespace Vallator.Capture
             }
         }
 
+        protected override string SectionName { get { return "Twain"; } }
+
+        public override IPlugInSettings Create()
+        {
+            return new CaptureDeviceSettings(ScanToPDFInstance);
+        }
+
         public virtual XmlElement ExportToXmlElement(XmlDocument doc, string name)
         {
             XmlElement element = doc.CreateElement(name);
+            ExportToXmlElements(doc, element);
+            return element;
+        }
+
+        public override XmlElement[] ExportToXmlElements(XmlDocument doc, XmlElement element)
+        {
             Set(element, "enabled", Enabled);
             Set(element, "resolution", Resolution);
             Set(element, "paperSize", PaperSize);
@@ -137,7 +147,7 @@ namespace Vallator.Capture
                 Set(device, "name", CaptureDeviceDescriptor.DisplayName);
                 element.AppendChild(device);
             }
-            return element;
+            return new XmlElement[0];
         }
 
         private static void Set(XmlElement element, string name, object value)
