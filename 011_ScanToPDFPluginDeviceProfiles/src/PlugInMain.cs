@@ -58,7 +58,9 @@ namespace ScanToPDF.Plugin.DeviceProfiles
 				defaultCmdlineDevice = Path.GetFileNameWithoutExtension(defaultCmdlineDevice);
 			}
 
-			this.deviceSettingsLocked = Convert.ToBoolean(this.ScanToPDFInstance.CommandLineArguments["devicesettingslocked"]);
+			// "/devicesettingslocked", "=true" or "=1" lock the settings
+			string locked = this.ScanToPDFInstance.CommandLineArguments["devicesettingslocked"];
+			this.deviceSettingsLocked = locked == "1" || (bool.TryParse(locked, out this.deviceSettingsLocked) && this.deviceSettingsLocked);
 
 			plugInLoadEventArgs.ScanToPDFInstance.plugInBuildUI += this.BuildUI;
 			plugInLoadEventArgs.ScanToPDFInstance.plugInCaptureStart += this.CaptureStart;

@@ -83,5 +83,53 @@ namespace ScanToPDF.Tests.DeviceProfiles
                 }
             }
         }
+
+        [Fact]
+        public void LoadDeviceProfileFunctionChoosesTheProfileAndTheVariableNamesIt()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                WriteProfile(ProfilesFolder, "Grey150", 150, TwPT.TWPT_GRAY);
+                string colour = WriteProfile(ProfilesFolder, "Colour300", 300, TwPT.TWPT_RGB);
+                using (TestProgram program = TestProgram.WithPlugIn("DeviceProfiles"))
+                {
+                    Assert.True(program.Core.GetExpressionParser("LoadTwainProfile('" + colour + "')").TryParseScript());
+                    string name;
+                    Assert.True(program.Core.GetExpressionParser("{DeviceProfile}").TryParseExpression(out name));
+
+                    Assert.Equal("Colour300", name);
+                    Assert.Equal("Colour300", ProfileCombo(program).Text);
+                    Assert.Equal(Tuple.Create(300, false), ScanOnePage(program));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The profile chosen is the one of the next start; the devicesettings switch chooses another, and the lock
+        /// leaves the combo disabled.
+        /// </summary>
+        [Fact]
+        public void ChosenProfileIsRememberedUnlessTheSwitchNamesAnother()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                WriteProfile(ProfilesFolder, "Grey150", 150, TwPT.TWPT_GRAY);
+                string colour = WriteProfile(ProfilesFolder, "Colour300", 300, TwPT.TWPT_RGB);
+                using (TestProgram program = TestProgram.WithPlugIn("DeviceProfiles"))
+                    Choose(ProfileCombo(program), "Colour300");
+                using (TestProgram program = new TestProgram())
+                {
+                    Assert.Equal("Colour300", ProfileCombo(program).Text);
+                    Assert.Equal(Tuple.Create(300, false), ScanOnePage(program));
+                }
+                using (TestProgram program = new TestProgram("/devicesettings=Grey150.xml", "/devicesettingslocked=1"))
+                {
+                    ComboBox combo = ProfileCombo(program);
+                    Assert.Equal("Grey150", combo.Text);
+                    Assert.False(combo.Parent.Parent.Enabled);
+                    Assert.Equal(Tuple.Create(150, true), ScanOnePage(program));
+                }
+            }
+        }
     }
 }
