@@ -194,7 +194,8 @@ namespace ScanToPDF.Plugin.DeviceProfiles
 					catch
 					{
 					}
-					ReloadSettingsFrameListFromFolder(profileInfo.Directory.FullName);
+					// the list shows the current document profile's folder (reading a folder moved or deleted would make it again)
+					ReloadSettingsFrameListFromFolder(GetDevicesFolderPath(ScanToPDFInstance.DocumentProfile));
 				}
 			}
 		}
