@@ -47,6 +47,15 @@ namespace ScanToPDF.Tests.DeviceProfiles
         }
 
         /// <summary>
+        /// Grey150 (150 dpi grey) and Colour300 (300 dpi colour) in the plug-in's folder; gives the path of the second.
+        /// </summary>
+        private static string WriteGreyAndColourProfiles()
+        {
+            WriteProfile(ProfilesFolder, "Grey150", 150, TwPT.TWPT_GRAY);
+            return WriteProfile(ProfilesFolder, "Colour300", 300, TwPT.TWPT_RGB);
+        }
+
+        /// <summary>
         /// Scans one page from the virtual scanner and gives its resolution and whether it is grey.
         /// </summary>
         private static Tuple<int, bool> ScanOnePage(TestProgram program)
@@ -66,8 +75,7 @@ namespace ScanToPDF.Tests.DeviceProfiles
         {
             using (TestProgram.KeepSettings())
             {
-                WriteProfile(ProfilesFolder, "Grey150", 150, TwPT.TWPT_GRAY);
-                WriteProfile(ProfilesFolder, "Colour300", 300, TwPT.TWPT_RGB);
+                WriteGreyAndColourProfiles();
                 using (TestProgram program = TestProgram.WithPlugIn("DeviceProfiles"))
                 {
                     ComboBox combo = ProfileCombo(program);
@@ -89,8 +97,7 @@ namespace ScanToPDF.Tests.DeviceProfiles
         {
             using (TestProgram.KeepSettings())
             {
-                WriteProfile(ProfilesFolder, "Grey150", 150, TwPT.TWPT_GRAY);
-                string colour = WriteProfile(ProfilesFolder, "Colour300", 300, TwPT.TWPT_RGB);
+                string colour = WriteGreyAndColourProfiles();
                 using (TestProgram program = TestProgram.WithPlugIn("DeviceProfiles"))
                 {
                     Assert.True(program.Core.GetExpressionParser("LoadTwainProfile('" + colour + "')").TryParseScript());
@@ -113,8 +120,7 @@ namespace ScanToPDF.Tests.DeviceProfiles
         {
             using (TestProgram.KeepSettings())
             {
-                WriteProfile(ProfilesFolder, "Grey150", 150, TwPT.TWPT_GRAY);
-                string colour = WriteProfile(ProfilesFolder, "Colour300", 300, TwPT.TWPT_RGB);
+                WriteGreyAndColourProfiles();
                 using (TestProgram program = TestProgram.WithPlugIn("DeviceProfiles"))
                     Choose(ProfileCombo(program), "Colour300");
                 using (TestProgram program = new TestProgram())
