@@ -33,7 +33,7 @@ namespace ScanToPDF.Plugin.PDFImport
             get
             {
                 return new PDFFont(
-                    PDFFontFace.Helvetica,
+                    O2S.Components.PDF4NET.Graphics.Fonts.PDFFontFace.Helvetica,
                     FontSize);
             }
         }

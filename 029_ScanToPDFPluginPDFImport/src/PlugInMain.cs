@@ -23,7 +23,7 @@ using Vallator.Win32;
 
 using ScanToPDF;
 using ScanToPDF.UI;
-using ScanToPDF.ScanToPDFModule;
+using static ScanToPDF.ScanToPDFModule;
 
 namespace ScanToPDF.Plugin.PDFImport
 {
@@ -130,6 +130,7 @@ namespace ScanToPDF.Plugin.PDFImport
             BuildMenus();
 
             // hook up event handlers
+            plugInLoadEventArgs.ScanToPDFInstance.plugInBuildUI += this.BuildMainMenu;
             plugInLoadEventArgs.ScanToPDFInstance.plugInCaptureStart += this.CaptureStart;
             plugInLoadEventArgs.ScanToPDFInstance.plugInFileImport += this.FileImport;
             plugInLoadEventArgs.ScanToPDFInstance.plugInConvertTextBasedPDF += this.ConvertTextBasedPDF;
@@ -165,6 +166,7 @@ namespace ScanToPDF.Plugin.PDFImport
 			base.Unload(sender, plugInUnloadEventArgs);
 
             // unhook event handlers
+            plugInUnloadEventArgs.ScanToPDFInstance.plugInBuildUI -= this.BuildMainMenu;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInCaptureStart -= this.CaptureStart;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInFileImport -= this.FileImport;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInConvertTextBasedPDF -= this.ConvertTextBasedPDF;
@@ -704,7 +706,7 @@ namespace ScanToPDF.Plugin.PDFImport
 
                 // Graphics Alpha Bits; valid values are 1, 2 and 4, if none specified
                 // default value is 4.
-                if (p2 > 0 && p2 != 3) gs.TextAlphaBit = p2;
+                if (p2 > 0 && p2 != 3) gs.GraphicsAlphaBit = p2;
                 gs.OutputToMultipleFile = false; //can be true for tiff24nc to get one file per page
                 gs.FirstPageToConvert = -1;
                 gs.LastPageToConvert = -1;

@@ -42,7 +42,11 @@ namespace ScanToPDF.Plugin.PDFImport
     {
         None = 0,
         ContentWithoutAnnotations = 1,
-        EntireContent = 2
+        EntireContent = 2,
+        /// <summary><see cref="None"/> under another name.</summary>
+        NoContentPreservation = None,
+        /// <summary><see cref="EntireContent"/> under another name.</summary>
+        ContentStream = EntireContent
     }
 
     public enum RenderType

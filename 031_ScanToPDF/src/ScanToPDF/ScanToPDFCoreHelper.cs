@@ -10,7 +10,7 @@ namespace ScanToPDF
         /// <summary>
         /// The value of the element's attribute of that name; null when the element or the attribute is missing.
         /// </summary>
-        public static string ReadXmlAttribute(XmlElement element, string attributeName)
+        public static string ReadXmlAttribute(this XmlElement element, string attributeName)
         {
             return element != null && element.HasAttribute(attributeName) ? element.GetAttribute(attributeName) : null;
         }

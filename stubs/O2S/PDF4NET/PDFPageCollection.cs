@@ -23,7 +23,11 @@ namespace O2S.Components.PDF4NET
 
         public PDFPage this[int index]
         {
-            get { return new PDFPage(owner, owner.Document.Pages[index]); }
+            get
+            {
+                return owner.FileData != null ? new PDFImportedPage(owner, owner.Document.Pages[index], owner.FileData, index)
+                    : new PDFPage(owner, owner.Document.Pages[index]);
+            }
         }
 
         /// <summary>

@@ -50,6 +50,19 @@ namespace O2S.Components.PDFRender4NET
         }
 
         /// <summary>
+        /// Opens the file the stream reads.
+        /// </summary>
+        public static PDFFile Open(Stream stream)
+        {
+            return new PDFFile(((FileStream)stream).Name, null);
+        }
+
+        /// <summary>
+        /// Raised when a page can't be rendered, before the rendering throws.
+        /// </summary>
+        public event EventHandler<PageRenderingErrorEventArgs> PageRenderingError;
+
+        /// <summary>
         /// Opens an encrypted file with its user or owner password.
         /// </summary>
         public static PDFFile Open(string path, byte[] password)
@@ -188,7 +201,18 @@ namespace O2S.Components.PDFRender4NET
             if (pageNumber < 0 || pageNumber >= PageCount)
                 throw new ArgumentOutOfRangeException("pageNumber");
             string imagePath = Path.Combine(WorkFolder, Guid.NewGuid().ToString("N") + "." + extension);
-            RunGhostscript(device, dpi, pageNumber, imagePath);
+            try
+            {
+                RunGhostscript(device, dpi, pageNumber, imagePath);
+            }
+            catch (InvalidOperationException ex)
+            {
+                PDFPageRenderingError error = ex.Message.IndexOf("font", StringComparison.OrdinalIgnoreCase) >= 0
+                    ? PDFPageRenderingError.InvalidFontData : PDFPageRenderingError.RenderingFailed;
+                if (PageRenderingError != null)
+                    PageRenderingError(this, new PageRenderingErrorEventArgs(pageNumber, error, ex.Message));
+                throw new Exceptions.PageRenderingException(ex.Message, ex);
+            }
             MemoryStream data = new MemoryStream(File.ReadAllBytes(imagePath));
             File.Delete(imagePath);
             Bitmap bitmap = new Bitmap(data);

@@ -29,7 +29,10 @@ namespace ScanToPDF.Core
         public event EventHandler<ImageEventArgs> plugInDeleteImage;
         public event EventHandler<DocumentJobEventArgs> plugInClearBatch;
 
+        public event EventHandler<GetPageMetricsAndContentEventArgs> plugInGetPageMetricsAndContent;
+
         private CancellationTokenSource captureCancellation;
+        private ScanToPDFDocument importTarget;
         private bool sendAfterCapture;
 
         /// <summary>
@@ -145,8 +148,10 @@ namespace ScanToPDF.Core
                         CaptureFromDevice(startArgs, captured);
                         break;
                     case CaptureMode.ImportFromFile:
+                    case CaptureMode.PasteImage:
+                        string dialog = captureMode == CaptureMode.PasteImage ? "Dialog.ImportPDFFile" : "Dialog.ImportFile";
                         string[] files = ScanToPDFUI == null ? null : ScanToPDFUI.OpenFileDialogBrowseForFiles(
-                            Localiser.ResourceString("Dialog.ImportFile.Caption"), Localiser.ResourceString("Dialog.ImportFile.Filter"),
+                            Localiser.ResourceString(dialog + ".Caption"), Localiser.ResourceString(dialog + ".Filter"),
                             CoreSettings.CapturePreferences.ImportSourceDefinition.Folder);
                         ImportFiles(files ?? new string[0], captured);
                         break;
@@ -346,11 +351,27 @@ namespace ScanToPDF.Core
             if (importArgs.IsImportingPDF)
             {
                 DocumentImportEventArgs pdfArgs = new DocumentImportEventArgs(this, file);
-                TriggerSpecificPlugInEvent("plugInConvertTextBasedPDF", pdfArgs, EventTriggerId.LoadDocument);
+                importTarget = captured;
+                try
+                {
+                    TriggerSpecificPlugInEvent("plugInConvertTextBasedPDF", pdfArgs, EventTriggerId.LoadDocument);
+                }
+                finally
+                {
+                    importTarget = null;
+                }
                 if (!pdfArgs.JobDoneByPlugIn)
                     Report(MessageBoxType.Warning, Localiser.ResourceString("Error.CannotImportPDF", file));
                 return;
             }
+            ImportImageFile(file, file, captured);
+        }
+
+        /// <summary>
+        /// Each image of the file (each frame of a multi-page TIFF) gives a page, imported from importFilePath.
+        /// </summary>
+        private void ImportImageFile(string file, string importFilePath, ScanToPDFDocument captured)
+        {
             Image image;
             try
             {
@@ -372,9 +393,28 @@ namespace ScanToPDF.Core
                     Bitmap bitmap = ScanToPDFPage.CopyBitmap(image);
                     if (image.HorizontalResolution > 0 && image.VerticalResolution > 0)
                         bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
-                    AddCapturedPage(NewPageFromBitmap(bitmap, file, frame + 1), "plugInFileCapture", captured);
+                    AddCapturedPage(NewPageFromBitmap(bitmap, importFilePath, frame + 1), "plugInFileCapture", captured);
                 }
             }
+        }
+
+        /// <summary>
+        /// A page a plug-in made of a file being imported (a rendered PDF page), with the words read on it.
+        /// </summary>
+        public void TriggerBitmapImport(Bitmap bitmap, string importFilePath, int importFilePageNo, IEnumerable<IOCRToken> tokens)
+        {
+            ScanToPDFPage page = NewPageFromBitmap(bitmap, importFilePath, importFilePageNo);
+            page.AddOCRTokens(tokens);
+            page.EmbedTokens = page.HasTokens;
+            AddCapturedPage(page, "plugInFileCapture", importTarget ?? new ScanToPDFDocument(this));
+        }
+
+        /// <summary>
+        /// The pages of an image file a plug-in made of a file being imported (a multi-page TIFF of a PDF).
+        /// </summary>
+        public void PushImageFile(object sender, ImportFileEventArgs e, string imageFile)
+        {
+            ImportImageFile(imageFile, e.FilePath, importTarget ?? new ScanToPDFDocument(this));
         }
 
         private static byte[] ReadAll(Stream stream)

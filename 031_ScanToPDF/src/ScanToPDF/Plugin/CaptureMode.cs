@@ -7,5 +7,7 @@ namespace ScanToPDF.Plugin
         ImportFromFile,
         ImportFromFolder,
         Scan,
+        /// <summary>A text-based PDF file the user picks, its pages carrying the file's text.</summary>
+        PasteImage,
     }
 }

@@ -17,7 +17,7 @@ namespace ScanToPDF.Plugin
 
         public Exception Exception { get; set; }
 
-        public bool RenderingError { get; set; }
+        public int RenderingError { get; set; }
 
         public int RenderingErrorPageNumber { get; set; }
 

@@ -78,6 +78,12 @@ namespace ScanToPDF.Plugin
         BeforeAppendOperation,
         FileImport,
         RequestMainWindowState,
+        /// <summary>A page is written to the output document (plugInGetPageMetricsAndContent).</summary>
+        PerformOCR,
+        DocumentCreated,
+        DocumentOpen,
+        ImportDocument,
+        NewPage,
         RequestDocumentObjectState,
         RequestToolbarState,
         CloseMainWindow,

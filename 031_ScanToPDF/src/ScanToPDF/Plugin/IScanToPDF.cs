@@ -76,6 +76,11 @@ namespace ScanToPDF.Plugin
         event EventHandler<DocumentJobEventArgs> plugInDocumentSaved;
         event EventHandler<SaveCancelledEventArgs> plugInSaveCancelled;
         event EventHandler<ImportFileEventArgs> plugInFileImport;
+        event EventHandler<DocumentImportEventArgs> plugInConvertTextBasedPDF;
+        event EventHandler<DocumentOperationEventArgs> plugInDocumentOperation;
+        event EventHandler<GetPageMetricsAndContentEventArgs> plugInGetPageMetricsAndContent;
+        void TriggerBitmapImport(System.Drawing.Bitmap bitmap, string importFilePath, int importFilePageNo, IEnumerable<IOCRToken> tokens);
+        void PushImageFile(object sender, ImportFileEventArgs e, string imageFile);
         event EventHandler<ImageEventArgs> plugInScannedDib;
         event EventHandler<ImageEventArgs> plugInPageAnalysis;
         event EventHandler<DocumentJobEventArgs> plugInClearBatch;

@@ -16,5 +16,13 @@ namespace ScanToPDF.Plugin
         public Vallator.Capture.CaptureDeviceSettings DeviceParameters { get; set; }
 
         public bool DoSetParameters { get; set; }
+
+        /// <summary>
+        /// Whether the user has interrupted the capture under way.
+        /// </summary>
+        public bool CaptureInterruption
+        {
+            get { return ScanToPDFInstance.CancellationToken.IsCancellationRequested; }
+        }
     }
 }

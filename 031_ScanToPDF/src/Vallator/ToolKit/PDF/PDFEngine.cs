@@ -129,5 +129,35 @@ namespace Vallator.ToolKit.PDF
             }
             return pages;
         }
+
+        /// <summary>
+        /// The turn, in degrees clockwise, of a rotation.
+        /// </summary>
+        public static int GetNumericalRotation(RotateFlipType rotateFlipType)
+        {
+            switch (rotateFlipType)
+            {
+                case RotateFlipType.Rotate90FlipNone: return 90;
+                case RotateFlipType.Rotate180FlipNone: return 180;
+                case RotateFlipType.Rotate270FlipNone: return 270;
+                default: return 0;
+            }
+        }
+
+        /// <summary>
+        /// Turns an image taken out of a PDF page as the page shows it (the page's turn less the image's own), and
+        /// sets its resolution so that it fills the page's size in inches.
+        /// </summary>
+        public static void ProcessBitmapCorrections(SizeF pageSizeInInches, int pageRotation, Bitmap bitmap, int imageOrientation)
+        {
+            switch ((((pageRotation - imageOrientation) % 360) + 360) % 360)
+            {
+                case 90: bitmap.RotateFlip(RotateFlipType.Rotate90FlipNone); break;
+                case 180: bitmap.RotateFlip(RotateFlipType.Rotate180FlipNone); break;
+                case 270: bitmap.RotateFlip(RotateFlipType.Rotate270FlipNone); break;
+            }
+            if (pageSizeInInches.Width > 0 && pageSizeInInches.Height > 0)
+                bitmap.SetResolution(bitmap.Width / pageSizeInInches.Width, bitmap.Height / pageSizeInInches.Height);
+        }
     }
 }

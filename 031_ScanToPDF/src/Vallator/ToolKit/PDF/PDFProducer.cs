@@ -187,6 +187,19 @@ namespace Vallator.ToolKit.PDF
         /// </summary>
         private void AddPage(ScanToPDFPage page, int index, int jpegQuality, int maxResolution)
         {
+            GetPageMetricsAndContentEventArgs content = new GetPageMetricsAndContentEventArgs(scanToPDFInstance, page);
+            scanToPDFInstance.TriggerSpecificPlugInEvent("plugInGetPageMetricsAndContent", content, EventTriggerId.PerformOCR);
+            O2S.Components.PDF4NET.PDFImportedPage imported = content.Value as O2S.Components.PDF4NET.PDFImportedPage;
+            if (imported != null)
+            {
+                // The page's original content in place of its image; the recognised text over it when allowed.
+                PdfPage importedPage = pdfDocument.Pages.Insert(index, imported.ImportedPage);
+                page.PDFPage = outputPDFDoc.Pages[index];
+                if (page.HasTokens && page.EmbedTokens && content.AllowOCRContent)
+                    using (XGraphics gfx = XGraphics.FromPdfPage(importedPage, XGraphicsPdfPageOptions.Append))
+                        DrawTextLayer(gfx, page);
+                return;
+            }
             PdfPage pdfPage = pdfDocument.Pages.Insert(index, new PdfPage());
             page.PDFPage = outputPDFDoc.Pages[index];
             using (Bitmap original = page.ReadBitmapFromFile())

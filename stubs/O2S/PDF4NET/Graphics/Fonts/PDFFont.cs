@@ -4,7 +4,7 @@ using PdfSharp.Drawing;
 
 namespace O2S.Components.PDF4NET.Graphics.Fonts
 {
-    public class PDFFont
+    public class PDFFont : PDFFontBase
     {
         public PDFFont(PDFFontFace face, double size)
         {

@@ -1,0 +1,129 @@
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PdfSharp.Drawing;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
+using ScanToPDF.Plugin;
+using Xunit;
+
+namespace ScanToPDF.Tests.PDFImport
+{
+    /// <summary>
+    /// J42: plug-in 029 PDFImport, loaded by the core from the plug-ins folder, turns an imported PDF file into pages
+    /// (rendered by Ghostscript), with the words of each page, and gives the original page content for the output.
+    /// </summary>
+    public class PDFImportTests
+    {
+        /// <summary>A two-page letter PDF: "Hello World" on the first page, "Second page" on the second.</summary>
+        private static string WritePDF(TestProgram program)
+        {
+            string path = Path.Combine(program.Folder, "text.pdf");
+            new Vallator.ToolKit.PDF.PDFEngine();   // sets the fonts PDFsharp draws with
+            using (PdfDocument document = new PdfDocument())
+            {
+                foreach (string text in new[] { "Hello World", "Second page" })
+                {
+                    PdfPage page = document.AddPage();
+                    page.Width = XUnit.FromPoint(612);
+                    page.Height = XUnit.FromPoint(792);
+                    using (XGraphics gfx = XGraphics.FromPdfPage(page))
+                        gfx.DrawString(text, new XFont("DejaVu Sans", 24), XBrushes.Black, 72, 144);
+                }
+                document.Save(path);
+            }
+            return path;
+        }
+
+        private static string Settings(string contentPreservation = "None")
+        {
+            return "<File Resolution=\"72\" Render=\"Grayscale\" CollectTextData=\"true\" ConserveImportedPDFPageContent=\""
+                + contentPreservation + "\" DoNotAlwaysRender=\"false\"/>";
+        }
+
+        private static string SaveAndReadText(TestProgram program, out PdfDocument saved)
+        {
+            string path = Path.Combine(program.Folder, "out.pdf");
+            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            Assert.True(program.Core.Save(ScanToPDFCommand.Save));
+            saved = PdfReader.Open(path, PdfDocumentOpenMode.Import);
+            using (Process pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + path + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                string text = pdftotext.StandardOutput.ReadToEnd();
+                pdftotext.WaitForExit();
+                return text;
+            }
+        }
+
+        [Fact]
+        public void TwoPagePDFImportsAsTwoPagesWithTheirWordsKeptInTheSavedPDF()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = TestProgram.WithPlugIn("PDFImport", Settings()))
+            {
+                program.Core.ImportFileList(0, new[] { WritePDF(program) });
+
+                ScanToPDFPage[] pages = program.Core.CapturedPageCollection.ToArray();
+                Assert.Equal(2, pages.Length);
+                Assert.Equal(new[] { 1, 2 }, pages.Select(p => p.ImportFilePageNo).ToArray());
+                Assert.Equal(new[] { "Hello", "World" }, pages[0].OCRTokenList.Select(t => t.Text).ToArray());
+                Assert.Equal(new[] { "Second", "page" }, pages[1].OCRTokenList.Select(t => t.Text).ToArray());
+                // the page image is the PDF page at 72 dpi; the words' boxes in inches from the top left
+                Assert.Equal(612, pages[0].Bitmap.Width);
+                IToken hello = pages[0].OCRTokenList[0];
+                Assert.InRange(hello.Coordinates.X, 0.95f, 1.05f);
+                Assert.InRange(hello.Coordinates.Bottom, 1.6f, 2.1f);
+
+                PdfDocument saved;
+                string text = SaveAndReadText(program, out saved);
+                Assert.Equal(2, saved.PageCount);
+                Assert.Contains("Hello World", text);
+                Assert.Contains("Second page", text);
+            }
+        }
+
+        [Fact]
+        public void PreservedContentPutsTheOriginalPageInPlaceOfItsImage()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = TestProgram.WithPlugIn("PDFImport", Settings("EntireContent")))
+            {
+                program.Core.ImportFileList(0, new[] { WritePDF(program) });
+                PdfDocument saved;
+                string text = SaveAndReadText(program, out saved);
+                Assert.Contains("Hello World", text);
+                // the original page draws text only: no image on it
+                PdfDictionary resources = saved.Pages[0].Elements.GetDictionary("/Resources");
+                Assert.Null(resources.Elements.GetDictionary("/XObject"));
+            }
+        }
+
+        [Fact]
+        public void WithoutCollectingTextThePagesHaveNoWords()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = TestProgram.WithPlugIn("PDFImport", Settings().Replace("CollectTextData=\"true\"", "CollectTextData=\"false\"")))
+            {
+                program.Core.ImportFileList(0, new[] { WritePDF(program) });
+                Assert.Equal(2, program.Core.CapturedPageCollection.Count);
+                Assert.All(program.Core.CapturedPageCollection, p => Assert.False(p.HasTokens));
+            }
+        }
+
+        [Fact]
+        public void MenuHoldsTheTextBasedPDFItem()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = TestProgram.WithPlugIn("PDFImport"))
+            {
+                program.MainFrame.Start();
+                // in the Import menu where the menu bar's search reaches it (Windows), else on the menu bar (Mono)
+                MenuStrip menuBar = (MenuStrip)program.MainFrame.GetUIElement(UIElement.MainMenuBar);
+                ToolStripMenuItem file = (ToolStripMenuItem)program.MainFrame.GetUIElement(UIElement.FileMenu);
+                ToolStripMenuItem import = file.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Name == "menuImport");
+                Assert.Contains("Import Text-based PDF File", import.DropDownItems.Cast<ToolStripItem>().Concat(menuBar.Items.Cast<ToolStripItem>()).Select(i => i.Text));
+            }
+        }
+    }
+}
