@@ -15,7 +15,7 @@ namespace ScanToPDF.Plugin.PDFImport
         private const string GhostscriptDll = "gsdll";
 
         [DllImport(GhostscriptDll, EntryPoint = "gsapi_revision")]
-        private static extern int gsapi_revision(ref GS_Revision revision, int length);
+        private static extern int gsapi_revision(IntPtr revision, int length);
 
         [DllImport(GhostscriptDll, EntryPoint = "gsapi_new_instance")]
         private static extern int gsapi_new_instance(out IntPtr instance, IntPtr callerHandle);
@@ -77,23 +77,11 @@ namespace ScanToPDF.Plugin.PDFImport
         /// </summary>
         public static bool CheckDll(string folder)
         {
-            GhostScriptRevision revision;
-            return GetRevision(out revision);
-        }
-
-        public static bool GetRevision(out GhostScriptRevision revision)
-        {
-            revision = new GhostScriptRevision();
+            // the library's revision record holds C longs (8 bytes on 64-bit Linux): room is given for either size
+            IntPtr record = Marshal.AllocHGlobal(64);
             try
             {
-                GS_Revision raw = new GS_Revision();
-                if (gsapi_revision(ref raw, Marshal.SizeOf(raw)) != 0)
-                    return false;
-                revision.ProductInformation = Marshal.PtrToStringAnsi(raw.strProduct);
-                revision.CopyrightInformations = Marshal.PtrToStringAnsi(raw.strCopyright);
-                revision.intRevision = raw.intRevision;
-                revision.intRevisionDate = raw.intRevisionDate;
-                return true;
+                return gsapi_revision(record, 64) == 0;
             }
             catch (DllNotFoundException)
             {
@@ -102,6 +90,10 @@ namespace ScanToPDF.Plugin.PDFImport
             catch (EntryPointNotFoundException)
             {
                 return false;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(record);
             }
         }
 

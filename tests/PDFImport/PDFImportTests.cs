@@ -1,4 +1,6 @@
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -6,6 +8,7 @@ using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using ScanToPDF.Plugin;
+using ScanToPDF.UI;
 using Xunit;
 
 namespace ScanToPDF.Tests.PDFImport
@@ -124,6 +127,104 @@ namespace ScanToPDF.Tests.PDFImport
                 ToolStripMenuItem import = file.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Name == "menuImport");
                 Assert.Contains("Import Text-based PDF File", import.DropDownItems.Cast<ToolStripItem>().Concat(menuBar.Items.Cast<ToolStripItem>()).Select(i => i.Text));
             }
+        }
+
+        [Fact]
+        public void PDFThatPDFsharpCannotReadIsRenderedByGhostscriptAndAFileThatIsNoPDFGivesNoPage()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = TestProgram.WithPlugIn("PDFImport", Settings().Replace("CollectTextData=\"true\"", "CollectTextData=\"false\"")))
+            {
+                // a wrong cross-reference offset: PDFsharp gives up, Ghostscript mends it
+                string broken = WritePDF(program);
+                byte[] data = File.ReadAllBytes(broken);
+                string text = System.Text.Encoding.ASCII.GetString(data);
+                int start = text.LastIndexOf("startxref");
+                File.WriteAllText(broken, text.Substring(0, start) + "startxref\n999999\n%%EOF\n", System.Text.Encoding.GetEncoding(28591));
+                program.Core.ImportFileList(0, new[] { broken });
+                Assert.Equal(new[] { 1, 2 }, program.Core.CapturedPageCollection.Select(p => p.ImportFilePageNo).ToArray());
+                Assert.All(program.Core.CapturedPageCollection, p => Assert.Equal(broken, p.ImportFilePath));
+
+                string garbage = Path.Combine(program.Folder, "garbage.pdf");
+                File.WriteAllText(garbage, "not a PDF file");
+                program.Core.ImportFileList(2, new[] { garbage });
+                Assert.Equal(2, program.Core.CapturedPageCollection.Count);
+            }
+        }
+
+        [Fact]
+        public void PageThatIsOneFullPageImageIsTakenWithoutRenderingWhenAsked()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = TestProgram.WithPlugIn("PDFImport", Settings().Replace("DoNotAlwaysRender=\"false\"", "DoNotAlwaysRender=\"true\"")))
+            {
+                string imagePath = program.WriteImage("scan.png", 300, 400, ImageFormat.Png, 30);
+                string path = Path.Combine(program.Folder, "scan.pdf");
+                using (PdfDocument document = new PdfDocument())
+                {
+                    PdfPage page = document.AddPage();
+                    page.Width = XUnit.FromPoint(612);
+                    page.Height = XUnit.FromPoint(792);
+                    using (XGraphics gfx = XGraphics.FromPdfPage(page))
+                    using (XImage image = XImage.FromFile(imagePath))
+                        gfx.DrawImage(image, 0, 0, 612, 792);
+                    document.Save(path);
+                }
+                program.Core.ImportFileList(0, new[] { path });
+
+                // the image's own 300 x 400 pixels at the resolution that fills the 8.5 x 11 inch page, not a 612 pixel rendering
+                Bitmap bitmap = program.Core.CapturedPageCollection.Single().Bitmap;
+                Assert.Equal(new Size(300, 400), bitmap.Size);
+                Assert.InRange(bitmap.HorizontalResolution, 35f, 36f);
+            }
+        }
+
+        [Fact]
+        public void SettingsPageInOptionsKeepsTheEditedChoices()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                TestProgram.EnablePlugIns("PDFImport");
+                using (TestProgram program = new TestProgram())
+                using (OptionsForm options = new OptionsForm(program.Core, false))
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)TestProgram.Field(options, "optionsDialog");
+                    bool grayscaleOffered = false;
+                    timer.Tick += (sender, e) =>
+                    {
+                        if ((bool)TestProgram.Field(dialog, "isLoading"))
+                            return;
+                        timer.Stop();
+                        dialog.ActivateItem("pdfimport");
+                        object page = dialog.PluginHolders.Single(holder => holder.Key == "pdfimport").PropertyPage;
+                        // greyscale needs Ghostscript (or MuPDF), which is here
+                        grayscaleOffered = ((RadioButton)TestProgram.Field(page, "grayscaleRender")).Enabled;
+                        ((RadioButton)TestProgram.Field(page, "monochromeRender")).Checked = true;
+                        ((NumericUpDown)TestProgram.Field(page, "RenderResolutionUpDown")).Value = 150;
+                        ((CheckBox)TestProgram.Field(page, "collectTextDataCheckBox")).Checked = true;
+                        ((ComboBox)TestProgram.Field(page, "contentPreservationComboBox")).SelectedValue = ContentPreservationValue("ContentWithoutAnnotations");
+                        dialog.cmdOK.PerformClick();
+                    };
+                    timer.Start();
+                    options.ShowDialog();
+                    Assert.True(grayscaleOffered);
+                }
+                using (TestProgram program = new TestProgram())
+                {
+                    dynamic settings = ((dynamic)program.Core.PlugInCollection["PDFImport"].ActivatedInstance).PlugInSettings;
+                    Assert.Equal(150f, (float)settings.RenderResolution);
+                    Assert.Equal("Monochrome", settings.RenderType.ToString());
+                    Assert.True((bool)settings.CollectTextData);
+                    Assert.Equal("ContentWithoutAnnotations", settings.ContentPreservation.ToString());
+                }
+            }
+        }
+
+        private static object ContentPreservationValue(string name)
+        {
+            System.Type type = System.AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType("ScanToPDF.Plugin.PDFImport.ContentPreservation")).First(t => t != null);
+            return System.Enum.Parse(type, name);
         }
     }
 }
