@@ -95,7 +95,8 @@ namespace ScanToPDF.Tests.PDFImport
                 program.Core.ImportFileList(0, new[] { WritePDF(program) });
                 PdfDocument saved;
                 string text = SaveAndReadText(program, out saved);
-                Assert.Contains("Hello World", text);
+                // the page has text of its own: no text layer repeats it
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(text, "Hello World"));
                 // the original page draws text only: no image on it
                 PdfDictionary resources = saved.Pages[0].Elements.GetDictionary("/Resources");
                 Assert.Null(resources.Elements.GetDictionary("/XObject"));
