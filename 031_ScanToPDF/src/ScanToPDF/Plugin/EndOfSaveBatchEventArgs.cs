@@ -14,5 +14,7 @@ namespace ScanToPDF.Plugin
         public bool Complete { get; set; }
         /// <summary>The last document saved.</summary>
         public ScanToPDFDocument Document { get; set; }
+        /// <summary>What a plug-in reports of the batch; the status bar shows it once the save is over.</summary>
+        public string StatusBarMessage { get; set; }
     }
 }

@@ -21,5 +21,7 @@ namespace ScanToPDF.Plugin
         WarningWithoutBell,
         Ok,
         YesNo,
+        /// <summary>A warning that part of the work failed.</summary>
+        AlertRetryAbort,
     }
 }

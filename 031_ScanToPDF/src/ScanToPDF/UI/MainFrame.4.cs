@@ -66,6 +66,7 @@ namespace ScanToPDF.UI
 						messageBoxIcon = MessageBoxIcon.Asterisk;
 						break;
 					case MessageBoxType.Warning:
+					case MessageBoxType.AlertRetryAbort:
 						messageBoxIcon = MessageBoxIcon.Exclamation;
 						break;
 					case MessageBoxType.Error:

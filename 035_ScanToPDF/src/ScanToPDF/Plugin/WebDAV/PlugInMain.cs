@@ -12,10 +12,8 @@ namespace ScanToPDF.Plugin.WebDAV
     using Vallator.Core;
     using Vallator.Parsers;
 
-    using ScanToPDF.ImageProcess;
-    using ScanToPDF.ScanToPDFModule;
+    using static ScanToPDF.ScanToPDFModule;
     using ScanToPDF.UI;
-    using ScanToPDF.UI.UIActions;
 
     using global::WebDAV.API;
     using global::WebDAV.API.Helpers;
@@ -344,10 +342,8 @@ namespace ScanToPDF.Plugin.WebDAV
                             {
                                 ++copiedCount;
                             }
-                            else
-                            {
-                                this.DealWithError(uploadTask);
-                            }
+
+                            this.DealWithError(uploadTask);
 
                             continue;
                         }
@@ -690,27 +686,6 @@ namespace ScanToPDF.Plugin.WebDAV
                 return new WebDavTestResult(-10, "Cannot create WebDav client");
             }
 
-            try
-            {
-                //Ensures that we are connected to the server
-                await webDAVClient.EnsureSuccessfulConnection();
-            }
-            catch (Exception e)
-            {
-                webDAVClient = null;
-                if (this.ScanToPDFInstance.TraceSwitch.TraceError)
-                {
-                    this.ScanToPDFInstance.WriteLine(
-                        this.Name,
-                        string.Format(
-                            "Exception setting credentials (WebDAVServerName={0})\n{1}",
-                            this.PlugInSettings.WebDAVServerName,
-                            e.Message));
-                }
-
-                return new WebDavTestResult(-1, string.Format("Cannot connect to {0} using UserName = {1}", server, user));
-            }
-
             int iPort;
 
             if (!string.IsNullOrWhiteSpace(port) && int.TryParse(port, out iPort))
@@ -755,6 +730,27 @@ namespace ScanToPDF.Plugin.WebDAV
 
                     return new WebDavTestResult(-3, string.Format("Cannot connect to {0} using BasePath = {1}", server, basepath));
                 }
+            }
+
+            try
+            {
+                //Ensures that we are connected to the server
+                await webDAVClient.EnsureSuccessfulConnection();
+            }
+            catch (Exception e)
+            {
+                webDAVClient = null;
+                if (this.ScanToPDFInstance.TraceSwitch.TraceError)
+                {
+                    this.ScanToPDFInstance.WriteLine(
+                        this.Name,
+                        string.Format(
+                            "Exception setting credentials (WebDAVServerName={0})\n{1}",
+                            this.PlugInSettings.WebDAVServerName,
+                            e.Message));
+                }
+
+                return new WebDavTestResult(-1, string.Format("Cannot connect to {0} using UserName = {1}", server, user));
             }
 
             string optionsMessage = string.Empty;

@@ -3,7 +3,6 @@ namespace ScanToPDF.Plugin.WebDAV
     using System;
     using System.Xml;
 
-    using ScanToPDF.UI.UIActions;
 
     public class WebDAVSettings : ScanToPDFPlugInSettings<PlugInMain, IScanToPDF>
     {
