@@ -245,6 +245,23 @@ namespace ScanToPDF.Tests.DeviceProfiles
             }
         }
 
+        /// <summary>
+        /// With the document profile selector, the profiles are those of the document profile's folder from the start.
+        /// </summary>
+        [Fact]
+        public void DocumentProfilesDeviceProfileIsUsedFromTheStart()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                TestProgram.EnablePlugIns("DocumentProfileSelector", "DeviceProfiles");
+                WriteProfile(Directory.CreateDirectory(Path.Combine(ProfilesFolder, DocumentProfiles.DefaultProfileName)).FullName, "Grey150", 150, TwPT.TWPT_GRAY);
+                using (TestProgram program = new TestProgram())
+                    Choose(ProfileCombo(program), "Grey150");
+                using (TestProgram program = new TestProgram())
+                    Assert.Equal(Tuple.Create(150, true), ScanOnePage(program));
+            }
+        }
+
         [Fact]
         public void DeviceProfileFoldersFollowTheDocumentProfiles()
         {

@@ -359,6 +359,9 @@ namespace ScanToPDF.UI
 			ProcessCommandLineArguments(scanToPDFCore.CommandLineArguments);
 			CreateClientAreaPanel();
 			RaiseUIEvent("plugInBuildUI", EventTriggerId.CreateMainWindow);
+			// a profile selector frame now on the window makes the plug-ins' settings depend on the document profile
+			if (scanToPDFCore.DocumentProfiles.IsSelectorAvailable)
+				scanToPDFCore.RequestParameterActionFromPlugins(EventTriggerId.ParameratersLoad, scanToPDFCore.DocumentProfile);
 			RaiseUIEvent("plugInBuildUI", EventTriggerId.RequestDocumentObjectState);
 			BuildSaveButtonMenu();
 			scanToPDFCore.TriggerSpecificPlugInEvent("plugInLoadLanguageDependentResources", new LanguageEventArgs(scanToPDFCore, scanToPDFCore.Localiser), EventTriggerId.Default);
