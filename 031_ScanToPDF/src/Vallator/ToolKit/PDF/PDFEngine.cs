@@ -1,10 +1,14 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using O2S.Components.PDF4NET.Graphics.Barcodes;
 using ScanToPDF.Plugin;
 using System.Drawing.Imaging;
 using System.IO;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
+using UglyToad.PdfPig.Content;
+using PdfRectangle = UglyToad.PdfPig.Core.PdfRectangle;
 
 namespace Vallator.ToolKit.PDF
 {
@@ -86,6 +90,44 @@ namespace Vallator.ToolKit.PDF
         public static PDFBarcode CreatePDFBarcodeObject(WriteBarcodeType barcodeType)
         {
             return new PDFBarcode(barcodeType.ToString());
+        }
+
+        /// <summary>
+        /// The words of every page of the PDF file, one page after the other.
+        /// </summary>
+        public static IEnumerable<TextToken> ExtractTextTokensFromPDFFile(string pdfFilePath, bool absoluteCoordinates)
+        {
+            return ExtractTextTokenPageListFromPDFFile(pdfFilePath, absoluteCoordinates).SelectMany(page => page).Cast<TextToken>().ToList();
+        }
+
+        /// <summary>
+        /// The words of each page of the PDF file's text, a list a page: each with its box in inches from the
+        /// page's top left corner, its angle and its font.
+        /// </summary>
+        public static List<IEnumerable<IOCRToken>> ExtractTextTokenPageListFromPDFFile(string pdfFilePath, bool absoluteCoordinates)
+        {
+            List<IEnumerable<IOCRToken>> pages = new List<IEnumerable<IOCRToken>>();
+            using (UglyToad.PdfPig.PdfDocument document = UglyToad.PdfPig.PdfDocument.Open(pdfFilePath))
+            {
+                foreach (Page page in document.GetPages())
+                {
+                    PdfRectangle crop = page.CropBox.Bounds;
+                    List<IOCRToken> tokens = new List<IOCRToken>();
+                    foreach (Word word in page.GetWords())
+                    {
+                        if (string.IsNullOrWhiteSpace(word.Text))
+                            continue;
+                        PdfRectangle box = word.BoundingBox;
+                        RectangleF inches = new RectangleF((float)PointsToInches(box.Left - crop.Left), (float)PointsToInches(crop.Top - box.Top),
+                            (float)PointsToInches(box.Width), (float)PointsToInches(box.Height));
+                        Letter first = word.Letters.FirstOrDefault();
+                        tokens.Add(new TextToken(word.Text, inches, (float)box.Rotation, absoluteCoordinates,
+                            first != null ? first.FontName : null, first != null ? (float)first.PointSize : 0f));
+                    }
+                    pages.Add(tokens);
+                }
+            }
+            return pages;
         }
     }
 }
