@@ -86,6 +86,7 @@ namespace ScanToPDF.Tests.AutoDocumentRecognition
             foreach (string name in names)
                 File.WriteAllText(core.DocumentProfiles.GetProfilePathFromName(name), "<Settings />");
             core.DocumentProfiles.Reload();
+            core.DocumentProfiles.RefreshAttachedFramesListOfValues();
         }
 
         private static dynamic PlugIn(TestProgram program, string name)
@@ -111,7 +112,7 @@ namespace ScanToPDF.Tests.AutoDocumentRecognition
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("OCRRecognition", PlugInName);
+                TestProgram.EnablePlugIns("OCRRecognition", PlugInName, "DocumentProfileSelector");
                 using (TestProgram program = new TestProgram())
                 {
                     try
@@ -130,6 +131,8 @@ namespace ScanToPDF.Tests.AutoDocumentRecognition
 
                         Assert.Contains("warehouse", program.Core.CapturedPageCollection[0].OCRTokenList.Select(t => t.Text));
                         Assert.Equal("Order", program.Core.DocumentProfile);
+                        ComboBox combo = (ComboBox)program.MainFrame.Controls.Find("settingsComboBox", true).Single();
+                        Assert.Equal("Order", ((DocumentProfile)combo.SelectedItem).Name);
                         Assert.True(File.Exists(Path.Combine(templates, "Order.crc")));
                         Assert.True(File.Exists(Path.Combine(templates, "Invoice.xml")));
                     }
