@@ -41,11 +41,13 @@ namespace ScanToPDF.Plugin.AutoDocumentRecognition
                 filterLabel.Text = localiser.ResourceString("AutoDocumentRecognition.ProfilesFilter");
                 extractionLabel.Text = localiser.ResourceString("AutoDocumentRecognition.ProfilesExtraction");
                 templatesFolderLabel.Text = localiser.ResourceString("AutoDocumentRecognition.TemplatesFolder");
+                int selectedMode = modeComboBox.SelectedIndex;
                 modeComboBox.Items.Clear();
                 foreach (ProfileSwitchMode mode in Enum.GetValues(typeof(ProfileSwitchMode)))
                 {
                     modeComboBox.Items.Add(localiser.ResourceString("AutoDocumentRecognition.Mode." + mode));
                 }
+                modeComboBox.SelectedIndex = selectedMode;
             }
         }
 
@@ -109,6 +111,8 @@ namespace ScanToPDF.Plugin.AutoDocumentRecognition
             AddRow(filterLabel, filterTextBox, "filter");
             AddRow(extractionLabel, extractionTextBox, "extraction");
             AddRow(templatesFolderLabel, templatesFolderTextBox, "templatesFolder");
+            layoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
+            layoutPanel.RowCount = layoutPanel.RowStyles.Count;
 
             Controls.Add(layoutPanel);
             Name = "ADRSettingsPage";
