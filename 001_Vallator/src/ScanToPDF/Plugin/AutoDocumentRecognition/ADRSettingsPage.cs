@@ -62,7 +62,7 @@ namespace ScanToPDF.Plugin.AutoDocumentRecognition
             noMatchProfileComboBox.Text = editedSettings.ProfileToUseWhenNoMatch;
             filterTextBox.Text = editedSettings.ProfilesFilter;
             extractionTextBox.Text = editedSettings.ProfilesExtraction;
-            templatesFolderTextBox.Text = plugInMain.TemplatesFolder;
+            templatesFolderTextBox.Text = plugInMain.PlugInDataFolder;
         }
 
         public override void FlushData()

@@ -1,13 +1,12 @@
 /*
  * Automatic document recognition: once a capture is complete, the OCR words of the captured document (of the
- * page its settings name, or of all its pages) are matched against the template PDFs of the plug-in's templates
- * folder (compiled beside them on first use), and the document profile switches to the profile named by the
- * best template (its file name, through the settings' extraction and the template's translation expression),
+ * page its settings name, or of all its pages) are matched against the template PDFs of the plug-in's data
+ * folder (compiled beside them on first use), and the document profile switches to the profile named by the best
+ * template (its file name, through the settings' extraction and the template's translation expression),
  * or to the settings' no-match profile. Documents imported from a path that a sub-folder's assignment names
  * take that sub-folder's profile. The settings are global, as switching the profile reloads the plug-ins'.
  */
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Vallator.Parsers;
@@ -24,14 +23,6 @@ namespace ScanToPDF.Plugin.AutoDocumentRecognition
         public PlugInMain()
             : base(Assembly.GetExecutingAssembly(), "AutoDocumentRecognition", "Automatic Document Recognition", ScanToPDFModuleID.PlugIn0, true, false)
         {
-        }
-
-        /// <summary>
-        /// The folder of the template PDFs, in the plug-ins' data folder.
-        /// </summary>
-        internal string TemplatesFolder
-        {
-            get { return Path.Combine(ScanToPDFInstance.PluginsDataFolder, InternalName); }
         }
 
         public override void Load(object sender, PlugInLoadEventArgs plugInLoadEventArgs)
@@ -74,7 +65,7 @@ namespace ScanToPDF.Plugin.AutoDocumentRecognition
             ADRSettings settings = PlugInSettings;
             if (settings.Classifier == null)
             {
-                Classifier.RootFolder = TemplatesFolder;
+                Classifier.RootFolder = PlugInDataFolder;
                 settings.Classifier = new Classifier(this, settings.ProfilesFilter);
             }
 
