@@ -116,7 +116,7 @@ namespace ScanToPDF.Plugin.Exhibit
             if (fmtList.Count > 0)
             {
                 this.FormatList = fmtList;
-                WinformsHelper.LoadListControl(formatListComboBox, fmtList);
+                WinformsHelper.LoadListControl(formatListComboBox, fmtList, null, true);
             }
         }
 
@@ -157,7 +157,7 @@ namespace ScanToPDF.Plugin.Exhibit
 
             if ((srcExhibitEdit.formatListComboBox != null) && (this.formatListComboBox != null))
             {
-                WinformsHelper.LoadListControl(this.formatListComboBox, this.FormatList);
+                WinformsHelper.LoadListControl(this.formatListComboBox, this.FormatList, null, true);
                 if (srcExhibitEdit.formatListComboBox.SelectedIndex > -1)
                 {
                     this.formatListComboBox.SelectedIndex = srcExhibitEdit.formatListComboBox.SelectedIndex;

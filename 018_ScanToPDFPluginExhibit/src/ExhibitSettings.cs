@@ -1,4 +1,4 @@
-using ScanToPDF.PlugIn;
+using ScanToPDF.Plugin;
 using System.Collections.Generic;
 using System.Xml;
 

@@ -284,7 +284,7 @@ namespace ScanToPDF.Plugin.Exhibit
                 {
                     exhibitEditUI.BackupValues();
 
-                    IntPtr owner = (IntPtr)e.ScanToPDFInstance.ScanToPDFUI.GetUIElement(UIElement.Form); // yep - need to cast the handle
+                    IntPtr owner = (IntPtr)e.ScanToPDFInstance.ScanToPDFUI.GetUIElement(UIElement.WindowManagerHandle); // yep - need to cast the handle
                     if (exhibitForm.ShowDialog(Control.FromHandle(owner)) != DialogResult.OK)
                     {
                         e.DialogResult = false; // abort saving!

@@ -29,7 +29,7 @@ namespace ScanToPDF.Core
             ResourceSuppliers = new List<IResourceSupplier>();
             Resourcer = new Resourcer(ResourceSuppliers);
             CapturedPageCollection = new ScanToPDFDocument(this);
-            DocumentSavedCollection = new List<ScanToPDFDocument>();
+            DocumentSavedCollection = new ScanToPDFDocumentCollection();
             CaptureProperties = new CaptureProperties();
             Directory.CreateDirectory(ScanToPDFUserApplicationDataFolder);
             Directory.CreateDirectory(ScanToPDFCommonApplicationDataFolder);
@@ -320,7 +320,7 @@ namespace ScanToPDF.Core
 
         public event EventHandler<ParametersManagementEventArgs> plugInParametersManagement;
 
-        public List<ScanToPDFDocument> DocumentSavedCollection { get; private set; }
+        public ScanToPDFDocumentCollection DocumentSavedCollection { get; private set; }
 
         public CaptureProperties CaptureProperties { get; private set; }
 

@@ -134,5 +134,13 @@ namespace ScanToPDF.Plugin
         BuildUIAfterLoad = CreateMainWindow,
         /// <summary>A captured page is handed to the plug-ins before it joins the batch: <see cref="PreprocessBitmap"/> under another name.</summary>
         BitmapChanging = PreprocessBitmap,
+        /// <summary>The main window's user interface is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        INITIALISE_UI_COMPONENTS = CreateMainWindow,
+        /// <summary>The plug-ins join their controls to the main window as it is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        CREATE_UI_RELATIONSHIPS = CreateMainWindow,
+        /// <summary>The plug-ins load the current profile's values: <see cref="ParameratersLoad"/> under another name.</summary>
+        PAGE_HANDLING_CLEAR = ParameratersLoad,
+        /// <summary>The plug-ins write the current profile's values: <see cref="profilePrefsCommit"/> under another name.</summary>
+        PAGE_HANDLING_DELETE = profilePrefsCommit,
     }
 }

@@ -30,7 +30,7 @@ namespace ScanToPDF.Plugin
         bool IsTwainAvailable { get; }
         Vallator.Twain.ITwain TwainInterface { get; }
         ScanToPDFDocument CapturedPageCollection { get; }
-        List<ScanToPDFDocument> DocumentSavedCollection { get; }
+        ScanToPDFDocumentCollection DocumentSavedCollection { get; }
         ApplicationState CurrentApplicationState { get; set; }
         IDictionary<string, List<string>> DynamicVariablesDictionary { get; }
         string TemplatesFolder { get; }

@@ -14,5 +14,7 @@ namespace ScanToPDF.Plugin
         RetryCancel = 5,
         YesCancel = 1,
         Yes = YesNo,
+        /// <summary>Yes, No and Cancel: <see cref="YesNoCancel"/> under another name.</summary>
+        NO = YesNoCancel,
     }
 }

@@ -21,5 +21,7 @@ namespace ScanToPDF.Plugin
         WarningWithoutBell,
         Ok,
         YesNo,
+        /// <summary>A question answered Yes, No or Cancel: <see cref="Question"/> under another name.</summary>
+        YESNOCANCEL = Question,
     }
 }

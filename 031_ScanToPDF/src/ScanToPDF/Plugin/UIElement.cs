@@ -47,5 +47,7 @@ namespace ScanToPDF.Plugin
         FileMenuDropDown = FileMenu,
         /// <summary>The images of the toolbar's commands: <see cref="ToolBarImages"/> under another name.</summary>
         CommandImages = ToolBarImages,
+        /// <summary>The menu bar that plug-ins add their menus to: <see cref="MainMenuBar"/> under another name.</summary>
+        PlugInsMenu = MainMenuBar,
     }
 }

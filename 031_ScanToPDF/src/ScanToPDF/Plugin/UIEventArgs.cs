@@ -15,5 +15,8 @@ namespace ScanToPDF.Plugin
         public IClientAreaPanel ClientAreaPanel { get; private set; }
 
         public ScanToPDFUIState UIState { get; private set; }
+
+        /// <summary>The command the main window carries out when the state changes for one (EXIT_PROGRAM as it closes).</summary>
+        public UICommand? UICommand { get; set; }
     }
 }

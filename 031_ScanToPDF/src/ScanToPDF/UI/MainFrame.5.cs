@@ -410,13 +410,13 @@ namespace ScanToPDF.UI
 		ApplicationState uiStateApplicationState;
 
 		/// <summary>
-		/// Raises plugInBuildUI or plugInUpdateUIState with the client area panel and the UI state.
+		/// Raises plugInBuildUI or plugInUpdateUIState with the client area panel, the UI state and the command carried out, if any.
 		/// </summary>
-		void RaiseUIEvent(string eventName, EventTriggerId eventTriggerId)
+		void RaiseUIEvent(string eventName, EventTriggerId eventTriggerId, UICommand? uiCommand = null)
 		{
 			if (eventTriggerId == EventTriggerId.UpdateUIState)
 				uiStateApplicationState = scanToPDFCore.CurrentApplicationState;
-			scanToPDFCore.TriggerSpecificPlugInEvent(eventName, new UIEventArgs(scanToPDFCore, clientAreaPanel, UIState), eventTriggerId);
+			scanToPDFCore.TriggerSpecificPlugInEvent(eventName, new UIEventArgs(scanToPDFCore, clientAreaPanel, UIState) { UICommand = uiCommand }, eventTriggerId);
 		}
 
 		/// <summary>

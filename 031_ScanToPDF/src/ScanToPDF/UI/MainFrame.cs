@@ -384,6 +384,7 @@ namespace ScanToPDF.UI
 				if (scanToPDFCore.TraceSwitch.TraceError) WriteLogMessage("Exception: FlushDisplayPreferences()\n" + ex.Message);
 			}
 
+			RaiseUIEvent("plugInUpdateUIState", EventTriggerId.CloseMainWindow, UICommand.EXIT_PROGRAM);
 			scanToPDFCore.BroadcastUICommand(UICommand.Destroy);
 
 			if (!IsRestarting)
