@@ -38,7 +38,7 @@ namespace ScanToPDF.Plugin.Exhibit
             buttonPanel.Controls.AddRange(new Control[] { cmdOK, cmdCancel });
 
             Text = scanToPDFInstance.Localiser.ResourceString("Exhibit.Form.Text");
-            ClientSize = new Size(480, 200);
+            ClientSize = new Size(600, 340);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
