@@ -33,6 +33,17 @@ namespace ScanToPDF.Tests.Exhibit
             plugIn.SaveEditSettings(settings);
         }
 
+        /// <summary>Empties the panel's fields (kept in the application data from earlier runs) and sets the counters to 1.</summary>
+        private static void ClearPanel(TestProgram program)
+        {
+            Control panel = Panel(program);
+            foreach (string name in new[] { "jobReferenceTextBox", "prefixTextBox", "suffixTextBox" })
+                SetText(panel, name, string.Empty);
+            foreach (int index in new[] { 1, 2 })
+                ((NumericUpDown)panel.Controls.Find("counter" + index + "numericUpDown", true).Single()).Value = 1;
+            ((RadioButton)panel.Controls.Find("increment1RadioButton", true).Single()).Checked = true;
+        }
+
         /// <summary>The exhibit panel of the main window (or of the dialog given).</summary>
         private static Control Panel(TestProgram program, Form dialog = null)
         {
@@ -101,6 +112,7 @@ namespace ScanToPDF.Tests.Exhibit
             using (TestProgram program = TestProgram.WithPlugIn("Exhibit"))
             {
                 Configure(program, "promptforeachdocument='True'");
+                ClearPanel(program);
                 string folder = OutputFolder(program);
 
                 Assert.Equal(new[] { "A1.pdf" }, SavePage(program, folder, d => Answer(d, "A", "cmdOK")));
@@ -122,6 +134,7 @@ namespace ScanToPDF.Tests.Exhibit
                 using (TestProgram program = TestProgram.WithPlugIn("Exhibit"))
                 {
                     Configure(program, "promptforeachdocument='False' saveintoarchive='True'");
+                    ClearPanel(program);
                     string folder = OutputFolder(program);
                     SetText(Panel(program), "jobReferenceTextBox", "J7");
                     SetText(Panel(program), "prefixTextBox", "E");
@@ -150,6 +163,7 @@ namespace ScanToPDF.Tests.Exhibit
             {
                 Configure(program, "promptforeachdocument='False' counter2visible='True' autocounterreset='False'",
                     "<FileNameFormat><Name>Two</Name><Syntax>{Prefix}{AlphaCounter1}-{Counter2}</Syntax></FileNameFormat>");
+                ClearPanel(program);
                 string folder = OutputFolder(program);
                 Control panel = Panel(program);
                 ((NumericUpDown)panel.Controls.Find("counter1numericUpDown", true).Single()).Value = 28;
@@ -178,6 +192,7 @@ namespace ScanToPDF.Tests.Exhibit
             using (TestProgram program = TestProgram.WithPlugIn("Exhibit"))
             {
                 Configure(program, "promptforeachdocument='True'");
+                ClearPanel(program);
                 dynamic plugIn = PlugIn(program);
                 using (UserControl page = (UserControl)((object[])plugIn.PropertyPages)[0])
                 {
