@@ -167,5 +167,13 @@ namespace ScanToPDF.Plugin
         DuplicateProfile = CopyDeviceProfile,
         RenameProfile = RenameDeviceProfile,
         DeleteProfile = DeleteDeviceProfile,
+        /// <summary>The main window's user interface is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        INITIALISE_UI_COMPONENTS = CreateMainWindow,
+        /// <summary>The plug-ins join their controls to the main window as it is built: <see cref="CreateMainWindow"/> under another name.</summary>
+        CREATE_UI_RELATIONSHIPS = CreateMainWindow,
+        /// <summary>The plug-ins load the current profile's values: <see cref="ParameratersLoad"/> under another name.</summary>
+        PAGE_HANDLING_CLEAR = ParameratersLoad,
+        /// <summary>The plug-ins write the current profile's values: <see cref="profilePrefsCommit"/> under another name.</summary>
+        PAGE_HANDLING_DELETE = profilePrefsCommit,
     }
 }

@@ -23,5 +23,7 @@ namespace ScanToPDF.Plugin
         YesNo,
         /// <summary>A warning that part of the work failed.</summary>
         AlertRetryAbort,
+        /// <summary>A question answered Yes, No or Cancel: <see cref="Question"/> under another name.</summary>
+        YESNOCANCEL = Question,
     }
 }
