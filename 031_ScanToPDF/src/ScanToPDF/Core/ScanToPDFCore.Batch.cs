@@ -174,6 +174,7 @@ namespace ScanToPDF.Core
             }
             WaitForPlugInTasks(EventTriggerId.PostCapture);
             WaitForPlugInTasks(EventTriggerId.OnCapturing);
+            AnalysePages(captured);
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
             SaveAfterCapture(captured);
@@ -197,6 +198,7 @@ namespace ScanToPDF.Core
             }
             WaitForPlugInTasks(EventTriggerId.PostCapture);
             WaitForPlugInTasks(EventTriggerId.OnCapturing);
+            AnalysePages(captured);
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
             SaveAfterCapture(captured);
@@ -420,6 +422,15 @@ namespace ScanToPDF.Core
                 InsertCapturedPage(newPage);
                 captured.Add(newPage);
             }
+        }
+
+        /// <summary>
+        /// Hands each captured page, read by the plug-ins (OCR, barcodes), to the plug-ins that analyse it.
+        /// </summary>
+        private void AnalysePages(ScanToPDFDocument captured)
+        {
+            foreach (ScanToPDFPage page in captured)
+                TriggerSpecificPlugInEvent("plugInPageAnalysis", new ImageEventArgs(this, page), EventTriggerId.PageAnalysis);
         }
 
         private void InsertCapturedPage(ScanToPDFPage page)

@@ -115,10 +115,31 @@ namespace ScanToPDF.Core
                 }
                 if (string.Equals(profile.Name, DocumentProfile, StringComparison.Ordinal))
                     return;
+                if (profileChangeLocks > 0)
+                {
+                    if (TraceSwitch.TraceWarning) WriteLine("The document profile can't change while a plug-in's editor is open");
+                    return;
+                }
                 documentProfile = profile.Name;
                 RequestParameterActionFromPlugins(EventTriggerId.ParameratersLoad, documentProfile);
                 TriggerSpecificPlugInEvent("plugInDocumentProfileChanged", new DocumentProfileEventArgs(this, documentProfile), EventTriggerId.DocumentProfileChanged);
             }
+        }
+
+        private int profileChangeLocks;
+
+        /// <summary>
+        /// Keeps the current document profile until as many UnlockProfileChange calls (a plug-in's editor is open).
+        /// </summary>
+        public void LockProfileChange()
+        {
+            profileChangeLocks++;
+        }
+
+        public void UnlockProfileChange()
+        {
+            if (profileChangeLocks > 0)
+                profileChangeLocks--;
         }
 
         /// <summary>

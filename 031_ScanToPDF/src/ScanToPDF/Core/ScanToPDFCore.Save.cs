@@ -50,6 +50,9 @@ namespace ScanToPDF.Core
         /// </summary>
         public ScanToPDFDocument CurrentOutputDocument { get; private set; }
 
+        /// <summary>The output document being saved: <see cref="CurrentOutputDocument"/> under another name.</summary>
+        public ScanToPDFDocument ActiveOutputDocument { get { return CurrentOutputDocument; } }
+
         /// <summary>
         /// Save, Send, Print (saved, then printed by a plug-in), Save selected (the saved pages leave the batch), Save selected
         /// and retain (the batch stays whole).

@@ -258,6 +258,8 @@ namespace ScanToPDF.Core
         public event EventHandler<SyntaxEventArgs> plugInGetSyntax;
         public event EventHandler<ImageEventArgs> plugInScannedDib;
         public event EventHandler<ImageEventArgs> plugInPageAnalysis;
+        public event EventHandler<ImageEventArgs> plugInDocumentPagesAnalysis;
+        public event EventHandler<DocumentJobEventArgs> plugInTemplateDocumentSaved;
         public event EventHandler<ScanToPDFCancelBaseEventArgs> plugInApplicationTermination;
         public event EventHandler<DocumentJobEventArgs> plugInDocumentSupervision;
         public event EventHandler<DecideOnDocumentProfileEventArgs> plugInDecideOnDocumentProfile;
@@ -344,7 +346,17 @@ namespace ScanToPDF.Core
 
         public bool RemoveBlankPages { get { return CoreSettings.CapturePreferences.FixedSavedOptions.RemoveBlankPages; } }
 
-        public bool UseDocumentTemplates { get { return Directory.Exists(TemplatesFolder); } }
+        /// <summary>
+        /// Whether pages can be saved as templates: when the templates folder exists, or once a plug-in that works
+        /// from templates asks for it.
+        /// </summary>
+        public bool UseDocumentTemplates
+        {
+            get { return useDocumentTemplates || Directory.Exists(TemplatesFolder); }
+            set { useDocumentTemplates = value; }
+        }
+
+        private bool useDocumentTemplates;
 
         #endregion
 

@@ -114,6 +114,7 @@ namespace ScanToPDF.Plugin
         /// <summary>The context menu of the page thumbnails: <see cref="FileListContextMenuClick"/> under another name.</summary>
         BuildMenuPageThumbnailPane = FileListContextMenuClick,
         BuildThumbnailMenu = FileListContextMenuClick,
+        BuildMenuSelectedPage = FileListContextMenuClick,
         /// <summary>No trigger: <see cref="None"/> under another name.</summary>
         UnSpecified = None,
         /// <summary>The saved document is sent (or printed): <see cref="DocumentSend"/> under another name.</summary>
@@ -134,5 +135,7 @@ namespace ScanToPDF.Plugin
         BuildUIAfterLoad = CreateMainWindow,
         /// <summary>A captured page is handed to the plug-ins before it joins the batch: <see cref="PreprocessBitmap"/> under another name.</summary>
         BitmapChanging = PreprocessBitmap,
+        /// <summary>A captured page is opened and read by the plug-ins: <see cref="PageAnalysis"/> under another name.</summary>
+        FileOpenSucceeded = PageAnalysis,
     }
 }

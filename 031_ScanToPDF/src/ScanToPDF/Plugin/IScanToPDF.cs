@@ -35,7 +35,10 @@ namespace ScanToPDF.Plugin
         IDictionary<string, List<string>> DynamicVariablesDictionary { get; }
         string TemplatesFolder { get; }
         bool RemoveBlankPages { get; }
-        bool UseDocumentTemplates { get; }
+        bool UseDocumentTemplates { get; set; }
+        ScanToPDFDocument ActiveOutputDocument { get; }
+        void LockProfileChange();
+        void UnlockProfileChange();
         string LastOutputFilePath { get; }
         void QueueCommand(ScanToPDFCommand command);
         void Scan(CaptureMode captureMode);
@@ -78,6 +81,8 @@ namespace ScanToPDF.Plugin
         event EventHandler<ImportFileEventArgs> plugInFileImport;
         event EventHandler<ImageEventArgs> plugInScannedDib;
         event EventHandler<ImageEventArgs> plugInPageAnalysis;
+        event EventHandler<ImageEventArgs> plugInDocumentPagesAnalysis;
+        event EventHandler<DocumentJobEventArgs> plugInTemplateDocumentSaved;
         event EventHandler<DocumentJobEventArgs> plugInClearBatch;
         event EventHandler<ImageEventArgs> plugInDeleteImage;
         event EventHandler<StartOfSaveBatchEventArgs> plugInStartOfSaveBatch;

@@ -37,6 +37,9 @@ namespace ScanToPDF.Plugin
         T ExecuteUIFunction<T>(Func<T> function);
         void AttachFloatingObject(object floatingObject, UIClientArea uiClientArea);
         void DetachFloatingObject(object floatingObject);
+        bool SupportsTabbedUI { get; }
+        bool ContainsTab(string name);
+        void SelectTab(string name);
         void AddTab(string name, Form form, bool select);
         void WriteLogMessage(string msg);
         void ProcessCommandLineArguments(CommandLineArguments commandLineArguments);

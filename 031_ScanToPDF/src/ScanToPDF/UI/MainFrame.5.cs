@@ -231,12 +231,12 @@ namespace ScanToPDF.UI
 		#endregion
 
 		#region Tabs
-		bool ContainsTab(string name)
+		public bool ContainsTab(string name)
 		{
 			return SupportsTabbedUI && TabbedMainFrameParent.Tabs.Exists(t => t.Content != null && t.Content.Name == name);
 		}
 
-		void SelectTab(string name)
+		public void SelectTab(string name)
 		{
 			int index = TabbedMainFrameParent.Tabs.FindIndex(t => t.Content != null && t.Content.Name == name);
 			if (index >= 0)

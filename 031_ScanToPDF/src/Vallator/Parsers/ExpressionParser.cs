@@ -283,15 +283,19 @@ namespace Vallator.Parsers
                 foreach (IScanToPDFValueCollection collection in LocalVarCollectionList)
                     if (collection != null && TryRead(collection, name, out value))
                         return true;
-            if (ContextualPage != null && ContextualPage.Variables != null && TryRead(ContextualPage.Variables, name, out value))
+            // the page's and the global variables are read as named, else without the % signs (%Invoice%)
+            string plainName = name.Trim('%');
+            if (ContextualPage != null && ContextualPage.Variables != null
+                && (TryRead(ContextualPage.Variables, name, out value) || TryRead(ContextualPage.Variables, plainName, out value)))
                 return true;
             if (TryReadDynamicVariable(name, out value))
                 return true;
             if (ScanToPDFInstance == null)
                 return false;
-            if (ScanToPDFInstance.GlobalVars.ContainsKey(name))
+            string globalName = ScanToPDFInstance.GlobalVars.ContainsKey(name) ? name : plainName;
+            if (ScanToPDFInstance.GlobalVars.ContainsKey(globalName))
             {
-                value = ScanToPDFInstance.GlobalVars.Read(name);
+                value = ScanToPDFInstance.GlobalVars.Read(globalName);
                 return true;
             }
             GetVariableValueEventArgs args = new GetVariableValueEventArgs(ScanToPDFInstance, name);

@@ -200,7 +200,7 @@ namespace ScanToPDF.Plugin.DataGatherer
 
                     zoneField.Value = null;
 
-                    if(((zoneField.DataProvenance == DataProvenance.ZonalCapture) && (page.HasTokens)) ||
+                    if(((zoneField.DataProvenance == DataProvenance.OCR) && (page.HasTokens)) ||
                        ((zoneField.DataProvenance == DataProvenance.Barcode) && (page.HasBarcode)))
                     {
                         if(ScanToPDFInstance.TraceSwitch.TraceVerbose)

@@ -457,6 +457,13 @@ namespace ScanToPDF.Plugin.DataGatherer
                     this.Coordinates = (RectangleF)SerializationHelper.DeSerializeFromXML(typeof(RectangleF), _coord.InnerText);
                 }
 
+                XmlAttribute _scope = xmlElement.Attributes[STR_Scope];
+                if (_scope != null)
+                {
+                    VariableScope scope;
+                    if (Enum.TryParse<VariableScope>(_scope.InnerText, out scope)) this.Scope = scope;
+                }
+
                 XmlAttribute _fieldType = xmlElement.Attributes[STR_FieldType];
                 if (_fieldType != null)
                 {
@@ -653,6 +660,10 @@ namespace ScanToPDF.Plugin.DataGatherer
             XmlAttribute _fld = doc.CreateAttribute(STR_FieldType);
             _fld.InnerText = this.FieldType.ToString();
             _retVal.Attributes.Append(_fld);
+
+            XmlAttribute _scope = doc.CreateAttribute(STR_Scope);
+            _scope.InnerText = this.Scope.ToString();
+            _retVal.Attributes.Append(_scope);
 
             XmlAttribute _trigger = doc.CreateAttribute(STR_Trigger);
             _trigger.InnerText = this.Trigger.ToString();

@@ -4,10 +4,10 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 
-namespace ScanToPDF.Plugin.PageStamper
+namespace Vallator.Core.Serialization
 {
     /// <summary>
-    /// Shows a stamp's rectangle (inches) in the property grid as "X; Y; Width; Height" and reads it back.
+    /// Shows a rectangle (a stamp's or a zone's, in inches) in the property grid as "X; Y; Width; Height" and reads it back.
     /// </summary>
     public class RectangleFConverter : TypeConverter
     {

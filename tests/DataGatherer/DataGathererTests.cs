@@ -1,0 +1,177 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
+using ScanToPDF.Plugin;
+using Vallator.Capture;
+using Vallator.Twain;
+using Xunit;
+using ZXing;
+
+namespace ScanToPDF.Tests.DataGatherer
+{
+    /// <summary>
+    /// J26: plug-in 010 DataGatherer, loaded by the core from the plug-ins folder, fills its zone fields from the barcodes
+    /// that plug-in 005 reads on each imported page (pages made with ZXing's writer).
+    /// </summary>
+    public class DataGathererTests
+    {
+        private const int Dpi = 200;
+
+        /// <summary>
+        /// A white letter page at 200 dpi with a Code 128 barcode at the top left and, when given, a QR code at the
+        /// bottom right.
+        /// </summary>
+        private static string WritePage(TestProgram program, string code128, string qr = null)
+        {
+            using (Bitmap page = new Bitmap(1700, 2200, PixelFormat.Format24bppRgb))
+            {
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    using (Bitmap bar = Writer(BarcodeFormat.CODE_128, 600, 150).Write(code128))
+                        g.DrawImage(bar, 150, 150, bar.Width, bar.Height);
+                    if (qr != null)
+                        using (Bitmap code = Writer(BarcodeFormat.QR_CODE, 400, 400).Write(qr))
+                            g.DrawImage(code, 1100, 1600, code.Width, code.Height);
+                }
+                page.SetResolution(Dpi, Dpi);
+                string path = Path.Combine(program.Folder, Guid.NewGuid().ToString("N") + ".png");
+                page.Save(path, ImageFormat.Png);
+                return path;
+            }
+        }
+
+        private static BarcodeWriter Writer(BarcodeFormat format, int width, int height)
+        {
+            return new BarcodeWriter { Format = format, Options = new ZXing.Common.EncodingOptions { Width = width, Height = height, Margin = 2 } };
+        }
+
+        /// <summary>
+        /// The program with the barcode reader (Code 128 and QR code) and the data gatherer with the zone fields given
+        /// (DataField elements, as its settings file holds them); the page with the barcodes given is then imported.
+        /// </summary>
+        private static TestProgram Program(string dataFields, string code128, string qr = null)
+        {
+            TestProgram.EnablePlugIns("BarcodeRecognition", "DataGatherer");
+            TestProgram program = new TestProgram();
+            Assert.True(program.Core.PlugInCollection["DataGatherer"].Loaded);
+            Import(program, "BarcodeRecognition", "<Passes><Pass><Barcode type=\"" + (long)(BarcodeType.Code128 | BarcodeType.QRCode)
+                + "\" minlength=\"0\" errorcheck=\"false\" numberofbarcoderequested=\"0\" granularity=\"0\" whiteLines=\"0\" positioning=\"AnyWhere\"/></Pass></Passes>");
+            Import(program, "DataGatherer", dataFields);
+            program.Core.ImportFileList(0, new[] { WritePage(program, code128, qr) });
+            return program;
+        }
+
+        private static void Import(TestProgram program, string name, string settingsXml)
+        {
+            dynamic plugIn = program.Core.PlugInCollection[name].ActivatedInstance;
+            XmlDocument xml = new XmlDocument();
+            xml.LoadXml("<" + name + ">" + settingsXml + "</" + name + ">");
+            plugIn.PlugInSettings.ImportFromXmlElement(xml, xml.DocumentElement);
+            plugIn.SaveEditSettings(plugIn.PlugInSettings);
+        }
+
+        private static string Field(string name, string attributes)
+        {
+            return "<DataField name=\"" + name + "\" varname=\"" + name + "\" source=\"Barcode\" trigger=\"PageAnalysis\" scope=\"Global\" " + attributes + "/>";
+        }
+
+        private static object Global(TestProgram program, string name)
+        {
+            return program.Core.GlobalVars.ContainsKey(name) ? program.Core.GlobalVars.Read(name) : null;
+        }
+
+        [Fact]
+        public void BarcodeZoneSetsItsVariableSeenInThePDFTitle()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = Program(Field("Invoice", "regex=\"INV(?&lt;Invoice&gt;\\d+)\""), "INV12345"))
+            {
+                Assert.Equal("12345", Global(program, "Invoice"));
+
+                string path = Path.Combine(program.Folder, "out.pdf");
+                program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+                program.Core.CoreSettings.PDFPreferences.title = "Invoice %Invoice%";
+                Assert.True(program.Core.Save(ScanToPDFCommand.Save));
+                using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))
+                    Assert.Equal("Invoice 12345", pdf.Info.Title);
+            }
+        }
+
+        [Fact]
+        public void RegexCaptureTakesTheNamedGroupOfEachMatchAndTheReformattingSeesTheGroups()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = Program(
+                Field("Num", "regex=\"INV(?&lt;Num&gt;\\d+)\"")
+                + Field("AllNum", "regex=\"INV(?&lt;AllNum&gt;\\d+)\" multivalue=\"True\" delimitor=\",\"")
+                + Field("Kept", "regex=\"INV(?&lt;Num&gt;\\d+)\" multivalue=\"True\" delimitor=\"+\" exclusionlist=\"456\" grab=\"'Kept ' + Num\"")
+                + Field("Order", "regex=\"(?&lt;Year&gt;\\d{4})-(?&lt;No&gt;\\d+)\" grab=\"No + '/' + Year\"")
+                + Field("HasInvoice", "regex=\"inv\\d\" returnregexismatchboolean=\"True\"")
+                + Field("CaseSensitive", "regex=\"inv(?&lt;CaseSensitive&gt;\\d+)\" regexignorecase=\"False\" hasdefaultvalue=\"True\" default=\"none\""),
+                "INV123;INV456;INV789", "2024-0815"))
+            {
+                Assert.Equal("123", Global(program, "Num"));
+                Assert.Equal("123,456,789", Global(program, "AllNum"));
+                Assert.Equal("Kept 123+789", Global(program, "Kept"));
+                Assert.Equal("0815/2024", Global(program, "Order"));
+                Assert.Equal(true, Global(program, "HasInvoice"));
+                Assert.Equal("none", Global(program, "CaseSensitive"));
+            }
+        }
+
+        [Fact]
+        public void CapturedTextIsConvertedToTheFieldType()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = Program(
+                Field("Count", "regex=\"N(?&lt;Count&gt;\\d+)\" type=\"Number\"")
+                + Field("Amount", "regex=\"A(?&lt;Amount&gt;[\\d.]+)\" type=\"Decimal\"")
+                + Field("Due", "regex=\"D(?&lt;Due&gt;\\d{8})\" type=\"Date\" dtfmt=\"yyyyMMdd\"")
+                + Field("Paid", "regex=\"P(?&lt;Paid&gt;\\d)\" type=\"Switch\"")
+                + Field("BadDate", "regex=\"N(?&lt;BadDate&gt;\\d+)\" type=\"Date\" dtfmt=\"yyyyMMdd\""),
+                "N0042 A12.5 D20240315 P1"))
+            {
+                Assert.Equal(42L, Global(program, "Count"));
+                Assert.Equal(12.5f, Global(program, "Amount"));
+                Assert.Equal(new DateTime(2024, 3, 15), Global(program, "Due"));
+                Assert.Equal(true, Global(program, "Paid"));
+                // a text that doesn't convert is kept as it was captured
+                Assert.Equal("0042", Global(program, "BadDate"));
+            }
+        }
+
+        [Fact]
+        public void ScopeAndZoneDecideWhereTheValueGoes()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = Program(
+                Field("Top", "coordinates=\"" + Rect(0f, 0f, 30f, 4f) + "\"")
+                + Field("Bottom", "coordinates=\"" + Rect(4f, 6f, 30f, 30f) + "\"")
+                + Field("Nowhere", "coordinates=\"" + Rect(0f, 4.5f, 3f, 1f) + "\"")
+                + Field("OnPage", "").Replace("scope=\"Global\"", "scope=\"Page\"")
+                + Field("StepOnly", "").Replace("scope=\"Global\"", "scope=\"Step\""),
+                "TOP", "BOTTOM"))
+            {
+                ScanToPDFPage page = program.Core.CapturedPageCollection.Single();
+                Assert.Equal("TOP", Global(program, "Top"));
+                Assert.Equal("BOTTOM", Global(program, "Bottom"));
+                Assert.Null(Global(program, "Nowhere"));
+                Assert.Equal("TOP", page.Variables.Read("OnPage"));
+                Assert.Null(Global(program, "OnPage"));
+                Assert.Null(Global(program, "StepOnly"));
+                Assert.Null(page.Variables.Read("StepOnly"));
+            }
+        }
+
+        private static string Rect(float x, float y, float width, float height)
+        {
+            return (Vallator.Core.Serialization.SerializationHelper.SerializeToXML(new RectangleF(x, y, width, height)));
+        }
+    }
+}
