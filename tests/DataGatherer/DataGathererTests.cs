@@ -1,12 +1,15 @@
 using System;
 using System.Drawing;
+using PdfSharp.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using ScanToPDF.Plugin;
+using ScanToPDF.UI;
 using Vallator.Capture;
 using Vallator.Twain;
 using Xunit;
@@ -166,6 +169,71 @@ namespace ScanToPDF.Tests.DataGatherer
                 Assert.Null(Global(program, "OnPage"));
                 Assert.Null(Global(program, "StepOnly"));
                 Assert.Null(page.Variables.Read("StepOnly"));
+            }
+        }
+
+        [Fact]
+        public void ZoneEditorOfTheOptionsPageDrawsAZoneAndTriesTheZonesOnAPage()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                string[] preview = null;
+                using (TestProgram program = Program(Field("Invoice", "regex=\"INV(?&lt;Invoice&gt;\\d+)\""), "INV12345"))
+                {
+                    Directory.CreateDirectory(program.Core.TemplatesFolder);
+                    using (PdfDocument template = new PdfDocument())
+                    {
+                        PdfPage page = template.AddPage();
+                        page.Width = XUnit.FromInch(2);
+                        page.Height = XUnit.FromInch(3);
+                        template.Save(Path.Combine(program.Core.TemplatesFolder, "form.pdf"));
+                    }
+                    ((dynamic)program.Core.PlugInCollection["DataGatherer"].ActivatedInstance).PlugInSettings.TemplatePath = "form.pdf";
+                    program.Core.GlobalVars.Remove("Invoice");
+
+                    using (OptionsForm options = new OptionsForm(program.Core, false))
+                    using (Timer timer = new Timer { Interval = 200 })
+                    using (Timer editorTimer = new Timer { Interval = 200 })
+                    {
+                        var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)TestProgram.Field(options, "optionsDialog");
+                        editorTimer.Tick += (sender, e) =>
+                        {
+                            Form editor = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DataGathererConfigForm");
+                            if (editor == null || !editor.Visible)
+                                return;
+                            editorTimer.Stop();
+                            ((CheckBox)TestProgram.Field(editor, "drawMode")).Checked = true;
+                            PageStamper.StampEditorTests.Drag((Control)TestProgram.Field(editor, "pageView"), new Point(20, 20), new Point(120, 80));
+                            ((Button)TestProgram.Field(editor, "cmdSimulate")).PerformClick();
+                            preview = ((ListView)TestProgram.Field(editor, "previewList")).Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + "=" + i.SubItems[1].Text).ToArray();
+                            ((Button)TestProgram.Field(editor, "cmdOK")).PerformClick();
+                        };
+                        timer.Tick += (sender, e) =>
+                        {
+                            if ((bool)TestProgram.Field(dialog, "isLoading"))
+                                return;
+                            timer.Stop();
+                            dialog.ActivateItem("datagatherer");
+                            object page = dialog.PluginHolders.Single(holder => holder.Key == "datagatherer").PropertyPage;
+                            editorTimer.Start();
+                            ((Button)TestProgram.Field(page, "cmdEdit")).PerformClick();
+                            dialog.cmdOK.PerformClick();
+                        };
+                        timer.Start();
+                        options.ShowDialog();
+                    }
+                    // the simulation fills its own variables, not the program's
+                    Assert.Null(Global(program, "Invoice"));
+                }
+                Assert.Equal(new[] { "Invoice=12345", "Zone2=" }, preview);
+                using (TestProgram program = new TestProgram())
+                {
+                    dynamic settings = ((dynamic)program.Core.PlugInCollection["DataGatherer"].ActivatedInstance).PlugInSettings;
+                    var zones = ((System.Collections.IEnumerable)settings.ZoneFieldList).Cast<dynamic>().ToArray();
+                    Assert.Equal(new[] { "Invoice", "Zone2" }, zones.Select(z => (string)z.Name).ToArray());
+                    RectangleF drawn = zones[1].Coordinates;
+                    Assert.True(drawn.Width > 0.2f && drawn.Height > 0.1f && drawn.Bottom < 3f);
+                }
             }
         }
 

@@ -16,7 +16,7 @@ namespace ScanToPDF.Tests.PageStamper
     /// </summary>
     public class StampEditorTests
     {
-        private static void Drag(Control view, Point from, Point to)
+        internal static void Drag(Control view, Point from, Point to)
         {
             Func<string, MethodInfo> method = name => typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic);
             method("OnMouseDown").Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0) });

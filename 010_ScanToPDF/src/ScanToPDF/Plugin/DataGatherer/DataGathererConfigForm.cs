@@ -25,6 +25,8 @@ namespace ScanToPDF.Plugin.DataGatherer
         private readonly ListView previewList = new ListView { Dock = DockStyle.Bottom, Height = 130, View = View.Details, FullRowSelect = true };
         private readonly NumericUpDown previewPage = new NumericUpDown { Minimum = 1, Maximum = 9999, Width = 60 };
         private readonly CheckBox drawMode = new CheckBox { Appearance = Appearance.Button, AutoSize = true };
+        private readonly Button cmdSimulate = new Button { AutoSize = true };
+        private readonly Button cmdOK = new Button { DialogResult = DialogResult.OK };
         private readonly Dictionary<ZoneField, PDFHighlightAnnotation> annotations = new Dictionary<ZoneField, PDFHighlightAnnotation>();
 
         public DataGathererSettings EditedSettings { get; private set; }
@@ -55,11 +57,11 @@ namespace ScanToPDF.Plugin.DataGatherer
             FlowLayoutPanel toolbar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 32 };
             Button loadTemplate = new Button { Text = localiser.ResourceString("DataGatherer.ConfigForm.LoadTemplate"), AutoSize = true };
             Button remove = new Button { Text = localiser.ResourceString("Standard.CmdRemoveText"), AutoSize = true };
-            Button simulate = new Button { Text = localiser.ResourceString("DataGatherer.ConfigForm.Simulate"), AutoSize = true };
-            Button ok = new Button { Text = localiser.ResourceString("Standard.CmdOKText"), DialogResult = DialogResult.OK };
+            cmdSimulate.Text = localiser.ResourceString("DataGatherer.ConfigForm.Simulate");
+            cmdOK.Text = localiser.ResourceString("Standard.CmdOKText");
             Button cancel = new Button { Text = localiser.ResourceString("Standard.CmdCancelText"), DialogResult = DialogResult.Cancel };
             drawMode.Text = localiser.ResourceString("DataGatherer.ConfigForm.DrawZones");
-            toolbar.Controls.AddRange(new Control[] { loadTemplate, drawMode, remove, simulate, previewPage, ok, cancel });
+            toolbar.Controls.AddRange(new Control[] { loadTemplate, drawMode, remove, cmdSimulate, previewPage, cmdOK, cancel });
 
             SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 330 };
             split.Panel1.Controls.Add(zonePropertyGrid);
@@ -71,7 +73,7 @@ namespace ScanToPDF.Plugin.DataGatherer
             Controls.Add(split);
             Controls.Add(previewList);
             Controls.Add(toolbar);
-            AcceptButton = ok;
+            AcceptButton = cmdOK;
             CancelButton = cancel;
 
             zonesListBox.SelectedIndexChanged += (s, e) => SelectZone(zonesListBox.SelectedItem as ZoneField);
@@ -79,8 +81,8 @@ namespace ScanToPDF.Plugin.DataGatherer
             drawMode.CheckedChanged += (s, e) => pageView.WorkMode = drawMode.Checked ? UserInteractiveWorkMode.AddAnnotation : UserInteractiveWorkMode.SelectAnnotation;
             loadTemplate.Click += (s, e) => ChooseTemplate();
             remove.Click += (s, e) => RemoveZone(zonesListBox.SelectedItem as ZoneField);
-            simulate.Click += (s, e) => Simulate((int)previewPage.Value);
-            ok.Click += (s, e) => Close();
+            cmdSimulate.Click += (s, e) => Simulate((int)previewPage.Value);
+            cmdOK.Click += (s, e) => Close();
             cancel.Click += (s, e) => Close();
             pageView.AfterAnnotationAdd += (s, e) => AddZone(e.Annotation);
             pageView.AfterAnnotationMove += (s, e) => ZoneMoved(e.Annotation);
@@ -188,12 +190,12 @@ namespace ScanToPDF.Plugin.DataGatherer
         /// Captures every zone (whatever its trigger) from a page of the batch into a variable bag of its own and lists
         /// the values found.
         /// </summary>
-        internal SimulationPreviewHolder Simulate(int pageNumber)
+        private void Simulate(int pageNumber)
         {
             previewList.Items.Clear();
             ScanToPDFDocument batch = plugInMain.ScanToPDFInstance.CapturedPageCollection;
             if (batch == null || pageNumber > batch.Count)
-                return null;
+                return;
             SimulationPreviewHolder preview = new SimulationPreviewHolder();
             plugInMain.GrabFieldsFromPage(false, EventTriggerId.None, EditedSettings, batch, batch[pageNumber - 1], pageNumber, batch.Count, preview, EditedSettings);
             foreach (SimulationPreviewFldHolder field in preview)
@@ -203,7 +205,6 @@ namespace ScanToPDF.Plugin.DataGatherer
                     : "regex: " + field.RegexMatch;
                 previewList.Items.Add(new ListViewItem(new[] { field.Name, field.StringValue, result }));
             }
-            return preview;
         }
     }
 }
