@@ -557,7 +557,8 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
-        /// Keeps a copy of the page's image in the templates folder, for the plug-ins that recognise documents.
+        /// Keeps a copy of the page's image in the templates folder, for the plug-ins that recognise documents, and
+        /// hands it to them (plugInTemplateDocumentSaved).
         /// </summary>
         public void SavePageAsTemplate(ScanToPDFPage page, string folder)
         {
@@ -565,6 +566,9 @@ namespace ScanToPDF.Core
             string path = Path.Combine(folder, string.Format("Template{0:yyyyMMddHHmmss}.png", DateTime.Now));
             using (Bitmap bitmap = page.ReadBitmapFromFile())
                 bitmap.Save(path, ImageFormat.Png);
+            ScanToPDFDocument template = new ScanToPDFDocument(this) { page };
+            template.OutputFilePath = path;
+            TriggerSpecificPlugInEvent("plugInTemplateDocumentSaved", new DocumentJobEventArgs(this, template), EventTriggerId.DocumentSaved);
         }
 
         /// <summary>

@@ -104,7 +104,8 @@ namespace ScanToPDF.Plugin.DataGatherer
         private void LoadTemplate()
         {
             string path = EditedSettings.AbsoluteTemplatePath;
-            if (string.IsNullOrEmpty(path) || !File.Exists(path))
+            // the page view shows PDF templates; an image template (a page saved as template) keeps its zones in the list
+            if (string.IsNullOrEmpty(path) || !File.Exists(path) || !string.Equals(Path.GetExtension(path), ".pdf", StringComparison.OrdinalIgnoreCase))
                 return;
             PDFDocument document = new PDFDocument();
             document.Load(path);
