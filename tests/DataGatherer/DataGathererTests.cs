@@ -173,6 +173,40 @@ namespace ScanToPDF.Tests.DataGatherer
         }
 
         [Fact]
+        public void ManualEntryOfTheThumbnailMenuSetsThePageVariable()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = Program(Field("Reference", "editable=\"True\" validationregex=\"^\\d+$\"").Replace("PageAnalysis", "DocumentSaved"), "X1"))
+            {
+                ScanToPDFPage page = program.Core.CapturedPageCollection.Single();
+                ContextMenuStrip menu;
+                Point origin;
+                program.MainFrame.CustomiseContextMenu(EventTriggerId.FileListContextMenuClick,
+                    new Vallator.Gui.ThumbnailListBox.ListClickEventArgs(0, true, page, 1, new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0), Rectangle.Empty), out menu, out origin);
+                ToolStripItem item = menu.Items["Reference"];
+                Assert.Equal("Enter Reference...", item.Text);
+                // the input box is modal: a timer types a value that matches the pattern
+                string[] typed = { "4711" };
+                int step = 0;
+                using (Timer timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) =>
+                    {
+                        Form box = Application.OpenForms.OfType<InputBox>().FirstOrDefault();
+                        if (box == null || !box.Visible || step == typed.Length)
+                            return;
+                        ((TextBox)TestProgram.Field(box, "txtInputTextBox")).Text = typed[step++];
+                        ((Button)TestProgram.Field(box, "cmdOK")).PerformClick();
+                    };
+                    timer.Start();
+                    item.PerformClick();
+                }
+                Assert.Equal(1, step);
+                Assert.Equal("4711", page.Variables.Read("Reference"));
+            }
+        }
+
+        [Fact]
         public void ZoneEditorOfTheOptionsPageDrawsAZoneAndTriesTheZonesOnAPage()
         {
             using (TestProgram.KeepSettings())
