@@ -107,6 +107,36 @@ namespace ScanToPDF.Tests.DataGatherer
         }
 
         [Fact]
+        public void OCRZoneSetsItsVariableBeforeTheSave()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                TestProgram.EnablePlugIns("OCRRecognition", "DataGatherer");
+                using (TestProgram program = new TestProgram())
+                {
+                    try
+                    {
+                        // the first line of the page, "Invoice number 4711 for the month of March", about 1.5 inches down
+                        Import(program, "DataGatherer", "<DataField name=\"InvoiceNo\" varname=\"InvoiceNo\" source=\"OCR\" trigger=\"ShowMetaDataDialog\" scope=\"Global\" coordinates=\""
+                            + Rect(0f, 1.2f, 8.5f, 0.8f) + "\" cleanup=\"{RawText} \" regex=\"number (?&lt;InvoiceNo&gt;\\d+)\" type=\"Number\"/>");
+                        program.Core.ImportFileList(0, new[] { OCR.OCRRecognitionTests.WriteTextPage(program, "text.png") });
+                        string path = Path.Combine(program.Folder, "out.pdf");
+                        program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+                        program.Core.CoreSettings.PDFPreferences.title = "Invoice {InvoiceNo + 1}";
+                        Assert.True(program.Core.Save(ScanToPDFCommand.Save));
+                        Assert.Equal(4711L, Global(program, "InvoiceNo"));
+                        using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))
+                            Assert.Equal("Invoice 4712", pdf.Info.Title);
+                    }
+                    finally
+                    {
+                        program.Core.PlugInCollection.Remove("OCRRecognition");
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void RegexCaptureTakesTheNamedGroupOfEachMatchAndTheReformattingSeesTheGroups()
         {
             using (TestProgram.KeepSettings())

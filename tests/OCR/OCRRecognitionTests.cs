@@ -27,7 +27,7 @@ namespace ScanToPDF.Tests.OCR
         /// <summary>
         /// Writes a letter-size page at 150 dpi with the lines printed on it (ImageMagick), turned as asked.
         /// </summary>
-        private static string WriteTextPage(TestProgram program, string name, int rotate = 0)
+        internal static string WriteTextPage(TestProgram program, string name, int rotate = 0)
         {
             string path = Path.Combine(program.Folder, name);
             string annotate = string.Join(" ", Lines.Select((line, i) => string.Format("-annotate +120+{0} \"{1}\"", 250 + 100 * i, line)));
