@@ -183,6 +183,7 @@ namespace ScanToPDF.Core
             }
             WaitForPlugInTasks(EventTriggerId.PostCapture);
             WaitForPlugInTasks(EventTriggerId.OnCapturing);
+            AnalysePages(captured);
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
             SaveAfterCapture(captured);
@@ -206,6 +207,7 @@ namespace ScanToPDF.Core
             }
             WaitForPlugInTasks(EventTriggerId.PostCapture);
             WaitForPlugInTasks(EventTriggerId.OnCapturing);
+            AnalysePages(captured);
             TriggerSpecificPlugInEvent("plugInCaptureComplete", new StatusDocumentJobEventArgs(this, captured), EventTriggerId.CaptureComplete);
             DisplayPageAfterCapture(captured);
             SaveAfterCapture(captured);
@@ -466,6 +468,15 @@ namespace ScanToPDF.Core
             }
         }
 
+        /// <summary>
+        /// Hands each captured page, read by the plug-ins (OCR, barcodes), to the plug-ins that analyse it.
+        /// </summary>
+        private void AnalysePages(ScanToPDFDocument captured)
+        {
+            foreach (ScanToPDFPage page in captured)
+                TriggerSpecificPlugInEvent("plugInPageAnalysis", new ImageEventArgs(this, page), EventTriggerId.PageAnalysis);
+        }
+
         private void InsertCapturedPage(ScanToPDFPage page)
         {
             int index = CapturedPageCollection.Count;
@@ -590,7 +601,8 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
-        /// Keeps a copy of the page's image in the templates folder, for the plug-ins that recognise documents.
+        /// Keeps a copy of the page's image in the templates folder, for the plug-ins that recognise documents, and
+        /// hands it to them (plugInTemplateDocumentSaved).
         /// </summary>
         public void SavePageAsTemplate(ScanToPDFPage page, string folder)
         {
@@ -598,6 +610,9 @@ namespace ScanToPDF.Core
             string path = Path.Combine(folder, string.Format("Template{0:yyyyMMddHHmmss}.png", DateTime.Now));
             using (Bitmap bitmap = page.ReadBitmapFromFile())
                 bitmap.Save(path, ImageFormat.Png);
+            ScanToPDFDocument template = new ScanToPDFDocument(this) { page };
+            template.OutputFilePath = path;
+            TriggerSpecificPlugInEvent("plugInTemplateDocumentSaved", new DocumentJobEventArgs(this, template), EventTriggerId.DocumentSaved);
         }
 
         /// <summary>

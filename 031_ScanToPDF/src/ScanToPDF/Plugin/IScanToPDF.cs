@@ -35,7 +35,10 @@ namespace ScanToPDF.Plugin
         IDictionary<string, List<string>> DynamicVariablesDictionary { get; }
         string TemplatesFolder { get; }
         bool RemoveBlankPages { get; }
-        bool UseDocumentTemplates { get; }
+        bool UseDocumentTemplates { get; set; }
+        ScanToPDFDocument ActiveOutputDocument { get; }
+        void LockProfileChange();
+        void UnlockProfileChange();
         string LastOutputFilePath { get; }
         void QueueCommand(ScanToPDFCommand command);
         void Scan(CaptureMode captureMode);
@@ -83,6 +86,8 @@ namespace ScanToPDF.Plugin
         void PushImageFile(object sender, ImportFileEventArgs e, string imageFile);
         event EventHandler<ImageEventArgs> plugInScannedDib;
         event EventHandler<ImageEventArgs> plugInPageAnalysis;
+        event EventHandler<ImageEventArgs> plugInDocumentPagesAnalysis;
+        event EventHandler<DocumentJobEventArgs> plugInTemplateDocumentSaved;
         event EventHandler<DocumentJobEventArgs> plugInClearBatch;
         event EventHandler<ImageEventArgs> plugInDeleteImage;
         event EventHandler<StartOfSaveBatchEventArgs> plugInStartOfSaveBatch;
