@@ -5,8 +5,6 @@ using System;
 using System.Text.RegularExpressions;
 using Vallator;
 using Vallator.Core.Localisation;
-using Vallator.ScanPage2PDF;
-using ScanToPDF.Model;
 using ScanToPDFUI;
 
 namespace ScanToPDF.Plugin.DocumentVisualisation

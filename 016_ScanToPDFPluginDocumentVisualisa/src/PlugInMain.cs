@@ -11,9 +11,6 @@ using ScanToPDF.UI;
 using Vallator;
 using Vallator.Win32;
 using Vallator.Parsers;
-using Vallator.BarcodeUtils;
-using Vallator.Imaging;
-using Vallator.Win32.WIA;
 
 namespace ScanToPDF.Plugin.DocumentVisualisation
 {

@@ -468,6 +468,9 @@ namespace ScanToPDF.Core
                 page = CoreSettings.CapturePreferences.SelectFirstPage ? captured[0] : captured[captured.Count - 1];
             if (page != null)
                 SelectPageToDisplay(page);
+            DocumentBatchEventArgs visualisation = new DocumentBatchEventArgs(this, CapturedPageCollection);
+            TriggerSpecificPlugInEvent("plugInDocumentVisualisation", visualisation, EventTriggerId.Workflow_Automation);
+            ShowPlugInStatusBarMessage(visualisation.StatusBarMessage);
         }
 
         /// <summary>

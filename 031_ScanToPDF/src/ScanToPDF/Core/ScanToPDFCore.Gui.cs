@@ -50,6 +50,24 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
+        /// Names the output document as its save would (plugInGetOutputPath), without saving it: the name is left in
+        /// the document's OutputFilePath.
+        /// </summary>
+        public void PreviewOutputPath(object sender, OutputPathEventArgs e)
+        {
+            TriggerSpecificPlugInEvent("plugInGetOutputPath", sender, e, EventTriggerId.GetOutputPath);
+        }
+
+        /// <summary>
+        /// Shows a plug-in's text in the status bar, when it gave one.
+        /// </summary>
+        private void ShowPlugInStatusBarMessage(string message)
+        {
+            if (!string.IsNullOrEmpty(message) && ScanToPDFUI != null)
+                ScanToPDFUI.ExecuteUIAction(() => ScanToPDFUI.ExecuteCommand(UICommand.SetStatusBarText, message));
+        }
+
+        /// <summary>
         /// Index in the batch of the first page of the separated document after (<paramref name="direction"/> &gt; 0)
         /// or before (&lt; 0) the one holding the page at <paramref name="pageIndex"/>; -1 when there is none.
         /// </summary>

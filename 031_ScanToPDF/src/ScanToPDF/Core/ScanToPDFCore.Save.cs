@@ -125,7 +125,8 @@ namespace ScanToPDF.Core
                 CurrentOutputDocument = null;
                 ResetStateToIdleOrWaitingForSave();
             }
-            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", new EndOfSaveBatchEventArgs(this) { Complete = complete, Document = DocumentSavedCollection.Count > 0 ? DocumentSavedCollection[DocumentSavedCollection.Count - 1] : null }, EventTriggerId.EndOfSaveBatch);
+            EndOfSaveBatchEventArgs end = new EndOfSaveBatchEventArgs(this) { Complete = complete, Document = DocumentSavedCollection.Count > 0 ? DocumentSavedCollection[DocumentSavedCollection.Count - 1] : null };
+            TriggerSpecificPlugInEvent("plugInEndOfSaveBatch", end, EventTriggerId.EndOfSaveBatch);
             foreach (ScanToPDFDocument document in DocumentSavedCollection.Where(d => d.OutputFilePathIsTemporary))
                 document.DeleteOutputFile();
             if (complete && !retain)
@@ -140,6 +141,7 @@ namespace ScanToPDF.Core
                 else
                     ClearCapturedPages();
             }
+            ShowPlugInStatusBarMessage(end.StatusBarMessage);
             return complete;
         }
 

@@ -14,5 +14,7 @@ namespace ScanToPDF.Plugin
         public bool Complete { get; set; }
         /// <summary>The last document saved.</summary>
         public ScanToPDFDocument Document { get; set; }
+        /// <summary>A text for the status bar, set by a plug-in.</summary>
+        public string StatusBarMessage { get; set; }
     }
 }

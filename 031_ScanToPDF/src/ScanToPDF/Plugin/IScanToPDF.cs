@@ -120,5 +120,10 @@ namespace ScanToPDF.Plugin
         event EventHandler<OutputPathEventArgs> plugInFormatOutputPath;
         object GetVariableValueFromPage(ScanToPDFPage page, string variableName);
         bool ComputeBlankPages { get; set; }
+        event EventHandler<DocumentBatchEventArgs> plugInDocumentVisualisation;
+        event EventHandler<ThumbnailListItemPaintEventArgs> plugInThumbnailListItemPaint;
+        void SeparateOutputDocuments(DocumentBatchEventArgs e);
+        List<ScanToPDFDocument> SeparatedOutputDocuments { get; }
+        void PreviewOutputPath(object sender, OutputPathEventArgs e);
     }
 }

@@ -17,7 +17,7 @@ namespace ScanToPDF.Plugin
         void RemoveThumbnailsCorrespondingToPages(IEnumerable<ScanToPDFPage> pagesToRemove);
         bool RefreshThumbnail(int index);
         bool RefreshThumbnail(ScanToPDFPage page);
-        void RefreshThumbnailList(int drawBatchVisualisationMargin);
+        void RefreshThumbnailList(ScanToPDFPaintDataFlags paintDataFlags);
         List<ScanToPDFPage> EmptyThumbnailList(DocumentJobEventArgs evArgs);
     }
 }

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Vallator.Gui.ThumbnailListBox;
 
 namespace ScanToPDF.Plugin
 {
@@ -7,15 +8,17 @@ namespace ScanToPDF.Plugin
     /// </summary>
     public class ThumbnailListItemPaintEventArgs : ScanToPDFBaseEventArgs
     {
-        public ThumbnailListItemPaintEventArgs(IScanToPDF scanToPDFInstance, IThumbnailListBoxItem item, DrawItemEventArgs drawItemEventArgs)
+        public ThumbnailListItemPaintEventArgs(IScanToPDF scanToPDFInstance, ThumbnailListBoxItem item, DrawItemEventArgs drawItemEventArgs)
             : base(scanToPDFInstance)
         {
-            Item = item;
-            DrawItemEventArgs = drawItemEventArgs;
+            ListThumbnailItem = item;
+            ItemDrawEventArgs = drawItemEventArgs;
         }
 
-        public IThumbnailListBoxItem Item { get; private set; }
+        /// <summary>The item drawn (its page).</summary>
+        public ThumbnailListBoxItem ListThumbnailItem { get; private set; }
 
-        public DrawItemEventArgs DrawItemEventArgs { get; private set; }
+        /// <summary>The drawing of the item: its graphics, bounds and font.</summary>
+        public DrawItemEventArgs ItemDrawEventArgs { get; private set; }
     }
 }

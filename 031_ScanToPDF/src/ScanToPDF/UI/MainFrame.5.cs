@@ -704,9 +704,12 @@ namespace ScanToPDF.UI
 			return capturedPagesThumbnailList.RefreshItem(page);
 		}
 
-		public void RefreshThumbnailList(int drawBatchVisualisationMargin)
+		/// <summary>
+		/// Repaints the thumbnails; with ShowMainState they leave on their left the margin where the documents are drawn.
+		/// </summary>
+		public void RefreshThumbnailList(ScanToPDFPaintDataFlags paintDataFlags)
 		{
-			capturedPagesThumbnailList.DrawBatchVisualisationMargin = drawBatchVisualisationMargin;
+			capturedPagesThumbnailList.DrawBatchVisualisationMargin = (paintDataFlags & ScanToPDFPaintDataFlags.ShowMainState) != 0 ? 20 : 0;
 			capturedPagesThumbnailList.Invalidate();
 		}
 

@@ -48,6 +48,9 @@ namespace Vallator.Parsers
 
         public List<IScanToPDFValueCollection> LocalVarCollectionList { get; set; }
 
+        /// <summary>When set, a variable that has no value reads as an empty text instead of failing the expression.</summary>
+        public bool DefaultNullValuesToEmpty { get; set; }
+
         public ExpressionType ExpressionType { get; set; }
 
         /// <summary>
@@ -355,9 +358,9 @@ namespace Vallator.Parsers
         private object GetVariable(string name)
         {
             object value;
-            if (!TryGetVariable(name, out value))
+            if (!TryGetVariable(name, out value) && !DefaultNullValuesToEmpty)
                 throw new ExpressionException("Unknown variable: " + name);
-            return value;
+            return value == null && DefaultNullValuesToEmpty ? string.Empty : value;
         }
 
         private object CallFunction(string name, List<object> arguments)

@@ -391,9 +391,9 @@ namespace ScanToPDFUI.WinForms.Forms
         }
 
         /// <summary>
-        /// The margin argument is not used; the whole list is repainted.
+        /// The flags are not used; the whole list is repainted.
         /// </summary>
-        public void RefreshThumbnailList(int drawBatchVisualisationMargin)
+        public void RefreshThumbnailList(ScanToPDFPaintDataFlags paintDataFlags)
         {
             pageListView.Refresh();
         }
