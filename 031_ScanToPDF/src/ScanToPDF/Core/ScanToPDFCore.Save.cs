@@ -141,7 +141,8 @@ namespace ScanToPDF.Core
                 else
                     ClearCapturedPages();
             }
-            ShowPlugInStatusBarMessage(end.StatusBarMessage);
+            if (!string.IsNullOrEmpty(end.StatusBarMessage) && ScanToPDFUI != null)
+                ScanToPDFUI.ExecuteCommand(UICommand.SetStatusBarText, end.StatusBarMessage);
             return complete;
         }
 
