@@ -4,8 +4,6 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Xml.Schema;
-using ScanToPDF.ProxyPlugin;
-using ScanToPDF.ProxyPlugin.Layout;
 
 namespace ScanToPDF.Plugin.AutoFileImport
 {

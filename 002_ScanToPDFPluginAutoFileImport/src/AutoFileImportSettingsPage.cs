@@ -161,7 +161,7 @@ namespace ScanToPDF.Plugin.AutoFileImport
 			deleteFilesFromSourceFolderCheckBox.Checked = editedSettings.DeleteFilesFromSourceFolder;
 			WinformsHelper.LoadListControl(operatingModeComboBox, operatingModeKeyValueDictionary, editedSettings.OperatingMode, false);
 			WinformsHelper.LoadListControl(copyModeComboBox, copyModeKeyValueDictionary,  editedSettings.CopyMode, false);
-			IntervalUpDown.Enabled = editedSettings.OperatingModeIsManual;
+			IntervalUpDown.Enabled = editedSettings.OperatingModeIsTimer;
 			try
 			{
 				IntervalUpDown.Value = (decimal)(editedSettings.ImportTimerInterval);
