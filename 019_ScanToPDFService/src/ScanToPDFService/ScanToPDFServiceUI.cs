@@ -1,9 +1,8 @@
 using System;
 using System.Reflection;
 using System.IO;
-using Vallator.AutoSettings;
 using Vallator;
-using Vallator.WinForm;
+using Vallator.Win32;
 using Vallator.Core.Localisation;
 using ScanToPDF;
 using ScanToPDF.Plugin;

@@ -9,7 +9,7 @@ using ScanToPDF.Plugin;
 using Vallator.Parsers;
 using Vallator.Core.CommandLine;
 using System.Diagnostics;
-using ScanToPDF.ScanToPDFModule;
+using static ScanToPDF.ScanToPDFModule;
 using System.IO;
 using log4net.Config;
 using log4net;

@@ -17,6 +17,12 @@ namespace ScanToPDF
 
         public string Path { get; private set; }
 
+        /// <summary>Whether this is the profile the program starts with (the current profile's path empty, or "Default").</summary>
+        public bool IsDefault
+        {
+            get { return Name.Length == 0 || string.Equals(Name, ScanToPDF.Core.DocumentProfiles.DefaultProfileName, StringComparison.OrdinalIgnoreCase); }
+        }
+
         public override bool Equals(object obj)
         {
             DocumentProfile other = obj as DocumentProfile;

@@ -51,6 +51,56 @@ namespace ScanToPDF.Core
             get { return Path.Combine(Path.GetTempPath(), ProductName, "Batch" + System.Diagnostics.Process.GetCurrentProcess().Id); }
         }
 
+        private readonly System.Collections.Concurrent.ConcurrentQueue<Tuple<ScanToPDFCommand, string>> commandQueue =
+            new System.Collections.Concurrent.ConcurrentQueue<Tuple<ScanToPDFCommand, string>>();
+
+        /// <summary>With it the plug-ins work on the captured pages in this thread (UseTasks off).</summary>
+        public bool ForceSingleThreadImport
+        {
+            get { return !UseTasks; }
+            set { UseTasks = !value; }
+        }
+
+        /// <summary>The commands that scripts queued (QueueCommand("scan")), with the name they were queued under.</summary>
+        public IEnumerable<Tuple<ScanToPDFCommand, string>> CommandQueue
+        {
+            get { return commandQueue.ToArray(); }
+        }
+
+        public int CommandQueueCount
+        {
+            get { return commandQueue.Count; }
+        }
+
+        /// <summary>Runs the queued commands in their order.</summary>
+        public void ConsumeQueue()
+        {
+            Tuple<ScanToPDFCommand, string> next;
+            while (commandQueue.TryDequeue(out next))
+                QueueCommand(next.Item1);
+        }
+
+        /// <summary>
+        /// The script function QueueCommand(name): "scan" queues a capture from the profile's import folder when it names one,
+        /// else from the selected device; another name is a command's (Save, ScanFromFileSystemFolder, ...).
+        /// </summary>
+        private bool EvaluateQueueCommand(string functionName, Vallator.Parsers.ParameterList parameters, out object result)
+        {
+            string name = Convert.ToString(parameters[0].Value);
+            ScanToPDFCommand command;
+            if (string.Equals(name, "scan", StringComparison.OrdinalIgnoreCase))
+                command = string.IsNullOrEmpty(CoreSettings.CapturePreferences.ImportSourceDefinition.Folder)
+                    ? ScanToPDFCommand.ScanFromSelectedDevice : ScanToPDFCommand.ScanFromFileSystemFolder;
+            else if (!Enum.TryParse(name, true, out command))
+            {
+                result = null;
+                return false;
+            }
+            commandQueue.Enqueue(Tuple.Create(command, name));
+            result = true;
+            return true;
+        }
+
         public void QueueCommand(ScanToPDFCommand command)
         {
             switch (command)

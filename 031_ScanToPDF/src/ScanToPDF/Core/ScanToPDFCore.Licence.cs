@@ -43,6 +43,17 @@ namespace ScanToPDF.Core
             return ScanToPDFLicence.IsModuleLicensed(moduleIds);
         }
 
+        /// <summary>True when the modules the loaded plug-ins request are not all licensed (and the trial is over).</summary>
+        public bool HasLicenceIssue
+        {
+            get { return !IsModuleLicensed(ActivationEventArgs.ModulesToLicense); }
+        }
+
+        public void LoadModuleActivations()
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// The licence: read from the global licence file, else the user's one. On the first run a serial
         /// number is drawn and saved with the date; with /randomserial a new one is drawn for this run, and the first-run

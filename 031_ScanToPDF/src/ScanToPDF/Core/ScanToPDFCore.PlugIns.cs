@@ -31,6 +31,13 @@ namespace ScanToPDF.Core
         /// settings; on the first run (no application settings yet) every optional module of the plug-ins folder.
         /// Then every plug-in loads its settings for the current profile.
         /// </summary>
+        /// <summary>Unloads every plug-in.</summary>
+        public void UnloadPlugins()
+        {
+            foreach (string id in new List<string>(PlugInCollection.Keys))
+                PlugInCollection.Remove(id);
+        }
+
         public void LoadPlugIns()
         {
             if (!File.Exists(AppSettingsFilePath) && Directory.Exists(StaticPluginsFolder))

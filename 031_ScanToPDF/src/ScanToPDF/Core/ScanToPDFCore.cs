@@ -37,6 +37,7 @@ namespace ScanToPDF.Core
             Localiser = new Localiser(CoreSettings.UserSettings.language);
             CurrentApplicationState = ApplicationState.StandbyNoProcessing;
             plugInGetSyntax += SupplyExpressionSyntax;
+            AddFunction("QueueCommand", 1, 1, EvaluateQueueCommand);
             LoadPlugIns();
         }
 
@@ -145,6 +146,9 @@ namespace ScanToPDF.Core
         public bool AttachUI(IScanToPDFUI scanToPDFUI, bool start)
         {
             ScanToPDFUI = scanToPDFUI;
+            // a user interface that is also a plug-in (the service's, which logs the program's events) is loaded as one
+            if (scanToPDFUI is IScanToPDFPlugIn)
+                ((IScanToPDFPlugIn)scanToPDFUI).Load(this, new PlugInLoadEventArgs(this));
             if (start && scanToPDFUI is UI.MainFrame)
                 ((UI.MainFrame)scanToPDFUI).Start();
             else if (scanToPDFUI != null)
@@ -332,6 +336,12 @@ namespace ScanToPDF.Core
 
         public IDictionary<string, List<string>> DynamicVariablesDictionary { get; } = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>Nothing runs and no page waits.</summary>
+        public bool IsIdle
+        {
+            get { return CurrentApplicationState == ApplicationState.StandbyNoProcessing; }
+        }
+
         public bool IsIdleOrWaitingForSave
         {
             get { return CurrentApplicationState == ApplicationState.StandbyNoProcessing || CurrentApplicationState == ApplicationState.FinishedReady; }
@@ -353,8 +363,9 @@ namespace ScanToPDF.Core
         /// </summary>
         public void Dispose()
         {
-            foreach (string id in new List<string>(PlugInCollection.Keys))
-                PlugInCollection.Remove(id);
+            UnloadPlugins();
+            if (ScanToPDFUI is IScanToPDFPlugIn)
+                ((IScanToPDFPlugIn)ScanToPDFUI).Unload(this, new PlugInUnloadEventArgs(this));
             try
             {
                 if (Directory.Exists(BatchFolder))

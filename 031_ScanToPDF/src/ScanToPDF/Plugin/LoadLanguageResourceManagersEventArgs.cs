@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Vallator.Core.Localisation;
+
 namespace ScanToPDF.Plugin
 {
     /// <summary>
@@ -8,6 +11,10 @@ namespace ScanToPDF.Plugin
         public LoadLanguageResourceManagersEventArgs(IScanToPDF scanToPDFInstance)
             : base(scanToPDFInstance)
         {
+            ResourceManagers = new List<ScanToPDFResourceManager>();
         }
+
+        /// <summary>The resource managers the plug-ins add.</summary>
+        public List<ScanToPDFResourceManager> ResourceManagers { get; private set; }
     }
 }
