@@ -77,9 +77,11 @@ namespace ScanToPDF.Tests.Service
                 UseShellExecute = false,
                 WorkingDirectory = ScanToPDFCore.ApplicationFolderStatic,
             };
+            if (File.Exists(Log))
+                File.Delete(Log);
             using (Process.Start(start)) { }
             Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed.TotalSeconds < 60)
+            while (!(File.Exists(lockFile) && done()) && watch.Elapsed.TotalSeconds < 60)
                 Thread.Sleep(250);
             if (File.Exists(lockFile))
                 Process.Start("kill", File.ReadAllText(lockFile).Trim()).WaitForExit();
