@@ -43,10 +43,8 @@ namespace ScanToPDF.Tests.AutoPageReorder
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("AutoPageReorder");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("AutoPageReorder"))
                 {
-                    Assert.True(program.Core.PlugInCollection["AutoPageReorder"].Loaded);
                     SaveSettings(program, NoSplit, "InterleavePagesReverseOrder");
                     ImportNumbered(program, 1, 3, 5, 6, 4, 2);
                     double[] widths = program.SaveAndReadPageWidths("stack.pdf");
@@ -61,8 +59,7 @@ namespace ScanToPDF.Tests.AutoPageReorder
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("AutoPageReorder");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("AutoPageReorder"))
                 {
                     ImportNumbered(program, 1, 2, 3, 4, 5);
                     System.Func<int[]> separate = () =>
@@ -88,8 +85,7 @@ namespace ScanToPDF.Tests.AutoPageReorder
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("AutoPageReorder");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("AutoPageReorder"))
                 {
                     // header and footer kept as pages (5) but not in the output; sizes from expressions
                     SaveSettings(program, "<Split>HorizontalSplit</Split><SplitPositioning>Fixed</SplitPositioning><Count>2</Count>"

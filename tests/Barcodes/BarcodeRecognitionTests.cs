@@ -91,10 +91,8 @@ namespace ScanToPDF.Tests.Barcodes
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("BarcodeRecognition");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("BarcodeRecognition"))
                 {
-                    Assert.True(program.Core.PlugInCollection["BarcodeRecognition"].Loaded);
                     PlugIn(program, Pass(BarcodeType.Code128 | BarcodeType.QRCode, regex: "INV(?&lt;Invoice&gt;\\d+)"));
                     program.Core.ImportFileList(0, new[] { WritePage(program, "page.png", "INV12345", "Hello QR") });
 
@@ -124,8 +122,7 @@ namespace ScanToPDF.Tests.Barcodes
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("BarcodeRecognition");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("BarcodeRecognition"))
                 {
                     PlugIn(program, Pass(BarcodeType.Code128) + "<AutoOrientation AutoOrientationOnBarcodePage=\"true\" AutoOrientationOnSubsequentPages=\"false\"/>");
                     string folder = Path.Combine(program.Folder, "scanner");
@@ -163,8 +160,7 @@ namespace ScanToPDF.Tests.Barcodes
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("BarcodeRecognition");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("BarcodeRecognition"))
                 {
                     string file = WritePage(program, "page.png", "TOP-LEFT", "BOTTOM-RIGHT");
                     BarcodeType both = BarcodeType.Code128 | BarcodeType.QRCode;
@@ -187,8 +183,7 @@ namespace ScanToPDF.Tests.Barcodes
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("BarcodeRecognition");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("BarcodeRecognition"))
                 {
                     PlugIn(program, Pass(BarcodeType.Code128) + "<Error repeatbarcode=\"true\" maxrepeatbarcode=\"0\"/>");
                     program.Core.ImportFileList(0, new[]
@@ -211,8 +206,7 @@ namespace ScanToPDF.Tests.Barcodes
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("BarcodeRecognition");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("BarcodeRecognition"))
                 {
                     Assert.Equal("4252614", Evaluate(program, "{ConvertUPCAToUPCE('042100005264')}"));
                     Assert.Equal("425261", Evaluate(program, "{ConvertUPCAToUPCE('042100005264', 5, true)}"));

@@ -17,8 +17,7 @@ namespace ScanToPDF.Tests.Capture
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("AutoRotate");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("AutoRotate"))
                 {
                     dynamic settings = ((dynamic)program.Core.PlugInCollection["AutoRotate"].ActivatedInstance).PlugInSettings;
                     settings.RotationAngle = 90;

@@ -126,8 +126,7 @@ namespace ScanToPDF.Tests.DigitalSignature
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("DigitalSignature");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("DigitalSignature"))
                 {
                     X509Certificate2 valid = MakeCertificate(program.Folder, "valid", "Store Signer");
                     AddToUserStore(program.Folder, "valid", valid);
@@ -159,8 +158,7 @@ namespace ScanToPDF.Tests.DigitalSignature
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("DigitalSignature");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("DigitalSignature"))
                 {
                     MakeCertificate(program.Folder, "signer", "Test Signer");
                     dynamic settings = PlugIn(program).PlugInSettings;

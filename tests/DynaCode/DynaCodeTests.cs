@@ -33,8 +33,7 @@ class Script
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("DynaCode");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("DynaCode"))
                     test(program, program.Core.PlugInCollection["DynaCode"].ActivatedInstance);
             }
         }

@@ -185,8 +185,7 @@ namespace ScanToPDF.Tests.PDFImport
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("PDFImport");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("PDFImport"))
                 using (OptionsForm options = new OptionsForm(program.Core, false))
                 using (Timer timer = new Timer { Interval = 100 })
                 {

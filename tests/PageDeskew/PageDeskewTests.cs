@@ -64,10 +64,8 @@ namespace ScanToPDF.Tests.PageDeskew
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("PageDeskew");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("PageDeskew"))
                 {
-                    Assert.True(program.Core.PlugInCollection["PageDeskew"].Loaded);
                     Assert.InRange(Rise(Import(program)), -3, 3);
                 }
             }

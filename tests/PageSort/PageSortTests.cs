@@ -54,10 +54,8 @@ namespace ScanToPDF.Tests.PageSort
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("PageSort");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("PageSort"))
                 {
-                    Assert.True(program.Core.PlugInCollection["PageSort"].Loaded);
                     SaveSettings(program, "<Settings><PageSortExpression ascending='True' advanced='False'>" + ByFileName
                         + "</PageSortExpression><ChildSortExpression automatic='False' /></Settings>");
                     ImportCAB(program);
@@ -72,8 +70,7 @@ namespace ScanToPDF.Tests.PageSort
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("PageSort");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("PageSort"))
                     SaveSettings(program, "<Settings><PageSortExpression ascending='False' advanced='True'>" + ByFileName
                         + "</PageSortExpression><ChildSortExpression automatic='False' />"
                         + "<PageExclude excludeorphans='False'>GetFileNameWithoutExtension(ImportFilePath) = 'b'</PageExclude>"

@@ -50,8 +50,7 @@ namespace ScanToPDF.Tests.PageStamper
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("PageStamper");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("PageStamper"))
                 {
                     Settings(program,
                         "<Stamp type='PDFText' name='Title' coordinates='0.1,0.1,1.8,0.4' color='FF000000' text='Scan {GetFileNameWithoutExtension(OutputFilePath)} page {pagenumber}' fontface='Helvetica' fontsize='9' alignment='TopLeft'/>" +
@@ -80,8 +79,7 @@ namespace ScanToPDF.Tests.PageStamper
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("PageStamper");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("PageStamper"))
                 {
                     Settings(program,
                         "<Stamp type='PDFText' name='First' coordinates='0.1,0.1,1.8,0.3' text='Cover' firstpageonly='True' alignment='TopLeft'/>" +
@@ -100,8 +98,7 @@ namespace ScanToPDF.Tests.PageStamper
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("PageStamper");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("PageStamper"))
                 {
                     Settings(program,
                         "<Stamp type='MaskStamp' name='Moved' coordinates='0.1,0.1,0.5,0.5' dynacoor='{0.25*4},2.2,0.5,0.5' color='FF0000FF'/>" +
@@ -123,8 +120,7 @@ namespace ScanToPDF.Tests.PageStamper
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("PageStamper");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("PageStamper"))
                 {
                     dynamic settings = Settings(program, string.Empty);
                     XmlDocument xml = new XmlDocument();

@@ -47,10 +47,8 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("BatchSeparation");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("BatchSeparation"))
                 {
-                    Assert.True(program.Core.PlugInCollection["BatchSeparation"].Loaded);
                     dynamic settings = Settings(program);
                     settings.FixedPages = true;
                     settings.ConcatenationCount = 2;
@@ -80,8 +78,7 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("BatchSeparation");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("BatchSeparation"))
                 {
                     dynamic settings = Settings(program);
                     settings.FixedPages = false;
@@ -99,8 +96,7 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("BatchSeparation");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("BatchSeparation"))
                 {
                     dynamic settings = Settings(program);
                     Import(program, 10, 20, 30, 40, 50);

@@ -58,10 +58,8 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("Bookmarks");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("Bookmarks"))
                 {
-                    Assert.True(program.Core.PlugInCollection["Bookmarks"].Loaded);
                     Configure(program, string.Empty);
                     SavePages(program, "bookmarks.pdf",
                         "CreateParentBookmarkIf(true, '/Invoices', 'All invoices'); SetBookmarkForCurrentPageIf(true, '/Invoices/First', 'Invoice on page {PageNumber}', false, null, 'Bold')",
@@ -78,8 +76,7 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("Bookmarks");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("Bookmarks"))
                 {
                     string path = Path.Combine(program.Folder, "bookmarks.pdf");
 

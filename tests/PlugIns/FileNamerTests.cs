@@ -47,10 +47,8 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("FileNamer");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("FileNamer"))
                 {
-                    Assert.True(program.Core.PlugInCollection["FileNamer"].Loaded);
                     SetFormats(program, "Invoice_%increment%.pdf", "Error.pdf");
                     SavePage(program);
                     SavePage(program);
@@ -77,8 +75,7 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("FileNamer");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("FileNamer"))
                 {
                     SetFormats(program, "Report.pdf", "Report_{NamingErrorCase}.pdf");
                     Assert.Equal(new[] { "Report.pdf" }, SavePage(program));
@@ -103,8 +100,7 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("FileNamer");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("FileNamer"))
                 {
                     string value;
                     Assert.True(program.Core.ExpandVariableExpression("{IncrementCounter('Batch')}-{IncrementCounter('Batch', 5)}-{GetCounter('Batch')}", out value));

@@ -27,8 +27,7 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("AutoRotate");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("AutoRotate"))
                 {
                     ScanToPDFPlugIn plugIn = program.Core.PlugInCollection["AutoRotate"];
                     Assert.True(plugIn.Loaded);
@@ -54,8 +53,7 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("AutoRotate");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("AutoRotate"))
                 {
                     string first = program.Core.DocumentProfile;
                     dynamic plugIn = AutoRotate(program);
@@ -82,8 +80,7 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("DocumentProfileSelector");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("DocumentProfileSelector"))
                 {
                     ScanToPDFCore core = program.Core;
                     DocumentProfiles profiles = core.DocumentProfiles;
@@ -125,8 +122,7 @@ namespace ScanToPDF.Tests.PlugIns
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("DocumentProfileSelector");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("DocumentProfileSelector"))
                 {
                     ScanToPDFCore core = program.Core;
                     string current = core.DocumentProfile;

@@ -23,10 +23,8 @@ namespace ScanToPDF.Tests.SMTPMailer
         /// </summary>
         private static byte[] StartAndSave(string name, string condition)
         {
-            TestProgram.EnablePlugIns("SMTPMailer");
-            using (TestProgram program = new TestProgram())
+            using (TestProgram program = TestProgram.WithPlugIn("SMTPMailer"))
             {
-                Assert.True(program.Core.PlugInCollection["SMTPMailer"].Loaded);
                 XmlDocument xml = new XmlDocument();
                 xml.LoadXml("<SMTPMailer>"
                     + "<MailInterface ip=\"127.0.0.1\" port=\"2525\" timeout=\"30\" user=\"\" pwd=\"\" useSLL=\"False\" />"

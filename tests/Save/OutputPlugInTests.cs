@@ -40,10 +40,8 @@ namespace ScanToPDF.Tests.Save
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("PDFMetadata");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("PDFMetadata"))
                 {
-                    Assert.True(program.Core.PlugInCollection["PDFMetadata"].Loaded);
                     dynamic settings = ((dynamic)program.Core.PlugInCollection["PDFMetadata"].ActivatedInstance).PlugInSettings;
                     XmlDocument xml = new XmlDocument();
                     xml.LoadXml("<PDFMetadata><XMPVariables><Department>Accounts</Department><Client>Client {Client}</Client></XMPVariables></PDFMetadata>");
@@ -68,8 +66,7 @@ namespace ScanToPDF.Tests.Save
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("Transparency");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("Transparency"))
                 {
                     // set and saved as the settings page does, read back at the next start
                     dynamic plugIn = program.Core.PlugInCollection["Transparency"].ActivatedInstance;
@@ -103,8 +100,7 @@ namespace ScanToPDF.Tests.Save
         {
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("Transparency");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("Transparency"))
                 {
                     ((dynamic)program.Core.PlugInCollection["Transparency"].ActivatedInstance).PlugInSettings.Enabled = false;
 

@@ -27,8 +27,7 @@ namespace ScanToPDF.Tests.Service
             string log = Log;
             using (TestProgram.KeepSettings())
             {
-                TestProgram.EnablePlugIns("FileNamer");
-                using (TestProgram program = new TestProgram())
+                using (TestProgram program = TestProgram.WithPlugIn("FileNamer"))
                 {
                     foreach (string name in new[] { "a.png", "b.png" })
                         File.Move(program.WriteImage(name, 192, 288, ImageFormat.Png), Path.Combine(input, name));
