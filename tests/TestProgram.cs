@@ -43,12 +43,21 @@ namespace ScanToPDF.Tests
         }
 
         /// <summary>
+        /// Names the output of the saves to come (as a naming plug-in does, no Save dialog): the file named in the test's folder.
+        /// </summary>
+        public string OutputTo(string name)
+        {
+            string path = Path.Combine(Folder, name);
+            Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            return path;
+        }
+
+        /// <summary>
         /// Saves the batch as the file named in the test's folder (a plug-in names the output) and reads back its page widths.
         /// </summary>
         public double[] SaveAndReadPageWidths(string name)
         {
-            string path = Path.Combine(Folder, name);
-            Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            string path = OutputTo(name);
             if (!Core.Save(ScanToPDF.Plugin.ScanToPDFCommand.Save))
                 return null;
             using (PdfSharp.Pdf.PdfDocument pdf = PdfSharp.Pdf.IO.PdfReader.Open(path, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))

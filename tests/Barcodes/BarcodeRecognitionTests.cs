@@ -107,8 +107,7 @@ namespace ScanToPDF.Tests.Barcodes
                     Assert.Equal("INV12345 2 12345", Evaluate(program, "%Barcode% %BarcodeCount% %Invoice%", null, program.Core.CapturedPageCollection));
                     Assert.Equal("Hello QR", Evaluate(program, "{GetBarcodeText('QRCode')}", page));
 
-                    string path = Path.Combine(program.Folder, "out.pdf");
-                    program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+                    string path = program.OutputTo("out.pdf");
                     program.Core.CoreSettings.PDFPreferences.title = "Invoice %Barcode%";
                     Assert.True(program.Core.Save(ScanToPDFCommand.Save));
                     using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))

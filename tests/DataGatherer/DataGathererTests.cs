@@ -97,8 +97,7 @@ namespace ScanToPDF.Tests.DataGatherer
             {
                 Assert.Equal("12345", Global(program, "Invoice"));
 
-                string path = Path.Combine(program.Folder, "out.pdf");
-                program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+                string path = program.OutputTo("out.pdf");
                 program.Core.CoreSettings.PDFPreferences.title = "Invoice %Invoice%";
                 Assert.True(program.Core.Save(ScanToPDFCommand.Save));
                 using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))
@@ -120,8 +119,7 @@ namespace ScanToPDF.Tests.DataGatherer
                         Import(program, "DataGatherer", "<DataField name=\"InvoiceNo\" varname=\"InvoiceNo\" source=\"OCR\" trigger=\"ShowMetaDataDialog\" scope=\"Global\" coordinates=\""
                             + Rect(0f, 1.2f, 8.5f, 0.8f) + "\" cleanup=\"{RawText} \" regex=\"number (?&lt;InvoiceNo&gt;\\d+)\" type=\"Number\"/>");
                         program.Core.ImportFileList(0, new[] { OCR.OCRRecognitionTests.WriteTextPage(program, "text.png") });
-                        string path = Path.Combine(program.Folder, "out.pdf");
-                        program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+                        string path = program.OutputTo("out.pdf");
                         program.Core.CoreSettings.PDFPreferences.title = "Invoice {InvoiceNo + 1}";
                         Assert.True(program.Core.Save(ScanToPDFCommand.Save));
                         Assert.Equal(4711L, Global(program, "InvoiceNo"));

@@ -71,8 +71,7 @@ namespace ScanToPDF.Tests.DigitalSignature
         {
             SaveCancellationReason reason = SaveCancellationReason.None;
             program.Core.plugInSaveCancelled += (s, e) => reason = e.Reason;
-            string path = Path.Combine(program.Folder, name);
-            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            string path = program.OutputTo(name);
             program.Core.ImportFileList(0, new[] { program.WriteImage("page.png", 192, 288, System.Drawing.Imaging.ImageFormat.Png) });
             Assert.False(program.Core.Save(ScanToPDFCommand.Save));
             Assert.False(File.Exists(path));

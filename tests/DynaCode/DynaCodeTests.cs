@@ -40,8 +40,7 @@ class Script
 
         private static void Save(TestProgram program, string name)
         {
-            string path = Path.Combine(program.Folder, name);
-            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            string path = program.OutputTo(name);
             program.Core.ImportFileList(0, new[] { program.WriteImage(name + ".png", 192, 288, ImageFormat.Png) });
             Assert.True(program.Core.Save(ScanToPDFCommand.Save));
         }

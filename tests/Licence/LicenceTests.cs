@@ -192,8 +192,7 @@ namespace ScanToPDF.Tests.Licence
         private static int DarkPixelsOfSavedWhitePage(TestProgram program)
         {
             string page = program.WriteImage("white.png", 600, 600, ImageFormat.Png, 0);
-            string pdfPath = Path.Combine(program.Folder, "out.pdf");
-            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = pdfPath; e.JobDoneByPlugIn = true; };
+            string pdfPath = program.OutputTo("out.pdf");
             program.Core.CoreSettings.CapturePreferences.JpegQuality = -1;
             program.Core.ImportFileList(0, new[] { page });
             program.Core.QueueCommand(ScanToPDFCommand.Save);

@@ -96,8 +96,7 @@ namespace ScanToPDF.Tests.OCR
                 {
                     Assert.True(program.Core.PlugInCollection["OCRRecognition"].Loaded);
                     Assert.True((bool)PlugIn(program).HasEngine);
-                    string path = Path.Combine(program.Folder, "read.pdf");
-                    program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+                    string path = program.OutputTo("read.pdf");
                     program.Core.ImportFileList(0, new[] { WriteTextPage(program, "text.png") });
                     ScanToPDFDocument document = new ScanToPDFDocument(program.Core);
                     document.AddRange(program.Core.CapturedPageCollection);

@@ -29,8 +29,7 @@ namespace ScanToPDF.Tests.Output
 
         private static string Save(TestProgram program, string name, ScanToPDFCommand command, int pages = 2)
         {
-            string path = Path.Combine(program.Folder, name);
-            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            string path = program.OutputTo(name);
             program.Core.ImportFileList(0, Enumerable.Range(0, pages).Select(i => program.WriteImage("p" + i + ".png", 192, 288, ImageFormat.Png)).ToArray());
             program.Core.QueueCommand(command);
             Assert.True(File.Exists(path));

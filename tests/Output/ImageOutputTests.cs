@@ -92,8 +92,7 @@ namespace ScanToPDF.Tests.Output
             using (TestProgram.KeepSettings())
             using (TestProgram program = TestProgram.WithPlugIn("ImageOutput"))
             {
-                string path = Path.Combine(program.Folder, "mixed.tif");
-                program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+                string path = program.OutputTo("mixed.tif");
                 using (Bitmap colour = TestProgram.MakeBitmap(192, 288, 10))
                 using (Bitmap bw = ToOneBit(colour))
                 {

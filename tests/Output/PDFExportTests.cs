@@ -19,8 +19,7 @@ namespace ScanToPDF.Tests.Output
         /// </summary>
         private static string Save(TestProgram program, string name, string extension = ".pdf")
         {
-            string path = Path.Combine(program.Folder, name + extension);
-            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            string path = program.OutputTo(name + extension);
             program.Core.ImportFileList(0, new[]
             {
                 program.WriteImage("p1.png", 192, 288, ImageFormat.Png, 10),

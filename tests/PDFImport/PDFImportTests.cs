@@ -47,8 +47,7 @@ namespace ScanToPDF.Tests.PDFImport
 
         private static string SaveAndReadText(TestProgram program, out PdfDocument saved)
         {
-            string path = Path.Combine(program.Folder, "out.pdf");
-            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            string path = program.OutputTo("out.pdf");
             Assert.True(program.Core.Save(ScanToPDFCommand.Save));
             saved = PdfReader.Open(path, PdfDocumentOpenMode.Import);
             using (Process pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + path + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }))

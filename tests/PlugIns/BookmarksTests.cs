@@ -34,8 +34,7 @@ namespace ScanToPDF.Tests.PlugIns
             XmlDocument xml = new XmlDocument();
             xml.LoadXml("<Bookmarks><Defaults>" + defaults + "</Defaults></Bookmarks>");
             settings.ImportFromXmlElement(xml, xml.DocumentElement);
-            string path = Path.Combine(program.Folder, "bookmarks.pdf");
-            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            string path = program.OutputTo("bookmarks.pdf");
         }
 
         /// <summary>The outline tree: title (page index) and children in brackets.</summary>

@@ -36,8 +36,7 @@ namespace ScanToPDF.Tests.SMTPMailer
                     + "</SMTPMailer>");
                 ((dynamic)program.Core.PlugInCollection["SMTPMailer"].ActivatedInstance).PlugInSettings.ImportFromXmlElement(xml, xml.DocumentElement);
 
-                string path = Path.Combine(program.Folder, name + ".pdf");
-                program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+                string path = program.OutputTo(name + ".pdf");
                 program.Core.ImportFileList(0, new[] { program.WriteImage("p1.png", 192, 288, ImageFormat.Png) });
                 Assert.True(program.Core.Save(ScanToPDFCommand.Save));
                 return File.ReadAllBytes(path);

@@ -27,8 +27,7 @@ namespace ScanToPDF.Tests.Save
         /// </summary>
         internal static string ImportAndSave(TestProgram program, string name, int pageCount)
         {
-            string path = Path.Combine(program.Folder, name);
-            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            string path = program.OutputTo(name);
             program.Core.ImportFileList(0, Enumerable.Range(0, pageCount)
                 .Select(i => program.WriteImage("page" + i + ".png", 192, 288, ImageFormat.Png)).ToArray());
             Assert.True(program.Core.Save(ScanToPDFCommand.Save));
@@ -136,9 +135,8 @@ namespace ScanToPDF.Tests.Save
         {
             using (TestProgram program = new TestProgram())
             {
-                string path = Path.Combine(program.Folder, "unsigned.pdf");
+                string path = program.OutputTo("unsigned.pdf");
                 SaveCancellationReason reason = SaveCancellationReason.None;
-                program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
                 program.Core.plugInPDFDigitalSignature += (s, e) => e.Cancel = true;
                 program.Core.plugInSaveCancelled += (s, e) => reason = e.Reason;
                 program.Core.ImportFileList(0, new[] { program.WriteImage("page.png", 192, 288, ImageFormat.Png) });

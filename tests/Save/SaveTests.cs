@@ -46,8 +46,7 @@ namespace ScanToPDF.Tests.Save
 
         private static string OutputTo(TestProgram program, string name, AppendChoice choice = AppendChoice.OverWrite, int afterPage = 0)
         {
-            string path = Path.Combine(program.Folder, name);
-            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            string path = program.OutputTo(name);
             program.Core.plugInResolveAppendSituation += (s, e) =>
             {
                 e.Document.AppendChoice = choice;

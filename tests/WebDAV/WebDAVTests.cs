@@ -39,8 +39,7 @@ namespace ScanToPDF.Tests.WebDAV
             settings.DeleteOutputFile = deleteOutputFile;
             settings.WebDAVErrorFolder = errorFolder;
 
-            string path = Path.Combine(program.Folder, name + ".pdf");
-            program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+            string path = program.OutputTo(name + ".pdf");
             program.Core.ImportFileList(0, new[] { program.WriteImage("p1.png", 192, 288, ImageFormat.Png) });
             Assert.True(program.Core.Save(ScanToPDFCommand.Save));
         }
