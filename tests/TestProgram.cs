@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using ScanToPDF.Core;
 using ScanToPDF.UI;
 
@@ -17,7 +20,6 @@ namespace ScanToPDF.Tests
         {
             Folder = Path.Combine(Path.GetTempPath(), "ScanToPDFTests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
-            NoOptionalModulesOnFirstRun();
             Core = new ScanToPDFCore(ScanToPDFMode.ProgramFirstInstance, args);
             Core.Silent = true;
             MainFrame = new MainFrame(Core, null);
@@ -84,19 +86,6 @@ namespace ScanToPDF.Tests
             return o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
         }
 
-        /// <summary>
-        /// The program enables every optional module on its first run; the tests enable those they need (EnablePlugIns).
-        /// </summary>
-        public static void NoOptionalModulesOnFirstRun()
-        {
-            string appSettings = Path.Combine(CommonFolder, "ScanToPDFAppSettings.xml");
-            if (!File.Exists(appSettings))
-            {
-                Directory.CreateDirectory(CommonFolder);
-                new AppSettings(null).SaveToXMLFile(appSettings);
-            }
-        }
-
         private static string CommonFolder
         {
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ScanToPDFCore.ProductName); }
@@ -140,6 +129,58 @@ namespace ScanToPDF.Tests
                 ((dynamic)program.Core.PlugInCollection[name].ActivatedInstance).PlugInSettings.ImportFromXmlElement(xml, xml.DocumentElement);
             }
             return program;
+        }
+
+        /// <summary>
+        /// Opens View > Options and runs the steps once its pages are loaded; the steps end the dialog (OK or Cancel).
+        /// </summary>
+        public void InOptions(Action<Vallator.Gui.OptionsDialog.OptionsDialog> steps)
+        {
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    OptionsForm options = Application.OpenForms.OfType<OptionsForm>().FirstOrDefault();
+                    var dialog = options == null ? null : (Vallator.Gui.OptionsDialog.OptionsDialog)Field(options, "optionsDialog");
+                    if (dialog == null || (bool)Field(dialog, "isLoading"))
+                        return;
+                    timer.Stop();
+                    steps(dialog);
+                };
+                timer.Start();
+                MainFrame.ShowOptions(MainFrame, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Runs the action with the program's message boxes shown, each closed at once; returns their texts.
+        /// </summary>
+        public List<string> Messages(Action action)
+        {
+            List<string> messages = new List<string>();
+            Core.Silent = false;
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().FullName.Contains("MessageBox")).ToList())
+                    {
+                        messages.Add(string.Join("\n", form.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form)).Where(t => t != null)));
+                        form.Close();
+                    }
+                };
+                timer.Start();
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    Core.Silent = true;
+                }
+            }
+            return messages;
         }
 
         public void Dispose()

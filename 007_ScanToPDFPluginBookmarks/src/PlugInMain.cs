@@ -550,7 +550,7 @@ namespace ScanToPDF.Plugin.Bookmarks
                     if (pageNumber != -2)
                     {
                         if (pageNumber == -1)
-                            e.Document.AppendChoice = AppendChoice.AppendEof;
+                            e.Document.AppendChoice = AppendChoice.InsertAtEnd;
                         else if (pageNumber > 0)
                         {
                             e.Document.AppendChoice = AppendChoice.InsertAfterPage;

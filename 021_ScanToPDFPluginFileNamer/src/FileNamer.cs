@@ -34,7 +34,7 @@ namespace ScanToPDF.Plugin.FileNamer
 
             AutoCreateFolder = true;
             ShowFileSaveDialog = true;
-            AppendChoice = AppendChoice.AlwaysAppend;
+            AppendChoice = AppendChoice.InsertAtEnd;
             ShowAppendChoiceDiaog = true;
             ForceErrorIfGeneratedFilenameAlreadyExist = false;
 

@@ -18,9 +18,9 @@ namespace ScanToPDF.Plugin.FileNamer
         {
             this.appendChoiceKeyValueDictionary = new Dictionary<AppendChoice, string>();
             this.appendChoiceKeyValueDictionary.Add(AppendChoice.InsertAtStart, string.Empty);
-            this.appendChoiceKeyValueDictionary.Add(AppendChoice.InsertAfterCurrentPage, string.Empty);
+            this.appendChoiceKeyValueDictionary.Add(AppendChoice.InsertAfterPage, string.Empty);
             this.appendChoiceKeyValueDictionary.Add(AppendChoice.InsertAtEnd, string.Empty);
-            this.appendChoiceKeyValueDictionary.Add(AppendChoice.Overwrite, string.Empty);
+            this.appendChoiceKeyValueDictionary.Add(AppendChoice.OverWrite, string.Empty);
 
             this.onErrorProceedWithActionValueDictionary = new Dictionary<ProceedWithAction, string>();
             this.onErrorProceedWithActionValueDictionary.Add(ProceedWithAction.ErrorCase, string.Empty);
@@ -54,9 +54,9 @@ namespace ScanToPDF.Plugin.FileNamer
                 this.postFormatLabel.Text = localiser.ResourceString("FileNamer.PostFormat.Text");
 
                 this.appendChoiceKeyValueDictionary[AppendChoice.InsertAtStart] = localiser.ResourceString("AppendChoice.InsertAtStart.DisplayString");
-                this.appendChoiceKeyValueDictionary[AppendChoice.InsertAfterCurrentPage] = localiser.ResourceString("AppendChoice.InsertAfterPage.DisplayString");
+                this.appendChoiceKeyValueDictionary[AppendChoice.InsertAfterPage] = localiser.ResourceString("AppendChoice.InsertAfterPage.DisplayString");
                 this.appendChoiceKeyValueDictionary[AppendChoice.InsertAtEnd] = localiser.ResourceString("AppendChoice.InsertAtEnd.DisplayString");
-                this.appendChoiceKeyValueDictionary[AppendChoice.Overwrite] = localiser.ResourceString("AppendChoice.OverWrite.DisplayString");
+                this.appendChoiceKeyValueDictionary[AppendChoice.OverWrite] = localiser.ResourceString("AppendChoice.OverWrite.DisplayString");
                 AppendChoice appendChoiceOptionTarget = AppendChoice.InsertAtEnd;
                 try {
                     if(this.appendChoiceComboBox.SelectedValue != null) {

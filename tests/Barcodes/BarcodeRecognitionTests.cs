@@ -3,6 +3,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Xml;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
@@ -211,6 +213,35 @@ namespace ScanToPDF.Tests.Barcodes
                     Assert.Equal("425261", Evaluate(program, "{ConvertUPCAToUPCE('042100005264', 5, true)}"));
                     Assert.Equal("1234564", Evaluate(program, "{ConvertUPCAToUPCE('012345000064')}"));
                     Assert.Equal("", Evaluate(program, "{ConvertUPCAToUPCE('036000291452')}"));
+                }
+            }
+        }
+
+        [Fact]
+        public void ManualBarcodeThatThePatternRefusesLeavesTheBarcodeVariableToThePage()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = TestProgram.WithPlugIn("BarcodeRecognition"))
+            {
+                object plugIn = PlugIn(program, Pass(BarcodeType.Code128, regex: "INV(?&lt;Invoice&gt;\\d+)"));
+                program.Core.ImportFileList(0, new[] { WritePage(program, "page.png", "INV12345", null) });
+                program.Core.SelectPageToDisplay(program.Core.CapturedPageCollection.Single());
+                // View > Manual edit barcodes, Add, then a value that the pattern refuses typed into the new row
+                plugIn.GetType().GetProperty("ShowBarcodeEdit", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(plugIn, true);
+                using (Form edit = (Form)TestProgram.Field(plugIn, "floatingWindow"))
+                {
+                    edit.Show();
+                    Application.DoEvents();
+                    ((ToolStripButton)TestProgram.Field(edit, "cmdAddToolStripButton")).PerformClick();
+                    ListView rows = (ListView)TestProgram.Field(edit, "recognitionBCListView");
+                    // the list's label editor: the value typed, then the edit ended as Enter ends it
+                    TextBox editor = (TextBox)TestProgram.Field(TestProgram.Field(rows, "item_control"), "edit_text_box");
+                    editor.Text = "NOT-AN-INVOICE";
+                    editor.Visible = false;
+                    editor.GetType().GetMethod("OnEditingFinished", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { EventArgs.Empty });
+
+                    Assert.Equal(1, rows.Items.Count);
+                    Assert.Equal("INV12345", Evaluate(program, "%Barcode%"));
                 }
             }
         }

@@ -96,6 +96,8 @@ namespace ScanToPDF.Tests.DataGatherer
             using (TestProgram program = Program(Field("Invoice", "regex=\"INV(?&lt;Invoice&gt;\\d+)\""), "INV12345"))
             {
                 Assert.Equal("12345", Global(program, "Invoice"));
+                // read again from the page for the output document before its save
+                program.Core.GlobalVars.Remove("Invoice");
 
                 string path = program.OutputTo("out.pdf");
                 program.Core.CoreSettings.PDFPreferences.title = "Invoice %Invoice%";

@@ -100,5 +100,40 @@ class Script
                 Assert.NotNull(TestProgram.Field(main, "plugInBuildUI"));
             });
         }
+
+        [Fact]
+        public void ScriptMethodsOfTheCaptureSaveLanguageAndEndEventsRun()
+        {
+            string log = Path.Combine(Path.GetTempPath(), "ScanToPDFTests", Guid.NewGuid().ToString("N") + ".log");
+            Directory.CreateDirectory(Path.GetDirectoryName(log));
+            string script = @"using ScanToPDF.Plugin;
+class Script
+{
+    void Log(string name) { System.IO.File.AppendAllText(@""" + log + @""", name + ""\n""); }
+    void LoadLanguageResourceManagers(object sender, LoadLanguageResourceManagersEventArgs e) { Log(""LoadLanguageResourceManagers""); }
+    void ScannedDib(object sender, ImageEventArgs e) { Log(""ScannedDib""); }
+    void DecideOnDocumentProfile(object sender, DecideOnDocumentProfileEventArgs e) { Log(""DecideOnDocumentProfile""); }
+    void DocumentSupervision(object sender, DocumentJobEventArgs e) { Log(""DocumentSupervision""); }
+    void ApplicationTermination(object sender, ScanToPDFCancelBaseEventArgs e) { Log(""ApplicationTermination""); }
+}";
+            Environment.SetEnvironmentVariable("SCANTOPDF_VIRTUAL_SCANNER_FOLDER", null);
+            Environment.SetEnvironmentVariable("SCANTOPDF_VIRTUAL_SCANNER_PAGES", "1");
+            WithDynaCode((first, plugIn) =>
+            {
+                object settings = plugIn.PlugInSettings;
+                settings.GetType().GetProperty("MainScript", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(settings, script);
+                plugIn.SaveEditSettings((dynamic)settings);
+                using (TestProgram program = new TestProgram())
+                {
+                    program.Core.SetCaptureSource(Vallator.Capture.TWAINManager.Devices.Single(d => d.DisplayName == "Virtual Scanner"));
+                    program.Core.QueueCommand(ScanToPDFCommand.ScanFromSelectedDevice);
+                    program.OutputTo("scan.pdf");
+                    Assert.True(program.Core.Save(ScanToPDFCommand.Save));
+                }
+            });
+            string[] logged = File.ReadAllLines(log);
+            File.Delete(log);
+            Assert.Equal(new[] { "LoadLanguageResourceManagers", "ScannedDib", "DecideOnDocumentProfile", "DocumentSupervision", "ApplicationTermination" }, logged);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using ScanToPDF.Plugin;
 using ScanToPDF.UI;
 using Xunit;
 
@@ -45,6 +46,68 @@ namespace ScanToPDF.Tests.Options
                     Assert.Equal(180, (int)((dynamic)program.Core.PlugInCollection["AutoRotate"].ActivatedInstance).PlugInSettings.RotationAngle);
                     Assert.False(program.Core.PlugInCollection.ContainsKey("Transparency"));
                 }
+            }
+        }
+
+        [Fact]
+        public void OKOnTheSavePageKeepsEveryAppendChoice()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = new TestProgram())
+            {
+                program.InOptions(dialog =>
+                {
+                    dialog.ActivateItem("_Save");
+                    dialog.cmdOK.PerformClick();
+                });
+
+                SaveOptionsDefinition saveOptions = program.Core.CoreSettings.CapturePreferences.SaveOptionsDefinition;
+                Assert.All(new[] { AppendChoice.InsertAtStart, AppendChoice.InsertAtEnd, AppendChoice.InsertAfterPage, AppendChoice.OverWrite },
+                    choice => Assert.True(saveOptions.IsAppendChoiceAvailable(choice)));
+            }
+        }
+
+        [Fact]
+        public void ThumbnailSizeAndCaptureButtonActionTakeEffectAtOK()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = new TestProgram())
+            {
+                program.InOptions(dialog =>
+                {
+                    dialog.ActivateItem("_UI");
+                    object page = dialog.PluginHolders.Single(holder => holder.Key == "_UI").PropertyPage;
+                    ((RadioButton)TestProgram.Field(page, "thumbnailExtraLargeRadioButton")).Checked = true;
+                    ((ComboBox)TestProgram.Field(page, "defaultCaptureButtonListbox")).SelectedValue = ScanToPDFCommand.ImportSingleFile;
+                    dialog.cmdOK.PerformClick();
+                });
+
+                Assert.Equal(240, program.MainFrame.capturedPagesThumbnailList.ItemHeight);
+                Assert.Equal(ScanToPDFCommand.ImportSingleFile, ((ToolStripItem)TestProgram.Field(program.MainFrame, "tbCaptureButton")).Tag);
+            }
+        }
+
+        [Fact]
+        public void EveryPlugInPageShowsItsDescriptionInEnglish()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                TestProgram.EnablePlugIns("DocumentIndexing");
+                string[] descriptions = null;
+                string indexForm = null;
+                using (TestProgram program = new TestProgram())
+                    program.InOptions(dialog =>
+                    {
+                        descriptions = dialog.PluginHolders.Where(holder => holder.ModuleType == ModuleType.Optional).Select(holder => holder.Description).ToArray();
+                        dialog.ActivateItem("documentindexing");
+                        object page = dialog.PluginHolders.Single(holder => holder.Key == "documentindexing").PropertyPage;
+                        indexForm = ((GroupBox)TestProgram.Field(page, "docindexingConfigGroupBox")).Text;
+                        dialog.cmdCancel.PerformClick();
+                    });
+
+                Assert.NotEmpty(descriptions);
+                Assert.All(descriptions, description => Assert.DoesNotContain("Module.", description));
+                Assert.Equal("Index form of the profile Default", indexForm);
             }
         }
     }

@@ -153,6 +153,26 @@ namespace ScanToPDF.Tests.PDFImport
         }
 
         [Fact]
+        public void FileNamedPdfThatIsNoPDFShowsTheImportsOwnMessage()
+        {
+            foreach (bool keepText in new[] { true, false })
+            {
+                using (TestProgram.KeepSettings())
+                using (TestProgram program = TestProgram.WithPlugIn("PDFImport", Settings().Replace("CollectTextData=\"true\"", "CollectTextData=\"" + keepText + "\"")))
+                {
+                    Directory.CreateDirectory(Path.Combine(program.Folder, "in"));
+                    File.WriteAllText(Path.Combine(program.Folder, "in", "bad.pdf"), "not a PDF file");
+                    program.Core.CoreSettings.CapturePreferences.ImportSourceDefinition.Folder = Path.Combine(program.Folder, "in");
+
+                    string message = program.Messages(() => program.Core.Scan(CaptureMode.ImportFromFolder)).Single();
+
+                    Assert.DoesNotContain("target of an invocation", message);
+                    Assert.DoesNotContain("which is not loaded", message);
+                }
+            }
+        }
+
+        [Fact]
         public void PageThatIsOneFullPageImageIsTakenWithoutRenderingWhenAsked()
         {
             using (TestProgram.KeepSettings())

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using ScanToPDF.Plugin;
 using Xunit;
 
@@ -78,6 +79,45 @@ namespace ScanToPDF.Tests.Pages
                 Assert.Empty(program.Core.CapturedPageCollection);
                 Assert.Empty(program.MainFrame.capturedPagesThumbnailList.Items);
                 Assert.True(program.Core.IsIdleOrWaitingForSave);
+            }
+        }
+
+        [Fact]
+        public void EachRightClickShowsAndRunsThePageMenuAsTheFirstDoes()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                ScanToPDFDocument batch = ImportThree(program);
+                var click = new Vallator.Gui.ThumbnailListBox.ListClickEventArgs(0, true, batch[0], 0, new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0), Rectangle.Empty);
+                ContextMenuStrip first, second;
+                Point origin;
+                program.MainFrame.CustomiseContextMenu(EventTriggerId.FileListContextMenuClick, click, out first, out origin);
+                program.MainFrame.CustomiseContextMenu(EventTriggerId.FileListContextMenuClick, click, out second, out origin);
+
+                ToolStripItem selectAll = second.Items["Menu.SelectAllPages"];
+                Assert.Same(second, selectAll.Owner);
+                Assert.Equal(0, first.Items.Count);
+                Assert.False(string.IsNullOrEmpty(selectAll.Text));
+                selectAll.PerformClick();
+                Assert.Equal(3, program.MainFrame.capturedPagesThumbnailList.CheckedIndices.Count);
+            }
+        }
+
+        [Fact]
+        public void ChoosingAZoomRedrawsThePage()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                ScanToPDFDocument batch = ImportThree(program);
+                program.Core.SelectPageToDisplay(batch[0]);
+                Control view = (Control)TestProgram.Field(program.MainFrame.pictureViewer, "imageDisplay");
+                int redraws = 0;
+                view.Invalidated += (sender, e) => redraws++;
+
+                ToolStripComboBox zoom = (ToolStripComboBox)TestProgram.Field(program.MainFrame.pictureViewer, "renderingToolStripListBox");
+                zoom.SelectedIndex = zoom.Items.IndexOf("200%");
+
+                Assert.True(redraws > 0);
             }
         }
     }

@@ -66,8 +66,23 @@ namespace ScanToPDF.Tests.PlugIns
                         "SetBookmarkForCurrentPageIf(1 > 2, '/Invoices/Skipped'); SetBookmarkForCurrentPageIf(true, '/Invoices/Third')");
 
                     Assert.Equal("All invoices[Invoice on page 1(0)! Third(2)]", Outlines(Path.Combine(program.Folder, "bookmarks.pdf")));
+                    Assert.True(OutlineRootIsInTheFile(Path.Combine(program.Folder, "bookmarks.pdf")));
                 }
             }
+        }
+
+        /// <summary>Whether the outline root that the catalog names, if it names one, is an object of the file.</summary>
+        private static bool OutlineRootIsInTheFile(string path)
+        {
+            using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))
+                return !pdf.Internals.Catalog.Elements.ContainsKey("/Outlines") || pdf.Internals.Catalog.Elements.GetDictionary("/Outlines") != null;
+        }
+
+        [Fact]
+        public void PdfWithoutBookmarksNamesNoOutlineItDoesNotHold()
+        {
+            using (TestProgram program = new TestProgram())
+                Assert.True(OutlineRootIsInTheFile(Save.OutputPlugInTests.ImportAndSave(program, "plain.pdf", 1)));
         }
 
         [Fact]

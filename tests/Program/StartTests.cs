@@ -16,7 +16,6 @@ namespace ScanToPDF.Tests.Program
     {
         private static MainFrame RunMainWindow(Action<MainFrame> whileShown)
         {
-            TestProgram.NoOptionalModulesOnFirstRun();
             using (ScanToPDFCore core = new ScanToPDFCore(ScanToPDFMode.ProgramFirstInstance, new string[0]))
             {
                 core.Silent = true;
@@ -61,6 +60,38 @@ namespace ScanToPDF.Tests.Program
             System.Drawing.Rectangle restored = System.Drawing.Rectangle.Empty;
             RunMainWindow(frame => restored = frame.Bounds);
             Assert.Equal(new System.Drawing.Size(700, 500), restored.Size);
+        }
+
+        [Fact]
+        public void FirstRunEnablesNoOptionalModule()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                using (TestProgram setup = new TestProgram())
+                    File.Delete(setup.Core.AppSettingsFilePath);
+                using (TestProgram program = new TestProgram())
+                {
+                    Assert.Empty(program.Core.AppSettings.PlugInPaths);
+                    Assert.False(program.Core.PlugInCollection.ContainsKey("FileNamer"));
+                }
+            }
+        }
+
+        [Fact]
+        public void DefaultCommandLineOfTheSettingsAppliesAtEachStartUnderTheRealOne()
+        {
+            using (TestProgram.KeepSettings())
+            {
+                using (TestProgram setup = new TestProgram())
+                {
+                    setup.Core.AppSettings.CommandLine = "/windowstate=Maximized";
+                    setup.Core.SaveSettings();
+                }
+                using (TestProgram program = new TestProgram())
+                    Assert.Equal(FormWindowState.Maximized, program.MainFrame.WindowState);
+                using (TestProgram program = new TestProgram("/windowstate=Minimized"))
+                    Assert.Equal(FormWindowState.Minimized, program.MainFrame.WindowState);
+            }
         }
     }
 }

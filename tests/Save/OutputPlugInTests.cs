@@ -43,18 +43,23 @@ namespace ScanToPDF.Tests.Save
                 {
                     dynamic settings = ((dynamic)program.Core.PlugInCollection["PDFMetadata"].ActivatedInstance).PlugInSettings;
                     XmlDocument xml = new XmlDocument();
-                    xml.LoadXml("<PDFMetadata><XMPVariables><Department>Accounts</Department><Client>Client {Client}</Client></XMPVariables></PDFMetadata>");
+                    xml.LoadXml("<PDFMetadata><XMPVariables><Department>Accounts</Department><Client>Client {Client}</Client>"
+                        + "<Doc>Doc {GetFileNameWithoutExtension(OutputFilePath)}</Doc></XMPVariables></PDFMetadata>");
                     settings.ImportFromXmlElement(xml, xml.DocumentElement);
                     program.Core.GlobalVars.Write("Client", "ACME");
                     program.Core.CoreSettings.PDFPreferences.title = "Scan of {GetFileNameWithoutExtension(OutputFilePath)}";
 
-                    string path = ImportAndSave(program, "meta.pdf", 1);
-
-                    using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))
+                    foreach (string name in new[] { "meta1", "meta2" })
                     {
-                        Assert.Equal("Accounts", pdf.Info.Elements.GetString("/Department"));
-                        Assert.Equal("Client ACME", pdf.Info.Elements.GetString("/Client"));
-                        Assert.Equal("Scan of meta", pdf.Info.Title);
+                        string path = ImportAndSave(program, name + ".pdf", 1);
+
+                        using (PdfDocument pdf = PdfReader.Open(path, PdfDocumentOpenMode.Import))
+                        {
+                            Assert.Equal("Accounts", pdf.Info.Elements.GetString("/Department"));
+                            Assert.Equal("Client ACME", pdf.Info.Elements.GetString("/Client"));
+                            Assert.Equal("Doc " + name, pdf.Info.Elements.GetString("/Doc"));
+                            Assert.Equal("Scan of " + name, pdf.Info.Title);
+                        }
                     }
                 }
             }

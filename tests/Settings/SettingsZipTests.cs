@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using ScanToPDF.Tests.PlugIns;
 using ScanToPDF.UI;
 using Xunit;
@@ -30,6 +33,42 @@ namespace ScanToPDF.Tests.Settings
                 program.Core.LoadCoreSettingsFromFile();
                 Assert.Equal("Exported author", program.Core.CoreSettings.PDFPreferences.author);
                 Assert.True(File.Exists(zip));
+            }
+        }
+
+        [Fact]
+        public void SettingsRestoredFromTheVaultAreTheOnesInForceShownAndKeptAtOK()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = new TestProgram())
+            {
+                program.Core.CoreSettings.PDFPreferences.title = "Alpha";
+                string shown = null;
+                program.InOptions(dialog =>
+                {
+                    object vaultPage = dialog.PluginHolders.Single(holder => holder.Key == "_SettingsVault").PropertyPage;
+                    object pdfPage = dialog.PluginHolders.Single(holder => holder.Key == "_PDF").PropertyPage;
+                    dialog.ActivateItem("_SettingsVault");
+                    ((TextBox)TestProgram.Field(vaultPage, "nameTextBox")).Text = "first";
+                    ((Button)TestProgram.Field(vaultPage, "cmdStore")).PerformClick();
+                    dialog.ActivateItem("_PDF");
+                    ((Control)TestProgram.Field(pdfPage, "titleTextBox")).Text = "Beta";
+                    dialog.cmdApply.PerformClick();
+
+                    dialog.ActivateItem("_SettingsVault");
+                    ((Button)TestProgram.Field(vaultPage, "cmdRestore")).PerformClick();
+                    // the restore runs in the background: its end is waited for a while
+                    DateTime end = DateTime.Now.AddSeconds(20);
+                    while (program.Core.CoreSettings.PDFPreferences.title != "Alpha" && DateTime.Now < end)
+                        Application.DoEvents();
+                    dialog.ActivateItem("_PDF");
+                    shown = ((Control)TestProgram.Field(pdfPage, "titleTextBox")).Text;
+                    dialog.cmdOK.PerformClick();
+                });
+
+                Assert.Equal("Alpha", shown);
+                Assert.Equal("Alpha", program.Core.CoreSettings.PDFPreferences.title);
+                Assert.Contains("Alpha", File.ReadAllText(program.Core.CoreSettingsFilePath));
             }
         }
     }

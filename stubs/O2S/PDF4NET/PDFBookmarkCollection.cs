@@ -19,7 +19,8 @@ namespace O2S.Components.PDF4NET
         {
             this.document = document;
             this.owner = owner;
-            PdfOutlineCollection outlines = Outlines;
+            // a document's outlines are read only when it has them: asking PDFsharp for them adds an outline root
+            PdfOutlineCollection outlines = owner != null || document.Document.Internals.Catalog.Elements.ContainsKey("/Outlines") ? Outlines : null;
             if (outlines == null)
                 return;
             foreach (PdfOutline outline in outlines)

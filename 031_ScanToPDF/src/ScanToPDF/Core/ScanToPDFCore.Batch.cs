@@ -349,7 +349,9 @@ namespace ScanToPDF.Core
             device.KeepDeviceUIOpen = CoreSettings.CapturePreferences.DeviceUIClosureMode == DeviceUIClosureMode.DoNotAutomaticallyClose;
             foreach (Bitmap bitmap in device.Acquire(settings, showUI, captureCancellation.Token))
             {
-                AddCapturedPage(NewPageFromBitmap(bitmap, null, 0), "plugInBitmapCapture", captured);
+                ScanToPDFPage page = NewPageFromBitmap(bitmap, null, 0);
+                TriggerSpecificPlugInEvent("plugInScannedDib", new ImageEventArgs(this, page), EventTriggerId.ScannedDib);
+                AddCapturedPage(page, "plugInBitmapCapture", captured);
                 if (captureCancellation.IsCancellationRequested)
                     break;
             }
@@ -417,7 +419,7 @@ namespace ScanToPDF.Core
                     importTarget = null;
                 }
                 if (!pdfArgs.JobDoneByPlugIn)
-                    Report(MessageBoxType.Warning, Localiser.ResourceString("Error.CannotImportPDF", file));
+                    Report(MessageBoxType.Warning, pdfArgs.Exception != null ? pdfArgs.Exception.Message : Localiser.ResourceString("Error.CannotImportPDF", file));
                 return;
             }
             ImportImageFile(file, file, captured);
@@ -519,12 +521,14 @@ namespace ScanToPDF.Core
         }
 
         /// <summary>
-        /// Hands each captured page, read by the plug-ins (OCR, barcodes), to the plug-ins that analyse it.
+        /// Hands each captured page, read by the plug-ins (OCR, barcodes), to the plug-ins that analyse it; then the plug-ins
+        /// decide on the document profile of what was captured.
         /// </summary>
         private void AnalysePages(ScanToPDFDocument captured)
         {
             foreach (ScanToPDFPage page in captured)
                 TriggerSpecificPlugInEvent("plugInPageAnalysis", new ImageEventArgs(this, page), EventTriggerId.PageAnalysis);
+            TriggerSpecificPlugInEvent("plugInDecideOnDocumentProfile", new DecideOnDocumentProfileEventArgs(this), EventTriggerId.DecideOnDocumentProfile);
         }
 
         private void InsertCapturedPage(ScanToPDFPage page)

@@ -14,7 +14,6 @@ namespace ScanToPDF.Core
     /// </summary>
     public partial class ScanToPDFCore
     {
-        private const string STR_OptionalModuleExtension = ".xtm";
         private const string STR_DocumentProfileSettingsFrame = "_documentProfileSettingsFrame";
 
         private DocumentProfiles documentProfiles;
@@ -26,11 +25,6 @@ namespace ScanToPDF.Core
         public event EventHandler<ScanToPDFCancelBaseEventArgs> plugInApplicationStartup;
 
         #region Plug-ins
-        /// <summary>
-        /// Loads the plug-ins of the plug-ins folder (*.dll) and the optional modules named in the application
-        /// settings; on the first run (no application settings yet) every optional module of the plug-ins folder.
-        /// Then every plug-in loads its settings for the current profile.
-        /// </summary>
         /// <summary>Unloads every plug-in.</summary>
         public void UnloadPlugins()
         {
@@ -38,14 +32,12 @@ namespace ScanToPDF.Core
                 PlugInCollection.Remove(id);
         }
 
+        /// <summary>
+        /// Loads the plug-ins of the plug-ins folder (*.dll) and the optional modules named in the application
+        /// settings (none on the first run). Then every plug-in loads its settings for the current profile.
+        /// </summary>
         public void LoadPlugIns()
         {
-            if (!File.Exists(AppSettingsFilePath) && Directory.Exists(StaticPluginsFolder))
-            {
-                AppSettings.PlugInPaths = Directory.GetFiles(StaticPluginsFolder, "*" + STR_OptionalModuleExtension)
-                    .OrderBy(f => f, StringComparer.OrdinalIgnoreCase)
-                    .Select(f => Vallator.Core.GlobalHelper.AbsoluteToRelativePath(ApplicationFolder, f)).ToList();
-            }
             List<string> paths = GetInvisiblePluginsFileInfos().Select(f => f.FullName).ToList();
             foreach (string p in AppSettings.PlugInPaths)
                 paths.Add(Path.IsPathRooted(p) ? p : Path.Combine(ApplicationFolder, p.Replace('\\', Path.DirectorySeparatorChar)));

@@ -113,6 +113,9 @@ namespace ScanToPDF.Core
                     if (document.IncludedPageCount == 0)
                         continue;
                     CurrentOutputDocument = document;
+                    foreach (ScanToPDFPage page in document)
+                        TriggerSpecificPlugInEvent("plugInDocumentPagesAnalysis", new ImageEventArgs(this, page), EventTriggerId.PageAnalysis);
+                    TriggerSpecificPlugInEvent("plugInDocumentSupervision", new DocumentJobEventArgs(this, document), EventTriggerId.DocumentSupervision);
                     SaveCancellationReason reason = SaveDocument(document, send);
                     if (reason != SaveCancellationReason.None)
                     {
@@ -158,8 +161,6 @@ namespace ScanToPDF.Core
             TriggerSpecificPlugInEvent("plugInShowMetaDataDialog", metaData, EventTriggerId.ShowMetaDataDialog);
             if (metaData.DialogResult == false || metaData.Cancel)
                 return SaveCancellationReason.UserCancelled;
-            TriggerSpecificPlugInEvent("plugInSetMetaData", new DocumentJobEventArgs(this, document), EventTriggerId.SetMetaData);
-
             document.OutputFormat = OutputFormat.Pdf;
             document.AllowedOutputFormats = OutputFormat.Pdf;
             TriggerSpecificPlugInEvent("plugInGetPossibleOutputFileFormats", new DocumentJobEventArgs(this, document), EventTriggerId.GetOutputPath);
@@ -176,6 +177,7 @@ namespace ScanToPDF.Core
                     return SaveCancellationReason.UserCancelled;
             }
             TriggerSpecificPlugInEvent("plugInFormatOutputPath", new OutputPathEventArgs(this, document, saveOptions.DefaultFolder), EventTriggerId.GetOutputPath);
+            TriggerSpecificPlugInEvent("plugInSetMetaData", new DocumentJobEventArgs(this, document), EventTriggerId.SetMetaData);
             if (!document.OutputFilePathHasValidChars)
             {
                 Report(MessageBoxType.Error, Localiser.ResourceString("Error.InvalidFileName", document.OutputFilePath));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -25,7 +26,8 @@ namespace ScanToPDF.Core
         {
             Mode = mode;
             Arguments = args ?? new string[0];
-            CommandLineArguments = new CommandLineArguments(Arguments);
+            // the default command line of the application settings, then the real one, whose switches take precedence
+            CommandLineArguments = new CommandLineArguments(CommandLineArguments.Split(AppSettings.CommandLine).Concat(Arguments).ToArray());
             ResourceSuppliers = new List<IResourceSupplier>();
             Resourcer = new Resourcer(ResourceSuppliers);
             CapturedPageCollection = new ScanToPDFDocument(this);
@@ -149,6 +151,8 @@ namespace ScanToPDF.Core
             // a user interface that is also a plug-in (the service's, which logs the program's events) is loaded as one
             if (scanToPDFUI is IScanToPDFPlugIn)
                 ((IScanToPDFPlugIn)scanToPDFUI).Load(this, new PlugInLoadEventArgs(this));
+            // the plug-ins, their settings read, and such a user interface take the texts of the language
+            TriggerSpecificPlugInEvent("plugInLoadLanguageResourceManagers", new LoadLanguageResourceManagersEventArgs(this), EventTriggerId.LoadLanguageResourceManagers);
             if (start && scanToPDFUI is UI.MainFrame)
                 ((UI.MainFrame)scanToPDFUI).Start();
             else if (scanToPDFUI != null)
@@ -162,6 +166,7 @@ namespace ScanToPDF.Core
         {
             CoreSettings.UserSettings.language = e.NewLanguage;
             Localiser.Language = e.NewLanguage;
+            TriggerSpecificPlugInEvent("plugInLoadLanguageResourceManagers", new LoadLanguageResourceManagersEventArgs(this), EventTriggerId.LoadLanguageResourceManagers);
             TriggerSpecificPlugInEvent("plugInLoadLanguageDependentResources", new LanguageEventArgs(this, Localiser), EventTriggerId.Default);
             if (ScanToPDFUI is ILocalisable)
                 ((ILocalisable)ScanToPDFUI).LoadLanguageDependentResources(Localiser);
@@ -290,7 +295,17 @@ namespace ScanToPDF.Core
             if (handlers == null)
                 return false;
             foreach (Delegate handler in handlers.GetInvocationList())
-                handler.DynamicInvoke(sender ?? this, args);
+            {
+                try
+                {
+                    handler.DynamicInvoke(sender ?? this, args);
+                }
+                catch (TargetInvocationException ex)
+                {
+                    // the handler's own exception goes on, not the wrapper of the dynamic call
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                }
+            }
             return true;
         }
 
@@ -375,6 +390,7 @@ namespace ScanToPDF.Core
         /// </summary>
         public void Dispose()
         {
+            TriggerSpecificPlugInEvent("plugInApplicationTermination", new ScanToPDFCancelBaseEventArgs(this), EventTriggerId.ApplicationTermination);
             UnloadPlugins();
             if (ScanToPDFUI is IScanToPDFPlugIn)
                 ((IScanToPDFPlugIn)ScanToPDFUI).Unload(this, new PlugInUnloadEventArgs(this));

@@ -12,10 +12,5 @@ namespace ScanToPDF.Plugin
         InsertAtEnd = 2,
         InsertAfterPage = 4,
         OverWrite = 8,
-        /// <summary>Other names of the choices that callers use.</summary>
-        Overwrite = OverWrite,
-        InsertAfterCurrentPage = InsertAfterPage,
-        AlwaysAppend = InsertAtEnd,
-        AppendEof = InsertAtEnd,
     }
 }

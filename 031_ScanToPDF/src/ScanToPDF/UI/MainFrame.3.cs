@@ -176,6 +176,8 @@ namespace ScanToPDF.UI
             }
         }
 
+        private ContextMenuStrip lastContextMenu;
+
         internal bool CustomiseContextMenu(EventTriggerId eventTriggerId, ListClickEventArgs e, out ContextMenuStrip contextMenu, out Point contextMenuOrigin)
         {
             ContextMenuListClickEventArgs = e;
@@ -208,8 +210,14 @@ namespace ScanToPDF.UI
                 miDeleteUnselectedImages.Image = pictureViewer.MenuImages[2];
             }
 
+            // the items made once leave the menu of the last opening before they join the new one
+            if (lastContextMenu != null)
+            {
+                lastContextMenu.Items.Clear();
+                lastContextMenu.Dispose();
+            }
             // contextMenu must not be null when passed back 
-            contextMenu = new ContextMenuStrip(components);
+            contextMenu = lastContextMenu = new ContextMenuStrip(components);
             contextMenu.AllowTransparency = true;
             contextMenu.Opacity = 0.7;
 

@@ -462,6 +462,8 @@ namespace ScanToPDF.UI
 				documentViewPage.BuildDocumentList(UICommand.RefreshSubscribers);
 			SetUIItemsVisibility();
 			RefreshDeviceUIIcon();
+			SetCapturedPagesThumbnailListItemHeight();
+			tbCaptureButton.Tag = scanToPDFCore.CoreSettings.UserSettings.captureActionDefault;
 			capturedPagesThumbnailList.Invalidate();
 		}
 

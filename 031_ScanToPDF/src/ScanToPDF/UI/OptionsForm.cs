@@ -375,6 +375,16 @@ namespace ScanToPDF.UI
 			}
 		}
 				
+		/// <summary>
+		/// After a restore: each page reads the settings again when it is next shown, and until then OK leaves them as they are.
+		/// </summary>
+		internal void ReloadPages()
+		{
+			foreach (PluginHolder ph in optionsDialog.PluginHolders) {
+				if (ph.PropertyPage != null) ph.PropertyPage.IsInit = false;
+			}
+		}
+		
 		internal void SaveAllSettings(object sender, EventArgs e)
 		{
 			optionsDialog.Apply(true);

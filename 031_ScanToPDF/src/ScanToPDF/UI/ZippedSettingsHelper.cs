@@ -133,7 +133,12 @@ namespace ScanToPDF.UI
                 }
             }
 
+            scanToPDFCore.LoadCoreSettingsFromFile();
             scanToPDFCore.RequestParameterActionFromPlugins(EventTriggerId.UpdateProfileAfterSettingsActivation, scanToPDFCore.DocumentProfile);
+            if (parentForm != null)
+            {
+                parentForm.ReloadPages();
+            }
 
             var vaultName = GetSettingsVaultNameFromPath(zipFilePath);
             var messageId = (zipFilePath == null) ? "Maintenance.SettingsActivateError" : "Maintenance.SettingsActivated";

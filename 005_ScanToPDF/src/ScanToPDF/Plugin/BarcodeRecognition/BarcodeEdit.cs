@@ -506,6 +506,10 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
             {
                 Page.BarcodeList.Remove(token);
             }
+            if (PlugInMain.CurrentBarcodeToken == token)
+            {
+                PlugInMain.CurrentBarcodeToken = null;
+            }
             recognitionBCListView.Items.Remove(lvi);
             this.PlugInMain.ScanToPDFInstance.TriggerPlugInMessage("RefreshVisualisation", null);
             RefreshCommandsEnableStatus();

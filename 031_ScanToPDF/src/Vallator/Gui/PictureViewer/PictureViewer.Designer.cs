@@ -827,6 +827,7 @@ namespace Vallator.Gui.PictureViewer
                 
                 _zoom = value;
                 UpdateScaleFactor();
+                this.Invalidate();
             }
         }
 
