@@ -145,24 +145,16 @@ namespace ScanToPDF.Tests.AutoFileImport
             string folder = NewFolder();
             using (TestProgram.KeepSettings())
             using (TestProgram program = Start(Settings(folder, "None")))
-            using (OptionsForm options = new OptionsForm(program.Core, false))
-            using (Timer timer = new Timer { Interval = 100 })
             {
-                var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)TestProgram.Field(options, "optionsDialog");
                 object selected = null, folderTab = null;
-                timer.Tick += (sender, e) =>
+                program.InOptions(dialog =>
                 {
-                    if ((bool)TestProgram.Field(dialog, "isLoading"))
-                        return;
-                    timer.Stop();
-                    options.SelectAutoFileFolder();
+                    ((OptionsForm)dialog.FindForm()).SelectAutoFileFolder();
                     object page = dialog.PluginHolders.Single(holder => holder.Key == "autofileimport").PropertyPage;
                     selected = ((TabControl)TestProgram.Field(page, "paramsTabControl")).SelectedTab;
                     folderTab = TestProgram.Field(page, "fileImportTabPage");
                     dialog.cmdCancel.PerformClick();
-                };
-                timer.Start();
-                options.ShowDialog();
+                });
 
                 Assert.NotNull(folderTab);
                 Assert.Same(folderTab, selected);

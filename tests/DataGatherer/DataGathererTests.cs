@@ -255,11 +255,8 @@ namespace ScanToPDF.Tests.DataGatherer
                     ((dynamic)program.Core.PlugInCollection["DataGatherer"].ActivatedInstance).PlugInSettings.TemplatePath = "form.pdf";
                     program.Core.GlobalVars.Remove("Invoice");
 
-                    using (OptionsForm options = new OptionsForm(program.Core, false))
-                    using (Timer timer = new Timer { Interval = 200 })
                     using (Timer editorTimer = new Timer { Interval = 200 })
                     {
-                        var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)TestProgram.Field(options, "optionsDialog");
                         editorTimer.Tick += (sender, e) =>
                         {
                             Form editor = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DataGathererConfigForm");
@@ -272,19 +269,14 @@ namespace ScanToPDF.Tests.DataGatherer
                             preview = ((ListView)TestProgram.Field(editor, "previewList")).Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + "=" + i.SubItems[1].Text).ToArray();
                             ((Button)TestProgram.Field(editor, "cmdOK")).PerformClick();
                         };
-                        timer.Tick += (sender, e) =>
+                        program.InOptions(dialog =>
                         {
-                            if ((bool)TestProgram.Field(dialog, "isLoading"))
-                                return;
-                            timer.Stop();
                             dialog.ActivateItem("datagatherer");
                             object page = dialog.PluginHolders.Single(holder => holder.Key == "datagatherer").PropertyPage;
                             editorTimer.Start();
                             ((Button)TestProgram.Field(page, "cmdEdit")).PerformClick();
                             dialog.cmdOK.PerformClick();
-                        };
-                        timer.Start();
-                        options.ShowDialog();
+                        });
                     }
                     // the simulation fills its own variables, not the program's
                     Assert.Null(Global(program, "Invoice"));

@@ -19,24 +19,16 @@ namespace ScanToPDF.Tests.Options
             {
                 TestProgram.EnablePlugIns("AutoRotate", "Transparency");
                 using (TestProgram program = new TestProgram())
-                using (OptionsForm options = new OptionsForm(program.Core, false))
-                using (Timer timer = new Timer { Interval = 100 })
                 {
-                    var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)TestProgram.Field(options, "optionsDialog");
-                    timer.Tick += (sender, e) =>
+                    program.InOptions(dialog =>
                     {
-                        if ((bool)TestProgram.Field(dialog, "isLoading"))
-                            return;
-                        timer.Stop();
                         dialog.ActivateItem("autorotate");
                         object page = dialog.PluginHolders.Single(holder => holder.Key == "autorotate").PropertyPage;
                         ((ComboBox)TestProgram.Field(page, "rotationAngleComboBox")).Text = "180";
                         var list = (ListView)TestProgram.Field(dialog, "plugInListView");
                         list.Items.Cast<ListViewItem>().Single(item => item.Text == "Transparency").Checked = false;
                         dialog.cmdOK.PerformClick();
-                    };
-                    timer.Start();
-                    options.ShowDialog();
+                    });
 
                     Assert.Equal(new[] { "PlugIns/AutoRotate.xtm" }, program.Core.AppSettings.PlugInPaths.Select(path => path.Replace('\\', '/')));
                     Assert.True(program.MainFrame.IsRestarting);

@@ -205,16 +205,10 @@ namespace ScanToPDF.Tests.PDFImport
             using (TestProgram.KeepSettings())
             {
                 using (TestProgram program = TestProgram.WithPlugIn("PDFImport"))
-                using (OptionsForm options = new OptionsForm(program.Core, false))
-                using (Timer timer = new Timer { Interval = 100 })
                 {
-                    var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)TestProgram.Field(options, "optionsDialog");
                     bool grayscaleOffered = false;
-                    timer.Tick += (sender, e) =>
+                    program.InOptions(dialog =>
                     {
-                        if ((bool)TestProgram.Field(dialog, "isLoading"))
-                            return;
-                        timer.Stop();
                         dialog.ActivateItem("pdfimport");
                         object page = dialog.PluginHolders.Single(holder => holder.Key == "pdfimport").PropertyPage;
                         // greyscale needs Ghostscript (or MuPDF), which is here
@@ -224,9 +218,7 @@ namespace ScanToPDF.Tests.PDFImport
                         ((CheckBox)TestProgram.Field(page, "collectTextDataCheckBox")).Checked = true;
                         ((ComboBox)TestProgram.Field(page, "contentPreservationComboBox")).SelectedValue = ContentPreservationValue("ContentWithoutAnnotations");
                         dialog.cmdOK.PerformClick();
-                    };
-                    timer.Start();
-                    options.ShowDialog();
+                    });
                     Assert.True(grayscaleOffered);
                 }
                 using (TestProgram program = new TestProgram())

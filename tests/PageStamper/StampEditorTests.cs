@@ -49,11 +49,8 @@ namespace ScanToPDF.Tests.PageStamper
                     }
                     ((dynamic)program.Core.PlugInCollection["PageStamper"].ActivatedInstance).PlugInSettings.TemplatePath = "form.pdf";
 
-                    using (OptionsForm options = new OptionsForm(program.Core, false))
-                    using (Timer timer = new Timer { Interval = 200 })
                     using (Timer editorTimer = new Timer { Interval = 200 })
                     {
-                        var dialog = (Vallator.Gui.OptionsDialog.OptionsDialog)TestProgram.Field(options, "optionsDialog");
                         // the editor is modal: a timer of its own works it while Edit's click waits
                         editorTimer.Tick += (sender, e) =>
                         {
@@ -70,19 +67,14 @@ namespace ScanToPDF.Tests.PageStamper
                             resized = Zone(editor);
                             ((Button)TestProgram.Field(editor, "cmdOK")).PerformClick();
                         };
-                        timer.Tick += (sender, e) =>
+                        program.InOptions(dialog =>
                         {
-                            if ((bool)TestProgram.Field(dialog, "isLoading"))
-                                return;
-                            timer.Stop();
                             dialog.ActivateItem("pagestamper");
                             object page = dialog.PluginHolders.Single(holder => holder.Key == "pagestamper").PropertyPage;
                             editorTimer.Start();
                             ((Button)TestProgram.Field(page, "cmdEdit")).PerformClick();
                             dialog.cmdOK.PerformClick();
-                        };
-                        timer.Start();
-                        options.ShowDialog();
+                        });
                     }
                 }
                 Assert.True(added.Width > 0.2f && added.Height > 0.1f);
