@@ -104,6 +104,62 @@ namespace ScanToPDF.Tests.Pages
         }
 
         [Fact]
+        public void ClearTheSelectionUnchecksEveryPageAndGreysItsItems()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                ScanToPDFDocument batch = ImportThree(program);
+                var list = program.MainFrame.capturedPagesThumbnailList;
+                Func<string, ToolStripItem> menuItem = name =>
+                {
+                    ContextMenuStrip menu;
+                    Point origin;
+                    var click = new Vallator.Gui.ThumbnailListBox.ListClickEventArgs(0, true, batch[0], list.CheckedItems.Count, new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0), Rectangle.Empty);
+                    program.MainFrame.CustomiseContextMenu(EventTriggerId.FileListContextMenuClick, click, out menu, out origin);
+                    return (ToolStripItem)TestProgram.Field(program.MainFrame, name);
+                };
+                for (int i = 0; i < 3; i++)
+                    list.SetItemChecked(i, true);
+                menuItem("miClearSelection").PerformClick();
+                Assert.Empty(list.CheckedIndices);
+                Assert.False(menuItem("miClearSelection").Enabled);
+                Assert.False(menuItem("miDeleteUnselectedImages").Enabled);
+
+                menuItem("miSelectAllPages").PerformClick();
+                menuItem("miClearSelection").PerformClick();
+                Assert.Empty(list.CheckedIndices);
+
+                list.SetItemChecked(0, true);
+                list.SetItemChecked(1, true);
+                menuItem("miDeleteUnselectedImages").PerformClick();
+                Assert.Equal(2, batch.Count);
+                menuItem("miClearSelection").PerformClick();
+                Assert.Empty(list.CheckedIndices);
+            }
+        }
+
+        [Fact]
+        public void TheViewerToolbarShowsItsLabelAndTooltipsInWordsAndKeepsTheZoom()
+        {
+            using (TestProgram program = new TestProgram())
+            {
+                ScanToPDFDocument batch = ImportThree(program);
+                program.Core.SelectPageToDisplay(batch[0]);
+                ToolStrip bar = program.MainFrame.pictureViewer.ToolStrip;
+                ToolStripItem label = bar.Items["renderingToolStripLabel"];
+
+                Assert.Equal("Rendering:", label.Text);
+                Assert.True(label.Bounds.Bottom <= bar.Height && label.Bounds.Right <= bar.Items["renderingToolStripListBox"].Bounds.Left);
+                Assert.Equal("Width", bar.Items["renderingToolStripListBox"].Text);
+                foreach (ToolStripItem item in bar.Items)
+                {
+                    Assert.DoesNotContain("PictureViewer.", item.Text);
+                    Assert.DoesNotContain("PictureViewer.", item.ToolTipText);
+                }
+            }
+        }
+
+        [Fact]
         public void ChoosingAZoomRedrawsThePage()
         {
             using (TestProgram program = new TestProgram())

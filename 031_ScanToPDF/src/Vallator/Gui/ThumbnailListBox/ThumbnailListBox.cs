@@ -412,9 +412,9 @@ namespace Vallator.Gui.ThumbnailListBox
 
 		internal void ClearAllChecked()
 		{
-			foreach (int itemId in CheckedIndices)
+			for (int itemIndex = 0; itemIndex < Items.Count; itemIndex++)
 			{
-				this.SetItemChecked(itemId, false);
+				this.SetItemChecked(itemIndex, false);
 			}
 		}
 
