@@ -65,7 +65,6 @@ namespace ScanToPDF.UI
 			};
 			menuView.DropDownOpening += (sender, e) => RefreshDeviceUIIcon();
 
-			tbCaptureButton.Tag = scanToPDFCore.CoreSettings.UserSettings.captureActionDefault;
 			tbSaveButton.Tag = ScanToPDFCommand.Save;
 			tbSaveButton.DropDownItems.AddRange(new ToolStripItem[] { tbSaveOpButton, tbSendOnlyButton });
 			tbCancelImport.Click += (sender, e) => scanToPDFCore.CancelCapture();
