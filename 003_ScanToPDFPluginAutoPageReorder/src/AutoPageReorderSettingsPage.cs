@@ -25,6 +25,7 @@ namespace ScanToPDF.Plugin.AutoPageReorder
             }
             catch
             {
+                throw;
             }
 
             this.dynamicPositioningPanel.Location = this.fixedPositioningPanel.Location;
