@@ -91,7 +91,11 @@ namespace ScanToPDF.Plugin.AutoRotate
       {
          base.FlushData();
 
-         this.editedSettings.RotationAngle = Int32.Parse(this.rotationAngleComboBox.Text);
+         int rotationAngle;
+         if (Int32.TryParse(this.rotationAngleComboBox.Text, out rotationAngle))
+         {
+            this.editedSettings.RotationAngle = rotationAngle;
+         }
 
          this.editedSettings.RotationMode = RotationMode.RotateAll;
          if (this.rotatePortraitRadioButton.Checked)
