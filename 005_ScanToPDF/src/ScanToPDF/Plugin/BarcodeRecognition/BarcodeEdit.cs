@@ -77,7 +77,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
 
         bool _ViewBCZone;
         /// <summary>
-        /// On: docks the preview into cell (1, 0) next to the list, limits the list to one row and
+        /// On: docks the preview into cell (0, 1) below the list, limits the list to one row and
         /// loads the preview at once. Off: removes the preview and lets the list span both rows
         /// again.
         /// </summary>
@@ -91,7 +91,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                 {
                     imDisp.Dock = DockStyle.Fill;
                     imDisp.Visible = true;
-                    tableLayoutPanel.Controls.Add(imDisp, 1, 0);
+                    tableLayoutPanel.Controls.Add(imDisp, 0, 1);
                     // Loads the preview for the current selection straight away, rather than
                     // waiting for the next selection change.
                     SelectSelectedBarcode(this, null);
@@ -575,8 +575,8 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                         list.Columns[i].Width = (int)(quotient * list.ClientRectangle.Width);
                     }
                 }
+                listViewResizing = false;
             }
-            listViewResizing = false;
 
         }
 
@@ -622,9 +622,10 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                             recognitionBCListView.FocusedItem.BeginEdit();
                         });
 
-                        // A new menu is created on each right-click and added to components, so it
-                        // is disposed together with the form.
+                        // A new menu is created on each right-click and added to components; it is
+                        // disposed after it closes, or together with the form.
                         ContextMenuStrip myMenu = new ContextMenuStrip(components);
+                        myMenu.Closed += (object cs, ToolStripDropDownClosedEventArgs ce) => BeginInvoke(new Action(myMenu.Dispose));
                         myMenu.Items.AddRange(new ToolStripItem[] { menuDelete, menuEdit });
                         myMenu.Show(Cursor.Position);
                     }
