@@ -471,7 +471,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
         {
             while (passNumber >= this.bcPasses.Count)
             {
-                this.bcPasses.Add(discoverySettings);
+                this.bcPasses.Add(GetDefaultEmptyPass());
             }
             this.bcPasses[passNumber] = discoverySettings;
         }
