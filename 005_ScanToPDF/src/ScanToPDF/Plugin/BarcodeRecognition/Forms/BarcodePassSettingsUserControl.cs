@@ -17,6 +17,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition.Forms
         private ScanToPDFUI.WinForms.Controls.ToggleSwitch advancedModeToggleSwitch;
         private string currentPassString;
         private bool _multiPass;
+        private System.Windows.Forms.ToolTip toolTip;
 
         internal int CurrentPassIndex { get; private set; }
 
@@ -128,7 +129,10 @@ namespace ScanToPDF.Plugin.BarcodeRecognition.Forms
             }
 
             if (disposing)
+            {
                 advancedModeToggleSwitch?.Dispose();
+                toolTip?.Dispose();
+            }
 
             base.Dispose(disposing);
         }
@@ -235,7 +239,8 @@ namespace ScanToPDF.Plugin.BarcodeRecognition.Forms
             cbProcessOnlyFile.Text = localiser.ResourceString("BarcodeRecognition.ProcessOnlyFile.Text");
             tbrCodeLabel.Text = localiser.ResourceString("BarcodeRecognition.TBRCode.Text");
 
-            var toolTip = new System.Windows.Forms.ToolTip()
+            toolTip?.Dispose();
+            toolTip = new System.Windows.Forms.ToolTip()
             {
                 AutoPopDelay = 3000,
                 InitialDelay = 500,
