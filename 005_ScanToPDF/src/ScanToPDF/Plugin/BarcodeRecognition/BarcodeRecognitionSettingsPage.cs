@@ -303,9 +303,10 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
             var repeatBarcode = this.repeatBarcodeToggleSwitch.Checked;
             this.freeModeLabel.Visible = freeMode;
 
-            if (!multiPass && !this.startup)
+            if (!multiPass && !this.startup && this.multiPassUserControl.CurrentIndex != 0)
             {
                 this.multiPassUserControl.SetCurrentIndex(0);
+                this.barcodePassSettingsCtrl.LoadData(this.plugInMain, 0);
             }
 
             this.barcodePassSettingsCtrl.MultiPass = multiPass;

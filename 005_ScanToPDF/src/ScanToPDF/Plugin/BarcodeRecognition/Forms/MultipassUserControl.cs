@@ -88,8 +88,8 @@ namespace ScanToPDF.Plugin.BarcodeRecognition.Forms
         }
 
         /// <summary>
-        /// Starts at -1 and keeps that value until a user check or the setter assigns it;
-        /// SetCurrentIndex does not change it.
+        /// Starts at -1 and keeps that value until a user check, the setter or
+        /// SetCurrentIndex assigns it.
         /// </summary>
         int _CurrentIndex = -1;
         public  int CurrentIndex
@@ -115,6 +115,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition.Forms
 
             this.DeactivatePass(_CurrentIndex);
             this.ActivatePass(index);
+            this.CurrentIndex = index;
 
 
         }
