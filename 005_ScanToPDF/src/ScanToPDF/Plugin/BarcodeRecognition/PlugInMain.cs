@@ -126,6 +126,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                 this.Comment = string.Format(@"Engine v{0}", @"1.1");
             }
             bcTasks = new List<Task>();
+            bcRecognitionTaskScheduler = new LimitedConcurrencyLevelTaskScheduler(1);
 
             if (!this.FreeMode)
             {
@@ -178,7 +179,9 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                 floatingWindow.LoadLanguageDependentResources(evArgs.Localiser);
 
 
-            BarcodeEngineFactory.Create(this, BarcodeEngineSupplier);
+            IBarcodeRecognitionEngine languageEngine = BarcodeEngineFactory.Create(this, BarcodeEngineSupplier);
+            if (languageEngine != null)
+                languageEngine.Dispose();
 
             if (this.menuBarcodeDiscovery != null)
                 this.menuBarcodeDiscovery.Text = evArgs.Localiser.ResourceString("BarcodeRecognition.PageMenu.BarcodeDiscovery");
@@ -674,7 +677,18 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                     retVal.Add(t);
             }
             else
-                retVal = BarcodeEngineFactory.Create(this, barcodeEngineSupplier).SupportedBarcodeTypes(true);
+            {
+                IBarcodeRecognitionEngine supportedTypesEngine = BarcodeEngineFactory.Create(this, barcodeEngineSupplier);
+                try
+                {
+                    retVal = supportedTypesEngine.SupportedBarcodeTypes(true);
+                }
+                finally
+                {
+                    if (supportedTypesEngine != null)
+                        supportedTypesEngine.Dispose();
+                }
+            }
             return retVal;
         }
 
@@ -1335,7 +1349,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                         {
                             bool allowRepeat = true;
 
-                            if (this.PlugInSettings.RepeatBarcodeOnSubsequentPagesMax != 0 && repeatCount > this.PlugInSettings.RepeatBarcodeOnSubsequentPagesMax)
+                            if (this.PlugInSettings.RepeatBarcodeOnSubsequentPagesMax != 0 && repeatCount >= this.PlugInSettings.RepeatBarcodeOnSubsequentPagesMax)
                                 allowRepeat = false;
 
                             if (allowRepeat)
