@@ -244,11 +244,11 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                             #endregion positioning
 
                             #region minLength
-                            MinLength = Int32.Parse(element.Attributes[STR_Minlength].InnerText);
+                            try { MinLength = Int32.Parse(element.Attributes[STR_Minlength].InnerText); } catch { }
                             #endregion minLength
 
                             #region errorCheck
-                            ErrorCheck = Convert.ToBoolean(element.Attributes[STR_Errorcheck].InnerText);
+                            try { ErrorCheck = Convert.ToBoolean(element.Attributes[STR_Errorcheck].InnerText); } catch { }
                             #endregion errorCheck
 
                             #region allowMissing3of9StartStopMarkers
@@ -261,7 +261,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                             #endregion allowMissing3of9StartStopMarkers
 
                             #region numberOfBarcodeRequested
-                            NumberOfBarcodeRequested = Convert.ToInt16(element.Attributes[STR_Numberofbarcoderequested].InnerText);
+                            try { NumberOfBarcodeRequested = Convert.ToInt16(element.Attributes[STR_Numberofbarcoderequested].InnerText); } catch { }
                             #endregion numberOfBarcodeRequested
 
                             #region recognitionRectangle
@@ -282,11 +282,11 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                             #endregion useAdvancedParameters
 
                             #region granularity
-                            Granularity = Int32.Parse(element.Attributes[STR_Granularity].InnerText);
+                            try { Granularity = Int32.Parse(element.Attributes[STR_Granularity].InnerText); } catch { }
                             #endregion granularity
 
                             #region whiteLines
-                            WhiteLines = Int32.Parse(element.Attributes[STR_WhiteLines].InnerText);
+                            try { WhiteLines = Int32.Parse(element.Attributes[STR_WhiteLines].InnerText); } catch { }
                             #endregion whiteLines
 
                             #region ThresholdMode
@@ -298,7 +298,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                             #endregion ThresholdMode
 
                             #region threshold
-                            Threshold = Int32.Parse(element.Attributes[STR_Threshold].InnerText);
+                            try { Threshold = Int32.Parse(element.Attributes[STR_Threshold].InnerText); } catch { }
                             #endregion threshold
 
                             #region ThresholdCount and ThresholdStep
@@ -772,7 +772,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                      #endregion barcodeGranularity
 
                      #region whiteLines
-                     case STR_WhiteLines:
+                     case "whitelines":
                         {
                            int whiteLines;
                            if (int.TryParse(childElement.InnerText, out whiteLines))
