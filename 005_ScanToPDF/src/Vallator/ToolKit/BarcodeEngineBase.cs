@@ -153,8 +153,8 @@ namespace Vallator.ToolKit
                 IPassSpecificBarcodeRecognitionParameters passParameters = definition.GetPassSpecificBarcodeRecognitionParameters(pass);
                 if ((passes != 1 && !passParameters.Enabled) ||
                     (passParameters.RecognitionRectangle != Rectangle.Empty &&
-                     passParameters.RecognitionRectangle.Width <= 0 &&
-                     passParameters.RecognitionRectangle.Height <= 0))
+                     (passParameters.RecognitionRectangle.Width <= 0 ||
+                      passParameters.RecognitionRectangle.Height <= 0)))
                 {
                     if (traceSwitch != null && traceSwitch.TraceVerbose)
                     {
