@@ -377,11 +377,15 @@ namespace Vallator.ToolKit
 					barReaderEngine.ScanInterval = 1;
 				}
 
-				// An empty rectangle leaves ScanRectangle as it was, so a region set by an earlier
-				// pass still applies.
+				// An empty rectangle clears ScanRectangle, so a region set by an earlier pass does
+				// not carry over and the whole page is scanned.
 				if (parameters.RecognitionRectangle != Rectangle.Empty)
 				{
 					barReaderEngine.ScanRectangle = parameters.RecognitionRectangle;
+				}
+				else
+				{
+					barReaderEngine.ScanRectangle = Rectangle.Empty;
 				}
 			}
 			return result;
