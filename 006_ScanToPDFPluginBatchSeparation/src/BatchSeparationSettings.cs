@@ -225,6 +225,8 @@ namespace ScanToPDF.Plugin.BatchSeparation
                             catch { }
                             try { PromoteVariables = Convert.ToBoolean(node.Attributes[STR_Promotevars].InnerText); }
                             catch { }
+                            try { SelectFirstPageBeforeSave = Convert.ToBoolean(node.Attributes[STR_Selectfirstpage].InnerText); }
+                            catch { }
                         }
                         catch
                         {
@@ -282,6 +284,9 @@ namespace ScanToPDF.Plugin.BatchSeparation
             newB3Element.Attributes.Append(xmlAtt);
             xmlAtt = doc.CreateAttribute(STR_Promotevars);
             xmlAtt.InnerText = PromoteVariables.ToString();
+            newB3Element.Attributes.Append(xmlAtt);
+            xmlAtt = doc.CreateAttribute(STR_Selectfirstpage);
+            xmlAtt.InnerText = SelectFirstPageBeforeSave.ToString();
             newB3Element.Attributes.Append(xmlAtt);
 
             XmlElement newUIMenuElement = doc.CreateElement(cstUI);
