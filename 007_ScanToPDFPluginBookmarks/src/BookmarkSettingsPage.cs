@@ -23,7 +23,7 @@ namespace ScanToPDF.Plugin.Bookmarks
             {
                 InitializeComponent();
             }
-            catch { }
+            catch { throw; }
 
             autoCreateTitleTextBox.Initialise(plugInMain.ScanToPDFInstance);
             SortModeDictionary = new Dictionary<BookmarkSortMode, string>();
