@@ -137,7 +137,11 @@ namespace ScanToPDF.Plugin.Bookmarks
 
                 var positionalFlag = false;
                 var objectPositionalFlag = e.FunctionParameters.GetParameter(4);
-                positionalFlag = Convert.ToBoolean(objectPositionalFlag);
+                try
+                {
+                    positionalFlag = Convert.ToBoolean(objectPositionalFlag);
+                }
+                catch { }
 
                 var textColor = this.PlugInSettings.DefaultColor; // default color
 
@@ -201,7 +205,11 @@ namespace ScanToPDF.Plugin.Bookmarks
                 if (e.FunctionParameters.Count > 0)
                 {
                     literal = (string)e.FunctionParameters.GetStringParameter(1);
-                    inc = (bool)e.FunctionParameters.GetParameter(2);
+                    try
+                    {
+                        inc = Convert.ToBoolean(e.FunctionParameters.GetParameter(2));
+                    }
+                    catch { }
                 }
                 var count = 0;
                 try
@@ -277,7 +285,7 @@ namespace ScanToPDF.Plugin.Bookmarks
                 {
                     var bookmark = iter.Current;
                     var path = GetPathFromBookmark(bookmark);
-                    if (recursionLevel == (token.Level - 1) && string.Compare(path, token.Path.Substring(0, path.Length), true) == 0)
+                    if (recursionLevel == (token.Level - 1) && path.Length <= token.Path.Length && string.Compare(path, token.Path.Substring(0, path.Length), true) == 0)
                     {
                         PDFBookmark gotoBookmark = null;
                         if (bookmark.Bookmarks.Count > 0)
