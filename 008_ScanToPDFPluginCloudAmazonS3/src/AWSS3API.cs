@@ -6,6 +6,7 @@ using Amazon.S3;
 using Amazon.S3.Model;
 using System.IO;
 using ScanToPDF.AppLib.Utils;
+using System.Runtime.CompilerServices;
 
 namespace ScanToPDF.Plugin.Cloud.AmazonS3
 {
@@ -18,13 +19,19 @@ namespace ScanToPDF.Plugin.Cloud.AmazonS3
         {
             try
             {
-                RegionEndpoint awsRegionEndpoint = RegionEndpoint.EUWest1;
+                LoadAmazonS3Library();
                 return true;
             }
             catch (Exception ex)
             {
                 return false;
             }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void LoadAmazonS3Library()
+        {
+            RegionEndpoint awsRegionEndpoint = RegionEndpoint.EUWest1;
         }
 
         /// <summary>
@@ -79,12 +86,12 @@ namespace ScanToPDF.Plugin.Cloud.AmazonS3
                 InitiateMultipartUploadRequest initiateRequest = new InitiateMultipartUploadRequest { BucketName = awsBucketName, Key = remoteAwsObjectId };
                 InitiateMultipartUploadResponse initMultpartResponse = client.InitiateMultipartUpload(initiateRequest);
 
-                // 5MB is the smallest part size = 5 * (2^20) Bytes = 5 MB;
-                long contentLength = new FileInfo(localFilePath).Length;
-                long partSize = 5 * (long)Math.Pow(2, 20);
-
                 try
                 {
+                    // 5MB is the smallest part size = 5 * (2^20) Bytes = 5 MB;
+                    long contentLength = new FileInfo(localFilePath).Length;
+                    long partSize = 5 * (long)Math.Pow(2, 20);
+
                     long filePosition = 0;
                     for (int i = 1; filePosition < contentLength; i++)
                     {
