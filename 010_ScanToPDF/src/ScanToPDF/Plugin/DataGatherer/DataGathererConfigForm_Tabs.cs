@@ -70,7 +70,7 @@ namespace ScanToPDF.Plugin.DataGatherer
 
         #region IScanToPDFValueCollection implementation
 
-        public int Count { get { return 3; } }
+        public int Count { get { return VariableNameList.Count; } }
 
         public object Read(string varName)
         {
@@ -211,7 +211,7 @@ namespace ScanToPDF.Plugin.DataGatherer
                             {
                                 if (PlugInMain.ScanToPDFInstance.TraceSwitch.TraceVerbose)
                                 {
-                                    PlugInMain.ScanToPDFInstance.WriteLine(PlugInMain.InternalName, string.Format("Excluding {0}", grp.Value));
+                                    PlugInMain.ScanToPDFInstance.WriteLine(PlugInMain.InternalName, string.Format("Excluding {0}", cpt.Value));
                                 }
                             }
                         }
