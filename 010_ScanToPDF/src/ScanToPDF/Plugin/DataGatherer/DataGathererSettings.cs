@@ -94,12 +94,12 @@ namespace ScanToPDF.Plugin.DataGatherer
 
 				if (element.HasChildNodes)
 				{
-					foreach (XmlElement childNode in element.ChildNodes)
+					foreach (XmlNode childNode in element.ChildNodes)
 					{
-						if (childNode.Name == "DataField")
+						if (childNode is XmlElement && childNode.Name == "DataField")
 						{
 							var zoneField = new ZoneField();
-							zoneField.ImportFromXmlElement(childNode);
+							zoneField.ImportFromXmlElement((XmlElement)childNode);
 							ZoneFieldList.Add(zoneField);
 						}
 					}
