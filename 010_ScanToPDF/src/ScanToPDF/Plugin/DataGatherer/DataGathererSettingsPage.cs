@@ -19,6 +19,8 @@ namespace ScanToPDF.Plugin.DataGatherer
         public static IScanToPDF ScanToPDFInstance;
         private DataGathererConfigForm configForm;
         private const string STR_ConfigForm = "_DataGathererConfig";
+        private TypeDescriptionProvider readOnlyProvider;
+        private ZoneField readOnlyField;
 
 		#region Changes to design in this section may cause errors
         private IContainer components;
@@ -87,9 +89,16 @@ namespace ScanToPDF.Plugin.DataGatherer
 
         private void SetPropertyGrid(ZoneField fld)
         {
+            if (readOnlyProvider != null)
+            {
+                TypeDescriptor.RemoveProvider(readOnlyProvider, readOnlyField);
+                readOnlyProvider = null;
+                readOnlyField = null;
+            }
             if (fld != null)
             {
-                TypeDescriptor.AddAttributes(fld, new ReadOnlyAttribute(true));
+                readOnlyProvider = TypeDescriptor.AddAttributes(fld, new ReadOnlyAttribute(true));
+                readOnlyField = fld;
             }
             try
             {
@@ -213,6 +222,8 @@ namespace ScanToPDF.Plugin.DataGatherer
                     {
                         configForm.Size = new System.Drawing.Size(1000, 800);
                         configForm.ShowDialog(this);
+                        configForm.Dispose();
+                        configForm = null;
                     }
                 }
                 catch (Exception err)
