@@ -228,7 +228,7 @@ namespace ScanToPDF.Plugin.DataGatherer
                             break;
 
                         case VariableScope.MetaData:
-                            destination = document.MetaData;
+                            destination = (document != null) ? document.MetaData : null;
                             break;
 
                         case VariableScope.Page:
@@ -636,6 +636,7 @@ namespace ScanToPDF.Plugin.DataGatherer
             using(var dlg = new ScanToPDF.UI.InputBox(evArgs, defaultAnswer))
             {
                 dlg.Caption = null;
+                dlg.Controls.Find("txtInputTextBox", true)[0].Text = current;
                 dlg.Prompt = evArgs.ScanToPDFInstance.Localiser.ResourceString("DataGatherer.EnterFld.MenuText", kv.Key.Name);
 
                 dlg.Validation = new System.EventHandler<GetVariableValueEventArgs>(
@@ -643,8 +644,6 @@ namespace ScanToPDF.Plugin.DataGatherer
                     {
                         if(valRegex != null)
                         {
-                            valRegex.IsMatch((string)valEventArgs.Value);
-
                             if(valEventArgs.HasValue && (valEventArgs.Value is string))
                             {
                                 string val = (string)valEventArgs.Value;
