@@ -368,6 +368,7 @@ namespace ScanToPDF.Plugin.DataGatherer
 		public void Initialize(ZoneField fld)
 		{
             this.Name = fld.Name;
+            this.Anchor = fld.Anchor;
             this.Trigger = fld.Trigger;
             this.Scope = fld.Scope;
             this.DateFormat = fld.DateFormat;
@@ -382,9 +383,12 @@ namespace ScanToPDF.Plugin.DataGatherer
             this.FieldType = fld.FieldType;
             this.ConditionScript = fld.ConditionScript;
             this.HasDefaultValue = fld.HasDefaultValue;
+            this.DefaultValue = fld.DefaultValue;
+            this.DataProvenance = fld.DataProvenance;
             this.ActionScript = fld.ActionScript;
             this.CleanupScript = fld.CleanupScript;
             this.RegexCaptureIgnoreCase = fld.RegexCaptureIgnoreCase;
+            this.ReturnRegexIsMatchBoolean = fld.ReturnRegexIsMatchBoolean;
             this.RegexCapture = fld.RegexCapture;
             this.ReformattingExpression = fld.ReformattingExpression;
 
@@ -393,7 +397,7 @@ namespace ScanToPDF.Plugin.DataGatherer
             this.DateFormat = fld.DateFormat;
 
             //exclusion list
-            this.ExclusionList = fld.ExclusionList;
+            this.ExclusionList = fld.ExclusionList == null ? null : new List<string>(fld.ExclusionList);
 
             //multi value pickups
             this.MultiValueGrab = fld.MultiValueGrab;
