@@ -32,7 +32,8 @@ namespace ScanToPDF.Plugin.DeviceProfiles
 			InitializeComponent();
 			cmdPropertiesButton.Image = ResourceHelper.LoadBitmap(this.GetType(), @"ScanToPDF.Plugin.DeviceProfiles.Resources.configure_16x16.png");
 
-			toolTip = new ToolTip();
+			components = new Container();
+			toolTip = new ToolTip(components);
 			toolTip.SetToolTip(cmdPropertiesButton, string.Empty);
 			// Passing false means the initial selection does not reach SelectSettings, so building
 			// the bar does not itself switch profiles.
