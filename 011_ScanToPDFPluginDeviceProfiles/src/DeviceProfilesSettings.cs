@@ -61,11 +61,11 @@ namespace ScanToPDF.Plugin.DeviceProfiles
 		/// <param name="parentElement">The parent XmlElement to import from.</param>
 		public override void ImportFromXmlElement(XmlDocument doc, XmlElement parentElement)
 		{
-			foreach (XmlElement node in parentElement.ChildNodes)
+			foreach (XmlNode node in parentElement.ChildNodes)
 			{
-				if (node.Name == "Twain")
+				if (node is XmlElement && node.Name == "Twain")
 				{
-					base.ImportFromXmlElement(doc, node);
+					base.ImportFromXmlElement(doc, (XmlElement)node);
 					break;
 				}
 			}
