@@ -33,7 +33,7 @@ namespace ScanToPDF.Plugin.DeviceProfiles
 			{
 				InitializeComponent();
 			}
-			catch { }
+			catch { throw; }
 
 			// Must run before Initialize, which receives this.Text, the localised title.
 			LoadLanguageDependentResources(plugInMain.ScanToPDFInstance.Localiser);
