@@ -242,6 +242,8 @@ namespace ScanToPDF.Plugin.DigitalSignature
                 this.certificatePathTextBox.Text = fileName;
              }
           }
+
+          openFileDialog.Dispose();
        }
 
        /// <summary>
