@@ -100,7 +100,7 @@ namespace ScanToPDF.Plugin.DigitalSignature
 						{
 							if (e.ScanToPDFInstance.TraceSwitch.TraceError)
 							{
-								e.ScanToPDFInstance.WriteLine(string.Format("Exception retreiving X509 certificate/n{0}", ce.Message));
+								e.ScanToPDFInstance.WriteLine(string.Format("Exception retreiving X509 certificate\n{0}", ce.Message));
 							}
 							SetError(e, "DigitalSignature.Error.CertificatePassword");
 							return;
@@ -109,7 +109,7 @@ namespace ScanToPDF.Plugin.DigitalSignature
 						{
 							if (e.ScanToPDFInstance.TraceSwitch.TraceError)
 							{
-								e.ScanToPDFInstance.WriteLine(string.Format("Exception retreiving X509 certificate/n{0}", ex.Message));
+								e.ScanToPDFInstance.WriteLine(string.Format("Exception retreiving X509 certificate\n{0}", ex.Message));
 							}
 							SetError(e, "DigitalSignature.Error.Certificate");
 							certificate2 = null;
