@@ -438,6 +438,11 @@ namespace ScanToPDF.Plugin.DocumentIndexing
                 MaximumSize = new Size(maxWidth, minHeight);
                 Height = minHeight;
             }
+            else if (!SizableWindow && Height < minHeight
+                     && !File.Exists(GetWindowPositionsFilePath(PlugInMain.ScanToPDFInstance.DocumentProfile)))
+            {
+                Height = minHeight;
+            }
             Refresh();
         }
 
@@ -1333,20 +1338,20 @@ namespace ScanToPDF.Plugin.DocumentIndexing
                 // Example: "select cust_name as name from customers" with text field "Name" gives
                 // the column "cust_name".
                 string columnValue = getColumnValue(sqlQuery, displayMember.Trim().ToLower());
-                switch (sqlQuery.Contains(" where"))
+                switch (sqlQuery.ToLower().Contains(" where"))
                 {
                     case true:
                         // The filter clause is inserted at the existing where keyword.
-                        sqlQuery = sqlQuery.Replace("where", " where " + columnValue + " like " + placeholder);
+                        sqlQuery = new Regex(@"\bwhere\b", RegexOptions.IgnoreCase).Replace(sqlQuery, "where " + columnValue + " like " + placeholder + " and", 1);
                         break;
                     case false:
-                        switch (sqlQuery.Contains(" order by"))
+                        switch (sqlQuery.ToLower().Contains(" order by"))
                         {
                             case true:
                                 // Example with OleDb: "select name from customers order by name"
                                 // becomes "select name from customers where name like ?  order by
                                 // name".
-                                sqlQuery = sqlQuery.Replace(" order by", " where " + columnValue + " like " + placeholder + "  order by ");
+                                sqlQuery = Regex.Replace(sqlQuery, " order by", " where " + columnValue + " like " + placeholder + "  order by ", RegexOptions.IgnoreCase);
                                 break;
                             default:
                                 // With neither clause present the filter is appended, e.g. "select
@@ -1360,16 +1365,16 @@ namespace ScanToPDF.Plugin.DocumentIndexing
             }
             else
             {
-                switch (sqlQuery.Contains(" where"))
+                switch (sqlQuery.ToLower().Contains(" where"))
                 {
                     case true:
-                        sqlQuery = sqlQuery.Replace("where", " where " + displayMember + " like " + placeholder);
+                        sqlQuery = new Regex(@"\bwhere\b", RegexOptions.IgnoreCase).Replace(sqlQuery, "where " + displayMember + " like " + placeholder + " and", 1);
                         break;
                     case false:
-                        switch (sqlQuery.Contains(" order by"))
+                        switch (sqlQuery.ToLower().Contains(" order by"))
                         {
                             case true:
-                                sqlQuery = sqlQuery.Replace(" order by", " where " + displayMember + " like " + placeholder + "  order by ");
+                                sqlQuery = Regex.Replace(sqlQuery, " order by", " where " + displayMember + " like " + placeholder + "  order by ", RegexOptions.IgnoreCase);
                                 break;
                             default:
                                 sqlQuery = sqlQuery + " where " + displayMember + " like " + placeholder;
@@ -1491,7 +1496,7 @@ namespace ScanToPDF.Plugin.DocumentIndexing
             else
             {
                 // Later columns have no "select"; a parenthesised expression is stripped the same
-                // way, a plain name leaves temp empty.
+                // way, a plain name is taken as is.
                 if (arrQueryExpr[0].Trim().Contains("("))
                 {
                     if (arrQueryExpr[0].Trim().Contains(")"))
@@ -1502,6 +1507,10 @@ namespace ScanToPDF.Plugin.DocumentIndexing
                     {
                         temp = arrQueryExpr[0].Trim().Substring(1, arrQueryExpr[0].Trim().Length - 1);
                     }
+                }
+                else
+                {
+                    temp = arrQueryExpr[0].Trim();
                 }
             }
             // For a concatenation only the first operand is used, e.g. "first+last" gives "first".
