@@ -88,8 +88,8 @@ namespace ScanToPDF.Plugin.DocumentIndexing {
         // message.
         if (string.Compare(extension, ".xml") == 0) {
           string destFileName = Path.Combine(this.SourceFolder, fileName + extension);
-          // If the source file is missing, or Copy or Move throws, no message is set and the
-          // dialog still closes.
+          // If the source file is missing, no message is set and the dialog still closes; if Copy
+          // or Move throws, its message is shown and the dialog stays open.
           if (File.Exists(this.SourceFilePath)) {
             try {
               if (this.CopyFlag) {
@@ -97,7 +97,9 @@ namespace ScanToPDF.Plugin.DocumentIndexing {
               } else {
                 File.Move(this.SourceFilePath, destFileName);
               }
-            } catch { }
+            } catch (Exception ex) {
+              msg = ex.Message;
+            }
           }
         } else {
           msg = this.plugInMain.ScanToPDFInstance.Localiser.ResourceString("DocumentIndexing.Error.WrongExtension", new object[] { ".xml" });
