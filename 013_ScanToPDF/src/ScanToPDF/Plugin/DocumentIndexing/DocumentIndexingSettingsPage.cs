@@ -41,6 +41,7 @@ namespace ScanToPDF.Plugin.DocumentIndexing {
             if (dynaForm != null) {
                 try {
                     docindexingConfigGroupBox.Controls.Remove(dynaForm);
+                    dynaForm.Dispose();
                 } catch {}
             }
 
