@@ -28,6 +28,8 @@ namespace ScanToPDF.Plugin.DocumentIndexing {
                 if(str != string.Empty && str != null) {
                     int idx = this.FindStringExact(str);
                     SelectedIndex = idx;
+                    if(idx < 0 && DropDownStyle != ComboBoxStyle.DropDownList)
+                        Text = str;
                 }
             }
         }
