@@ -43,15 +43,15 @@ namespace ScanToPDF.Plugin.DocumentIndexing
 
     public string StringValue
     {
-      // Reads SelectedNode directly, so a node must be selected before this getter is used.
-      get { return base.SelectedNode.FullPath; }
+      // Returns an empty string when no node is selected.
+      get { return base.SelectedNode == null ? "" : base.SelectedNode.FullPath; }
       set { SelectNodeByPath(value); }
 
     }
 
     public Object Value
     {
-      get { return SelectedNode.FullPath; }
+      get { return SelectedNode == null ? "" : SelectedNode.FullPath; }
 
       set
       {
