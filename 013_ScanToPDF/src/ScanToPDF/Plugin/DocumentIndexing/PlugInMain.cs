@@ -302,7 +302,7 @@ namespace ScanToPDF.Plugin.DocumentIndexing
                                     // Centres the dialog over the main form; each offset is half
                                     // the size difference, clamped at 0. Example: main form 1000
                                     // wide and dialogWidth 400 give w = 300.
-                                    System.Drawing.Point ownerTopLeft = myForm.PointToScreen(myForm.Location);
+                                    System.Drawing.Point ownerTopLeft = myForm.Location;
                                     int dialogWidth = documentIndexingDialog.Width - documentIndexingDialog.Left;
                                     int dialogHeight = documentIndexingDialog.Height - documentIndexingDialog.Top;
                                     int w = (myForm.Width - dialogWidth) / 2;
@@ -326,6 +326,10 @@ namespace ScanToPDF.Plugin.DocumentIndexing
                                         Application.DoEvents();
                                     }
                                 }
+                            }
+                            else
+                            {
+                                documentIndexingDialog.Dispose();
                             }
                         }
                     }
@@ -419,17 +423,18 @@ namespace ScanToPDF.Plugin.DocumentIndexing
                 }
             }
 
-            // A copy of the configured list is kept, so later changes to the settings do not alter
-            // what is removed next time.
-            variableList = new List<string>(this.PlugInSettings.VariableList);
+            // Only the names this plug-in adds are kept, so the next profile change removes just
+            // those.
+            variableList = new List<string>();
 
-            foreach (string variableName in variableList)
+            foreach (string variableName in this.PlugInSettings.VariableList)
             {
-                // New names are defined as strings; a name already defined is left as is, but it
-                // is still in variableList and is removed at the next profile change.
+                // New names are defined as strings; a name already defined is left as is and is
+                // not recorded for removal.
                 if (!this.ScanToPDFInstance.VariableDefinitions.ContainsKey(variableName))
                 {
                     this.ScanToPDFInstance.VariableDefinitions.Add(variableName, new VariableDefinition(variableName, VariableDataType.String));
+                    variableList.Add(variableName);
                 }
             }
         }
