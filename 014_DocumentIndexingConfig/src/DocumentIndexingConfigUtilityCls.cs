@@ -41,9 +41,8 @@ namespace DocumentIndexingConfig
 			string strXML	= "";			
 			var doc			= new XmlDocument();
 			var nav			= doc.CreateNavigator();
-			// The document comes from the static xbConfig field, which must be set before this is
-			// called.
-			XPathDocument xpathDoc = xbConfig.GetDocument();
+			// The document comes from the xmlDataBase parameter.
+			XPathDocument xpathDoc = xmlDataBase.GetDocument();
 			var writer		= nav.AppendChild();
 			// The read-only XPath document is copied into an editable XmlDocument through the
 			// navigator's writer. Closing the writer completes the copy before OuterXml is read.
@@ -78,13 +77,15 @@ namespace DocumentIndexingConfig
 			object objOutput;
 			if (strIndexType.Trim().ToLower() == "e-form") 
 			{
-				Stream reader		= new FileStream(strXMLPath, FileMode.Open);
+				using (Stream reader	= new FileStream(strXMLPath, FileMode.Open))
+				{
 				XElement xmlFile	= XElement.Load(reader);
 				// Single requires exactly one element with that name anywhere in the file and
 				// throws otherwise. For <Index><Number>42</Number></Index> and Number, the result
 				// is 42.
 				objOutput			= xmlFile.Descendants(strOutputType).Single().Value;
 				reader.Close();
+				}
 			}
 			else
 			{
@@ -107,7 +108,8 @@ namespace DocumentIndexingConfig
 				// The output name becomes the last step of the path, so Number gives
 				// IndexingConfig/File/Number.
 				XPathExpression xpExp	= xpNav.Compile(@"IndexingConfig/File/" + strOutputType);
-				objOutput				= xpNav.Evaluate(xpExp).ToString();
+				XPathNavigator xpNode	= xpNav.SelectSingleNode(xpExp);
+				objOutput				= xpNode != null ? xpNode.Value : "";
 			}
 			else
 			{
