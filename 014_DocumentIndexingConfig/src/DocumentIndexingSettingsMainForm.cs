@@ -103,6 +103,10 @@ namespace DocumentIndexingConfig
         /// </summary>
         private bool NewFileFlag;
         /// <summary>
+        /// Set by AttemptToSaveCurrentSettings when the user answers No to saving.
+        /// </summary>
+        private bool SaveDeclinedFlag;
+        /// <summary>
         /// Each dictionary maps an enum value to the text shown in its combo box. The constructor
         /// adds the keys, so their order fixes the list order, and LoadLanguageDependentStuff fills
         /// in the texts.
@@ -253,7 +257,7 @@ namespace DocumentIndexingConfig
         /// </summary>
         private ArrayList alFormFields = new ArrayList();
         /// <summary>
-        /// Accumulator that GetNodes appends to. btn_TreeNode_Save_Click clears it before each walk
+        /// Accumulator that GetNodes appends to. btn_TreeNode_Save_Click replaces it before each walk
         /// and keeps the result as alTreeNodes.
         /// </summary>
         private ArrayList alList1 = new ArrayList();
@@ -566,9 +570,9 @@ namespace DocumentIndexingConfig
             SetSettingsChangedFlagToTrue(sender, e);
             if (btn_Add.Text == Localiser.ResourceString("Standard.CmdNew"))
             {
-                // Selecting entry 0 runs cmb_EditField_SelectedIndexChanged, which sets intOPId to
-                // -1 and hides the editing label before the checks below.
-                cmb_EditField.SelectedIndex = 0;
+                // The checks run while intOPId still marks the loaded field. Selecting entry 0 runs
+                // cmb_EditField_SelectedIndexChanged, which sets intOPId to -1 and hides the
+                // editing label.
                 if (intOPId > -1)
                 {
                     if (txt_Name.Text.Trim().Length == 0)
@@ -585,6 +589,7 @@ namespace DocumentIndexingConfig
                         return;
                     }
                 }
+                cmb_EditField.SelectedIndex = 0;
                 // Resets the controls for a new field. The collection list and the tree are also
                 // emptied, so a previous field's items are not carried into the next field.
                 ClearFields();
@@ -1113,7 +1118,7 @@ namespace DocumentIndexingConfig
         /// <param name="e">An instance of EventArgs that contains no event data</param>
         private void btn_TreeNode_Save_Click(object sender, EventArgs e)
         {
-            // alList1 is cleared first because GetNodes appends to it. The depth-first result
+            // alList1 is replaced by a new list first because GetNodes appends to it. The depth-first result
             // becomes alTreeNodes. Example: root A with children B, which holds D, and C gives
             // A|0, B|0_0, D|0_0_0, C|0_1.
             bFlagAddClick = true;
@@ -1121,7 +1126,7 @@ namespace DocumentIndexingConfig
             if (treeView.Nodes.Count > 0)
             {
                 ArrayList alNs = new ArrayList();
-                alList1.Clear();
+                alList1 = new ArrayList();
 
                 alTreeNodes = GetNodes(treeView.Nodes[0]);
                 // bFlagTree stops GetListItemValue from replacing this new list with the field's
@@ -1333,7 +1338,6 @@ namespace DocumentIndexingConfig
                 if (intValue < 0 || intValue > 1)
                 {
                     strMessage = Localiser.ResourceString("DocumentIndexingConfig.ValueMustBeBetweenError.Text", 0, 1); //"Value must be between 0 and 1 inclusive";
-                    return;
                 }
             }
             catch (Exception)
@@ -1370,9 +1374,9 @@ namespace DocumentIndexingConfig
             grpAddTreeView.Visible = false;
             grpAddDropDown.Visible = false;
             intId = cmb_EditField.SelectedIndex - 1;
-            // intOPId is set before the controls are filled. Change handlers raised by the filling
-            // can therefore reach FieldUpdate and rewrite this entry from the controls.
-            intOPId = intId;
+            // intOPId stays -1 while the controls are filled, so change handlers raised by the
+            // filling do not reach FieldUpdate; it is set once the field is loaded.
+            intOPId = -1;
             intOPId1 = intId;
             DynaFormSettings objCls_Form_Fields = new DynaFormSettings();
 
@@ -1398,7 +1402,7 @@ namespace DocumentIndexingConfig
                 // and tree fields always show the fixed-list button, and any other type hides it.
                 if (objCls_Form_Fields.Type.ToString().ToLower() == "dropdownlist" || objCls_Form_Fields.Type.ToString().ToLower() == "DropDownSimple".ToLower() || objCls_Form_Fields.Type.ToString().ToLower() == "DropDownCombo".ToLower() || objCls_Form_Fields.Type.ToString().ToLower() == "listbox")
                 {
-                    if (objCls_Form_Fields.OtherDataSource != null)
+                    if (objCls_Form_Fields.OtherDataSource != null && !string.IsNullOrEmpty(objCls_Form_Fields.OtherDataSource.ConnectionString))
                     {
                         if (objCls_Form_Fields.OtherDataSource.ConnectionString != null || objCls_Form_Fields.OtherDataSource.ConnectionString != String.Empty)
                         {
@@ -1773,10 +1777,13 @@ namespace DocumentIndexingConfig
             bFlagTree = false;
 
             // NewFileFlag comes from the four-argument constructor. The other constructors leave
-            // it false and therefore load CurrentSettingsFilePath.
+            // it false; CurrentSettingsFilePath is then loaded when it is set.
             if (NewFileFlag == false)
             {
-                LoadConfigFile(CurrentSettingsFilePath);
+                if (CurrentSettingsFilePath != null)
+                {
+                    LoadConfigFile(CurrentSettingsFilePath);
+                }
             }
             else
             {
@@ -1797,9 +1804,8 @@ namespace DocumentIndexingConfig
         /// <param name="e">An instance of FormClosingEventArgs that contains event data</param>
         private void DocumentIndexingSettingsMainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // The result is not used and e.Cancel is left alone, so the form closes whatever the
-            // user answers.
-            AttemptToSaveCurrentSettings();
+            // Closing is cancelled only when the user chose to save and the save did not happen.
+            e.Cancel = !AttemptToSaveCurrentSettings() && !SaveDeclinedFlag;
         }
         #endregion
 
@@ -2216,14 +2222,15 @@ namespace DocumentIndexingConfig
                             {
                                 string strAttr = xmlreader.GetAttribute(0);
                                 // After a sibling has closed (iEmptyNode above 0), the last index
-                                // is raised: the final character is read as the index and replaces
-                                // the two characters before it, so |0_0 becomes |0_1. Otherwise a
+                                // is raised: the part after the last '_' is read as the index and
+                                // replaced, so |0_0 becomes |0_1. Otherwise a
                                 // first-child index _0 is appended, so |0 becomes |0_0.
                                 if (strNodeTag.Length >= 2 && iEmptyNode > 0)
                                 {
-                                    var value = strNodeTag.Substring(0, strNodeTag.Length - 2);
+                                    int iSep = strNodeTag.LastIndexOf('_');
+                                    var value = iSep > 0 ? strNodeTag.Substring(0, iSep) : "";
 
-                                    int iValue = Convert.ToInt32(strNodeTag.Substring(strNodeTag.Length - 1));
+                                    int iValue = Convert.ToInt32(strNodeTag.Substring(iSep > 0 ? iSep + 1 : 1));
                                     iValue = iValue + 1;
                                     if (value != "")
                                     {
@@ -2251,9 +2258,10 @@ namespace DocumentIndexingConfig
                                 string strAttr = xmlreader.GetAttribute(0);
                                 if (strNodeTag.Length >= 2 && iEmptyNode > 0)
                                 {
-                                    var value = strNodeTag.Substring(0, strNodeTag.Length - 2);
+                                    int iSep = strNodeTag.LastIndexOf('_');
+                                    var value = iSep > 0 ? strNodeTag.Substring(0, iSep) : "";
 
-                                    int iValue = Convert.ToInt32(strNodeTag.Substring(strNodeTag.Length - 1));
+                                    int iValue = Convert.ToInt32(strNodeTag.Substring(iSep > 0 ? iSep + 1 : 1));
                                     iValue = iValue + 1;
                                     if (value != "")
                                     {
@@ -2377,11 +2385,12 @@ namespace DocumentIndexingConfig
             // none or reading fails. Mode names are matched here ignoring case.
             string strValue = string.Empty;
             string strDropDownList = string.Empty;
+            XmlTextReader xmlreader = null;
             try
             {
                 DynaWindowSettings objClsFormProperties = new DynaWindowSettings();
                 ArrayList alColItems = new ArrayList();
-                XmlTextReader xmlreader = new XmlTextReader(strFilePath);
+                xmlreader = new XmlTextReader(strFilePath);
                 xmlreader.XmlResolver = null;
                 DynaFormSettings objFormFields = new DynaFormSettings();
                 OtherDataSource objOtherDataSource = new OtherDataSource();
@@ -2557,6 +2566,13 @@ namespace DocumentIndexingConfig
             catch
             {
             }
+            finally
+            {
+                if (xmlreader != null)
+                {
+                    xmlreader.Close();
+                }
+            }
             return strDropDownList;
         }
         #endregion
@@ -2596,6 +2612,7 @@ namespace DocumentIndexingConfig
             // Rebuilds the tree from the flat list by comparing each entry's depth, its count of
             // '_'-separated tag parts, with the previous entry's depth. Deeper means a child of
             // the current node, equal means a sibling, and shallower means climbing up first.
+            treeView.Nodes.Clear();
             if (alTreeNodes != null && alTreeNodes.Count > 0)
             {
                 ArrayList alNodes = new ArrayList();
@@ -2871,11 +2888,11 @@ namespace DocumentIndexingConfig
                     alFromControl.Insert(intOP1, objFormField1);
                     FillControlListView(alFromControl);
                     LoadCombo(alFromControl, cmb_EditField);
+                    // The selection follows the moved field: its new index is intOP1 - 1, and combo
+                    // entry intOP1 shows it.
+                    intOPId1 = intOP1 - 1;
+                    cmb_EditField.SelectedIndex = intOP1;
                 }
-                // The selection follows the moved field: its new index is intOP1 - 1, and combo
-                // entry intOP1 shows it.
-                intOPId1 = intOP1 - 1;
-                cmb_EditField.SelectedIndex = intOP1;
             }
         }
         #endregion
@@ -3265,6 +3282,7 @@ namespace DocumentIndexingConfig
             // If nothing changed, returns true so callers go ahead. If something changed, Yes
             // saves, directly to ValidPath when it has a value and through the save dialog
             // otherwise, and returns whether the save happened. No returns false.
+            SaveDeclinedFlag = false;
             if (SettingsChangedFlag)
             {
                 if (MessageBoxQuestion(Localiser.ResourceString("DocumentIndexingConfig.DoYouWantToSaveTheChangesToXML"), null, MessageBoxButtons.YesNo) == DialogResult.Yes)
@@ -3279,6 +3297,7 @@ namespace DocumentIndexingConfig
                     return SaveXml(validSettingsFilePath, false);
                 }
 
+                SaveDeclinedFlag = true;
                 return false;
             }
 
@@ -3450,6 +3469,8 @@ namespace DocumentIndexingConfig
             // element with one element per field. The file is overwritten, encoded as UTF-8 and
             // indented by three spaces.
             XmlTextWriter objWcreatexml = new XmlTextWriter(strPath, System.Text.Encoding.UTF8);
+            try
+            {
             objWcreatexml.WriteStartDocument();
             objWcreatexml.Formatting = Formatting.Indented;
             objWcreatexml.Indentation = 3;
@@ -3559,8 +3580,12 @@ namespace DocumentIndexingConfig
                             intCount = str2.Length;
                             if (j == objCls_Form_Fields.CollectionItem.Count - 1)
                             {
-                                // The last entry's own node is closed here.
-                                objWcreatexml.WriteEndElement();
+                                // Every node still open except the root is closed here; the
+                                // end element after the loop closes the root.
+                                for (int k = 0; k < intCount - 1; k++)
+                                {
+                                    objWcreatexml.WriteEndElement();
+                                }
                             }
                         }
                     }
@@ -3578,7 +3603,11 @@ namespace DocumentIndexingConfig
             objWcreatexml.WriteEndElement();
             // Flush and Close write the buffered content and release the file.
             objWcreatexml.Flush();
-            objWcreatexml.Close();
+            }
+            finally
+            {
+                objWcreatexml.Close();
+            }
         }
         #endregion
 
