@@ -29,13 +29,15 @@ namespace DocumentIndexingConfig
 				DataTable tableView = new DataTable();
 				DataTable tableColumn = new DataTable();
 				DataTable tableAll=new DataTable();
-				OdbcConnection cnODBC = new OdbcConnection(strConnection); 
-				cnODBC.Open(); 
-				// In the ODBC Tables and Views schema rows, column 2 holds the object name and
-				// column 3 its type, so only rows typed exactly TABLE or VIEW are listed.
-				tableTab = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Tables);
-				tableView = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Views);
-				tableColumn = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Columns);
+				using (OdbcConnection cnODBC = new OdbcConnection(strConnection))
+				{
+					cnODBC.Open(); 
+					// In the ODBC Tables and Views schema rows, column 2 holds the object name and
+					// column 3 its type, so only rows typed exactly TABLE or VIEW are listed.
+					tableTab = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Tables);
+					tableView = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Views);
+					tableColumn = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Columns);
+				}
 				//For Table Name
 				if (strFilter == "table")
 				{
@@ -129,11 +131,13 @@ namespace DocumentIndexingConfig
 				DataTable tableView = new DataTable();
 				DataTable tableColumn = new DataTable();
 				DataTable tableAll = new DataTable();
-				OdbcConnection cnODBC = new OdbcConnection(strConnection); 
-				cnODBC.Open(); 
-				tableTab = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Tables);
-				tableView = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Views);
-				tableColumn = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Columns);
+				using (OdbcConnection cnODBC = new OdbcConnection(strConnection))
+				{
+					cnODBC.Open(); 
+					tableTab = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Tables);
+					tableView = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Views);
+					tableColumn = cnODBC.GetSchema(OdbcMetaDataCollectionNames.Columns);
+				}
 				
 				cmbTableColumn.Items.Clear();
 				txtQuery.Text = "Select ";
