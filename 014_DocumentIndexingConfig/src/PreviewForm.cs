@@ -166,7 +166,7 @@ namespace DocumentIndexingConfig
 									// and the form stays open.
 									if (dfs.Mandatory.ToLower() == "true" && txt.Text.Trim().Length == 0)
 									{
-										DocumentIndexingSettingsMainForm.MessageBoxMessage(Localiser.ResourceString("DocumentIndexingConfig.PleaseDoNotLeaveTheFieldBlankMessage.Text", txt.Name));
+										DocumentIndexingSettingsMainForm.MessageBoxMessage(Localiser != null ? Localiser.ResourceString("DocumentIndexingConfig.PleaseDoNotLeaveTheFieldBlankMessage.Text", txt.Name) : "Please do not leave " + txt.Name + " blank.");
 										txt.Focus();
 										return;
 									}
@@ -262,7 +262,10 @@ namespace DocumentIndexingConfig
 							tnSelect			= tvMain.SelectedNode;
 							tnItem.Text			= strNodeValues[0];
 							tnItem.Tag			= strNodeValues[1];
-							tnSelect.Nodes.Add(tnItem);
+							if (tnSelect == null)
+								tvMain.Nodes.Add(tnItem);
+							else
+								tnSelect.Nodes.Add(tnItem);
 							tvMain.SelectedNode = tnItem;
 						}
 							//	if the string of the current row is longer than the previous one then the current node (tvMain.SelectedNode)
@@ -286,7 +289,10 @@ namespace DocumentIndexingConfig
 							tnSelect			= tvMain.SelectedNode;
 							tnItem.Text			= strNodeValues[0];
 							tnItem.Tag			= strNodeValues[1];
-							tnSelect.Nodes.Add(tnItem);
+							if (tnSelect == null)
+								tvMain.Nodes.Add(tnItem);
+							else
+								tnSelect.Nodes.Add(tnItem);
 							tvMain.SelectedNode = tnItem;
 						}
 					}
