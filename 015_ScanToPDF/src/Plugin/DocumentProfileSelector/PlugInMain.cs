@@ -384,7 +384,14 @@ namespace ScanToPDF.Plugin.DocumentProfileSelector
                             profilePath = ScanToPDFInstance.DocumentProfiles.GetProfilePathFromName(e.DestinationProfileName);
                             File.Move(e.Profile.Path, profilePath);
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            if (ScanToPDFInstance.TraceSwitch.TraceError)
+                            {
+                                ScanToPDFInstance.WriteLine(InternalName, "Error renaming profile\n" + ex.Message);
+                            }
+                            break;
+                        }
                         DocumentProfile renamedDocProfile = new DocumentProfile(profilePath);
                         try
                         {
@@ -406,7 +413,14 @@ namespace ScanToPDF.Plugin.DocumentProfileSelector
                         profilePath = ScanToPDFInstance.DocumentProfiles.GetProfilePathFromName(e.DestinationProfileName);
                         File.Copy(e.Profile.Path, profilePath);
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        if (ScanToPDFInstance.TraceSwitch.TraceError)
+                        {
+                            ScanToPDFInstance.WriteLine(InternalName, "Error copying profile\n" + ex.Message);
+                        }
+                        break;
+                    }
                     docProfile = new DocumentProfile(profilePath);
                     ScanToPDFInstance.DocumentProfiles.List.Add(docProfile);
                     ScanToPDFInstance.DocumentProfiles.RefreshAttachedFramesListOfValues();
