@@ -245,6 +245,7 @@ namespace ScanToPDF.UI
             else
             {
                 // An empty list clears the items and leaves the guard flag as it was.
+                settingsComboBox.DataSource = null;
                 settingsComboBox.Items.Clear();
             }
         }
