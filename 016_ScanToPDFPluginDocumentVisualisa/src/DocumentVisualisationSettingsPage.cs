@@ -167,6 +167,7 @@ namespace ScanToPDF.Plugin.DocumentVisualisation
             documentHeaderTextBox.Text = editedSettings.DocumentHeaderExpression;
             documentFooterTextBox.Text = editedSettings.DocumentFooterExpression;
             pageCaptionTextBox.Text = editedSettings.PageFooterExpression;
+            captureCompleteStatusBarMessageTextBox.Text = editedSettings.CaptureCompleteStatusBarExpression;
             endOfSaveBatchStatusBarMessageTextBox.Text = editedSettings.EndOfSaveBatchStatusBarExpression;
             previewOutputFileNameCheckBox.Checked = editedSettings.PreviewOutputFileName;
         }
