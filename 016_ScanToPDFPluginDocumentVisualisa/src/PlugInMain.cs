@@ -579,7 +579,7 @@ namespace ScanToPDF.Plugin.DocumentVisualisation
                 if (varIndex >= 0)
                 {
                     if (var.Value == null)
-                        Remove(var);
+                        RemoveAt(varIndex);
                     else
                         this[varIndex] = var;
                 }
