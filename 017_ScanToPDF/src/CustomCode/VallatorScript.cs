@@ -124,7 +124,7 @@ namespace CustomCode
 		#region EndOfSaveBatch
 		void EndOfSaveBatch(object sender, EndOfSaveBatchEventArgs e)
 			{
-			string vParam = jobNoTextBox.Text;
+			string vParam = jobNoTextBox != null ? jobNoTextBox.Text : null;
 			if (!String.IsNullOrEmpty(vParam))
 				{
 				string zipFile = vParam + ".zip";
