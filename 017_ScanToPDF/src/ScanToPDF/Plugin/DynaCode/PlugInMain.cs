@@ -215,7 +215,7 @@ namespace ScanToPDF.Plugin.DynaCode {
 		}
 		
 		internal bool ActualizeCode(string code) {
-			TriggerMethod(EventTriggerId.InitializeProfileChange,
+			TriggerMethod(EventTriggerId.FinalizeProfileChange,
 			              ScanToPDFInstance,
 			              new PlugInLoadEventArgs(ScanToPDFInstance));
 			this.UnhookEvents();
@@ -368,6 +368,9 @@ namespace ScanToPDF.Plugin.DynaCode {
 			plugInLoadLanguageResourceManagers =
 			    (EventHandler<LoadLanguageResourceManagersEventArgs>)this.HookEvent(typeof(EventHandler<LoadLanguageResourceManagersEventArgs>),
 			                                                                        EventTriggerId.LoadLanguageResourceManagers.ToString());
+			plugInLoadLanguageDependentResources =
+			    (EventHandler<LanguageEventArgs>)this.HookEvent(typeof(EventHandler<LanguageEventArgs>),
+			                                                    "LoadLanguageDependentResources");
 
 			if (this.ScanToPDFInstance != null) {
 				if (plugInDocumentProfileChanged != null) {
