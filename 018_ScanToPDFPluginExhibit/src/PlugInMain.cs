@@ -94,6 +94,7 @@ namespace ScanToPDF.Plugin.Exhibit
 
             // Clean up events.
             plugInUnloadEventArgs.ScanToPDFInstance.plugInBuildUI -= this.BuildUI;
+            plugInUnloadEventArgs.ScanToPDFInstance.plugInDocumentProfileChanged -= this.DocumentProfileChanged;
 
             plugInUnloadEventArgs.ScanToPDFInstance.plugInShowMetaDataDialog -= ShowMetaDataDialog;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInDocumentSaved -= DocumentSaved;
@@ -371,6 +372,12 @@ namespace ScanToPDF.Plugin.Exhibit
                                     {
                                         if (string.IsNullOrEmpty(doc.OutputFilePath) == false)
                                         {
+                                            var existingEntry = fileMode == ZipArchiveMode.Update ? archive.GetEntry(doc.OutputFileName) : null;
+                                            if (existingEntry != null)
+                                            {
+                                                existingEntry.Delete();
+                                            }
+
                                             archive.CreateEntryFromFile(doc.OutputFilePath, doc.OutputFileName);
                                         }
                                     }
@@ -666,7 +673,19 @@ namespace ScanToPDF.Plugin.Exhibit
         /// <param name="e"></param>
         private void promptOptionMenuItem_Click(object sender, EventArgs e)
         {
-            PromptOptionActive = !PromptOptionActive;
+            if (sender == promptOnMenuItem)
+            {
+                PromptOptionActive = true;
+            }
+            else if (sender == promptOffMenuItem)
+            {
+                PromptOptionActive = false;
+            }
+            else
+            {
+                PromptOptionActive = !PromptOptionActive;
+            }
+
             PlugInSettings.PromptForEachDocument = PromptOptionActive;
         }
 
