@@ -174,7 +174,7 @@ namespace ScanToPDFService
                 if (size >= 0)
                 {
                     String[] units = { "B", "KB", "MB", "GB", "TB", "PB" };
-                    int counter = Convert.ToInt32(Math.Floor(Math.Log(size, 1024)));
+                    int counter = size > 0 ? Convert.ToInt32(Math.Floor(Math.Log(size, 1024))) : 0;
                     fileSize = Math.Round(size / Math.Pow(1024, counter), 1) + units[counter];
                 }
             }
