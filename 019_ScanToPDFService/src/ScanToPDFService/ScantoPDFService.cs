@@ -242,13 +242,13 @@ namespace ScanToPDFService
                         doWork = true;
                     } else {
                         TimeSpan busySpan= DateTime.Now-lastDateClear;
-                        if(busySpan.Hours>1){ //we have gone for too long as busy - try it out
+                        if(busySpan.TotalHours>=2){ //we have gone for too long as busy - try it out
                             if (scanToPDFCore.TraceSwitch.TraceInfo)
                                 scanToPDFCore.WriteLine("Service busy for too long... Overriding");
                             doWork = true;
                         }
                     }
-                    if(doWork)
+                    if(doWork && scriptInstructions.Count > 0)
                     {
                         currentProfile++;
                         if(currentProfile>= scriptInstructions.Count)
@@ -272,7 +272,7 @@ namespace ScanToPDFService
                                         var profNameUsed= assignment.Item2;
                                         if(displayedLogMEssage.ContainsKey(profNameUsed)){
                                             DateTime lastProfileLoggedDate= displayedLogMEssage[profNameUsed];
-                                            if((currentProfileLogDate- lastProfileLoggedDate).Minutes > profileSwitchLogDelayInMinutes){
+                                            if((currentProfileLogDate- lastProfileLoggedDate).TotalMinutes > profileSwitchLogDelayInMinutes){
                                                 logCurrentProfile= true;
                                                 displayedLogMEssage[profNameUsed]= currentProfileLogDate;
                                             }
