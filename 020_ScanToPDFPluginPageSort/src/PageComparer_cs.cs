@@ -54,7 +54,7 @@ namespace ScanToPDF.Plugin.PageSort {
         private bool IsParent (ScanToPDFPage page) {
             if (page != null) {
                 PageData pageData = page.ReadSatelliteData (PlugInMain.PluginName) as PageData;
-                return (pageData.Status == PageStatusEnum.Unknown) || (pageData.Status == PageStatusEnum.Parent);
+                return (pageData == null) || (pageData.Status == PageStatusEnum.Unknown) || (pageData.Status == PageStatusEnum.Parent);
             }
             return false;
         }
