@@ -58,8 +58,10 @@ namespace ScanToPDF.Plugin.FileNamer
                 _IsAlpha = value;
                 counterNumericUpDown.Visible = !_IsAlpha;
                 counterAlphaUpDown.Visible = _IsAlpha;
-                // Reassigning the current value makes the newly visible box show it.
-                Counter = Counter;
+                // Reassigning the current value makes the newly visible box show it, once a value
+                // has been loaded.
+                if (resetIncrementValue != -2)
+                    Counter = Counter;
             }
         }
 
@@ -123,6 +125,10 @@ namespace ScanToPDF.Plugin.FileNamer
             {
                 counterResetButton.Enabled = true;
             };
+            counterAlphaUpDown.SelectedItemChanged += delegate
+            {
+                counterResetButton.Enabled = GetInternalValue() != resetIncrementValue;
+            };
         }
 
         public Vallator.Core.Localisation.ILocaliser Localiser { get; set; }
@@ -169,12 +175,12 @@ namespace ScanToPDF.Plugin.FileNamer
                 resetIncrementValue = value;
                 if (IsAlpha)
                 {
-                    // A value of 3 selects index 2 ('C'); any value of 26 or more selects index 0.
+                    // A value of 3 selects index 2 ('C'); any value of 26 or more selects the last letter.
                     int v = (int)value;
                     if (v < counterAlphaUpDown.Items.Count)
                         counterAlphaUpDown.SelectedIndex = v - 1;
                     else
-                        counterAlphaUpDown.SelectedIndex = 0;
+                        counterAlphaUpDown.SelectedIndex = counterAlphaUpDown.Items.Count - 1;
                 }
                 else
                     counterNumericUpDown.Value = (decimal)GetExternalValue(value);
@@ -217,12 +223,12 @@ namespace ScanToPDF.Plugin.FileNamer
 
         /// <summary>
         /// Reverses GetExternalValue for the visible box: shown number minus one with the offset,
-        /// or the selected letter index.
+        /// or the selected letter index plus one.
         /// </summary>
         long GetInternalValue()
         {
             if (IsAlpha)
-                return counterAlphaUpDown.SelectedIndex;
+                return counterAlphaUpDown.SelectedIndex + 1;
             else if (HasValueOffset)
                 return (long)counterNumericUpDown.Value - 1;
             return (long)counterNumericUpDown.Value;
