@@ -78,8 +78,11 @@ namespace ScanToPDF.Plugin.FileNamer
               {
                 FileNamer.ImportFromXmlElementLegacy((XmlElement)node);
               }
-              catch
-              { }
+              catch (Exception ex)
+              {
+                if (Tracer.TraceSwitch.TraceError)
+                  Tracer.WriteLine(MasterInstance.InternalName, "error loading destination settings: " + ex.ToString());
+              }
             }
             else
             {
@@ -108,8 +111,11 @@ namespace ScanToPDF.Plugin.FileNamer
               {
                 FileNamerAlt.ImportFromXmlElement((XmlElement)node);
               }
-              catch
-              { }
+              catch (Exception ex)
+              {
+                if (Tracer.TraceSwitch.TraceError)
+                  Tracer.WriteLine(MasterInstance.InternalName, "error loading error destination settings: " + ex.ToString());
+              }
             }
           }
           else if (node.LocalName == cstBackupConditionScript)
