@@ -352,7 +352,7 @@ namespace ScanToPDF.Plugin.FileNamer
                 returnedPath = Path.Combine(defaultSaveFolder, returnedPath);
 
 
-            if (currentFileNamer.AutoCreateFolder && !previewing && !string.IsNullOrEmpty(returnedPath))
+            if (fileNamer.AutoCreateFolder && !previewing && !string.IsNullOrEmpty(returnedPath))
             {
                 var dirName = Path.GetDirectoryName(returnedPath);
                 if (!string.IsNullOrEmpty(dirName))
@@ -474,18 +474,22 @@ namespace ScanToPDF.Plugin.FileNamer
             if (string.Compare(e.FunctionName, STR_Func_GetDoubleInputFileName, true) == 0)
             {
                 e.ScanToPDFInstance.BroadcastUICommand(UICommand.DisableDocumentWatcher);
+                try
+                {
+                    string fileNamerOnError = e.FunctionParameters.GetStringParameter(1);
+                    string fileNamerOnErrorRecover1 = e.FunctionParameters.GetStringParameter(2);
+                    string fileNamerOnErrorRecover2 = e.FunctionParameters.GetStringParameter(3);
+                    string captionSuffix = e.FunctionParameters.GetStringParameter(4);
 
-                string fileNamerOnError = e.FunctionParameters.GetStringParameter(1);
-                string fileNamerOnErrorRecover1 = e.FunctionParameters.GetStringParameter(2);
-                string fileNamerOnErrorRecover2 = e.FunctionParameters.GetStringParameter(3);
-                string captionSuffix = e.FunctionParameters.GetStringParameter(4);
-
-                FilenameDoubleInputSaveFileDialog filenameDoubleInputDlg = new FilenameDoubleInputSaveFileDialog(this, fileNamerOnError, fileNamerOnErrorRecover1, fileNamerOnErrorRecover2, captionSuffix);
-                DialogResult dlgResult = filenameDoubleInputDlg.ShowDialog();
-                e.Value = filenameDoubleInputDlg.FileName;
-                e.HasValue = (dlgResult == DialogResult.OK);
-
-                e.ScanToPDFInstance.BroadcastUICommand(UICommand.EnableDocumentWatcher);
+                    FilenameDoubleInputSaveFileDialog filenameDoubleInputDlg = new FilenameDoubleInputSaveFileDialog(this, fileNamerOnError, fileNamerOnErrorRecover1, fileNamerOnErrorRecover2, captionSuffix);
+                    DialogResult dlgResult = filenameDoubleInputDlg.ShowDialog();
+                    e.Value = filenameDoubleInputDlg.FileName;
+                    e.HasValue = (dlgResult == DialogResult.OK);
+                }
+                finally
+                {
+                    e.ScanToPDFInstance.BroadcastUICommand(UICommand.EnableDocumentWatcher);
+                }
             }
             if (string.Compare(e.FunctionName, STR_Func_IncrementCounter, true) == 0 || string.Compare(e.FunctionName, STR_Func_GetCounter, true) == 0)
             {
@@ -524,7 +528,7 @@ namespace ScanToPDF.Plugin.FileNamer
                         {
                             try
                             {
-                                stepValue = Convert.ToInt16(stepParameter);
+                                stepValue = Convert.ToInt32(stepParameter);
                             }
                             catch
                             {
