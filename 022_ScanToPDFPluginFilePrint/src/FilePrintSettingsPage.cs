@@ -24,7 +24,7 @@ namespace ScanToPDF.Plugin.FilePrint
 				InitializeComponent();
 			}
 			catch
-			{ }
+			{ throw; }
 
 			var scanToPDFObject = plugInMain.ScanToPDFInstance;
 			dynamicPrinterNameTextBox.Initialise(scanToPDFObject);
