@@ -392,7 +392,9 @@ namespace ScanToPDF.Plugin.FilePrint
             printPreviewDialog.AutoSize = true;
             printPreviewDialog.ShowIcon = false;
             DoingPrintPreview = true;
-            return printPreviewDialog.ShowDialog();
+            DialogResult previewResult = printPreviewDialog.ShowDialog();
+            printPreviewDialog.Dispose();
+            return previewResult;
         }
 
         /// <summary>
@@ -408,6 +410,7 @@ namespace ScanToPDF.Plugin.FilePrint
                 PrintDialog printDialog = new PrintDialog();
                 printDialog.PrinterSettings = PrinterSettings;
                 printDialog.PrinterSettings.Copies = NumberOfPrintCopiesRequested;
+                printDocument.PrinterSettings = PrinterSettings;
                 printDialog.Document = printDocument;
                 printDialog.AllowSelection = false;
                 printDialog.PrintToFile = false;
@@ -451,7 +454,7 @@ namespace ScanToPDF.Plugin.FilePrint
 
         private void autoPrintOptionMenuItem_Click(object sender, EventArgs e)
         {
-            this.Active = !Active;
+            this.Active = sender == autoPrintOptionOnMenuItem;
         }
 
         private bool Active
