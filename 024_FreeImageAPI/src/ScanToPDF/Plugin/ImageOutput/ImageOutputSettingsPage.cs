@@ -23,7 +23,7 @@ namespace ScanToPDF.Plugin.ImageOutput
 			    InitializeComponent();
             }
             catch
-            { }
+            { throw; }
 			IScanToPDF scanToPDF = plugInMain.ScanToPDFInstance;
 
 			pageFileNamingConventionTextBox.Initialise(scanToPDF);
