@@ -236,6 +236,7 @@ namespace ScanToPDF.Plugin.ImageOutput
 						TifDocumentProducer producer = new TifDocumentProducer(PlugInFolder);
 						if (producer.IsEngineAvailable == false)
 						{
+							((IDisposable)producer).Dispose();
 							if (ScanToPDFInstance.TraceSwitch.TraceError)
 							{
 								((ITracer)ScanToPDFInstance).WriteLine(InternalName, "FreeImage.dll seems to be missing. Aborting.");
@@ -253,8 +254,13 @@ namespace ScanToPDF.Plugin.ImageOutput
 						break;
 				}
 			}
-			catch (Exception)
-			{ }
+			catch (Exception ex)
+			{
+				if (ScanToPDFInstance.TraceSwitch.TraceError)
+				{
+					((ITracer)ScanToPDFInstance).WriteLine(InternalName, "Exception in BuildOutputDocument:\n" + ex.Message);
+				}
+			}
 
 			// if an option to save as pdf is enabled then don't end the job
 			if (PlugInSettings.ProducePDFFile && !PlugInSettings.SinglePagePDF)
@@ -550,12 +556,8 @@ namespace ScanToPDF.Plugin.ImageOutput
 							// path, not outputDocument's.
 							if (String.Compare(page.ImportFilePath, e.Document.OutputFilePath, true) == 0)
 							{
-								if (System.IO.File.Exists(e.Document.OutputFilePath))
-								{
-									System.IO.File.Delete(e.Document.OutputFilePath);
-								}
-								System.IO.File.Move(page.ImportFilePath, e.Document.OutputFilePath);
-								result = true;
+								// The source file already sits at the target path, so it is kept as is.
+								result = System.IO.File.Exists(e.Document.OutputFilePath);
 							}
 							else
 							{
@@ -577,9 +579,11 @@ namespace ScanToPDF.Plugin.ImageOutput
 					else
 					{
 						Image image = GrabBitmap(e, page);
+						bool saved = SaveImageToFile(image, outputDocument.OutputFilePath, imageFormat, true);
+						if (e.StampIt && image != null) image.Dispose();
 						// If saving fails, JobDoneByPlugIn stays false from the top of the method
 						// and the host takes over.
-						if (SaveImageToFile(image, outputDocument.OutputFilePath, imageFormat, true))
+						if (saved)
 						{
 							e.JobDoneByPlugIn = true;
 							return;
@@ -680,6 +684,7 @@ namespace ScanToPDF.Plugin.ImageOutput
 							e.ScanToPDFInstance.Localiser.ResourceString("Error.InvalidFileName", filePath), null);
 					e.Cancel = true;
 				}
+				if (e.StampIt && image != null) image.Dispose();
 			}
 			_ImageIncrement = 0;
 		}
