@@ -114,7 +114,7 @@ namespace DTKOCRLib {
         /// Gets an item in the collection.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1)]
-        [System.Runtime.InteropServices.IndexerNameAttribute("Item")]
+        [System.Runtime.CompilerServices.IndexerNameAttribute("Item")]
         public extern TextLine this[int index] {
             
             [System.Runtime.InteropServices.DispIdAttribute(1)]
@@ -236,7 +236,7 @@ namespace DTKOCRLib {
         /// Returns an item in the collection.
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1)]
-        [System.Runtime.InteropServices.IndexerNameAttribute("Item")]
+        [System.Runtime.CompilerServices.IndexerNameAttribute("Item")]
         public extern Word this[int index] {
            
             [System.Runtime.InteropServices.DispIdAttribute(1)]
