@@ -289,6 +289,7 @@ namespace ScanToPDF.Plugin.OCREngines
             // values for these two properties never carry over.
             internalDTKOCREngine.TextType = TextTypeEnum.TT_Normal;
             internalDTKOCREngine.UseDictionary = false;
+            CharsetModeEnum previousCharsetMode = internalDTKOCREngine.CharsetMode;
             // Only the exact string "0123456789" switches the engine to numbers-only. Any other
             // restriction set is ignored, and the engine keeps whatever charset mode it already
             // had.
@@ -307,7 +308,14 @@ namespace ScanToPDF.Plugin.OCREngines
                 plugInMain.ScanToPDFInstance.WriteLine(plugInMain.InternalName, string.Format("DTK perform recognition on {0}", evArgs.FileName));
             }
             // Get OCR text
-            internalDTKOCREngine.ReadFromFile(evArgs.FileName);
+            try
+            {
+                internalDTKOCREngine.ReadFromFile(evArgs.FileName);
+            }
+            finally
+            {
+                internalDTKOCREngine.CharsetMode = previousCharsetMode;
+            }
 
             // Process results
             if (internalDTKOCREngine.Result != null && internalDTKOCREngine.Result.Blocks != null)
