@@ -477,7 +477,7 @@ namespace ScanToPDF.Plugin.OCREngines
             if (!String.IsNullOrEmpty(evArgs.RestrictionCharSet))
             {
                 System.Int16[] charSet = new System.Int16[256];
-                for (int i = 0; i < 255; i++)
+                for (int i = 0; i < 256; i++)
                 {
                     System.Int16 j = 1;
                     Byte c = (Byte)i;
@@ -591,7 +591,7 @@ namespace ScanToPDF.Plugin.OCREngines
 
                         if (Results.Hdr.NumItems > 0)
                         {
-                            evArgs.PageResolution = new SizeF(evArgs.Page.XResolution, evArgs.Page.XResolution);
+                            evArgs.PageResolution = new SizeF(evArgs.Page.XResolution, evArgs.Page.YResolution);
 
                             // Expunge bad characters and give us instead character blocks
                             bool bOk = true;
@@ -625,7 +625,7 @@ namespace ScanToPDF.Plugin.OCREngines
                                     numItems += 1;
                                 }
                                 short thisChar = resultItemEx.OCRCha;
-                                if (thisChar == '\r' && Index - 1 > 0) // finish this token since the newline is NOT 'thisChar' just a marker
+                                if (thisChar == '\r' && Index - 1 >= 0) // finish this token since the newline is NOT 'thisChar' just a marker
                                 {
                                     // need to store newline token
                                     TOCRRESULTSITEMEX priorResultItemEx = Results.Item[Index - 1];
