@@ -578,7 +578,8 @@ namespace ScanToPDF.Plugin.OCRRecognition
 				// Function calls run on the caller's thread and not on a scheduler thread, so
 				// per-thread engine state is set up here and torn down after processing.
 				engine.WorkerThreadInitialise();
-
+				try
+				{
 				if (e.CurrentPage == null)
 				{
 					// process all pages if function is called outside OCR plugin page tokenisation
@@ -605,10 +606,14 @@ namespace ScanToPDF.Plugin.OCRRecognition
 					// process current page before passing it back to the main instance which should add the OCR tokens
 					OCRProcessPage(engine, e.CurrentPage, ocrRectangleArea, language, restrictionCharSet, patternMatch, true);
 				}
-				engine.WorkerThreadTerminate();
+				}
+				finally
+				{
+					engine.WorkerThreadTerminate();
 
-				if (engine != ocrEngine)
-					engine.Terminate();
+					if (engine != ocrEngine)
+						engine.Terminate();
+				}
 			}
 			else if (string.Compare(e.FunctionName, STR_Func_EnhanceOCRData, true) == 0)
 			{
@@ -1507,6 +1512,8 @@ namespace ScanToPDF.Plugin.OCRRecognition
 		{
 			// Reset on every attempt, so that only a file made during this call is deleted
 			// afterwards.
+			if (evArgs.DeleteSourceFileAfterProcess)
+				GlobalHelper.DeleteFile(evArgs.FileName);
 			evArgs.DeleteSourceFileAfterProcess = false;
 
 			// Whole-page case: a monochrome page's own file is sent unchanged. A colour page is
@@ -1591,7 +1598,8 @@ namespace ScanToPDF.Plugin.OCRRecognition
 						evArgs.FileName = System.IO.Path.ChangeExtension(System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName()), ".tif");
 						if (!evArgs.Page.IsMonochrome)
 						{
-							ScanToPDFPage.SaveToTiffFormat(FaqCopyTo1Bpp(bitmap, this.PlugInSettings.Threshold), evArgs.FileName);
+							using (Bitmap bwBitmap = FaqCopyTo1Bpp(bitmap, this.PlugInSettings.Threshold))
+								ScanToPDFPage.SaveToTiffFormat(bwBitmap, evArgs.FileName);
 						}
 						else
 							ScanToPDFPage.SaveToTiffFormat(bitmap, evArgs.FileName);
@@ -1883,9 +1891,10 @@ namespace ScanToPDF.Plugin.OCRRecognition
 			// Redraws other formats into 32bppPArgb so that every pixel is 4 bytes in blue, green,
 			// red, alpha order, which the index arithmetic below relies on. The caller's bitmap is
 			// never modified.
+			Bitmap brg = null;
 			if (b.PixelFormat != PixelFormat.Format32bppPArgb)
 			{
-				Bitmap brg = new Bitmap(w, h, PixelFormat.Format32bppPArgb);
+				brg = new Bitmap(w, h, PixelFormat.Format32bppPArgb);
 				Graphics g = Graphics.FromImage(brg);
 				g.DrawImage(b, cloneRect, 0, 0, w, h, GraphicsUnit.Pixel);
 				g.Dispose();
@@ -1924,6 +1933,8 @@ namespace ScanToPDF.Plugin.OCRRecognition
 			}
 			bwimg.UnlockBits(data2);
 			b.UnlockBits(data);
+			if (brg != null)
+				brg.Dispose();
 			return bwimg;
 		}
 
