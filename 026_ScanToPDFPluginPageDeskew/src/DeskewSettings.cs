@@ -79,8 +79,10 @@ namespace ScanToPDF.Plugin.PageDeskew
         public override void ImportFromXmlElement(XmlDocument doc, XmlElement element)
         {
             base.ImportFromXmlElement(doc, element);
-			visibleOnUI = bool.Parse(element.Attributes["visible"].InnerText);
-			deskewON = bool.Parse(element.Attributes["on"].InnerText);
+			if (element.HasAttribute("visible"))
+				visibleOnUI = bool.Parse(element.GetAttribute("visible"));
+			if (element.HasAttribute("on"))
+				deskewON = bool.Parse(element.GetAttribute("on"));
         }
 
         /// <summary>
