@@ -226,7 +226,7 @@ namespace ScanToPDF.Plugin.PageDeskew
             SetUIFieldsVisibility();
             
             // Enable menu et field according to DocumentProfile
-            EnableMe(IsActive && PlugInSettings.DeskewON);
+            EnableMe(IsActive && IsEngineAvailable);
         }
 
         #endregion
@@ -240,7 +240,12 @@ namespace ScanToPDF.Plugin.PageDeskew
         /// <param name="e">The event argument.</param>
         private void deskewOptionMenuItem_Click(object sender, EventArgs e)
         {
-			DeskewOptionActive = !DeskewOptionActive;
+			if (sender == deskewOptionOnMenuItem)
+				DeskewOptionActive = true;
+			else if (sender == deskewOptionOffMenuItem)
+				DeskewOptionActive = false;
+			else
+				DeskewOptionActive = !DeskewOptionActive;
         }
 
         #endregion
@@ -340,9 +345,13 @@ namespace ScanToPDF.Plugin.PageDeskew
                         IntPtr pixPtr = Leptonica.pixRead(file);
                         if (pixPtr != IntPtr.Zero)
                         {
+                            try
+                            {
                             IntPtr pixPtrRes = Leptonica.pixDeskew(pixPtr, 0);
                             if (pixPtrRes != IntPtr.Zero)
                             {
+                                try
+                                {
                                 if (e.Page.BitmapReaderWriterLockSlim != null)
                                 {
                                     e.Page.BitmapReaderWriterLockSlim.EnterWriteLock();
@@ -365,9 +374,17 @@ namespace ScanToPDF.Plugin.PageDeskew
                                 if (ScanToPDFInstance.TraceSwitch.TraceVerbose)
                                     ScanToPDFInstance.WriteLine(InternalName, string.Format("Deskewing done on {0}", file));
 
-                                Leptonica.pixDestroy(ref pixPtrRes);
+                                }
+                                finally
+                                {
+                                    Leptonica.pixDestroy(ref pixPtrRes);
+                                }
                             }
-                            Leptonica.pixDestroy(ref pixPtr);
+                            }
+                            finally
+                            {
+                                Leptonica.pixDestroy(ref pixPtr);
+                            }
                         }
                     }
                     finally {
