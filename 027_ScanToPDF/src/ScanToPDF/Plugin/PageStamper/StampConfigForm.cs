@@ -280,9 +280,10 @@ namespace ScanToPDF.Plugin.PageStamper
             PDFHighlightAnnotation firstCreatedAnnotation = null;
             int fldIdx = -1;
 
-            // Only the combo is emptied here; dictionary entries are overwritten stamp by stamp by
-            // PairUpStampAndAnnotation.
+            // The combo and the dictionary are both emptied here, and PairUpStampAndAnnotation
+            // pairs each stamp again.
             this.zoneListComboBox.Items.Clear();
+            this.editedFlds.Clear();
 
             foreach (IPDFStamp fld in this.EditedSettings.StampFieldList)
             {
@@ -506,7 +507,7 @@ namespace ScanToPDF.Plugin.PageStamper
                 }
             }
 
-            if (pdfStamp != null)
+            if (pdfStamp != null && !ReadOnlyAttribute.No.Equals(TypeDescriptor.GetAttributes(pdfStamp)[typeof(ReadOnlyAttribute)]))
             {
                 // Adds ReadOnly(false) through TypeDescriptor for this instance, so the grid
                 // offers the stamp's properties for editing.
@@ -546,7 +547,7 @@ namespace ScanToPDF.Plugin.PageStamper
             if (selectedAnnotation != null)
             {
                 SelectedAnnotation = selectedAnnotation;
-                this.pdfPageView.WorkMode = UserInteractiveWorkMode.SelectAnnotation;
+                this.ZoneModeIsAdding = false;
                 this.pdfPageView.SelectAnnotation(selectedAnnotation);
             }
         }
@@ -608,6 +609,7 @@ namespace ScanToPDF.Plugin.PageStamper
 
             this.PairUpStampAndAnnotation(pdfStamp as IPDFStamp, annotation);
             zoneListComboBox.Items.Add(pdfStamp);
+            zoneListComboBox.Enabled = true;
 
             if ((annotation == null) || zoneListComboBox.Items.Count == 1)
             {
@@ -712,6 +714,18 @@ namespace ScanToPDF.Plugin.PageStamper
 
                 if (reload)
                 {
+                    if (this.CurrentPDFPage != null)
+                    {
+                        foreach (PDFHighlightAnnotation oldAnnotation in this.editedFlds.Values)
+                        {
+                            if (oldAnnotation != null)
+                            {
+                                this.CurrentPDFPage.Annotations.Remove(oldAnnotation);
+                            }
+                        }
+                    }
+
+                    this.SelectedAnnotation = null;
                     LoadData();
                 }
             }
@@ -788,6 +802,7 @@ namespace ScanToPDF.Plugin.PageStamper
                     {
                         if (loadData)
                         {
+                            this.FlushData(this.EditedSettings);
                             this.LoadData();
                         }
 
