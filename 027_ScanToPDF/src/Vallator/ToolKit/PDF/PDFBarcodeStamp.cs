@@ -130,8 +130,10 @@ namespace Vallator.ToolKit.PDF
                             return true;
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        if (ScanToPDFInstance.TraceSwitch.TraceError)
+                            ScanToPDFInstance.WriteLine("Exception raised drawing barcode stamp: " + ex.Message);
                     }
                 }
             }
@@ -155,8 +157,11 @@ namespace Vallator.ToolKit.PDF
                     if (ScanToPDFInstance.TraceSwitch.TraceError)
                         ScanToPDFInstance.WriteLine("Exception raised encoding barcode stamp: " + ex.Message);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    if (ScanToPDFInstance.TraceSwitch.TraceError)
+                        ScanToPDFInstance.WriteLine("Exception raised expanding barcode stamp text: " + ex.Message);
+                    return null;
                 }
 
                 barcode.BarColor = new PDFRgbColor(Color);
