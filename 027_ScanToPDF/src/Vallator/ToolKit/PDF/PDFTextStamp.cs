@@ -226,7 +226,8 @@ namespace Vallator.ToolKit.PDF
             if (!string.IsNullOrEmpty(attributeValue))
             {
                 float fontSize = 0f;
-                if (Single.TryParse(attributeValue, out fontSize))
+                if (Single.TryParse(attributeValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out fontSize)
+                    || Single.TryParse(attributeValue, out fontSize))
                 {
                     this.FontSize = fontSize;
                 }
