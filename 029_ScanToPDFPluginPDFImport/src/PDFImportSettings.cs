@@ -128,7 +128,8 @@ namespace ScanToPDF.Plugin.PDFImport
                         catch { }
                         try
                         {
-                            this.CollectTextData = bool.Parse(elem.ReadXmlAttribute(STR_CollectTextData));
+                            if (bool.TryParse(elem.ReadXmlAttribute(STR_CollectTextData), out bool collectTextData))
+                                this.CollectTextData = collectTextData;
                             var conserveImportedPDFPageContent = elem.ReadXmlAttribute(STR_ConserveImportedPDFPageContent);
                             if (!String.IsNullOrEmpty(conserveImportedPDFPageContent))
                                 if (bool.TryParse(conserveImportedPDFPageContent, out bool boolValue))
