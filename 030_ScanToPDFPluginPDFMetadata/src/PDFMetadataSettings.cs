@@ -51,7 +51,7 @@ namespace ScanToPDF.Plugin.PDFMetadata
 					{
 						foreach (XmlElement xmpVariable in xmlElement)
 						{
-							MetadataVars.Add(xmpVariable.Name, xmpVariable.InnerXml);
+							MetadataVars.Add(xmpVariable.Name, xmpVariable.InnerText);
 						}
 					}
 				}
@@ -65,7 +65,7 @@ namespace ScanToPDF.Plugin.PDFMetadata
 			foreach (KeyValuePair<string, string> var in MetadataVars)
 			{
 				XmlElement element = doc.CreateElement(var.Key);
-				element.InnerXml = var.Value;
+				element.InnerText = var.Value;
 				xmpVariables.AppendChild(element);
 			}
 			return new XmlElement[] { xmpVariables };
