@@ -697,8 +697,10 @@ namespace ScanToPDF.UI
                 }
                 using (SolidBrush foreColor = new SolidBrush(selected ? SystemColors.HighlightText : SystemColors.ControlText))
                 {
-                    StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
-                    g.DrawString(dataItem.Value, e.Font, foreColor, e.Bounds, sf);
+                    using (StringFormat sf = new StringFormat(StringFormatFlags.NoWrap))
+                    {
+                        g.DrawString(dataItem.Value, e.Font, foreColor, e.Bounds, sf);
+                    }
                 }
                 e.DrawFocusRectangle();
             }
