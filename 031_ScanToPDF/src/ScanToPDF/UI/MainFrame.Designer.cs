@@ -300,7 +300,7 @@ namespace ScanToPDF.UI
 			this.capturedPagesThumbnailList.AllowDropFile = false;
 			this.capturedPagesThumbnailList.AllowRowReorder = true;
 			this.capturedPagesThumbnailList.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-			this.capturedPagesThumbnailList.Cursor = Cursors.No;
+			this.capturedPagesThumbnailList.Cursor = Cursors.Default;
 			this.capturedPagesThumbnailList.DisplayToolTips = false;
 			this.capturedPagesThumbnailList.DrawBatchVisualisationMargin = 0;
 			this.capturedPagesThumbnailList.DrawImagePosition = false;
