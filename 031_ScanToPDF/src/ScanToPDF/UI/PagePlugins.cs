@@ -258,21 +258,22 @@ namespace ScanToPDF.UI
 
 			optionsForm.scanToPDFCore.AppSettings.PlugInPaths = paths;
 
-			try
+			foreach (string path in pathsToUnload)
 			{
-				foreach (string path in pathsToUnload)
+				try
 				{
-					scanToPDFCore.PlugInCollection.UnloadPlugInByPath(path);
 					optionsForm.RestartRequired = true;
+					scanToPDFCore.PlugInCollection.UnloadPlugInByPath(path);
+				}
+				catch (Exception ex)
+				{
+					System.Diagnostics.Trace.TraceError(ex.ToString());
 				}
 			}
-			catch
-			{
-			}
 
-			try
+			foreach (string path in pathsToLoad)
 			{
-				foreach (string path in pathsToLoad)
+				try
 				{
 					ScanToPDFPlugIn plugIn = new ScanToPDFPlugIn(scanToPDFCore, path);
 					if (plugIn != null)
@@ -281,9 +282,10 @@ namespace ScanToPDF.UI
 						optionsForm.RestartRequired = true;
 					}
 				}
-			}
-			catch
-			{
+				catch (Exception ex)
+				{
+					System.Diagnostics.Trace.TraceError(ex.ToString());
+				}
 			}
 		}
 		#endregion
@@ -396,6 +398,7 @@ namespace ScanToPDF.UI
 				}
 
 				lvi.Tag = pluginHolder;
+				lvi.Name = pluginHolder.RelativePath;
 
 				if (insertPos >= 0)
 				{
@@ -493,6 +496,10 @@ namespace ScanToPDF.UI
 				}
 				else
 				{
+					foreach (ListViewItem lvi in plugInListView.Items)
+					{
+						((PluginHolder)lvi.Tag).Enabled = false;
+					}
 					plugInListView.Items.Clear();
 				}
 			}
