@@ -216,6 +216,7 @@ namespace ScanToPDF.UI
 				int tkCmbIndex = this.appendChoiceComboBox.SelectedIndex;
 				int[] oldValues = null;
 				int count = this.appendChoiceComboBox.CheckedIndices.Count;
+				bool hadItems = this.appendChoiceComboBox.Items.Count > 0;
 				if (count > 0)
 				{
 					oldValues = new int[this.appendChoiceComboBox.CheckedIndices.Count];
@@ -235,7 +236,7 @@ namespace ScanToPDF.UI
 				}
 				// Check which items in the list are available.
 				Array eAppendChoices = Enum.GetValues(typeof(AppendChoice));
-				for (int i = 0; i < appendChoiceComboBox.Items.Count; i++)
+				for (int i = 0; !hadItems && i < appendChoiceComboBox.Items.Count; i++)
 				{
 					appendChoiceComboBox.SetItemChecked(i, this.OptionsForm.EditCoreSettings.CapturePreferences.SaveOptionsDefinition.IsAppendChoiceAvailable((AppendChoice)eAppendChoices.GetValue(i)));
 				}
