@@ -353,7 +353,7 @@ namespace ScanToPDF.UI
 
             WinformsHelper.LoadListControl<DeviceUIClosureMode>(this.deviceUIClosureModeComboBox, this.deviceUIClosureModeKeyValueDictionary, (DeviceUIClosureMode)this.OptionsForm.EditCoreSettings.CapturePreferences.DeviceUIClosureMode);
 
-            WinformsHelper.LoadListControl<UIObjects>(this.uiObjectVisibilityCheckedListBox, this.uiObjectsKeyValueDictionary, this.OptionsForm.EditCoreSettings.CapturePreferences.SaveOptionsDefinition.AppendChoice);
+            WinformsHelper.LoadListControl<UIObjects>(this.uiObjectVisibilityCheckedListBox, this.uiObjectsKeyValueDictionary, null);
 
             for (int index = 0; index < this.uiObjectVisibilityCheckedListBox.Items.Count; index++)
             {
