@@ -86,7 +86,7 @@ namespace ScanToPDF.UI
 
 		protected override void OnPaint(PaintEventArgs pevent)
 		{
-			Rectangle r = pevent.ClipRectangle;
+			Rectangle r = this.ClientRectangle;
 			try
 			{
 				using (LinearGradientBrush lb = new LinearGradientBrush(r, Color.White, Color.SeaGreen, LinearGradientMode.Vertical))
@@ -116,7 +116,6 @@ namespace ScanToPDF.UI
 				if (SplashBitmap != null)
 				{
 					pevent.Graphics.DrawImage(SplashBitmap, 20, 10);
-					SplashBitmap.Dispose();
 				}
 			}
 			catch { }
@@ -177,8 +176,20 @@ namespace ScanToPDF.UI
 			if (!closed)
 			{
 				closed = true;
+				closingTimer.Stop();
+				closingTimer.Dispose();
 				Close();
 			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && SplashBitmap != null)
+			{
+				SplashBitmap.Dispose();
+				SplashBitmap = null;
+			}
+			base.Dispose(disposing);
 		}
 	}
 }
