@@ -110,16 +110,18 @@ namespace ScanToPDF.UI
                 if (defaultValue != null)
                 {// Iteration required for all types...
                     int index = -1;
+                    bool found = false;
                     foreach (TObject key in keyValueDictionary.Keys)
                     {
                         index++;
                         if (key.Equals(defaultValue))
                         {
                             cbCtrl.SelectedIndex = index;
+                            found = true;
                             break;
                         }
                     }
-                    if (index != -1)
+                    if (found)
                     {
                         cbCtrl.SelectedIndex = index;
                     }
