@@ -349,15 +349,15 @@ namespace ScanToPDFUI.WinForms.Controls
 				FillDirectories(n);
 				foreach(TreeNode node in n.Nodes)
 				{
-					// Index is the node's position among its siblings. When the explored node is
-					// at position 3, its children at positions 4, 5, 7 and 15 are not filled.
-					if(n.Index == 3)
+					// ImageIndex is the node's icon. When the explored node is the Desktop, its
+					// children with icons 4, 5, 7 and 15 are not filled.
+					if(n.ImageIndex == (int)FolderViewIconsIndexEnum.Desktop)
 					{
 						// Desktop directory
-						if(node.Index != 4 &&					// do not expand "My documents"
-							node.Index != 5 &&					// do not expand "My computer"
-							node.Index != 7 &&					// do not expand "Network places"
-							node.Index != 15)					// do not expand "My network places"
+						if(node.ImageIndex != 4 &&					// do not expand "My documents"
+							node.ImageIndex != 5 &&					// do not expand "My computer"
+							node.ImageIndex != 7 &&					// do not expand "Network places"
+							node.ImageIndex != 15)					// do not expand "My network places"
 							FillDirectories(node);
 					}
 					else
@@ -382,8 +382,8 @@ namespace ScanToPDFUI.WinForms.Controls
 				string[] dirs = Directory.GetDirectories(parentNode.Tag.ToString());
 				Array.Sort(dirs);
 				// A child count equal to the folder count counts as already loaded, e.g. 3
-				// subfolders and 3 nodes returns at once. Otherwise every folder is appended after
-				// the existing children.
+				// subfolders and 3 nodes returns at once. Otherwise every folder without a node is
+				// appended after the existing children.
 				if(dirs.Length == parentNode.Nodes.Count)
 					// directory nodes have been already loaded into the folder view control, so do not do anything
 					return;
@@ -395,7 +395,7 @@ namespace ScanToPDFUI.WinForms.Controls
 					{
 						Tag = dirs[x]
 					};
-                    InvokeAction(() =>  parentNode.Nodes.Add(n));
+                    InvokeAction(() => { if (GetNodeFromPath(parentNode.Nodes, (string)n.Tag) == null) parentNode.Nodes.Add(n); });
                 }
 			}
 			catch(Exception)
