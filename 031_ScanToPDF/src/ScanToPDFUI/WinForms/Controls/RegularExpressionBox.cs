@@ -155,7 +155,7 @@ namespace ScanToPDFUI.WinForms.Controls
                 case 'c':
                     {
                         currentPos++;
-                        if (source[currentPos] == 'C')
+                        if (currentPos < source.Length && source[currentPos] == 'C')
                         {
                             tokenStyle = RegExprToken.EscapeSequence;
                         }
@@ -738,7 +738,7 @@ namespace ScanToPDFUI.WinForms.Controls
 			if (e.CompletionType == CodeCompletionType.AddChar && e.KeyChar == '{')
 			{
 				QWhale.Syntax.CodeCompletion.ICodeCompletionProvider globalProvider = GetGlobalProvider(e);
-				if (globalProvider.Count > 0)
+				if (globalProvider != null && globalProvider.Count > 0)
 				{
 					e.Provider = globalProvider;
 					e.NeedShow = true;
