@@ -145,6 +145,7 @@ namespace ScanToPDFUI.WinForms.Forms
         protected override void OnClosed(EventArgs e)
         {
             scanToPDFCore.plugInLoadLanguageDependentResources -= LoadLanguageDependentResources;
+            base.OnClosed(e);
         }
 
         #region IVallatorScannerPluginView
@@ -472,7 +473,7 @@ namespace ScanToPDFUI.WinForms.Forms
             // 
             this.pageListView.AllowDropFile = false;
             this.pageListView.AllowRowReorder = true;
-            this.pageListView.Cursor = System.Windows.Forms.Cursors.No;
+            this.pageListView.Cursor = System.Windows.Forms.Cursors.Default;
             this.pageListView.DisplayToolTips = false;
             this.pageListView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pageListView.DrawBatchVisualisationMargin = 0;
