@@ -27,6 +27,7 @@ namespace System.Windows.Forms
         #region Page Variable
         private bool controlPressed;
         private Cursor dragCursor;
+        private DragDropEffects dragCursorEffect;
         private bool dragginginProgress;
         private bool allowDropFile;
         const string REORDER = "Reorder";
@@ -387,6 +388,7 @@ namespace System.Windows.Forms
 
         protected override void OnResize(EventArgs e)
         {
+            base.OnResize(e);
             Invalidate(); //Repaint the listview
         }
 
@@ -444,7 +446,7 @@ namespace System.Windows.Forms
                     CheckItem(currentFocusIndex);
                     e.Handled = true;
                     break;
-                case Keys.Control:
+                case Keys.ControlKey:
                     controlPressed = true;
                     break;
                 default:
@@ -537,6 +539,7 @@ namespace System.Windows.Forms
                         dragCursor.Dispose();
                     var dde = GetDragEffect(controlPressed ? KEYSTATE_CTRL : 0, DragDropEffects.Move | DragDropEffects.Copy);
                     dragCursor = GetDragCursor(dde);
+                    dragCursorEffect = dde;
                     dragginginProgress = true;
                 }
                 else
@@ -562,6 +565,7 @@ namespace System.Windows.Forms
                             dragCursor.Dispose();
                         var dde = GetDragEffect(controlPressed ? KEYSTATE_CTRL : 0, DragDropEffects.Move | DragDropEffects.Copy);
                         dragCursor = GetDragCursor(dde);
+                        dragCursorEffect = dde;
                     }
                     this.DoDragDrop(REORDER, DragDropEffects.Move | DragDropEffects.Copy);
                 }
@@ -727,7 +731,7 @@ namespace System.Windows.Forms
             set
             {
                 allowRowReorder = value;
-                AllowDrop = value;
+                AllowDrop = value || allowDropFile;
             }
         }
 
@@ -961,7 +965,7 @@ namespace System.Windows.Forms
             upperThird.Y = this.ClientRectangle.Top + ((thirdHeight - 1) * this.ClientRectangle.Height / thirdHeight);
             if (lowerThird.Contains(hoverPos.ClientMousePoint))
             {
-                if ((pos - 1) > 0)
+                if ((pos - 1) >= 0)
                 {
                     Items[pos - 1].EnsureVisible();
                 }
@@ -1130,7 +1134,13 @@ namespace System.Windows.Forms
                 || gfbevent.Effect == DragDropEffects.Copy)
             {
                 gfbevent.UseDefaultCursors = false;
-                dragCursor = GetDragCursor(gfbevent.Effect);
+                if (dragCursor is null || dragCursorEffect != gfbevent.Effect)
+                {
+                    if (dragCursor is not null)
+                        dragCursor.Dispose();
+                    dragCursor = GetDragCursor(gfbevent.Effect);
+                    dragCursorEffect = gfbevent.Effect;
+                }
                 if (dragCursor is not null)
                     this.Cursor = dragCursor;
             }
@@ -1170,7 +1180,7 @@ namespace System.Windows.Forms
                 if (thumbNail is not null && thumbNail.Width > 0 && thumbNail.Height > 0)
                 {
                     Size thumbNailBoxSize = new Size(thumbNail.Width + 12, thumbNail.Height + 35);
-                    Bitmap b = new Bitmap(thumbNailBoxSize.Width, thumbNailBoxSize.Height);
+                    using (Bitmap b = new Bitmap(thumbNailBoxSize.Width, thumbNailBoxSize.Height))
                     using (Graphics g = Graphics.FromImage(b))
                     {
                         if (g is not null)
@@ -1303,8 +1313,11 @@ namespace System.Windows.Forms
             {
                 case DragCopyMoveMode.Copy:
                     thumbnails = new int[numberOfItemsToDrag];
-                    for (int i = 0; i < numberOfItemsToDrag; i++)
-                        thumbnails[i] = CheckedIndices[i];
+                    if (GetCheckedItemCount() == 0)
+                        thumbnails[0] = positionOfItemUnderMouseToDrag.Index;
+                    else
+                        for (int i = 0, j = 0; i < Items.Count && j < numberOfItemsToDrag; i++)
+                            if (GetItemChecked(i)) thumbnails[j++] = i;
                     break;
 
                 case DragCopyMoveMode.DragCopy:
@@ -1339,7 +1352,7 @@ namespace System.Windows.Forms
                 case DragCopyMoveMode.Move:
                     if (numberOfItemsToDrag != Items.Count)
                     {
-                        if (numberOfItemsToDrag < 2 && mode == DragCopyMoveMode.DragMove)
+                        if (numberOfItemsToDrag < 2 && (mode == DragCopyMoveMode.DragMove || GetCheckedItemCount() == 0))
                         {
                             thumbnails = new int[] { positionOfItemUnderMouseToDrag.Index };
                             MoveOneListBoxItem(positionOfItemUnderMouseToDrag.Index, positionOfItemUnderMouseToDrop);
@@ -1438,6 +1451,7 @@ namespace System.Windows.Forms
             this.Cursor = Cursors.Default;
             if (dragCursor is not null)
                 dragCursor.Dispose();
+            dragCursor = null;
         }
         #endregion
         #region Page Structure
