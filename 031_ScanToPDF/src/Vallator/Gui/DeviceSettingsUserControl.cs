@@ -104,7 +104,7 @@ namespace Vallator.Gui
         this.useCustomDeviceSettings.TabIndex = 1;
         Controls.Add(useCustomDeviceSettings);
         useCustomDeviceSettings.CheckedChanged += (sender,e) => {
-          if (TWAINManager.IsAvailable)
+          if (TWAINManager.IsAvailable || comboBoxDSList.Items.Count > 0)
           {
             settingsPanel.Enabled = useCustomDeviceSettings.Checked;
           }
@@ -878,7 +878,7 @@ namespace Vallator.Gui
           catch{}
           try
           {
-            nud.Enabled = true;
+            nud.Enabled = nud != brightnessNumericUpDown || !autoBrightnessCheckBox.Checked;
             tooltip = string.Format(tooltipMessageFormat,range.Min,range.Max,capItemTypeObj);
           } catch {}
           break;
@@ -917,6 +917,7 @@ namespace Vallator.Gui
             nud.Increment = 1;
           }
           catch{}
+          nud.Enabled = nud != brightnessNumericUpDown || !autoBrightnessCheckBox.Checked;
           tooltip = string.Format(tooltipMessageFormat,min,max,capItemTypeObj);
           break;
         }
@@ -955,6 +956,7 @@ namespace Vallator.Gui
           }
           catch{}
           
+          nud.Enabled = nud != brightnessNumericUpDown || !autoBrightnessCheckBox.Checked;
           tooltip = string.Format(tooltipMessageFormat,vals.Item1,vals.Item2,capItemTypeObj);
         }
           break;
