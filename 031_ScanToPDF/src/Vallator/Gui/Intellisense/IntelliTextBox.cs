@@ -160,12 +160,15 @@ namespace Vallator.Gui.Intellisense
 					e.Handled = true;
 				}
 			}
+			else if (e.KeyCode == Keys.ShiftKey)
+			{
+				// Shift alone leaves the list and the typed string as they are
+			}
 			else if ((keyCode < 48) ||
 				((keyCode >= 58) && (keyCode <= 64)) ||
-				((keyCode >= 91) && (keyCode <= 96)) ||
-				(keyCode > 122))
+				(keyCode >= 91))
 			{
-				// Key codes outside 48-57, 65-90 and 97-122 land here, for example Return 13, Tab
+				// Key codes outside 48-57 and 65-90 land here, for example Return 13, Tab
 				// 9 and Space 32. With the list open, those three insert the selection, and every
 				// key in this branch hides the list.
 				if (listBoxAutoComplete.Visible == true)
@@ -246,6 +249,7 @@ namespace Vallator.Gui.Intellisense
 				SelectItem();
 				HideAutoComplete();
 				this.Focus();
+				typed = string.Empty;
 				this.wordMatched = false;
 			}
 		}
@@ -304,12 +308,12 @@ namespace Vallator.Gui.Intellisense
 				// this = "abcq"
 				// typed = "q" - ie we are typing
 				int SelectionStart = this.SelectionStart;
-				// The replaced range spans typed.Length characters on each side of the caret, with
+				// The replaced range spans the typed.Length characters before the caret, with
 				// end clamped to the text length. For Text "{ab", caret 3 and typed "AB", start is
-				// 1 and end 5 is clamped to 3. So "ab" is replaced by the item, and the caret
+				// 1 and end is 3. So "ab" is replaced by the item, and the caret
 				// moves after it.
 				int start = this.SelectionStart - typed.Length;
-				int end = this.SelectionStart + typed.Length;
+				int end = this.SelectionStart;
 
 				if (end >= this.Text.Length)
 				{
@@ -354,11 +358,14 @@ namespace Vallator.Gui.Intellisense
 
 		private Point GetPoint()
 		{
-			Graphics g = Graphics.FromHwnd(this.Handle);
-			// The size of the text up to the caret, added to the box's form position, places the
-			// list; 10 more pixels drop it below the line. For a box at (20,40) with text
-			// measuring 60 by 13, the result is (80,63).
-			SizeF size = g.MeasureString(this.Text.Substring(0, this.SelectionStart), this.Font);
+			SizeF size;
+			using (Graphics g = Graphics.FromHwnd(this.Handle))
+			{
+				// The size of the text up to the caret, added to the box's form position, places the
+				// list; 10 more pixels drop it below the line. For a box at (20,40) with text
+				// measuring 60 by 13, the result is (80,63).
+				size = g.MeasureString(this.Text.Substring(0, this.SelectionStart), this.Font);
+			}
 			Point point = GetPositionInForm(this);
 			return new Point(point.X + (int) size.Width, point.Y + (int) size.Height + 10);
 		}
