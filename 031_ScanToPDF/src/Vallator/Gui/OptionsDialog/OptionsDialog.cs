@@ -247,6 +247,7 @@ namespace Vallator.Gui.OptionsDialog
 
         private IContainer components;
         private ToolTip containerToolTip;
+        private ContextMenuStrip pluginsContextMenuStrip;
         private ListViewItemCheckboxComparer listViewItemCheckboxComparer;
         private bool isLoading = true;
 
@@ -263,6 +264,7 @@ namespace Vallator.Gui.OptionsDialog
             this.warningToolTip = new ToolTip(this.components);
             this.warningToolTip.ToolTipIcon = ToolTipIcon.Warning;
             this.warningToolTip.UseFading = true;
+            this.warningToolTip.OwnerDraw = true;
             this.warningToolTip.Draw += this.warningToolTip_OnDraw;
 
             this._ImageList = new ImageList(components);
@@ -573,8 +575,8 @@ namespace Vallator.Gui.OptionsDialog
                     if (pluginHolder != null && pluginHolder.Removable)
                     {
                         pluginHolder.Loaded = e.Item.Checked;
-                        this.RefreshEnableCmdText(pluginHolder);
                         this.ActivateItem(e.Item, true);
+                        this.RefreshEnableCmdText(pluginHolder);
                         this.moduleLoadLabel.Visible = pluginHolder.PropertyPage == null || !pluginHolder.Loaded;
                     }
                 }
@@ -590,7 +592,11 @@ namespace Vallator.Gui.OptionsDialog
                 var hitTestInfo = ((ListView)sender).HitTest(e.Location);
                 if (hitTestInfo.Item == null)
                 {
-                    ContextMenuStrip x = new ContextMenuStrip() { Items = { this.miSelectAllPlugins, this.miDeselectAllPlugins } };
+                    if (this.pluginsContextMenuStrip == null)
+                    {
+                        this.pluginsContextMenuStrip = new ContextMenuStrip(this.components) { Items = { this.miSelectAllPlugins, this.miDeselectAllPlugins } };
+                    }
+                    ContextMenuStrip x = this.pluginsContextMenuStrip;
                     x.Show(Cursor.Position);
                     return;
                 }
