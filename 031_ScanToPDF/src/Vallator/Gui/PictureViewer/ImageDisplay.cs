@@ -133,6 +133,26 @@ namespace Vallator.Gui.PictureViewer
                 {
                     startPoint = new Point(imageSize.Height - startRect.Bottom, startRect.Left);
                 }
+                else if (rotateFlipType == RotateFlipType.Rotate90FlipX)
+                {
+                    startPoint = new Point(startRect.Top, startRect.Left);
+                }
+                else if (rotateFlipType == RotateFlipType.Rotate270FlipX)
+                {
+                    startPoint = new Point(imageSize.Height - startRect.Bottom, imageSize.Width - startRect.Right);
+                }
+                else
+                {
+                    size = startRect.Size;
+                    if (rotateFlipType == RotateFlipType.Rotate180FlipNone)
+                        startPoint = new Point(imageSize.Width - startRect.Right, imageSize.Height - startRect.Bottom);
+                    else if (rotateFlipType == RotateFlipType.RotateNoneFlipX)
+                        startPoint = new Point(imageSize.Width - startRect.Right, startRect.Top);
+                    else if (rotateFlipType == RotateFlipType.RotateNoneFlipY)
+                        startPoint = new Point(startRect.Left, imageSize.Height - startRect.Bottom);
+                    else
+                        startPoint = startRect.Location;
+                }
                 rotatedRect = new Rectangle(startPoint, size);
             }
             return rotatedRect;
@@ -157,7 +177,7 @@ namespace Vallator.Gui.PictureViewer
                 && extractionRectangle.Width != 0
                 && extractionRectangle.Height != 0)
             {
-                image = ImageHelper.ExtractSubBitmap((Bitmap)Image, selectionImagePixelRectangle);
+                image = ImageHelper.ExtractSubBitmap((Bitmap)Image, extractionRectangle);
             }
             else if (extractAll)
             {
@@ -202,14 +222,7 @@ namespace Vallator.Gui.PictureViewer
 			{
                 if (e.Button == MouseButtons.Right)
                 {
-                    if (ImageClick != null)
-                    {
-                        RubberBandSelectEventArgs eventArgs = new RubberBandSelectEventArgs();
-                        eventArgs.selectionMode = SelectionMode;
-                        eventArgs.selectedImagePixels = SelectionImagePixelRectangle;
-                        eventArgs.mouseEvent = e;
-                        ImageClick(this, eventArgs);
-                    } 
+                    // ImageClick is raised once, on mouse up.
                 }
 				else if (selectable && !preventSelection)
 				{
