@@ -196,8 +196,8 @@ namespace Vallator.Gui.PictureViewer
             set
             {
 				imageDisplay.ImageRendering = value;
-				previousRendering = value.ToString();
                 SetImageRenderingComboValue(value);
+				previousRendering = this.renderingToolStripListBox.Text;
             }
         }
 
@@ -911,7 +911,8 @@ namespace Vallator.Gui.PictureViewer
         {
             if (_image != null)
             {
-                e.Graphics.Transform = this.BitmapToDisplayMatrix;
+                using (Matrix bitmapToDisplay = this.BitmapToDisplayMatrix)
+                    e.Graphics.Transform = bitmapToDisplay;
                 e.Graphics.InterpolationMode = _interpolationMode;
                 e.Graphics.SmoothingMode = _smoothingMode;
                 e.Graphics.CompositingQuality = _compositingQuality;
