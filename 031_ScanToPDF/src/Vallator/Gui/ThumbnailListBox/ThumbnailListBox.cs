@@ -115,6 +115,12 @@ namespace Vallator.Gui.ThumbnailListBox
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				if (tp != null) tp.Dispose();
+				if (hoverTimer != null) hoverTimer.Dispose();
+				if (dragCursor != null) dragCursor.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 
@@ -195,7 +201,7 @@ namespace Vallator.Gui.ThumbnailListBox
 			int visibleItemCount = this.ClientSize.Height / ItemHeight;
 
 			if (TopIndex > index ||
-				TopIndex + visibleItemCount < index)
+				TopIndex + visibleItemCount <= index)
 			{
 				TopIndex = Math.Max(index - visibleItemCount + 1, 0);
 				return true;
@@ -401,9 +407,10 @@ namespace Vallator.Gui.ThumbnailListBox
 		{
 			if (Items != null)
 			{
-				foreach (Image img in Items)
+				foreach (object item in Items)
 				{
-					img.Dispose();
+					IDisposable disposableItem = item as IDisposable;
+					if (disposableItem != null) disposableItem.Dispose();
 				}
 			}
 		}
@@ -679,6 +686,7 @@ namespace Vallator.Gui.ThumbnailListBox
 
 		protected override void OnResize(EventArgs e)
 		{
+			base.OnResize(e);
 			this.Invalidate();
 		}
 
@@ -757,7 +765,7 @@ namespace Vallator.Gui.ThumbnailListBox
 					CheckItem(currFocus);
 					e.Handled = true;
 					break;
-				case (System.Windows.Forms.Keys.Control):
+				case (System.Windows.Forms.Keys.ControlKey):
 					controlPressed = true;
 					break;
 				default:
@@ -971,7 +979,7 @@ namespace Vallator.Gui.ThumbnailListBox
 			set
 			{
 				allowRowReorder = value;
-				this.AllowDrop = value;
+				this.AllowDrop = value || allowDropFile;
 			}
 		}
 
@@ -1004,6 +1012,11 @@ namespace Vallator.Gui.ThumbnailListBox
 			if (point == System.Drawing.Point.Empty)
 			{
 				hoverPositionOfItemUnderMouse = null;
+				if (hoverTimer != null)
+				{
+					hoverTimer.Stop();
+					hoverTimer.Dispose();
+				}
 				hoverTimer = null;
 			}
 			else
@@ -1171,7 +1184,9 @@ namespace Vallator.Gui.ThumbnailListBox
 						}
 
 						int[] indices = CollectThumbnails(
-											drgevent.Effect == DragDropEffects.Copy ? DragCopyMoveMode.Copy : DragCopyMoveMode.Move,
+											this.CheckedItems.Count == 0
+												? (drgevent.Effect == DragDropEffects.Copy ? DragCopyMoveMode.DragCopy : DragCopyMoveMode.DragMove)
+												: (drgevent.Effect == DragDropEffects.Copy ? DragCopyMoveMode.Copy : DragCopyMoveMode.Move),
 											numberOfItemsToDrag,
 											PositionOfitemUnderMouseToDrop
 									);
