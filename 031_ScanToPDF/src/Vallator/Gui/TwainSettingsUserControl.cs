@@ -810,7 +810,7 @@ namespace Vallator.Gui
 					float newVal;
 					for (int i = 0; i < count; i++)
 					{
-						bool ok = !devCaps.GetCapabilityListContainerFloatValue(container, i, out newVal);
+						bool ok = devCaps.GetCapabilityListContainerFloatValue(container, i, out newVal);
 						if (ok)
 							setCap.Add((float) newVal);
 					}
