@@ -76,21 +76,23 @@ namespace ScanToPDF.Plugin.Transparency
             }
             Label label = (Label)sender;
             int colour = label.Name == "color1Display" ? 1 : 2;
-            ColorDialog colorDialog = new ColorDialog();
-            colorDialog.Color = label.BackColor;
-            if (colorDialog.ShowDialog() == DialogResult.OK)
+            using (ColorDialog colorDialog = new ColorDialog())
             {
-                Color chosenColor = colorDialog.Color;
-                label.BackColor = chosenColor;
-                if (colour == 1)
+                colorDialog.Color = label.BackColor;
+                if (colorDialog.ShowDialog() == DialogResult.OK)
                 {
-                    Color1 = chosenColor;
+                    Color chosenColor = colorDialog.Color;
+                    label.BackColor = chosenColor;
+                    if (colour == 1)
+                    {
+                        Color1 = chosenColor;
+                    }
+                    else
+                    {
+                        Color2 = chosenColor;
+                    }
+                    SetColors(ColorTrigger.Color, Color1, Color2);
                 }
-                else
-                {
-                    Color2 = chosenColor;
-                }
-                SetColors(ColorTrigger.Color, Color1, Color2);
             }
         }
 
