@@ -158,7 +158,10 @@ namespace ScanToPDF.Plugin.WebDAV
                         {
                         }
 
-                        this.WebDAVErrorFolder = node.Attributes[STR_WebDAVErrorFolder].InnerText;
+                        if (node.Attributes[STR_WebDAVErrorFolder] != null)
+                        {
+                            this.WebDAVErrorFolder = node.Attributes[STR_WebDAVErrorFolder].InnerText;
+                        }
                     }
                 }
             }
