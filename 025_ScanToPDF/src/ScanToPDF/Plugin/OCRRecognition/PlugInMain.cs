@@ -913,7 +913,12 @@ namespace ScanToPDF.Plugin.OCRRecognition
 
 		private void ocrOptionMenuItem_Click(object sender, System.EventArgs e)
 		{
-			OCROptionActive = !OCROptionActive;
+			if (sender == ocrOptionOnMenuItem)
+				OCROptionActive = true;
+			else if (sender == ocrOptionOffMenuItem)
+				OCROptionActive = false;
+			else
+				OCROptionActive = !OCROptionActive;
 		}
 
 		/// <summary>
