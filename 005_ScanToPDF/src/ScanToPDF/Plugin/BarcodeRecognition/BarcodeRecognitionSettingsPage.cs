@@ -191,7 +191,9 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
             }
             catch (Exception) { }
 
-            var types = BarcodeEngineFactory.Create(plugInMain, BarcodeEngineType.DTK).SupportedBarcodeTypes(true);
+            List<BarcodeType> types;
+            using (IBarcodeRecognitionEngine typesEngine = BarcodeEngineFactory.Create(plugInMain, BarcodeEngineType.DTK))
+                types = typesEngine.SupportedBarcodeTypes(true);
             this.SetComboBox(types, this.autoOrientationBarcodeTypeComboBox, this.editedSettings.RequiredTypesForAutoOrientation);
 
             this.autoOrientationRegexTextBox.Text = this.editedSettings.RequiredRegexMatchForAutoOrientation;
