@@ -146,7 +146,12 @@ namespace CustomCode
 							if (e.ScanToPDFInstance.DocumentSavedCollection != null)
 								{
 								foreach(var doc in e.ScanToPDFInstance.DocumentSavedCollection)
+									{
+									ZipArchiveEntry existingEntry = mode == ZipArchiveMode.Update ? archive.GetEntry(doc.OutputFileName) : null;
+									if (existingEntry != null)
+										existingEntry.Delete();
 									archive.CreateEntryFromFile(doc.OutputFilePath, doc.OutputFileName);
+									}
 								}
 							}
 						}
