@@ -419,7 +419,7 @@ namespace ScanToPDF.Plugin.FileNamer
                             catch (Exception ex)
                             {
                                 if (e.ScanToPDFInstance.TraceSwitch.TraceError)
-                                    e.ScanToPDFInstance.WriteLine(InternalName, String.Format("An exception has been thrown copying {0} to {1}/n{2} ", e.Document.OutputFilePath, returnedPath, ex.Message));
+                                    e.ScanToPDFInstance.WriteLine(InternalName, String.Format("An exception has been thrown copying {0} to {1}\n{2} ", e.Document.OutputFilePath, returnedPath, ex.Message));
                             }
                         }
                     }

@@ -494,7 +494,7 @@ namespace ScanToPDF.Plugin.ImageOutput
 				{
 					if (ScanToPDFInstance.TraceSwitch.TraceError)
 					{
-						((ITracer)ScanToPDFInstance).WriteLine(InternalName, string.Format("Exception building PDF document/n{0}", ex.Message));
+						((ITracer)ScanToPDFInstance).WriteLine(InternalName, string.Format("Exception building PDF document\n{0}", ex.Message));
 					}
 					string msg = ex.Message;
 					innerEventArgs.ScanToPDFInstance.ScanToPDFUI.MessageBox(MessageBoxType.Error, msg, null);
