@@ -1576,7 +1576,7 @@ namespace DocumentIndexingConfig
             {
                 if (objCls_Form_Fields.Type.ToString().ToLower() == "dropdownlist".ToLower() || objCls_Form_Fields.Type.ToString().ToLower() == "DropDownSimple".ToLower() || objCls_Form_Fields.Type.ToString().ToLower() == "DropDownCombo".ToLower() || objCls_Form_Fields.Type.ToString().ToLower() == "listbox".ToLower())
                 {
-                    if (objCls_Form_Fields.OtherDataSource != null)
+                    if (objCls_Form_Fields.OtherDataSource != null && !string.IsNullOrEmpty(objCls_Form_Fields.OtherDataSource.ConnectionString))
                     {
                         if (objCls_Form_Fields.OtherDataSource.ConnectionString != null || objCls_Form_Fields.OtherDataSource.ConnectionString != String.Empty)
                         {
