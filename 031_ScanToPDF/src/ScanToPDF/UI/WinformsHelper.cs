@@ -236,12 +236,14 @@ namespace ScanToPDF.UI
         /// </summary>
         public static void BrowseForFolder(IWin32Window owner, string caption, ScanToPDFSyntaxEditBoxBase editBox)
         {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
-            fbd.SelectedPath = editBox.Text;
-            fbd.Description = caption;
-            if (fbd.ShowDialog(owner) == DialogResult.OK)
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog())
             {
-                editBox.Text = fbd.SelectedPath;
+                fbd.SelectedPath = editBox.Text;
+                fbd.Description = caption;
+                if (fbd.ShowDialog(owner) == DialogResult.OK)
+                {
+                    editBox.Text = fbd.SelectedPath;
+                }
             }
         }
 
@@ -250,12 +252,14 @@ namespace ScanToPDF.UI
         /// </summary>
         public static void BrowseForFolder(IWin32Window owner, string caption, TextBox textBox)
         {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
-            fbd.SelectedPath = textBox.Text;
-            fbd.Description = caption;
-            if (fbd.ShowDialog(owner) == DialogResult.OK)
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog())
             {
-                textBox.Text = fbd.SelectedPath;
+                fbd.SelectedPath = textBox.Text;
+                fbd.Description = caption;
+                if (fbd.ShowDialog(owner) == DialogResult.OK)
+                {
+                    textBox.Text = fbd.SelectedPath;
+                }
             }
         }
 
