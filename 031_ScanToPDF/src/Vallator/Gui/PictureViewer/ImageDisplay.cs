@@ -392,7 +392,8 @@ namespace Vallator.Gui.PictureViewer
                 return;
             }
 
-            g.Transform = BitmapToDisplayMatrix;
+            using (Matrix bitmapToDisplay = BitmapToDisplayMatrix)
+                g.Transform = bitmapToDisplay;
 
             System.Drawing.Drawing2D.CompositingMode cm = g.CompositingMode;
             g.CompositingMode = CompositingMode.SourceOver;

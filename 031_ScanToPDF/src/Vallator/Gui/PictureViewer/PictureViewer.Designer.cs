@@ -965,7 +965,8 @@ namespace Vallator.Gui.PictureViewer
         public Point ClientToImage(Point pt)
         {
             Point[] points = new Point[] { pt };
-            this.DisplayToBitmapMatrix.TransformPoints(points);
+            using (Matrix displayToBitmap = this.DisplayToBitmapMatrix)
+                displayToBitmap.TransformPoints(points);
             return points[0];
         }
 
@@ -974,7 +975,8 @@ namespace Vallator.Gui.PictureViewer
         /// </summary>
         public Rectangle ClientToImage(Rectangle rect)
         {
-            return this.TransformRectangle(rect, this.DisplayToBitmapMatrix);
+            using (Matrix displayToBitmap = this.DisplayToBitmapMatrix)
+                return this.TransformRectangle(rect, displayToBitmap);
         }
 
         /// <summary>
@@ -983,7 +985,8 @@ namespace Vallator.Gui.PictureViewer
         public Point ImageToClient(Point pt)
         {
             Point[] points = new Point[] { pt };
-            this.BitmapToDisplayMatrix.TransformPoints(points);
+            using (Matrix bitmapToDisplay = this.BitmapToDisplayMatrix)
+                bitmapToDisplay.TransformPoints(points);
             return points[0];
         }
 
@@ -992,7 +995,8 @@ namespace Vallator.Gui.PictureViewer
         /// </summary>
         public Rectangle ImageToClient(Rectangle rect)
         {
-            return this.TransformRectangle(rect, this.BitmapToDisplayMatrix);
+            using (Matrix bitmapToDisplay = this.BitmapToDisplayMatrix)
+                return this.TransformRectangle(rect, bitmapToDisplay);
         }
 
         /// <summary>
