@@ -349,12 +349,12 @@ namespace ScanToPDF.UI
 			}
 			scanToPDFCore.AppSettings.PlugInPaths = newPlugInPaths;
 			// first unload then load the plugins:
-			try {
-				foreach (string path in unloadPlugins) {
+			foreach (string path in unloadPlugins) {
+				RestartRequired = true; // by removing the plugin we should restart the application.
+				try {
 					scanToPDFCore.PlugInCollection.UnloadPlugInByPath(path);
-					RestartRequired = true; // by removing the plugin we should restart the application.
-				}
-			} catch {}
+				} catch {}
+			}
 			try {
 				foreach (string path in loadPlugins) {
 					ScanToPDFPlugIn plugin = new ScanToPDFPlugIn(scanToPDFCore, path);
