@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Schema;
@@ -171,7 +172,7 @@ namespace ScanToPDF.Plugin.AutoFileImport
 				try
 				{
 					bool hasSourcesAttribute = false;
-					foreach (XmlElement fileElement in element)
+					foreach (XmlElement fileElement in element.OfType<XmlElement>())
 					{
 						if (fileElement.Name == STR_File)
 						{
@@ -197,7 +198,7 @@ namespace ScanToPDF.Plugin.AutoFileImport
 							}
 
 
-							foreach (XmlElement childElement in fileElement.ChildNodes)
+							foreach (XmlElement childElement in fileElement.ChildNodes.OfType<XmlElement>())
 							{
 								if (childElement.Name == STR_ErrorCase)
 								{
@@ -219,7 +220,7 @@ namespace ScanToPDF.Plugin.AutoFileImport
 								else if (!hasSourcesAttribute && (childElement.Name == "Sources"))
 								{
 									try { this.ImportSourceDefinitionAdvancedEnabled = bool.Parse(childElement.Attributes[STR_AdvancedEnabled].InnerText); } catch { }
-									foreach (XmlElement sourceElement in childElement.ChildNodes)
+									foreach (XmlElement sourceElement in childElement.ChildNodes.OfType<XmlElement>())
 									{
 										var importSourceDefinition = new ImportSourceDefinition();
 										importSourceDefinition.SetDefaults();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Xml;
 
 namespace ScanToPDF.Plugin.AutoPageReorder
@@ -76,7 +77,7 @@ namespace ScanToPDF.Plugin.AutoPageReorder
             base.ImportFromXmlElement(doc, element);
             if (element != null)
             {
-                foreach (XmlElement xmlChildElement in element)
+                foreach (XmlElement xmlChildElement in element.OfType<XmlElement>())
                 {
                     if (xmlChildElement.Name == "PageSplitMode")
                     {
@@ -104,7 +105,7 @@ namespace ScanToPDF.Plugin.AutoPageReorder
                             }
                             else
                             {
-                                foreach (XmlElement xmlChildConfigElement in xmlChildElement.ChildNodes)
+                                foreach (XmlElement xmlChildConfigElement in xmlChildElement.ChildNodes.OfType<XmlElement>())
                                 {
                                     if (xmlChildConfigElement.Name == "HeaderSize")
                                     {

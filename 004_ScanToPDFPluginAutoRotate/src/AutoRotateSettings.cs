@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Xml;
 
 namespace ScanToPDF.Plugin.AutoRotate
@@ -42,7 +43,7 @@ namespace ScanToPDF.Plugin.AutoRotate
 
          if (element != null)
          {
-            foreach (XmlElement eltChild in element)
+            foreach (XmlElement eltChild in element.OfType<XmlElement>())
             {
                if (eltChild.Name == STR_Rotation)
                {

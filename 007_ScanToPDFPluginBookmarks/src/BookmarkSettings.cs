@@ -67,11 +67,11 @@ namespace ScanToPDF.Plugin.Bookmarks
             base.ImportFromXmlElement(doc, element);
             if (element != null)
             {
-                foreach (XmlElement child in element)
+                foreach (XmlElement child in element.OfType<XmlElement>())
                 {
                     if (child.Name == STR_Defaults)
                     {
-                        foreach (XmlElement displaySettingsElement in child)
+                        foreach (XmlElement displaySettingsElement in child.OfType<XmlElement>())
                         {
                             if (displaySettingsElement.Name == STR_Color)
                             {

@@ -106,15 +106,15 @@ namespace ScanToPDF.Plugin.DigitalSignature
 			base.ImportFromXmlElement(doc, element);
 			if (element != null)
 			{
-				foreach (XmlElement e in element)
+				foreach (XmlElement e in element.OfType<XmlElement>())
 				{
 					if (e.Name == DigitalSignatureSettings.STR_Signatures)
 					{
-						foreach (XmlElement esignatures in e)
+						foreach (XmlElement esignatures in e.OfType<XmlElement>())
 						{
 							if (esignatures.Name == DigitalSignatureSettings.STR_Signature)
 							{
-								foreach (XmlElement ecertficat in esignatures)
+								foreach (XmlElement ecertficat in esignatures.OfType<XmlElement>())
 								{
 									if (ecertficat.Name == DigitalSignatureSettings.STR_Certificate)
 									{
@@ -126,7 +126,7 @@ namespace ScanToPDF.Plugin.DigitalSignature
 												this.GetFromStore = value;
 											}
 										}
-										foreach (XmlElement eparameter in ecertficat)
+										foreach (XmlElement eparameter in ecertficat.OfType<XmlElement>())
 										{
 											if (eparameter.Name == DigitalSignatureSettings.STR_CertificatePath)
 											{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 
 namespace ScanToPDF.Plugin.PageSort {
@@ -52,7 +53,7 @@ namespace ScanToPDF.Plugin.PageSort {
         public override void ImportFromXmlElement(XmlDocument doc, XmlElement element) {
             base.ImportFromXmlElement(doc, element);
             if (element == null) { return; }
-            foreach (XmlElement e in element) {
+            foreach (XmlElement e in element.OfType<XmlElement>()) {
                 if (e.Name == "PageSortExpression") {
                     try {
                         this.SortExpression = e.InnerText;
@@ -90,7 +91,7 @@ namespace ScanToPDF.Plugin.PageSort {
                         this.ShowSortButtonOnUI = Convert.ToBoolean(boolAttr.InnerText);
                     }
                 } else if ((e.Name == "ParentDefinition") && e.HasChildNodes) {
-                    foreach (XmlElement profileElement in e.ChildNodes) {
+                    foreach (XmlElement profileElement in e.ChildNodes.OfType<XmlElement>()) {
                         if (profileElement.Name == "Profile") {
                             this.ParentProfiles.Add(profileElement.InnerText);
                         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using ScanToPDF;
@@ -219,7 +220,7 @@ namespace ScanToPDF.Plugin.FileNamer
             catch
             {
             }
-            foreach (XmlElement subElement in element.ChildNodes)
+            foreach (XmlElement subElement in element.ChildNodes.OfType<XmlElement>())
             {
                 if (subElement.Name == "Condition")
                 {

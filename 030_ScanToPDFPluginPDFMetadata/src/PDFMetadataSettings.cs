@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 
 namespace ScanToPDF.Plugin.PDFMetadata
@@ -45,11 +46,11 @@ namespace ScanToPDF.Plugin.PDFMetadata
 		{
 			if (element != null)
 			{
-				foreach (XmlElement xmlElement in element)
+				foreach (XmlElement xmlElement in element.OfType<XmlElement>())
 				{
 					if (xmlElement.Name == CST_XMPVariables)
 					{
-						foreach (XmlElement xmpVariable in xmlElement)
+						foreach (XmlElement xmpVariable in xmlElement.OfType<XmlElement>())
 						{
 							MetadataVars.Add(xmpVariable.Name, xmpVariable.InnerText);
 						}

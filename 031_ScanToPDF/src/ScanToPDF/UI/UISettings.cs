@@ -16,6 +16,7 @@ using ScanToPDFUI.WinForms.Controls;
 using ScanToPDF.Core;
 using System.Drawing;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using System;
 using QWhale.Editor;
@@ -146,7 +147,7 @@ namespace ScanToPDF.UI
                             // Starts at 1 and is tested after each add, so the ninth non-empty
                             // folder raises it to 10 and reading stops there.
                             int mruItemsCount = 1;
-                            foreach (XmlElement childNode in node.ChildNodes)
+                            foreach (XmlElement childNode in node.ChildNodes.OfType<XmlElement>())
                             {
                                 if (childNode.Name == cstFolder)
                                 {

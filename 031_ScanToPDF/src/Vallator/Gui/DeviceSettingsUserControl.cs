@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Vallator.Core;
 using Vallator.Core.Localisation;
@@ -701,7 +702,7 @@ namespace Vallator.Gui
 
           if (root.HasChildNodes && root.Name == "sizes")
           {
-            foreach (XmlElement xSize in root.ChildNodes)
+            foreach (XmlElement xSize in root.ChildNodes.OfType<XmlElement>())
             {
               RectangleF rect = RectangleF.Empty;
 

@@ -108,7 +108,7 @@ namespace ScanToPDF.Plugin.AutoDocumentRecognition
         {
             if (element != null)
             {
-                foreach (XmlElement child in element)
+                foreach (XmlElement child in element.OfType<XmlElement>())
                 {
                     if (child.Name == STR_Profiles)
                     {

@@ -82,11 +82,11 @@ namespace Vallator.Toolkit.NaiveBayesianClassifier
             SetDefaults();
             if(templateElement != null)
             {
-                foreach(XmlElement element in templateElement)
+                foreach(XmlElement element in templateElement.OfType<XmlElement>())
                 {
                     if(element.Name == STR_ExclusionZones)
                     {
-                        foreach(XmlElement child in element)
+                        foreach(XmlElement child in element.OfType<XmlElement>())
                         {
                             System.Drawing.RectangleF coordinate;
                             if(child.Name == STR_Zone && RectangleFHelper.TryParse(child.InnerXml, out coordinate))

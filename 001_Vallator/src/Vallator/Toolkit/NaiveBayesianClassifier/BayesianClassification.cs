@@ -8,6 +8,7 @@ using ScanToPDF.Plugin.AutoDocumentRecognition;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
 
@@ -234,7 +235,7 @@ namespace Vallator.Toolkit.NaiveBayesianClassifier
                     Description = descAttr.InnerText;
                 }
 
-                foreach (XmlElement iterativeElement in classificationElement)
+                foreach (XmlElement iterativeElement in classificationElement.OfType<XmlElement>())
                 {
                     switch (iterativeElement.Name)
                     {
@@ -242,7 +243,7 @@ namespace Vallator.Toolkit.NaiveBayesianClassifier
                             ProfileIdTranslationExpression = iterativeElement.InnerXml;
                             break;
                         case STR_ExcludedWords:
-                            foreach (XmlElement node in iterativeElement.ChildNodes)
+                            foreach (XmlElement node in iterativeElement.ChildNodes.OfType<XmlElement>())
                             {
                                 if (node.Name == STR_Token)
                                 {
@@ -273,11 +274,11 @@ namespace Vallator.Toolkit.NaiveBayesianClassifier
 
             if (classificationElement != null)
             {
-                foreach (XmlElement iterativeElement in classificationElement)
+                foreach (XmlElement iterativeElement in classificationElement.OfType<XmlElement>())
                 {
                     if (iterativeElement.Name == STR_CompiledTokenList)
                     {
-                        foreach (XmlElement tokenNode in iterativeElement.ChildNodes)
+                        foreach (XmlElement tokenNode in iterativeElement.ChildNodes.OfType<XmlElement>())
                         {
                             if (tokenNode.Name == STR_Token)
                             {
@@ -290,7 +291,7 @@ namespace Vallator.Toolkit.NaiveBayesianClassifier
                                     iterativeToken.ExcludedManually = !Convert.ToBoolean(att.InnerText);
                                 }
 
-                                foreach (XmlElement node in tokenNode.ChildNodes)
+                                foreach (XmlElement node in tokenNode.ChildNodes.OfType<XmlElement>())
                                 {
                                     if (node.Name == STR_Value)
                                     {
@@ -300,7 +301,7 @@ namespace Vallator.Toolkit.NaiveBayesianClassifier
                                     {
                                         if (node.Name == STR_CoordinateList)
                                         {
-                                            foreach (XmlElement coordsNode in node.ChildNodes)
+                                            foreach (XmlElement coordsNode in node.ChildNodes.OfType<XmlElement>())
                                             {
                                                 if (coordsNode.Name == STR_Coordinates)
                                                 {

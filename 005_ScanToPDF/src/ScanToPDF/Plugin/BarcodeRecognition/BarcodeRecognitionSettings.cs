@@ -143,7 +143,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                 {
                 }
 
-                foreach (XmlElement child in element)
+                foreach (XmlElement child in element.OfType<XmlElement>())
                 {
                     if (child.Name == STR_Barcode)
                     {
@@ -179,14 +179,14 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                         if (!barcodeElementFound)
                         {
                             List<BarcodeRecognitionParameters> tempPasses = new List<BarcodeRecognitionParameters>();
-                            foreach (XmlElement passElementi in child)
+                            foreach (XmlElement passElementi in child.OfType<XmlElement>())
                             {
                                 if (passElementi != null)
                                 {
                                     BarcodeRecognitionParameters tempParams = new BarcodeRecognitionParameters();
                                     tempParams.SetDefaults();
 
-                                    foreach (XmlElement child2 in passElementi)
+                                    foreach (XmlElement child2 in passElementi.OfType<XmlElement>())
                                     {
                                         if (child2.Name == STR_Barcode || child2.Name == STR_RegexCapture)
                                         {
@@ -316,7 +316,7 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
 
                         if (child.HasChildNodes)
                         {
-                            foreach (XmlElement child2 in child)
+                            foreach (XmlElement child2 in child.OfType<XmlElement>())
                             {
                                 if (child2.Name == STR_RequiredRegexMatchForAutoOrientation)
                                 {

@@ -1,6 +1,7 @@
 namespace ScanToPDF.Plugin.DocumentIndexing {
 	using System;
 	using System.Collections.Generic;
+	using System.Linq;
 	using System.Windows.Forms;
 	using System.Xml;
 	using Vallator.Core;
@@ -81,7 +82,7 @@ namespace ScanToPDF.Plugin.DocumentIndexing {
         public override void ImportFromXmlElement(XmlDocument doc, XmlElement element) {
             base.ImportFromXmlElement(doc, element);
             if (element != null) {
-                foreach (XmlElement dataItem in element) {
+                foreach (XmlElement dataItem in element.OfType<XmlElement>()) {
                     #region window
 
                     if (dataItem.Name == STR_Window) {
@@ -113,7 +114,7 @@ namespace ScanToPDF.Plugin.DocumentIndexing {
                         } catch {}
                         
                         if (dataItem.HasChildNodes) {
-                            foreach (XmlElement child in dataItem.ChildNodes) {
+                            foreach (XmlElement child in dataItem.ChildNodes.OfType<XmlElement>()) {
                                 if (child.Name == STR_Condition) {
                                     Condition = child.InnerXml;
                                 }
@@ -127,7 +128,7 @@ namespace ScanToPDF.Plugin.DocumentIndexing {
 
                         else if (dataItem.Name == STR_Fields) {
                             Fields = new List<DynaField>();
-                            foreach (XmlElement field in dataItem.ChildNodes) {
+                            foreach (XmlElement field in dataItem.ChildNodes.OfType<XmlElement>()) {
                                 Fields.Add(new DynaField(field));
                             }
                         }

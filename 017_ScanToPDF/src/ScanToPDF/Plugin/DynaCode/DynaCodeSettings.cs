@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml;
 using System.Windows.Forms;
 using ScanToPDF;
@@ -48,7 +49,7 @@ namespace ScanToPDF.Plugin.DynaCode
 			base.ImportFromXmlElement(doc, element); // call base class
 			if (element != null)
 				{
-				foreach (XmlElement childElement in element)
+				foreach (XmlElement childElement in element.OfType<XmlElement>())
 					{
 					if (childElement.Name == "Scripts")
 						{
@@ -62,7 +63,7 @@ namespace ScanToPDF.Plugin.DynaCode
 			{
 			if(element != null)
 				{
-				foreach (XmlElement childElement in element)
+				foreach (XmlElement childElement in element.OfType<XmlElement>())
 					{
 					if (childElement.Name == MainScriptName)
 						{

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using Vallator.Core.Serialization;
 using Vallator.ToolKit.PDF;
@@ -98,7 +99,7 @@ namespace ScanToPDF.Plugin.PageStamper
             base.ImportFromXmlElement(doc, element);
             if (element == null)
                 return;
-            foreach (XmlElement child in element)
+            foreach (XmlElement child in element.OfType<XmlElement>())
             {
                 if (child.Name == STR_Template)
                     TemplatePath = child.InnerText;
@@ -112,7 +113,7 @@ namespace ScanToPDF.Plugin.PageStamper
                         ImagePositioningMode = mode;
                 }
                 else if (child.Name == STR_Stamps)
-                    foreach (XmlElement stampElement in child)
+                    foreach (XmlElement stampElement in child.OfType<XmlElement>())
                     {
                         IPDFStamp stamp = CreateStamp(stampElement.GetAttribute(STR_Type));
                         if (((IXMLSettingElementIO)stamp).ImportFromXmlElement(doc, stampElement))

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Windows.Forms;
@@ -101,7 +102,7 @@ namespace ScanToPDF.Plugin.SMTPMailer {
             if ((element != null) && element.HasChildNodes) {  //If there are children nodes, go and get the next level
 
                 // go through the child nodes
-                foreach (XmlElement subElement in element.ChildNodes) {
+                foreach (XmlElement subElement in element.ChildNodes.OfType<XmlElement>()) {
 
                     if (subElement.Name == STR_MailInterface) {
                         //
