@@ -15,6 +15,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -598,10 +599,10 @@ namespace Vallator.Gui
 					XmlElement root = doc.DocumentElement;
 					if (root.HasChildNodes && root.Name == "sizes")
 					{
-						// A child that is not an element (a comment, for example) fails the cast,
-						// and a repeated element name makes Add throw. Either exception lands in
-						// the outer catch and ends the loop, keeping the presets already added.
-						foreach (XmlElement element in root.ChildNodes)
+						// A child that is not an element (a comment, for example) is skipped. A
+						// repeated element name makes Add throw; the exception lands in the outer
+						// catch and ends the loop, keeping the presets already added.
+						foreach (XmlElement element in root.ChildNodes.OfType<XmlElement>())
 						{
 							RectangleF coord = RectangleF.Empty;
 							try
@@ -894,7 +895,7 @@ namespace Vallator.Gui
 						}
 						try
 						{
-							nud.Enabled = true;
+							nud.Enabled = nud != brightnessNumericUpDown || !autoBrightnessCheckBox.Checked;
 							ttText = string.Format(ttFormat, setCap.Min, setCap.Max, def);
 						}
 						catch
@@ -950,7 +951,7 @@ namespace Vallator.Gui
 					}
 					ttText = string.Format(ttFormat, min, max, def);
 				}
-				nud.Enabled = true;
+				nud.Enabled = nud != brightnessNumericUpDown || !autoBrightnessCheckBox.Checked;
 				devCaps.FreeCapabilityContainer(container);
 				if (!string.IsNullOrEmpty(ttText))
 					tt.SetToolTip(nud, ttText);
