@@ -722,7 +722,7 @@ namespace System.Windows.Forms
             set
             {
                 allowDropFile = value;
-                AllowDrop = value;
+                AllowDrop = value || allowRowReorder;
             }
         }
         public bool AllowRowReorder
@@ -1173,7 +1173,8 @@ namespace System.Windows.Forms
                 }
                 else
                 {
-                    itemIndex = CheckedIndices[0];
+                    for (int i = Items.Count - 1; i >= 0; i--)
+                        if (GetItemChecked(i)) itemIndex = i;
                 }
                 var page = (ScanToPDF.ScanToPDFPage)Items[itemIndex].Tag;
                 var thumbNail = page?.Thumbnail;

@@ -32,6 +32,7 @@ namespace Vallator.Gui.ThumbnailListBox
 		private bool allowRowReorder = true;
 		private ThumbnailListBox.HoverPosition positionOfItemUnderMouseToDrag = ThumbnailListBox.HoverPosition.Empty;
 		private System.Windows.Forms.Cursor dragCursor;
+		private System.Windows.Forms.DragDropEffects dragCursorEffect;
 		private System.Drawing.Rectangle dragBoxFromMouseDown = System.Drawing.Rectangle.Empty;
 		private int _FocusIndex = -1;
 		private System.Windows.Forms.ToolTip tp;
@@ -399,6 +400,7 @@ namespace Vallator.Gui.ThumbnailListBox
 		{
 			Cursor = System.Windows.Forms.Cursors.Default;
 			if (dragCursor != null) dragCursor.Dispose();
+			dragCursor = null;
 		}
 
 
@@ -862,6 +864,7 @@ namespace Vallator.Gui.ThumbnailListBox
 
 					System.Windows.Forms.DragDropEffects effect = GetDragEffect(this.controlPressed ? 8 : 0, System.Windows.Forms.DragDropEffects.Copy | System.Windows.Forms.DragDropEffects.Move);
 					this.dragCursor = GetDragCursor(effect);
+					this.dragCursorEffect = effect;
 					dragginginProgress = true;
 				}
 				else
@@ -893,6 +896,7 @@ namespace Vallator.Gui.ThumbnailListBox
 
 						System.Windows.Forms.DragDropEffects altAndOrCtrl = GetDragEffect(controlPressed ? 8 : 0, System.Windows.Forms.DragDropEffects.Copy | System.Windows.Forms.DragDropEffects.Move);
 						this.dragCursor = GetDragCursor(altAndOrCtrl);
+						this.dragCursorEffect = altAndOrCtrl;
 					}
 					// Proceed with the drag and drop, passing in the list item.
 					this.DoDragDrop(ThumbnailListBox.REORDER, System.Windows.Forms.DragDropEffects.Copy | System.Windows.Forms.DragDropEffects.Move);
@@ -967,7 +971,7 @@ namespace Vallator.Gui.ThumbnailListBox
 			set
 			{
 				allowDropFile = value;
-				this.AllowDrop = value;
+				this.AllowDrop = value || allowRowReorder;
 			}
 		}
 
@@ -1309,7 +1313,12 @@ namespace Vallator.Gui.ThumbnailListBox
 			{
 				// We want to use our own cursor
 				gfbevent.UseDefaultCursors = false;
-				dragCursor = GetDragCursor(gfbevent.Effect);
+				if (dragCursor == null || dragCursorEffect != gfbevent.Effect)
+				{
+					if (dragCursor != null) dragCursor.Dispose();
+					dragCursor = GetDragCursor(gfbevent.Effect);
+					dragCursorEffect = gfbevent.Effect;
+				}
 				if (dragCursor != null)
 				{
 					this.Cursor = dragCursor;
