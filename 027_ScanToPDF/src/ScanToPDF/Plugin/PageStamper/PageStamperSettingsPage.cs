@@ -85,11 +85,21 @@ namespace ScanToPDF.Plugin.PageStamper
             this.editedSettings.ImagePositioningMode = (ImagePositioningMode)imagePositioningModeComboBox.SelectedValue;
         }
 
+        private TypeDescriptionProvider readOnlyProvider;
+        private IPDFStamp readOnlyStamp;
+
         private void SetPropertyGrid(IPDFStamp pdfStamp)
         {
+            if (readOnlyProvider != null)
+            {
+                TypeDescriptor.RemoveProvider(readOnlyProvider, readOnlyStamp);
+                readOnlyProvider = null;
+                readOnlyStamp = null;
+            }
             if (pdfStamp != null)
             {
-                TypeDescriptor.AddAttributes(pdfStamp, new ReadOnlyAttribute(true));
+                readOnlyProvider = TypeDescriptor.AddAttributes(pdfStamp, new ReadOnlyAttribute(true));
+                readOnlyStamp = pdfStamp;
             }
             zonePropertyGrid.SelectedObject = pdfStamp;
         }
