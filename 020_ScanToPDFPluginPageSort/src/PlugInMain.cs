@@ -46,6 +46,7 @@ namespace ScanToPDF.Plugin.PageSort {
             plugInLoadEventArgs.ScanToPDFInstance.plugInUpdateUIState += this.UpdateUIState;
             plugInLoadEventArgs.ScanToPDFInstance.plugInGetTasksToWaitFor += this.GetTasksToWaitFor;
             plugInLoadEventArgs.ScanToPDFInstance.plugInFileCapture += this.FileCapture;
+            plugInLoadEventArgs.ScanToPDFInstance.plugInBitmapCapture += this.FileCapture;
             plugInLoadEventArgs.ScanToPDFInstance.plugInStartOfSaveBatch += this.SortBeforeSave;
             plugInLoadEventArgs.ScanToPDFInstance.plugInBuildOutputDocument += this.BuildOutputDocument;
             plugInLoadEventArgs.ScanToPDFInstance.plugInCaptureComplete += this.CaptureComplete;
@@ -58,6 +59,7 @@ namespace ScanToPDF.Plugin.PageSort {
             plugInUnloadEventArgs.ScanToPDFInstance.plugInUpdateUIState -= this.UpdateUIState;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInGetTasksToWaitFor -= this.GetTasksToWaitFor;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInFileCapture -= this.FileCapture;
+            plugInUnloadEventArgs.ScanToPDFInstance.plugInBitmapCapture -= this.FileCapture;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInStartOfSaveBatch -= this.SortBeforeSave;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInBuildOutputDocument -= this.BuildOutputDocument;
             plugInUnloadEventArgs.ScanToPDFInstance.plugInCaptureComplete -= this.CaptureComplete;
