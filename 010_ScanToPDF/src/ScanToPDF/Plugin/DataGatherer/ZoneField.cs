@@ -763,7 +763,9 @@ namespace ScanToPDF.Plugin.DataGatherer
 
         public object Clone()
         {
-            return this.MemberwiseClone();
+            ZoneField clone = (ZoneField)this.MemberwiseClone();
+            clone.ExclusionList = this.ExclusionList == null ? null : new List<string>(this.ExclusionList);
+            return clone;
         }
 
         #endregion
