@@ -45,6 +45,18 @@ namespace ScanToPDF.Tests.Pages
                 program.Core.RemovePage(first);
                 Assert.Equal(new[] { third, second }, batch.ToArray());
                 Assert.Equal(2, program.MainFrame.capturedPagesThumbnailList.Items.Count);
+
+                // An unticked page dragged onto the top half of the first moves before it.
+                var list = program.MainFrame.capturedPagesThumbnailList;
+                var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                Rectangle from = list.GetItemRectangle(1), to = list.GetItemRectangle(0);
+                Point drop = list.PointToScreen(new Point(to.X + to.Width / 2, to.Y + 2));
+                list.GetType().GetField("positionOfItemUnderMouseToDrag", flags).SetValue(list,
+                    list.GetType().GetMethod("GetListBoxHoverPosition", flags, null, new[] { typeof(Point), typeof(bool) }, null)
+                        .Invoke(list, new object[] { new Point(from.X + from.Width / 2, from.Y + from.Height / 2), false }));
+                list.GetType().GetMethod("OnDragDrop", flags).Invoke(list, new object[]
+                    { new DragEventArgs(new DataObject(DataFormats.Text, "Reorder"), 0, drop.X, drop.Y, DragDropEffects.Move | DragDropEffects.Copy, DragDropEffects.Move) });
+                Assert.Equal(new[] { second, third }, batch.ToArray());
             }
         }
 
