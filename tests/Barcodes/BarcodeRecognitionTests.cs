@@ -198,6 +198,12 @@ namespace ScanToPDF.Tests.Barcodes
                     ScanToPDFPage clone = program.Core.ClonePage(program.Core.CapturedPageCollection[2]);
                     Assert.Equal("DOC-2", clone.BarcodeList.Single().Text);
                     Assert.NotSame(program.Core.CapturedPageCollection[2].BarcodeList[0], clone.BarcodeList[0]);
+
+                    // At most one repeat: the second page without a barcode gets none.
+                    PlugIn(program, Pass(BarcodeType.Code128) + "<Error repeatbarcode=\"true\" maxrepeatbarcode=\"1\"/>");
+                    int before = program.Core.CapturedPageCollection.Count;
+                    program.Core.ImportFileList(before, new[] { WritePage(program, "5.png", "DOC-3", null), WritePage(program, "6.png", null, null), WritePage(program, "7.png", null, null) });
+                    Assert.Equal(new[] { 1, 1, 0 }, program.Core.CapturedPageCollection.Skip(before).Select(p => p.BarcodeList.Count).ToArray());
                 }
             }
         }
