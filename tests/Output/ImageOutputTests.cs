@@ -141,6 +141,22 @@ namespace ScanToPDF.Tests.Output
         }
 
         [Fact]
+        public void ARetainedSourceFileSavedOverItselfIsKept()
+        {
+            using (TestProgram.KeepSettings())
+            using (TestProgram program = TestProgram.WithPlugIn("ImageOutput", "<OutputFile ProducePDFFile=\"False\" RetainSourceFile=\"True\" />"))
+            {
+                string path = program.WriteImage("scan.png", 192, 288, ImageFormat.Png, 10);
+                program.Core.plugInGetOutputPath += (s, e) => { e.Document.OutputFilePath = path; e.JobDoneByPlugIn = true; };
+                program.Core.plugInResolveAppendSituation += (s, e) => { e.Document.AppendChoice = AppendChoice.OverWrite; e.JobDoneByPlugIn = true; };
+                program.Core.ImportFileList(0, new[] { path });
+
+                Assert.True(program.Core.Save(ScanToPDFCommand.Save));
+                Assert.Equal(new[] { 10 }, Bars(path));
+            }
+        }
+
+        [Fact]
         public void OnePdfPerPageWhenAsked()
         {
             using (TestProgram.KeepSettings())
