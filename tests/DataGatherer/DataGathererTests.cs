@@ -184,7 +184,8 @@ namespace ScanToPDF.Tests.DataGatherer
         {
             using (TestProgram.KeepSettings())
             using (TestProgram program = Program(
-                Field("Top", "coordinates=\"" + Rect(0f, 0f, 30f, 4f) + "\"")
+                Field("InMetaData", "").Replace("scope=\"Global\"", "scope=\"MetaData\"")
+                + Field("Top", "coordinates=\"" + Rect(0f, 0f, 30f, 4f) + "\"")
                 + Field("Bottom", "coordinates=\"" + Rect(4f, 6f, 30f, 30f) + "\"")
                 + Field("Nowhere", "coordinates=\"" + Rect(0f, 4.5f, 3f, 1f) + "\"")
                 + Field("OnPage", "").Replace("scope=\"Global\"", "scope=\"Page\"")
