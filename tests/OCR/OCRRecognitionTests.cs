@@ -165,7 +165,9 @@ namespace ScanToPDF.Tests.OCR
                     program.Core.WaitForPlugInTasks(EventTriggerId.OnSaving);
                     Assert.False(program.Core.CapturedPageCollection[0].HasTokens);
 
-                    ((System.Windows.Forms.ToolStripMenuItem)TestProgram.Field(PlugIn(program), "ocrOptionOnMenuItem")).PerformClick();
+                    var on = (System.Windows.Forms.ToolStripMenuItem)TestProgram.Field(PlugIn(program), "ocrOptionOnMenuItem");
+                    on.PerformClick();
+                    on.PerformClick(); // On again leaves it on
                     Assert.True(OCRActive(program));
                     program.Core.ImportFileList(1, new[] { WriteTextPage(program, "on.png") });
                     program.Core.WaitForPlugInTasks(EventTriggerId.OnSaving);
