@@ -15,7 +15,7 @@ using Xunit;
 namespace ScanToPDF.Tests.AutoDocumentRecognition
 {
     /// <summary>
-    /// The automatic document recognition plug-in 001 (J47) loaded from the plug-ins folder: a captured document
+    /// The automatic document recognition plug-in 001 loaded from the plug-ins folder: a captured document
     /// is matched against the template PDFs of its templates folder and switches the document profile.
     /// </summary>
     public class AutoDocumentRecognitionTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace ScanToPDF.Tests.AutoFileImport
 {
     /// <summary>
-    /// Plug-in 002 AutoFileImport (J20): the files of its watched folder imported through the core, saved by the automatic
+    /// Plug-in 002 AutoFileImport: the files of its watched folder imported through the core, saved by the automatic
     /// save, then backed up and deleted from the folder; the files that can't be imported handled as its error settings say.
     /// </summary>
     public class AutoFileImportTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace ScanToPDF.Tests.AutoPageReorder
 {
     /// <summary>
-    /// Plug-in 003 AutoPageReorder (J21): pages split into zones at capture, the batch reordered at separation.
+    /// Plug-in 003 AutoPageReorder: pages split into zones at capture, the batch reordered at separation.
     /// </summary>
     public class AutoPageReorderTests
     {

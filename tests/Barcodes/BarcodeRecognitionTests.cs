@@ -17,7 +17,7 @@ using ZXing;
 namespace ScanToPDF.Tests.Barcodes
 {
     /// <summary>
-    /// J23: plug-in 005 BarcodeRecognition, loaded by the core from the plug-ins folder, reads the barcodes of captured
+    /// Plug-in 005 BarcodeRecognition, loaded by the core from the plug-ins folder, reads the barcodes of captured
     /// pages (the DTK reader stand-in over ZXing.Net); pages are made with ZXing's writer.
     /// </summary>
     public class BarcodeRecognitionTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Capture
 {
     /// <summary>
-    /// J3 and J4: files and folders imported into the batch through the core's capture commands.
+    /// Files and folders imported into the batch through the core's capture commands.
     /// </summary>
     public class ImportTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Capture
 {
     /// <summary>
-    /// J6: Reprocess capture runs the batch's pages through the plug-ins' capture work again (004 AutoRotate).
+    /// Reprocess capture runs the batch's pages through the plug-ins' capture work again (004 AutoRotate).
     /// </summary>
     public class ReprocessTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Capture
 {
     /// <summary>
-    /// J5: a scan from the selected device, through the program's TWAIN session or its WIA layer, from the virtual scanner.
+    /// A scan from the selected device, through the program's TWAIN session or its WIA layer, from the virtual scanner.
     /// </summary>
     public class ScanTests
     {

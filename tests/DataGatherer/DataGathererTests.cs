@@ -18,7 +18,7 @@ using ZXing;
 namespace ScanToPDF.Tests.DataGatherer
 {
     /// <summary>
-    /// J26: plug-in 010 DataGatherer, loaded by the core from the plug-ins folder, fills its zone fields from the barcodes
+    /// Plug-in 010 DataGatherer, loaded by the core from the plug-ins folder, fills its zone fields from the barcodes
     /// that plug-in 005 reads on each imported page (pages made with ZXing's writer).
     /// </summary>
     public class DataGathererTests

@@ -12,7 +12,7 @@ using Xunit;
 namespace ScanToPDF.Tests.DeviceProfiles
 {
     /// <summary>
-    /// Plug-in 011 DeviceProfiles (J27): device-settings profiles chosen on the main window and given to the scanner
+    /// Plug-in 011 DeviceProfiles: device-settings profiles chosen on the main window and given to the scanner
     /// at the start of a capture, the profile's settings dialog, the profile list of its settings page, the
     /// LoadDeviceProfile function, the devicesettings switches, the profile folders kept beside the document profiles.
     /// </summary>

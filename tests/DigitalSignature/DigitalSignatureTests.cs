@@ -13,7 +13,7 @@ using Xunit;
 namespace ScanToPDF.Tests.DigitalSignature
 {
     /// <summary>
-    /// Plug-in 012 DigitalSignature (J28): the saved PDF signed with a certificate from a file or the user's store,
+    /// Plug-in 012 DigitalSignature: the saved PDF signed with a certificate from a file or the user's store,
     /// checked with poppler's pdfsig.
     /// </summary>
     public class DigitalSignatureTests

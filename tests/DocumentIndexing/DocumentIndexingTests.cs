@@ -12,7 +12,7 @@ using Xunit;
 namespace ScanToPDF.Tests.DocumentIndexing
 {
     /// <summary>
-    /// Plug-in 013 DocumentIndexing with its designer library 014 (J29): the index-field dialog before the save, its
+    /// Plug-in 013 DocumentIndexing with its designer library 014: the index-field dialog before the save, its
     /// list filled from the MariaDB table of tests/DocumentIndexing/Data/indexing.sql through ODBC.
     /// </summary>
     public class DocumentIndexingTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace ScanToPDF.Tests.DocumentVisualisation
 {
     /// <summary>
-    /// The plug-in 016 DocumentVisualisation (J31): the documents that the separation (006) will give, shown on the
+    /// The plug-in 016 DocumentVisualisation: the documents that the separation (006) will give, shown on the
     /// thumbnails before the save, with the status bar text of its settings.
     /// </summary>
     public class DocumentVisualisationTests

@@ -12,7 +12,7 @@ using Xunit;
 namespace ScanToPDF.Tests.DynaCode
 {
     /// <summary>
-    /// Plug-in 017 DynaCode (J32): the script of its settings compiled at run time and bound to the core's events.
+    /// Plug-in 017 DynaCode: the script of its settings compiled at run time and bound to the core's events.
     /// </summary>
     public class DynaCodeTests
     {

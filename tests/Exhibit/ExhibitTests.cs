@@ -11,7 +11,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Exhibit
 {
     /// <summary>
-    /// The plug-in 018 Exhibit (J33): the exhibit panel and its prompt before each save, the counters kept per job.
+    /// The plug-in 018 Exhibit: the exhibit panel and its prompt before each save, the counters kept per job.
     /// </summary>
     public class ExhibitTests
     {

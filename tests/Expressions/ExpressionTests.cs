@@ -14,7 +14,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Expressions
 {
     /// <summary>
-    /// J13: the expression language (variables, functions, assignments, conditions, syntax errors), the completion of the
+    /// The expression language (variables, functions, assignments, conditions, syntax errors), the completion of the
     /// expression boxes and the explanation of the regex boxes.
     /// </summary>
     public class ExpressionTests

@@ -13,7 +13,7 @@ using Xunit;
 namespace ScanToPDF.Tests.OCR
 {
     /// <summary>
-    /// The OCR plug-in 025 (J38) loaded from the plug-ins folder, reading with the TOCR stand-in over Tesseract.
+    /// The OCR plug-in 025 loaded from the plug-ins folder, reading with the TOCR stand-in over Tesseract.
     /// </summary>
     public class OCRRecognitionTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Options
 {
     /// <summary>
-    /// The Options dialog (J9): OK applies the plug-in pages shown and the plug-ins unticked in the list, and asks for
+    /// The Options dialog: OK applies the plug-in pages shown and the plug-ins unticked in the list, and asks for
     /// the restart that the change needs.
     /// </summary>
     public class OptionsDialogTests

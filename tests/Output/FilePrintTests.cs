@@ -11,7 +11,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Output
 {
     /// <summary>
-    /// Plug-in 022 FilePrint (J36): the saved PDF printed through CUPS to the CUPS-PDF queue (the default printer, which
+    /// Plug-in 022 FilePrint: the saved PDF printed through CUPS to the CUPS-PDF queue (the default printer, which
     /// writes each job as a PDF into ~/PDF), and the rules of when and where it prints.
     /// </summary>
     public class FilePrintTests

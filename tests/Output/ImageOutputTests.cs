@@ -11,7 +11,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Output
 {
     /// <summary>
-    /// Plug-in 024 ImageOutput (J37): the output formats offered, the batch as one multi-page TIFF (written, appended to and
+    /// Plug-in 024 ImageOutput: the output formats offered, the batch as one multi-page TIFF (written, appended to and
     /// inserted into through FreeImage), one image or one PDF per page, and the secondary export.
     /// </summary>
     public class ImageOutputTests

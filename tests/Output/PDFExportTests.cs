@@ -9,7 +9,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Output
 {
     /// <summary>
-    /// Plug-in 028 PDFExport (J41): the pages of the saved PDF written as images, rendered by Ghostscript through the
+    /// Plug-in 028 PDFExport: the pages of the saved PDF written as images, rendered by Ghostscript through the
     /// PDFRender4NET stand-in.
     /// </summary>
     public class PDFExportTests

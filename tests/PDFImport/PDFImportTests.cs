@@ -14,7 +14,7 @@ using Xunit;
 namespace ScanToPDF.Tests.PDFImport
 {
     /// <summary>
-    /// J42: plug-in 029 PDFImport, loaded by the core from the plug-ins folder, turns an imported PDF file into pages
+    /// Plug-in 029 PDFImport, loaded by the core from the plug-ins folder, turns an imported PDF file into pages
     /// (rendered by Ghostscript), with the words of each page, and gives the original page content for the output.
     /// </summary>
     public class PDFImportTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace ScanToPDF.Tests.PageDeskew
 {
     /// <summary>
-    /// Plug-in 026 PageDeskew (J39): captured pages straightened through Leptonica, the deskew switch.
+    /// Plug-in 026 PageDeskew: captured pages straightened through Leptonica, the deskew switch.
     /// </summary>
     public class PageDeskewTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace ScanToPDF.Tests.PageSort
 {
     /// <summary>
-    /// Plug-in 020 PageSort (J34): the batch sorted by an expression before save or by the Sort button, pages left out.
+    /// Plug-in 020 PageSort: the batch sorted by an expression before save or by the Sort button, pages left out.
     /// </summary>
     public class PageSortTests
     {

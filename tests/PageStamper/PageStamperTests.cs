@@ -12,7 +12,7 @@ using ZXing;
 namespace ScanToPDF.Tests.PageStamper
 {
     /// <summary>
-    /// Plug-in 027 PageStamper (J40): the stamp zones of its settings drawn on each page of the saved PDF, read back
+    /// Plug-in 027 PageStamper: the stamp zones of its settings drawn on each page of the saved PDF, read back
     /// with PdfPig (text), and from the pages rendered by poppler's pdftoppm (barcode with ZXing, mask colour).
     /// </summary>
     public class PageStamperTests

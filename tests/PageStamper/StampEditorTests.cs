@@ -11,7 +11,7 @@ using Xunit;
 namespace ScanToPDF.Tests.PageStamper
 {
     /// <summary>
-    /// Plug-in 027's zone editor (J40), opened by Edit on its Options page over page 1 of a template PDF: a zone
+    /// Plug-in 027's zone editor, opened by Edit on its Options page over page 1 of a template PDF: a zone
     /// drawn, moved and resized with the mouse is saved with the page.
     /// </summary>
     public class StampEditorTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Pages
 {
     /// <summary>
-    /// J6: work on the pages of the batch: rotate, crop, move, delete, blank detection.
+    /// Work on the pages of the batch: rotate, crop, move, delete, blank detection.
     /// </summary>
     public class PageWorkTests
     {

@@ -12,7 +12,7 @@ using Xunit;
 namespace ScanToPDF.Tests.PlugIns
 {
     /// <summary>
-    /// The plug-in 006 BatchSeparation (J24): the batch split into output documents at the save.
+    /// The plug-in 006 BatchSeparation: the batch split into output documents at the save.
     /// </summary>
     public class BatchSeparationTests
     {

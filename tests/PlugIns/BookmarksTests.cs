@@ -11,7 +11,7 @@ using Xunit;
 namespace ScanToPDF.Tests.PlugIns
 {
     /// <summary>
-    /// The plug-in 007 Bookmarks (J25): bookmarks queued by scripts, written into the saved PDF.
+    /// The plug-in 007 Bookmarks: bookmarks queued by scripts, written into the saved PDF.
     /// </summary>
     public class BookmarksTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace ScanToPDF.Tests.PlugIns
 {
     /// <summary>
-    /// The plug-in 021 FileNamer (J35): the output path from a format with counters, without the Save dialog.
+    /// The plug-in 021 FileNamer: the output path from a format with counters, without the Save dialog.
     /// </summary>
     public class FileNamerTests
     {

@@ -11,7 +11,7 @@ namespace ScanToPDF.Tests.PlugIns
 {
     /// <summary>
     /// The plug-in host (plug-ins loaded from the plug-ins folder, their settings per profile) and the
-    /// document profiles (J10), with the plug-ins 004 AutoRotate and 015 DocumentProfileSelector.
+    /// document profiles, with the plug-ins 004 AutoRotate and 015 DocumentProfileSelector.
     /// </summary>
     public class PlugInHostTests
     {

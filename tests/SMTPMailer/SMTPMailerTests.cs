@@ -10,7 +10,7 @@ using Xunit;
 namespace ScanToPDF.Tests.SMTPMailer
 {
     /// <summary>
-    /// Plug-in 033 SMTPMailer (J44): each saved document sent by mail through the test mail server that .ci/run starts
+    /// Plug-in 033 SMTPMailer: each saved document sent by mail through the test mail server that .ci/run starts
     /// on 127.0.0.1:2525 (.ci/smtp-sink.py), which keeps each message and its attachments in a folder of its own.
     /// </summary>
     public class SMTPMailerTests

@@ -15,7 +15,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Save
 {
     /// <summary>
-    /// What the plug-ins 030 PDFMetadata (J43) and 034 Transparency (J45) and the PDF hooks put into the saved file,
+    /// What the plug-ins 030 PDFMetadata and 034 Transparency and the PDF hooks put into the saved file,
     /// read back with PDFsharp.
     /// </summary>
     public class OutputPlugInTests

@@ -12,7 +12,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Save
 {
     /// <summary>
-    /// The save of the batch into a PDF (J7) and the send (J8), read back with PdfPig.
+    /// The save of the batch into a PDF and the send, read back with PdfPig.
     /// </summary>
     public class SaveTests
     {

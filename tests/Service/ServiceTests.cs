@@ -11,7 +11,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Service
 {
     /// <summary>
-    /// The service program 019 (J50) run by mono-service beside the program: its script queues the import of the profile's
+    /// The service program 019 run by mono-service beside the program: its script queues the import of the profile's
     /// import folder, the automatic save writes the PDF (named by the FileNamer plug-in), and the log tells of each step.
     /// </summary>
     public class ServiceTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace ScanToPDF.Tests.Settings
 {
     /// <summary>
-    /// J11: the settings exported to a zip come back when the zip is restored.
+    /// The settings exported to a zip come back when the zip is restored.
     /// </summary>
     public class SettingsZipTests
     {

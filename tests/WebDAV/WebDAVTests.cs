@@ -14,7 +14,7 @@ using Xunit;
 namespace ScanToPDF.Tests.WebDAV
 {
     /// <summary>
-    /// Plug-in 035 WebDAV (J46): each saved document uploaded to the test WebDAV server that .ci/run starts on
+    /// Plug-in 035 WebDAV: each saved document uploaded to the test WebDAV server that .ci/run starts on
     /// 127.0.0.1:8081 (apache2 with mod_dav, .ci/webdav/apache.conf): the DAV folder /dav, kept in DavFolder, user
     /// scanner, password secret.
     /// </summary>
