@@ -456,7 +456,6 @@ namespace ScanToPDF.UI
 		{
 			UseRefreshEcoMode = scanToPDFCore.CoreSettings.CapturePreferences.UseRefreshEcoMode;
 			capturedPagesThumbnailList.AllowDropFile = scanToPDFCore.CoreSettings.CapturePreferences.AllowImageFileDrop;
-			capturedPagesThumbnailList.AllowDrop = true; // the pages are still moved by dragging
 			if (SecondaryView != null)
 				documentViewPage.BuildDocumentList(UICommand.RefreshSubscribers);
 			SetUIItemsVisibility();
