@@ -677,18 +677,8 @@ namespace ScanToPDF.Plugin.BarcodeRecognition
                     retVal.Add(t);
             }
             else
-            {
-                IBarcodeRecognitionEngine supportedTypesEngine = BarcodeEngineFactory.Create(this, barcodeEngineSupplier);
-                try
-                {
+                using (IBarcodeRecognitionEngine supportedTypesEngine = BarcodeEngineFactory.Create(this, barcodeEngineSupplier))
                     retVal = supportedTypesEngine.SupportedBarcodeTypes(true);
-                }
-                finally
-                {
-                    if (supportedTypesEngine != null)
-                        supportedTypesEngine.Dispose();
-                }
-            }
             return retVal;
         }
 
