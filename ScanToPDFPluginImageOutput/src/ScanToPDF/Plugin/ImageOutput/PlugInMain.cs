@@ -236,7 +236,7 @@ namespace ScanToPDF.Plugin.ImageOutput
 						TifDocumentProducer producer = new TifDocumentProducer(PlugInFolder);
 						if (producer.IsEngineAvailable == false)
 						{
-							((IDisposable)producer).Dispose();
+							producer.Dispose();
 							if (ScanToPDFInstance.TraceSwitch.TraceError)
 							{
 								((ITracer)ScanToPDFInstance).WriteLine(InternalName, "FreeImage.dll seems to be missing. Aborting.");
