@@ -228,12 +228,13 @@ namespace ScanToPDF.Plugin.AutoFileImport
 			}
 
 			try {
-				editedSettings.Sources.Clear();
-				editedSettings.Sources = AutoFileImportSettings.GetSourcesFromXMlText(importSourceDefinitionAdvancedTextBox.Text);
+				List<ImportSourceDefinition> sources = AutoFileImportSettings.GetSourcesFromXMlText(importSourceDefinitionAdvancedTextBox.Text);
 				if (!editedSettings.ImportSourceDefinitionAdvancedEnabled)
 				{
-					editedSettings.Sources[0] = modifier;
+					if (sources.Count > 0) sources[0] = modifier; else sources.Add(modifier);
 				}
+				editedSettings.Sources.Clear();
+				editedSettings.Sources = sources;
 			}
 			catch (Exception)
 			{

@@ -158,6 +158,21 @@ namespace ScanToPDF.Tests.AutoFileImport
 
                 Assert.NotNull(folderTab);
                 Assert.Same(folderTab, selected);
+
+                // the folder typed in the plain view is kept when the advanced view's text was left empty
+                string typed = Path.Combine(folder, "typed");
+                program.InOptions(dialog =>
+                {
+                    ((OptionsForm)dialog.FindForm()).SelectAutoFileFolder();
+                    object page = dialog.PluginHolders.Single(holder => holder.Key == "autofileimport").PropertyPage;
+                    ((Control)TestProgram.Field(page, "importSourceDefinitionAdvancedTextBox")).Text = "";
+                    ((Control)TestProgram.Field(page, "importFolderTextBox")).Text = typed;
+                    dialog.cmdOK.PerformClick();
+                });
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                dynamic plugIn = program.Core.PlugInCollection["AutoFileImport"].ActivatedInstance;
+                System.Xml.XmlElement[] elements = plugIn.PlugInSettings.ExportToXmlElements(doc, doc.CreateElement("AutoFileImport"));
+                Assert.Contains("folder=\"" + typed + "\"", elements[0].OuterXml);
             }
         }
     }
