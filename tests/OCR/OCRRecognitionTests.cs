@@ -27,10 +27,10 @@ namespace ScanToPDF.Tests.OCR
         /// <summary>
         /// Writes a letter-size page at 150 dpi with the lines printed on it (ImageMagick), turned as asked.
         /// </summary>
-        internal static string WriteTextPage(TestProgram program, string name, int rotate = 0)
+        internal static string WriteTextPage(TestProgram program, string name, int rotate = 0, string[] lines = null)
         {
             string path = Path.Combine(program.Folder, name);
-            string annotate = string.Join(" ", Lines.Select((line, i) => string.Format("-annotate +120+{0} \"{1}\"", 250 + 100 * i, line)));
+            string annotate = string.Join(" ", (lines ?? Lines).Select((line, i) => string.Format("-annotate +120+{0} \"{1}\"", 250 + 100 * i, line)));
             ProcessStartInfo start = new ProcessStartInfo("convert", string.Format(
                 "-size 1275x1650 xc:white -units PixelsPerInch -density 150 -font DejaVu-Sans -pointsize 28 -fill black {0} -rotate {1} \"{2}\"",
                 annotate, rotate, path)) { UseShellExecute = false };
@@ -108,6 +108,12 @@ namespace ScanToPDF.Tests.OCR
                     RectangleF invoice = page.OCRTokenList.First(t => t.Text == "Invoice").Coordinates;
                     Assert.InRange(invoice.X, 0.7f, 0.9f);
                     Assert.InRange(invoice.Bottom, 1.5f, 1.8f);
+                    // a page copy gets copies of the words, at their place and with their font size
+                    TextToken read = (TextToken)page.OCRTokenList.First(t => t.Text == "Invoice");
+                    TextToken copied = (TextToken)program.Core.ClonePage(page).OCRTokenList.Last(t => t.Text == "Invoice");
+                    Assert.NotSame(read, copied);
+                    Assert.Equal(read.Coordinates, copied.Coordinates);
+                    Assert.Equal(read.FontSize, copied.FontSize);
                     using (PdfDocument pdf = PdfDocument.Open(path))
                     {
                         string[] words = pdf.GetPage(1).GetWords().Select(w => w.Text).ToArray();
@@ -139,6 +145,12 @@ namespace ScanToPDF.Tests.OCR
                     Assert.InRange(page.OCRTokenList.First(t => t.Text == "Invoice").Coordinates.Y, 1.2f, 1.7f);
                     using (Bitmap bitmap = page.ReadBitmapFromFile())
                         Assert.True(Darkness(bitmap, 0, bitmap.Height / 3) > Darkness(bitmap, 2 * bitmap.Height / 3, bitmap.Height));
+
+                    // codes that read as gibberish in every orientation keep what the first pass read
+                    SetFlags(program, "PageAutoRotation, AttemptSecondPass");
+                    program.Core.ImportFileList(1, new[] { WriteTextPage(program, "codes.png", 0, new[] { "X-1" + new string(' ', 30) + "Y-2", "", "", "Z-3" + new string(' ', 30) + "Q-4" }) });
+                    program.Core.WaitForPlugInTasks(EventTriggerId.OnSaving);
+                    Assert.Contains("X-1", Words(program.Core.CapturedPageCollection[1]));
                 }
             });
         }

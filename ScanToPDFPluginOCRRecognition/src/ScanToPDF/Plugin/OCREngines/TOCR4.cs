@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Diagnostics;
 using System.IO;
@@ -410,6 +411,8 @@ namespace ScanToPDF.Plugin.OCREngines
                 Plugin.OCRRecognition.Gibberish.GibberishAnalysis ga = new Plugin.OCRRecognition.Gibberish.GibberishAnalysis(plugInMain, evArgs.TokenList);
                 if (ga.IsGiberrish)
                 {
+                    List<IOCRToken> firstPassTokens = new List<IOCRToken>(evArgs.TokenList);
+                    bool attemptAccepted = false;
                     foreach (byte attempt in attempts)
                     {
                         if (plugInMain.ScanToPDFInstance.TraceSwitch.TraceVerbose)
@@ -432,6 +435,7 @@ namespace ScanToPDF.Plugin.OCREngines
                             Plugin.OCRRecognition.Gibberish.GibberishAnalysis gb = new Plugin.OCRRecognition.Gibberish.GibberishAnalysis(plugInMain, evArgs.TokenList);
                             if (!gb.IsGiberrish)
                             {
+                                attemptAccepted = true;
                                 break; // success - all the rest went pear shaped
                             }
                             else
@@ -439,6 +443,13 @@ namespace ScanToPDF.Plugin.OCREngines
                                 evArgs.RequiredAutoRotation = savedAutoRotation; // restore default
                             }
                         }
+                    }
+                    if (!attemptAccepted) // none reads better: the first pass stands
+                    {
+                        evArgs.TokenList.Clear();
+                        evArgs.TokenList.AddRange(firstPassTokens);
+                        evArgs.RequiredAutoRotation = savedAutoRotation;
+                        exitCode = Plugin.OCRRecognition.OCREngineExitCode.OK;
                     }
                 }
             }

@@ -332,10 +332,10 @@ namespace ScanToPDF.Plugin.OCREngines
                 GibberishAnalysis gibberishAnalysis = new GibberishAnalysis(plugInMain, evArgs.TokenList);
                 if (gibberishAnalysis.IsGiberrish)
                 {
-                    // Each attempt replaces the previous tokens. If every attempt is still
-                    // gibberish, the list ends with the 90 degree attempt's tokens while
-                    // RequiredAutoRotation keeps the first pass's value. ret always holds the
-                    // result of the last attempt that ran.
+                    // Each attempt replaces the previous tokens. If no attempt reads as anything
+                    // but gibberish, the first pass's tokens, rotation and result are kept.
+                    List<IOCRToken> firstPassTokens = new List<IOCRToken>(evArgs.TokenList);
+                    bool alternatePassAccepted = false;
                     foreach (byte r in alternatePassOrientationRequests)
                     {
                         #region logging
@@ -379,6 +379,7 @@ namespace ScanToPDF.Plugin.OCREngines
                             GibberishAnalysis newgibberishAnalysis = new GibberishAnalysis(plugInMain, evArgs.TokenList);
                             if (!newgibberishAnalysis.IsGiberrish)
                             {
+                                alternatePassAccepted = true;
                                 break;
                             }
                             else
@@ -386,6 +387,13 @@ namespace ScanToPDF.Plugin.OCREngines
                                 evArgs.RequiredAutoRotation = requiredAutoRotation;
                             }
                         }
+                    }
+                    if (!alternatePassAccepted)
+                    {
+                        evArgs.TokenList.Clear();
+                        evArgs.TokenList.AddRange(firstPassTokens);
+                        evArgs.RequiredAutoRotation = requiredAutoRotation;
+                        ret = OCRRecognition.OCREngineExitCode.OK;
                     }
                 }
             }

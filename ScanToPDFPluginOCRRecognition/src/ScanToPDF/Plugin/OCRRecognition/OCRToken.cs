@@ -66,6 +66,7 @@ namespace ScanToPDF.Plugin.OCRRecognition
 			IsBoxed				= token.IsBoxed;
 			_FontName			= token._FontName;
 			FontStyle			= token.FontStyle;
+			_FontSize			= token._FontSize;
 		}
 
 		///<summary>Initialising constructor</summary>
