@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 namespace FreeImageAPI
 {
     /// <summary>
-    /// Multi-page files (open, add and insert pages, close and save) and bitmaps made from GDI+ bitmaps.
+    /// Multi-page files (open, add and insert pages, close and save) and bitmaps made from GDI+ bitmaps, and unloaded.
     /// </summary>
     public static class FreeImage
     {
@@ -40,6 +40,9 @@ namespace FreeImageAPI
 
         [DllImport(FreeImageLibrary, EntryPoint = "FreeImage_InsertPage")]
         private static extern void InsertPageBefore(FIMULTIBITMAP bitmap, int page, FIBITMAP data);
+
+        [DllImport(FreeImageLibrary, EntryPoint = "FreeImage_Unload")]
+        public static extern void Unload(FIBITMAP dib);
 
         [DllImport(FreeImageLibrary, EntryPoint = "FreeImage_ConvertFromRawBits")]
         private static extern FIBITMAP ConvertFromRawBits(IntPtr bits, int width, int height, int pitch, uint bpp,

@@ -113,10 +113,11 @@ namespace Vallator.ToolKit.TIF
                                     bitdepth = 4;
                                 ep.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, bitdepth);
                                 firstPage.SaveAdd(nextPage, ep);
-                                nextPage.Dispose();
+                                if (StampProduct)
+                                    nextPage.Dispose();
                             }
                         }
-                        if (pagenum == outputDocument.Count - 1)
+                        if (pagenum == outputDocument.Count - 1 && firstPage != null)
                         {
                             ep.Param[0] = new EncoderParameter(enc, (long)EncoderValue.Flush);
                             bitdepth = 2;
@@ -144,7 +145,10 @@ namespace Vallator.ToolKit.TIF
                 {
                     if ((page != null) && (page.IncludeInOutputDocument))
                     {
-                        FIBITMAP pageToAddFI = FreeImageAPI.FreeImage.CreateFromBitmap(GrabBitmap(page));
+                        Bitmap pageBitmap = GrabBitmap(page);
+                        FIBITMAP pageToAddFI = FreeImageAPI.FreeImage.CreateFromBitmap(pageBitmap);
+                        if (StampProduct)
+                            pageBitmap.Dispose();
 
                         if (outputDocument.AppendChoice == AppendChoice.InsertAtEnd || outputDocument.AppendChoice == AppendChoice.OverWrite)
                             FreeImageAPI.FreeImage.AppendPage(outputTIFDib, pageToAddFI);
@@ -157,6 +161,7 @@ namespace Vallator.ToolKit.TIF
 
                             FreeImage.InsertPage(outputTIFDib, outputDocument.InsertionPageNumber + pagesAdded, pageToAddFI);
                         }
+                        FreeImage.Unload(pageToAddFI);
 
                         pagesAdded++;
                     }
