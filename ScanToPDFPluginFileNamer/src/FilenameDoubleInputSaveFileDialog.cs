@@ -394,7 +394,10 @@ namespace ScanToPDF.Plugin.FileNamer {
         extSecondaryFileName = STR_PDF_extension;
 
       string fileNameMainFileName = Path.GetFileNameWithoutExtension(s);
-      string fileNameSecondaryFileName = Path.GetFileNameWithoutExtension(e);
+      string fileNameSecondaryFileName = null;
+      try {
+        fileNameSecondaryFileName = Path.GetFileNameWithoutExtension(e);
+      } catch {}
 
       if (string.Compare(fileNameMainFileName, fileNameSecondaryFileName, true) != 0 ||
           string.Compare(extMainFileName, extSecondaryFileName, true) != 0) {

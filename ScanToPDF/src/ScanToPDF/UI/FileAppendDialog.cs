@@ -56,8 +56,9 @@ namespace ScanToPDF.UI
             insertAfterPageLabel.Enabled = pageInsertPossible;
             insertAfterPageNumber.Enabled = pageInsertPossible;
             // Overwrite does not depend on append support, so it can be the only enabled option.
-            overWriteRadioButton.Enabled = evArgs.ScanToPDFInstance.CoreSettings.CapturePreferences.SaveOptionsDefinition.IsAppendChoiceAvailable(AppendChoice.OverWrite);
-            evArgs.ScanToPDFInstance.ScanToPDFUI.InitialiseHelpTopics(this);
+            overWriteRadioButton.Enabled = saveOptionsDefinition.IsAppendChoiceAvailable(AppendChoice.OverWrite);
+            if (evArgs.ScanToPDFInstance != null)
+                evArgs.ScanToPDFInstance.ScanToPDFUI.InitialiseHelpTopics(this);
             // The setter reads the Enabled flags set above, so it must run after them: a choice
             // whose button is disabled falls back to overwrite.
             AppendChoice = evArgs.Document.AppendChoice;
