@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 namespace FreeImageAPI
 {
     /// <summary>
-    /// Multi-page files (open, add and insert pages, close and save) and bitmaps made from GDI+ bitmaps, and unloaded.
+    /// Multi-page files (open, add and insert pages, close and save) and bitmaps made from GDI+ bitmaps (and unloaded).
     /// </summary>
     public static class FreeImage
     {
